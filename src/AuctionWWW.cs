@@ -1,0 +1,94 @@
+using LitJson;
+using UnityEngine;
+using System.Collections;
+using System;
+
+/// <summary>
+/// Fetches the player's neili value each time this object is enabled and sends it to the UI as
+/// Get_MakiValue inside a new UserInfo.
+/// </summary>
+public class AuctionWWW : WWWBase
+{
+    public AuctionWWW() { }
+    void Awake()
+    {
+        Bind((int)EventDefine.Get_MakiValue);
+    }
+    void OnEnable()
+    {
+        // Runs on every enable, so the value is fetched again whenever the object is reactivated.
+        StartCoroutine(getNeiliInfo());
+    }
+    public override void Execute(int eventCode, object message)
+    {
+        switch (eventCode)
+        {
+            case (int)EventDefine.Get_MakiValue:
+                break;
+            default:
+                break;
+        }
+    }
+
+    //初始化
+    IEnumerator InitNetInfo()
+    {
+        WWWForm wwwFrom = new WWWForm();
+        wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
+
+        string url = "https://game.example/api.php/index/init_game_status.html";
+        WWW www = new WWW(url, wwwFrom);
+
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError("初始化五行游戏状态：" + www.error);
+        }
+        else
+        {
+            JsonReader reader = new JsonReader(www.text);
+            JsonData data = JsonMapper.ToObject(reader);
+            // Compared as a string, so both a numeric 1 and a string "1" in the reply count as
+            // success.
+            if (data["status"].ToString().Equals("1"))
+            {
+                Dispatch((int)AreaCode.UI, (int)EventDefine.INI_Status, true);
+            }
+            else
+            {
+                Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, "初始化数据失败！");
+            }
+        }
+    }
+
+    IEnumerator getNeiliInfo()
+    {
+        WWWForm wwwFrom = new WWWForm();
+        wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
+
+        string url = "https://game.example/api.php/index/get_user_info.html";
+        WWW www = new WWW(url, wwwFrom);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError("竞拍信息：" + www.error);
+        }
+        else
+        {
+            JsonReader reader = new JsonReader(www.text);
+            JsonData data = JsonMapper.ToObject(reader);
+            UserInfo info = new UserInfo();
+            if (data["status"].ToString().Equals("1"))
+            {
+                // Only MakiValue is set, and it keeps the server's text form.
+                info.MakiValue = data["result"]["game_neili"].ToString();
+                Dispatch((int)AreaCode.UI, (int)EventDefine.Get_MakiValue, info);
+            }
+            else
+            {
+                // On failure the server's own "msg" text is shown as a toast.
+                Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, data["msg"].ToString());
+            }
+        }
+    }
+}

@@ -1,0 +1,174 @@
+using UnityEngine;
+using System.Collections;
+using LitJson;
+
+/// <summary>
+/// Wallet-link requests: account check by mobile, password setup, sync flag and the neili exchange.
+/// Outcomes reach the UI as 1 or 0.
+/// </summary>
+public class ChangeXFWWW : WWWBase
+{
+    public ChangeXFWWW() { }
+    void Awake()
+    {
+        Bind((int)EventDefine.Set_BuChange, (int)EventDefine.Set_Password, (int)EventDefine.Set_Chaneged, (int)EventDefine.Set_SyncIndex);
+    }
+    public override void Execute(int eventCode, object message)
+    {
+        switch (eventCode)
+        {
+            case (int)EventDefine.Set_BuChange:
+                StartCoroutine(UserIsExist());
+                break;
+            case (int)EventDefine.Set_Password:
+                StartCoroutine(SetPassWord(message.ToString()));
+                break;
+            case (int)EventDefine.Set_Chaneged:
+                StartCoroutine(ChangeObnoZo(message.ToString()));
+                break;
+            case (int)EventDefine.Set_SyncIndex:
+                StartCoroutine(SyncStatus());
+                break;
+            default:
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The sync flag request is never awaited; only transport errors are logged, and local IsSync
+    /// is not changed here.
+    /// </summary>
+    IEnumerator SyncStatus()
+    {
+        WWWForm wwwform = new WWWForm();
+        wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
+        string url = "https://game.example/api.php/index/setIs_sync.html";
+        WWW www = new WWW(url, wwwform);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError(www.error);
+        }
+    }
+    IEnumerator GetHandlingFee()
+    {
+        string content = "https://wallet.example/api.php/base/getServiceCharge.html";
+        WWW www = new WWW(content);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError(www.error);
+        }
+        else
+        {
+            JsonReader reader = new JsonReader(www.text);
+            JsonData data = JsonMapper.ToObject(reader);
+
+            // The wallet service reports success in "code"; the game endpoints here use "status",
+            // except setPassword, which is read via "code".
+            if (data["code"].ToString().Equals("1"))
+            {
+                PlayerInfoStatus.userinfo.HandlingFee = float.Parse(data["data"]["service_charge"].ToString());
+            }
+        }
+    }
+    IEnumerator UserIsExist()
+    {
+        WWWForm wwwform = new WWWForm();
+        wwwform.AddField("mobile", PlayerInfoStatus.userinfo.Mobile);
+
+        string content = "https://wallet.example/api.php/base/checkUsersIsset.html";
+        WWW www = new WWW(content, wwwform);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError(www.error);
+        }
+        else
+        {
+            JsonReader reader = new JsonReader(www.text);
+            JsonData data = JsonMapper.ToObject(reader);
+
+            if (data["code"].ToString().Equals("1"))
+            {
+                // On success the exchange box opens first, then the toast shows, then the game
+                // server is asked to record the sync.
+                Dispatch((int)AreaCode.UI, (int)EventDefine.Get_UserIsExist, 1);
+                Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, data["msg"].ToString());
+                Dispatch((int)AreaCode.WWW, (int)EventDefine.Set_SyncIndex, 1);
+            }
+            else
+            {
+                // No toast when the account is missing; the password box that opens is the only
+                // feedback.
+                Dispatch((int)AreaCode.UI, (int)EventDefine.Get_UserIsExist, 0);
+            }
+        }
+    }
+    IEnumerator SetPassWord(string password)
+    {
+        WWWForm wwwform = new WWWForm();
+        wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
+        wwwform.AddField("password", password);
+
+        string content = "https://game.example/api.php/index/setPassword.html";
+        WWW www = new WWW(content, wwwform);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError(www.error);
+        }
+        else
+        {
+            JsonReader reader = new JsonReader(www.text);
+            JsonData data = JsonMapper.ToObject(reader);
+
+            if (data["code"].ToString().Equals("1"))
+            {
+                // Set locally so the next entry to the panel skips the confirm step.
+                PlayerInfoStatus.userinfo.IsSync = 1;
+                Dispatch((int)AreaCode.UI, (int)EventDefine.Set_XF_Password, 1);
+            }
+            else
+            {
+                Dispatch((int)AreaCode.UI, (int)EventDefine.Set_XF_Password, 0);
+            }
+            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, data["msg"].ToString());
+        }
+    }
+    IEnumerator ChangeObnoZo(string str)
+    {
+        // The panel always includes one '-', so s has at least two parts: "100-abc" gives num
+        // "100" and wallet "abc", and "100-" gives an empty wallet.
+        string[] s = str.Split(new char[] { '-' });
+        WWWForm wwwform = new WWWForm();
+        wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
+        wwwform.AddField("type", "neili");
+        wwwform.AddField("num", s[0]);
+        wwwform.AddField("wallet", s[1]);
+
+        string content = "https://game.example/api.php/index/get_neili_zhenqi_k.html";
+        WWW www = new WWW(content, wwwform);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError(www.error);
+        }
+        else
+        {
+            JsonReader reader = new JsonReader(www.text);
+            JsonData data = JsonMapper.ToObject(reader);
+
+            if (data["status"].ToString().Equals("1"))
+            {
+                Dispatch((int)AreaCode.UI, (int)EventDefine.Set_Changed, 1);
+            }
+            else
+            {
+                Dispatch((int)AreaCode.UI, (int)EventDefine.Set_Changed, 0);
+            }
+            // The server's msg is toasted on both outcomes.
+            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, data["msg"].ToString());
+        }
+    }
+}

@@ -1,0 +1,37 @@
+public class FightEvent {
+	public const int EnterHall=1001;
+	public const int CreateRoom=1002;
+	public const int JoinRoom=1003;
+	public const int FastMatchingRoom=1004;
+	public const int Message=1005;
+	public const int MyResult=1006;
+	public const int FrientList=1007;
+	public const int GetAllRoom=1008;
+	public const int InviteFriends=1010;
+	public const int YesInvite=1011;
+	public const int MyReady=1012;
+	public const int PlayerReady=1013;
+	public const int MyCancelReady=1014;
+	public const int PlayerCancelReady=1015;
+	public const int MyBottomPour=1016;
+	public const int PlayerBottomPour=1017;
+	public const int StarBottomPour=1018;
+	public const int IsAllPour=1019;
+	public const int AddPlayer=1020;
+	public const int MyPlayerAHand=1023;
+	public const int PlayerPlayAHand=1024;
+	public const int GetMyResult=1026;
+	public const int MyExitRoom=1027;
+	public const int ExitRoom=1028;
+	public const int ExitHall=1029;
+	public const int FightDisConect=1030;
+	public const int InquirePlayerInfo=1031;
+	public const int KickedPlayer=1032;
+	public const int MyKicked=1033;
+	public const int CloseSeat=1034;
+	public const int OpenSeat=1035;
+	public const int RoomDissolve=1036;
+	public const int TimeUpdate=1037;
+	public const int HandTimeUpdate=1038;
+	public const int StartGame=10;
+}

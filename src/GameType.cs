@@ -1,0 +1,8 @@
+public enum GameType
+{
+    Null,
+    Ready,
+    BottomPour,
+    PlayHand,
+    GameOver,
+}

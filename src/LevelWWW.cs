@@ -1,0 +1,68 @@
+using LitJson;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LevelWWW : WWWBase
+{
+    private void Awake()
+    {
+        Bind(WWWEvent.ShowLevle);
+    }
+
+    public override void Execute(int eventCode, object message)
+    {
+
+        switch (eventCode)
+        {
+            case WWWEvent.ShowLevle:
+                {
+                    StartCoroutine(ShowDays());
+                    break;
+                }
+        }
+    }
+
+    /// <summary>
+    /// 获取砖位晋级数据
+    /// </summary>
+    IEnumerator ShowDays()
+    {
+        WWWForm work = new WWWForm();
+
+        work.AddField("token", PlayerPrefs.GetString(GameCode.LastToken));
+
+        WWW www = new WWW(GameCode.api + "index/give_grade_info.html", work);
+
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError(www.error);
+        }
+        else
+        {
+            // Entries are added in the order the server lists them.
+            List<LevelStatus> ls = new List<LevelStatus>();
+
+            JsonReader temp = new JsonReader(www.text);
+            JsonData jd = JsonMapper.ToObject(temp);
+
+            // "result" must be a JSON array, and each entry needs all five keys read below. A
+            // missing key throws, which ends the coroutine with nothing dispatched.
+            for (int i = 0; i < jd["result"].Count; i++)
+            {
+                LevelStatus item = new LevelStatus();
+                item.PicAddress = jd["result"][i]["pic"].ToString();
+                item.Grade = jd["result"][i]["grade"].ToString();
+                item.GradeName = jd["result"][i]["grade_name"].ToString();
+                item.DayNeed = jd["result"][i]["day"].ToString();
+                item.ZhenqiNeed = jd["result"][i]["need_zhenqi"].ToString();
+
+                ls.Add(item);
+            }
+            // This is dispatched even when the array is empty, in which case INIT_LEVEL receives
+            // an empty list.
+            Dispatch((int)AreaCode.UI, UIEvent.INIT_LEVEL, ls);
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Monthly ranking list. Rows are built per CreateRankItem event and destroyed when the panel is
+/// disabled, so each opening needs a fresh event.
+/// </summary>
+public class RankPanel : UIBase
+{
+    private const int CreateRankItem = 42;
+
+    private Transform itemParent;
+    private Button backBtn;
+    private RectTransform upBg;
+    List<GameObject> objList = new List<GameObject>();
+    private void Awake()
+    {
+        Bind(CreateRankItem);
+        upBg = transform.Find("UpBg").GetComponent<RectTransform>();
+        itemParent = transform.Find("BG/Content");
+        backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
+    }
+
+    private void Start()
+    {
+        addListener();
+    }
+
+    public override void Execute(int eventCode, object message)
+    {
+      if(eventCode != CreateRankItem)
+      {
+          return ;
+      }
+      // message must be a List<PersonalRankCode>, or the cast throws InvalidCastException.
+      createItem((List<PersonalRankCode>)message);
+    }
+
+    private void addListener()
+    {
+        backBtn.onClick.AddListener(click_CloseBtn);
+    }
+    private void removeListener()
+    {
+        backBtn.onClick.RemoveListener(click_CloseBtn);
+    }
+
+    private void click_CloseBtn()
+    {
+        ClickAnim(backBtn);
+        UIManager.Instance.PopPanel();
+    }
+    private void OnDisable()
+    {
+        for(int i = 0;i <objList.Count;i++)
+        {
+            Destroy(objList[i]);
+        }
+        objList.Clear();
+    }
+    private void createItem(List<PersonalRankCode> list)
+    {
+        for(int i = 0; i < list.Count;i++)
+        {
+            // Rows are ranked by position in the list, not by the Rank field. The first three get
+            // RankItem01 with icon UI/RankIcon/1 to 3 (i + 1) and no rank text. Later rows display
+            // Rank as text.
+            if(i<3)
+            {
+                GameObject temp = Instantiate(Resources.Load("UI/Item/RankItem01") as GameObject);
+                temp.transform.Find("name").GetComponent<Text>().text = list[i].Name;
+                temp.transform.Find("level").GetComponent<Text>().text = list[i].Level;
+                temp.transform.Find("value").GetComponent<Text>().text = list[i].CurrentMonthValue;
+                temp.transform.Find("icon").GetComponent<Image>().overrideSprite = Resources.Load("UI/RankIcon/"+(i + 1),typeof(Sprite)) as Sprite;  
+                temp.transform.SetParent(itemParent, false);
+                objList.Add(temp);
+            }
+            else
+            {
+                GameObject temp = Instantiate(Resources.Load("UI/Item/RankItem") as GameObject);
+                temp.transform.Find("name").GetComponent<Text>().text = list[i].Name;
+                temp.transform.Find("level").GetComponent<Text>().text = list[i].Level;
+                temp.transform.Find("value").GetComponent<Text>().text = list[i].CurrentMonthValue;
+                temp.transform.Find("rank").GetComponent<Text>().text = list[i].Rank;
+                temp.transform.SetParent(itemParent, false);
+                objList.Add(temp);
+            }
+        }
+    }
+
+    public override void OnEnter()
+    {
+        playForward();
+    }
+    public override void OnPause()
+    {
+        playBack();
+    }
+    public override void OnResume()
+    {
+        playForward();
+    }
+    public override void OnExit()
+    {
+        playBack();
+    }
+
+    private void playForward()
+    {
+        gameObject.SetActive(true);
+        GameTool.Rect_AnimMove(upBg, new Vector3(0, 0, 0));
+ 
+    }
+    private void playBack()
+    {
+        // "active" is found by name at run time and runs after Duration seconds.
+        Invoke("active", Duration);
+        GameTool.Rect_AnimMove(upBg,new Vector3(0,110,0));
+    }
+}

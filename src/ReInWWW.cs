@@ -1,0 +1,125 @@
+using UnityEngine;
+using System.Collections;
+using LitJson;
+
+public class ReInWWW : WWWBase {
+    const int SETSYNCSTATE_RESULT = 115;
+    const int DUIHUANZHENQI_RESULT = 121;
+
+    void Awake() {
+        Bind(UIEvent.JUMPINPUTPASSWORD, UIEvent.SETSYNCSTATE, UIEvent.DUIHUANZHENQI,UIEvent.REINISSYNC);
+    }
+
+    public override void Execute(int eventCode, object message) {
+        switch (eventCode) {
+            case UIEvent.JUMPINPUTPASSWORD:
+                StartCoroutine(UserIsExist());
+                break;
+            case UIEvent.SETSYNCSTATE:
+                StartCoroutine(SetPassWord(message.ToString()));
+                break;
+            case UIEvent.DUIHUANZHENQI:
+                StartCoroutine(ChangeZhenqi(message.ToString()));
+                break;
+            case UIEvent.REINISSYNC:
+                StartCoroutine(SyncStatus());
+                break;
+            default:
+                break;
+        }
+    }
+
+    IEnumerator SyncStatus() {
+        WWWForm form = new WWWForm();
+        form.AddField("token", PlayerPrefs.GetString("LocalToken"));
+        WWW www = new WWW("https://game.example/api.php/index/setIs_sync.html", form);
+        yield return www;
+        if (www.error != null) {
+            Debug.LogError(www.error);
+        }
+    }
+
+    IEnumerator GetHandlingFee() {
+        WWW www = new WWW("http://funds.example/api.php/base/getServiceCharge.html");
+        yield return www;
+        if (www.error != null) {
+            Debug.LogError(www.error);
+        }
+        else {
+            JsonReader jsonReader = new JsonReader(www.text);
+            JsonData jd = JsonMapper.ToObject(jsonReader);
+            if (jd["code"].ToString().Equals("1")) {
+                PlayerInfoStatus.userinfo.HandlingFee = float.Parse(jd["data"]["service_charge"].ToString());
+            }
+
+        }
+    }
+
+    IEnumerator UserIsExist() {
+        WWWForm form = new WWWForm();
+        form.AddField("mobile", PlayerInfoStatus.userinfo.Mobile);
+        WWW www = new WWW("http://funds.example/api.php/base/checkUsersIsset.html",form);
+        yield return www;
+        if (www.error != null) {
+            Debug.LogError(www.error);
+        }
+        else {
+            JsonReader jsonReader = new JsonReader(www.text);
+            JsonData jd = JsonMapper.ToObject(jsonReader);
+            if (jd["code"].ToString().Equals("1")) {
+                Dispatch(AreaCode.UI, UIEvent.ISSYNC, 1);
+                Dispatch(AreaCode.UI, UIEvent.TIP, jd["msg"].ToString());
+                Dispatch(AreaCode.WWW, UIEvent.REINISSYNC, 1);
+            }
+            else {
+                Dispatch(AreaCode.UI, UIEvent.ISSYNC, 0);
+            }
+        }
+    }
+
+    IEnumerator SetPassWord(string password) {
+        WWWForm form = new WWWForm();
+        form.AddField("token", PlayerPrefs.GetString("LocalToken"));
+        form.AddField("password", password);
+        WWW www = new WWW("https://game.example/api.php/index/setPassword.html", form);
+        yield return www;
+        if (www.error != null) {
+            Debug.LogError(www.error);
+        }
+        else {
+            JsonReader jsonReader = new JsonReader(www.text);
+            JsonData jd = JsonMapper.ToObject(jsonReader);
+            if (jd["code"].ToString().Equals("1")) {
+                PlayerInfoStatus.userinfo.IsSync = 1;
+                Dispatch(AreaCode.UI, SETSYNCSTATE_RESULT, 1);
+            }
+            else {
+                Dispatch(AreaCode.UI, SETSYNCSTATE_RESULT, 0);
+            }
+            Dispatch(AreaCode.UI, UIEvent.TIP, jd["msg"].ToString());
+        }
+    }
+
+    IEnumerator ChangeZhenqi(string num) {
+        WWWForm form = new WWWForm();
+        form.AddField("type", "zhenqi");
+        form.AddField("money", num);
+        form.AddField("mobile", PlayerInfoStatus.userinfo.Mobile);
+        WWW www = new WWW("https://game.example/api.php/tianxiaapi/recast.html", form);
+        yield return www;
+        if (www.error != null) {
+            Debug.LogError(www.error);
+        }
+        else {
+            JsonReader jr = new JsonReader(www.text);
+            JsonData jd = JsonMapper.ToObject(jr);
+            if (jd["stauts"].ToString().Equals("1")) {
+                Dispatch(AreaCode.UI, DUIHUANZHENQI_RESULT, 1);
+            }
+            else {
+                Dispatch(AreaCode.UI, DUIHUANZHENQI_RESULT, 0);
+            }
+            Dispatch(AreaCode.UI, UIEvent.TIP, jd["msg"].ToString());
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using System.Collections;
+using LitJson;
+
+/// <summary>
+/// Binds ShippingModelControllerOpen in Awake so that Execute receives that event.
+/// </summary>
+public class ShippingInfoWWW : WWWBase
+{
+    void Awake()
+    {
+        Bind(EventDefine.ShippingModelControllerOpen);
+    }
+
+    public override void Execute(int eventCode, object message)
+    {
+        switch (eventCode)
+        {
+            case EventDefine.ShippingModelControllerOpen:
+                {
+                    break;
+                }
+        }
+    }
+
+    IEnumerator GetShippingData()
+    {
+        WWWForm wwwForm = new WWWForm();
+        wwwForm.AddField("token", "LocalToken");
+
+        WWW www = new WWW("", wwwForm);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError("发货详情页" + www.error);
+        }
+        else
+        {
+            JsonReader jr = new JsonReader(www.text);
+            JsonData response = JsonMapper.ToObject(jr);
+            // A ShippingCode is dispatched only when status is "1".
+            if (response["status"].ToString().Equals("1"))
+            {
+                ShippingCode code = new ShippingCode();
+                code.Number = "";
+                code.Address = "";
+                Dispatch(AreaCode.UI, UIEventCode.SippingModelController_ShippingInfo, code);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Tkk{
+	public int code;
+	public string token;
+	public int id;
+}
