@@ -1,8 +1,0 @@
-public enum GameType
-{
-    Null,
-    Ready,
-    BottomPour,
-    PlayHand,
-    GameOver,
-}
