@@ -9,13 +9,13 @@ public class AddAddressWWW : WWWBase {
 
     private void Awake()
     {
-        Bind(new int[] {EventTypes.AddressCode.AddAddress });
+        Bind(new int[] {WWWEvent.AddAddress });
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventTypes.AddressCode.AddAddress:
+            case WWWEvent.AddAddress:
                 StartCoroutine(AddAddress((string[])message));
                 break;
         }

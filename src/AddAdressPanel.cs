@@ -40,18 +40,18 @@ public class AddAdressPanel : UIBase {
     {
         if (string.IsNullOrEmpty(nameInput.text) || string.IsNullOrEmpty(addressInput.text))
         {
-            Dispatch(AreaCode.UI, (int)UIEvent.ShowMessagePanel, "昵称或节点地址不能为空！");
+            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "昵称或节点地址不能为空！");
             return;
         }
         // The same two-element array is reused on every submit. The order (name, then address)
         // matches what AddAddressWWW reads.
         list[0] = nameText.text;
         list[1] = addressText.text; 
-        Dispatch(AreaCode.HTTPWWW, EventTypes.AddressCode.AddAddress, list);
+        Dispatch(AreaCode.WWW, WWWEvent.AddAddress, list);
         UIManager.Instance.PopPanel();
         // Asks for a fresh address list after this panel is popped. The add request may still be
         // running as a coroutine at this point.
-        Dispatch(AreaCode.HTTPWWW, EventTypes.ModelCode.GetAddressList, 0);
+        Dispatch(AreaCode.WWW, WWWEvent.LoadAddressList, 0);
 
     }
 

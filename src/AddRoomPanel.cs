@@ -165,7 +165,7 @@ public class AddRoomPanel : UIBase
                                     // on the Protocal area.
                                     AddRoomModel mm = new AddRoomModel(1003, PlayerPrefs.GetInt("LocalId").ToString(), n);
                                     string jsondata = LitJson.JsonMapper.ToJson(mm);
-                                    Dispatch(AreaCode.Protocal, 0, jsondata);
+                                    Dispatch(AreaCode.NET, 0, jsondata);
                                     // Remembered so init can re-enable this button when the panel
                                     // is disabled.
                                     sureBtn = btn;
@@ -174,7 +174,7 @@ public class AddRoomPanel : UIBase
                             }
                             else
                             {
-                                Dispatch(AreaCode.UI, (int)UIEvent.ShowMessagePanel, "输入的房间ID不正确");
+                                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "输入的房间ID不正确");
                             }
                         }
                         break;

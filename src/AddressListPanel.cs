@@ -19,7 +19,7 @@ public class AddressListPanel : UIBase
     private void Awake()
     {
         // Receives the address list and the id/type pair shown in IdText and TypeText.
-        Bind(new int[] {EventTypes.AddressCode.AddressListRespanse, EventTypes.UICode.TypeMessage});
+        Bind(new int[] {UIEvent.GetAddressList, UIEvent.GetGoodsId});
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         tgroup = transform.Find("ImageBg/ScrollView/Viewport/Content").GetComponent<ToggleGroup>();
@@ -38,10 +38,10 @@ public class AddressListPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventTypes.AddressCode.AddressListRespanse:
+            case UIEvent.GetAddressList:
                 AddAdressList(message as List<AddressGet>);
                 break;
-            case EventTypes.UICode.TypeMessage:
+            case UIEvent.GetGoodsId:
                 // Expects a string array with the id at index 0 and the type at index 1.
                 string [] str = message as string[];
                 IdText.text = str[0];
@@ -83,7 +83,7 @@ public class AddressListPanel : UIBase
 
         a[2] = TypeText.text;
 
-        Dispatch(AreaCode.HTTPWWW,EventTypes.AddressCode.SendGoodsAddressInfo, a);
+        Dispatch(AreaCode.WWW,WWWEvent.SendGoodsWWW, a);
       
 
     }
@@ -126,7 +126,7 @@ public class AddressListPanel : UIBase
                 addressGameObject.transform.Find("EditBtn").GetComponent<Button>().onClick.AddListener(() =>
                 {
                     UIManager.Instance.PushPanel(UIPanelType.TakeOverAddressPanel);
-                    Dispatch(AreaCode.UI, EventTypes.AddressCode.EditAdressinfo, m);
+                    Dispatch(AreaCode.UI, UIEvent.EditAddress, m);
                 });
              
 

@@ -11,7 +11,7 @@ public class AddressListWWW : WWWBase
 
     private void Awake()
     {
-        Bind(new int[] {EventTypes.AddressCode.SendGoodsAddressInfo });
+        Bind(new int[] {WWWEvent.SendGoodsWWW });
     }
     private void OnEnable()
     {
@@ -22,7 +22,7 @@ public class AddressListWWW : WWWBase
     {
         switch (eventCode)
         {
-            case EventTypes.AddressCode.SendGoodsAddressInfo:
+            case WWWEvent.SendGoodsWWW:
                 StartCoroutine(SendGoods(message as string[]));
                 break;
         }
@@ -49,7 +49,7 @@ public class AddressListWWW : WWWBase
         {
             LitJson.JsonReader r = new LitJson.JsonReader(www.text);
             LitJson.JsonData d = JsonMapper.ToObject(r);
-            Dispatch(AreaCode.UI,EventTypes.UICode.Message,d["msg"].ToString());
+            Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,d["msg"].ToString());
             UIManager.Instance.PopPanel();
         }
     }
@@ -83,7 +83,7 @@ public class AddressListWWW : WWWBase
                 info.address= j["data"][i]["address"].ToString();
                 addressInfo.Add(info);
             }
-            Dispatch(AreaCode.UI,EventTypes.AddressCode.AddressListRespanse,addressInfo);
+            Dispatch(AreaCode.UI,UIEvent.GetAddressList,addressInfo);
 
         }
     }

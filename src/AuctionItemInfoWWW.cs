@@ -69,7 +69,7 @@ public class AuctionItemInfoWWW : WWWBase {
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwFrom.AddField("id", id);
-        WWW www = new WWW(APIManager.Get_Bid_record_api, wwwFrom);
+        WWW www = new WWW(UrlPath.AuctionItemInfo, wwwFrom);
         yield return www;
 
         // On a transport error nothing is dispatched, so the page keeps its previous values.
@@ -94,7 +94,7 @@ public class AuctionItemInfoWWW : WWWBase {
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwFrom.AddField("id", id);
-        WWW www = new WWW(APIManager.Get_Bid_record_api, wwwFrom);
+        WWW www = new WWW(UrlPath.AuctionItemInfo, wwwFrom);
         yield return www;
 
         if (www.error != null) {
@@ -132,7 +132,7 @@ public class AuctionItemInfoWWW : WWWBase {
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwFrom.AddField("money", price);
         wwwFrom.AddField("id", currentGoodId);
-        WWW www = new WWW(APIManager.Bid_goods_api, wwwFrom);
+        WWW www = new WWW(UrlPath.UpdateAuctionInfo, wwwFrom);
         yield return www;
 
         if (www.error != null) {

@@ -163,7 +163,7 @@ public class AuctionPanel : UIBase
         ClickAnim(baofaGuizeBtn);
         UIManager.Instance.PushPanel(UIPanelType.GuizePanel);
         // GuizeMessage picks the rules page: 0 auction, 1 PK, 2 world, 3 baofa.
-        Dispatch(AreaCode.UI, EventTypes.UICode.GuizeMessage, 3);
+        Dispatch(AreaCode.UI, UIEvent.ShowGuize, 3);
     }
 
 
@@ -173,7 +173,7 @@ public class AuctionPanel : UIBase
         UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
         // The stored login token is appended as the last path segment of the page URL.
         string url = "https://api.shop.example/wap.php/Worldcup/worldIndex/token/" + PlayerPrefs.GetString("LocalToken");
-        Dispatch(AreaCode.UI, EventTypes.UICode.OpenURL, url);
+        Dispatch(AreaCode.UI, UIEvent.WorldUrl, url);
         playBack();
     }
     private void click_xfwBtn()
@@ -185,7 +185,7 @@ public class AuctionPanel : UIBase
     {
         ClickAnim(worldGuizeBtn);
         UIManager.Instance.PushPanel(UIPanelType.GuizePanel);
-        Dispatch(AreaCode.UI, EventTypes.UICode.GuizeMessage, 2);
+        Dispatch(AreaCode.UI, UIEvent.ShowGuize, 2);
 
     }
 
@@ -221,7 +221,7 @@ public class AuctionPanel : UIBase
     {
         ClickAnim(auctionGuizeBtn);
         UIManager.Instance.PushPanel(UIPanelType.GuizePanel);
-        Dispatch(AreaCode.UI, EventTypes.UICode.GuizeMessage, 0);
+        Dispatch(AreaCode.UI, UIEvent.ShowGuize, 0);
     }
 
     private void click_PkBtn()
@@ -232,7 +232,7 @@ public class AuctionPanel : UIBase
         if (!isInitInfo)
         {
             isInitInfo = true;
-            Dispatch(AreaCode.HTTPWWW, EventTypes.UserCode.Info, null);
+            Dispatch(AreaCode.WWW, EventTypes.UserCode.Info, null);
         }
     }
 
@@ -240,7 +240,7 @@ public class AuctionPanel : UIBase
     {
         ClickAnim(pkGuizeBtn);
         UIManager.Instance.PushPanel(UIPanelType.GuizePanel);
-        Dispatch(AreaCode.UI, EventTypes.UICode.GuizeMessage, 1);
+        Dispatch(AreaCode.UI, UIEvent.ShowGuize, 1);
     }
 
     public override void OnEnter()

@@ -56,7 +56,7 @@ public class AuctionWWW : WWWBase
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, "初始化数据失败！");
+                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "初始化数据失败！");
             }
         }
     }
@@ -87,7 +87,7 @@ public class AuctionWWW : WWWBase
             else
             {
                 // On failure the server's own "msg" text is shown as a toast.
-                Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, data["msg"].ToString());
+                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }

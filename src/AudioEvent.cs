@@ -36,5 +36,9 @@ public class AudioEvent {
     public const int Lose = 8;
     public const int Bottom = 9;
     public const int EffectAudio = 10;
+    /// <summary>
+    /// 按钮音效, the same listener as AUDIO_BUTTON
+    /// </summary>
+    public const int Play_Fx = 0;
 
 }

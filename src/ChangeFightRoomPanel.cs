@@ -23,7 +23,7 @@ public class ChangeFightRoomPanel : UIBase
 
     void Awake()
     {
-        Bind((int)EventDefine.HallInfo, (int)EventDefine.RequestExitHall, (int)EventDefine.RequestEnterHall);
+        Bind((int)UIEvent.ShowHallInfo, (int)UIEvent.CloseHall, (int)UIEvent.JoinHall);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         messageBtn = transform.Find("UpBg/MessageBtn").GetComponent<Button>();
         friendBtn = transform.Find("UpBg/FriendBtn").GetComponent<Button>();
@@ -52,11 +52,11 @@ public class ChangeFightRoomPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)EventDefine.HallInfo:
+            case (int)UIEvent.ShowHallInfo:
                 // message must be a ReceiveHallModel; any other type throws InvalidCastException.
                 setHallInfo((ReceiveHallModel)message);
                 break;
-            case (int)EventDefine.RequestEnterHall:
+            case (int)UIEvent.JoinHall:
                 enterHall();
                 break;
             default:
@@ -75,7 +75,7 @@ public class ChangeFightRoomPanel : UIBase
     void exitHall()
     {
         //发送离开房间请求
-        HallMessageCode hallCode = new HallMessageCode((int)NetCode.RequestExitHall, PlayerPrefs.GetInt("LocalId").ToString());
+        HallMessageCode hallCode = new HallMessageCode((int)FightEvent.ExitHall, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
         // The NET area gets event code 0; the request is identified only by the NetCode inside the
@@ -85,7 +85,7 @@ public class ChangeFightRoomPanel : UIBase
     void enterHall()
     {
         //发送获取房间信息请求
-        HallMessageCode hallCode = new HallMessageCode((int)NetCode.RequestEnterHall, PlayerPrefs.GetInt("LocalId").ToString());
+        HallMessageCode hallCode = new HallMessageCode((int)FightEvent.EnterHall, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
         Dispatch((int)AreaCode.NET, 0, json);
@@ -211,7 +211,7 @@ public class ChangeFightRoomPanel : UIBase
         ClickAnim(combatGainsBtn);
 
         //发送查看战绩
-        MyCombatResultCode hallCode = new MyCombatResultCode((int)NetCode.RequestGetInCombatGains, PlayerPrefs.GetInt("LocalId").ToString());
+        MyCombatResultCode hallCode = new MyCombatResultCode((int)FightEvent.MyResult, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
         Dispatch((int)AreaCode.NET, 0, json);
@@ -221,6 +221,6 @@ public class ChangeFightRoomPanel : UIBase
         ClickAnim(playMethodBtn);
 
         UIManager.Instance.PushPanel(UIPanelType.GuizePanel);
-        Dispatch((int)AreaCode.UI, (int)EventDefine.Game_Guize, 1);
+        Dispatch((int)AreaCode.UI, (int)UIEvent.ShowGuize, 1);
     }
 }

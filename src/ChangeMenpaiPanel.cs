@@ -34,7 +34,7 @@ public class ChangeMenpaiPanel : UIBase
 
     private void Awake()
     {
-        Bind((int)UIEvent.CHANGE_MEDIA, (int)UIEvent.CHANGE_MIJI_SHOP_BTN);
+        Bind((int)UIEvent.IsGender, (int)UIEvent.OpenShop);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         HBtn = transform.Find("BG/HBtn").GetComponent<Button>();
         JBtn = transform.Find("BG/JBtn").GetComponent<Button>();
@@ -99,16 +99,16 @@ public class ChangeMenpaiPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.CHANGE_MEDIA:
+            case (int)UIEvent.IsGender:
                 // message must be a bool. Until this event arrives isMan is false, so the female
                 // previews are used.
                 isMan = (bool)message;
                 showImage(MenpaiImageType.HM, MenpaiImageType.HW);
                 break;
-            case (int)UIEvent.CHANGE_MIJI_SHOP_BTN:
+            case (int)UIEvent.OpenShop:
                 UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
                 // The message is forwarded as a string after the shop panel is pushed.
-                Dispatch((int)AreaCode.INITSERVER, (int)AreaCode.MARGIN_INIT, message.ToString());
+                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenMenpaiMijiShop, message.ToString());
                 break;
             default:
                 break;
@@ -149,7 +149,7 @@ public class ChangeMenpaiPanel : UIBase
     private void click_SureBtn()
     {
         ClickAnim(sureBtn);
-        Dispatch((int)AreaCode.CTSERVER, (int)AreaCode.CHANGE_MENPAI, (int)menpaiSelect);
+        Dispatch((int)AreaCode.WWW, (int)WWWEvent.CreateMenpai, (int)menpaiSelect);
     }
 
     private void click_ShopBtn()

@@ -63,7 +63,7 @@ public class ChangeMenpaiWWW : WWWBase {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("token", PlayerPrefs.GetString("LocalToken"));
 
-        WWW www = new WWW(APIManager.Get_User_Info_api, wwwForm);
+        WWW www = new WWW(UrlPath.UserInfo_Url, wwwForm);
         yield return www;
 
         if (www.error != null) {

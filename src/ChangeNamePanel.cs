@@ -17,7 +17,7 @@ public class ChangeNamePanel : UIBase
 
     void Awake()
     {
-        Bind((int)EventDefine.RequestChangeNameResult);
+        Bind((int)UIEvent.ChangeName);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
         usedNameText = transform.Find("BgImg/UsedNameBg/UsedNameText").GetComponent<Text>();
@@ -39,7 +39,7 @@ public class ChangeNamePanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)EventDefine.RequestChangeNameResult:
+            case (int)UIEvent.ChangeName:
                 // Expects a boxed int; 1 closes the panel, and any other value leaves it open for
                 // another try.
                 if ((int)message == 1)
@@ -74,10 +74,10 @@ public class ChangeNamePanel : UIBase
         // Only an empty name is rejected here; any other text is sent to the server.
         if (string.IsNullOrEmpty(newNameText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, "新昵称不能为空");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "新昵称不能为空");
             return;
         }
-        Dispatch((int)AreaCode.WWW, (int)EventDefine.RequestChangeName, newNameText.text);
+        Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeName, newNameText.text);
     }
     //进入动画
     public override void OnEnter()

@@ -11,13 +11,13 @@ public class ChangeNameWWW : WWWBase
     public ChangeNameWWW() { }
     void Awake()
     {
-        Bind((int)EventDefine.RequestChangeName);
+        Bind((int)WWWEvent.ChangeName);
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case (int)EventDefine.RequestChangeName:
+            case (int)WWWEvent.ChangeName:
                 // message.ToString() throws NullReferenceException if message is null.
                 StartCoroutine(ChangeName(message.ToString()));
                 break;
@@ -46,16 +46,16 @@ public class ChangeNameWWW : WWWBase
 
             if (data["status"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)EventDefine.RequestChangeNameResult, 1);
+                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeName, 1);
                 // The cached name changes only on success, so the panel shows it the next time it
                 // is enabled.
                 PlayerInfoStatus.userinfo.Name = newname;
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)EventDefine.RequestChangeNameResult, 0);
+                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeName, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, data["msg"].ToString());
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
 }

@@ -38,7 +38,7 @@ public class ChangeXFPanel : UIBase
     public Text textview;
     void Awake()
     {
-        Bind((int)EventDefine.Get_UserIsExist, (int)EventDefine.Set_XF_Password, (int)EventDefine.Set_Changed);
+        Bind((int)UIEvent.UserIsExist2, (int)UIEvent.SetPassword2, (int)UIEvent.ChangeXFW);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
         confirmBg = transform.Find("Confirmkuang").GetComponent<RectTransform>();
@@ -72,7 +72,7 @@ public class ChangeXFPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)EventDefine.Get_UserIsExist:
+            case (int)UIEvent.UserIsExist2:
                 // 1 means the wallet account exists, so the exchange box opens; otherwise the
                 // password box opens.
                 if ((int)message == 1)
@@ -88,7 +88,7 @@ public class ChangeXFPanel : UIBase
                     GameTool.Panel_AnimScale(inputPassBg, true);
                 }
                 break;
-            case (int)EventDefine.Set_XF_Password:
+            case (int)UIEvent.SetPassword2:
                 // Only success moves on to the exchange box; on 0 the password box stays and the
                 // server toast explains why.
                 if ((int)message == 1)
@@ -98,7 +98,7 @@ public class ChangeXFPanel : UIBase
                     GameTool.Panel_AnimScale(duihuanBg, true);
                 }
                 break;
-            case (int)EventDefine.Set_Changed:
+            case (int)UIEvent.ChangeXFW:
                 // The panel closes only on success; on 0 it stays open.
                 if ((int)message == 1)
                 {
@@ -146,44 +146,44 @@ public class ChangeXFPanel : UIBase
     void click_ConfirmSureBtn()
     {
         // The reply comes back as Get_UserIsExist, which picks the next box.
-        Dispatch((int)AreaCode.WWW, (int)EventDefine.Set_BuChange, PlayerInfoStatus.userinfo.Mobile);
+        Dispatch((int)AreaCode.WWW, (int)WWWEvent.UserIsExist2, PlayerInfoStatus.userinfo.Mobile);
     }
     void click_SetPassSureBtn()
     {
         // Mismatch is checked before length, so unequal inputs always get the mismatch toast.
         if (!reinputPassText.text.Equals(inputPassText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, "两次密码输入不一致");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "两次密码输入不一致");
             return;
         }
         // Six-character minimum: "12345" is rejected, "123456" passes.
         if (inputPassText.text.Length < 6)
         {
-            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, "密码至少六位");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
-        Dispatch((int)AreaCode.WWW, (int)EventDefine.Set_Password, reinputPassText.text);
+        Dispatch((int)AreaCode.WWW, (int)WWWEvent.SetPassWord2, reinputPassText.text);
     }
     void click_duihuanSureBtn()
     {
         // Both empty and the default "0" are rejected.
         if (string.IsNullOrEmpty(inputNeiliText.text) || inputNeiliText.text.Equals("0"))
         {
-            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, "兑换数量不能为空");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
         }
         // The request must parse as an int, or int.Parse throws FormatException. The balance is a
         // float: with owned "10.5", 10 passes and 11 is refused.
         if (int.Parse(inputNeiliText.text) > float.Parse(ownedNeiliText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)EventDefine.ShowToast, "兑换数量不能大于已拥有的内力值");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的内力值");
             return;
         }
         // Disabled before sending so another tap cannot send a duplicate exchange; OnEnable turns
         // it back on.
         duihuanSureBtn.enabled = false;
         // Sent as "<amount>-<wallet>"; ChangeXFWWW splits on '-' and reads parts 0 and 1.
-        Dispatch((int)AreaCode.WWW, (int)EventDefine.Set_Chaneged, inputNeiliText.text + "-" + inputWallet.text);
+        Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeObnoZo, inputNeiliText.text + "-" + inputWallet.text);
 
     }
     //进入动画

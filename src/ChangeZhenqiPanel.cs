@@ -135,7 +135,7 @@ public class ChangeZhenqiPanel : UIBase
 
     private void click_ConfirmSureBtn()
     {
-        Dispatch((int)AreaCode.DATA, (int)DataEvent.USER_IS_EXIST, PlayerInfoStatus.userinfo.Mobile);
+        Dispatch((int)AreaCode.WWW, (int)DataEvent.USER_IS_EXIST, PlayerInfoStatus.userinfo.Mobile);
     }
     private void click_SetPassSureBtn()
     {
@@ -144,29 +144,29 @@ public class ChangeZhenqiPanel : UIBase
         // same.
         if (!reinputPassText.text.Equals(inputPassText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ALERT_SHOW, "两次密码输入不一致");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "两次密码输入不一致");
             return;
         }
         if (inputPassText.text.Length < 6)
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ALERT_SHOW, "密码至少六位");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
-        Dispatch((int)AreaCode.DATA, (int)DataEvent.SET_INPUT_PASSWORD, reinputPassText.text);
+        Dispatch((int)AreaCode.WWW, (int)DataEvent.SET_INPUT_PASSWORD, reinputPassText.text);
     }
     private void click_duihuanSureBtn()
     {
         // An empty amount or "0" is rejected before any parsing.
         if (string.IsNullOrEmpty(inputZhenqiText.text) || inputZhenqiText.text.Equals("0"))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ALERT_SHOW, "兑换数量不能为空");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
         }
         // The comparison is against a float, so an amount equal to the owned value is accepted.
         // With 12.5 owned, 12 passes and 13 is rejected.
         if (int.Parse(inputZhenqiText.text) > float.Parse(ownedZhenqiText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ALERT_SHOW, "兑换数量不能大于已拥有的真气值");
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的真气值");
             return;
         }
         else
@@ -175,7 +175,7 @@ public class ChangeZhenqiPanel : UIBase
             duihuanSureBtn.enabled = false;
             // Sent as "amount-wallet", for example "50-abc". ChangeZhenqiWWW splits on '-' and
             // reads parts 0 and 1, so the format must stay in step with that split.
-            Dispatch((int)AreaCode.DATA, (int)DataEvent.CHANGE_ZHENQI, inputZhenqiText.text + "-" + inputWallet.text);
+            Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeZhenqi, inputZhenqiText.text + "-" + inputWallet.text);
         }
     }
 

@@ -10,7 +10,7 @@ public class ChangeZhenqiWWW : WWWBase
 {
     private void Awake()
     {
-        Bind((int)DataEvent.USER_IS_EXIST, (int)DataEvent.SET_INPUT_PASSWORD, (int)DataEvent.CHANGE_ZHENQI, (int)DataEvent.SYNC_STATUS);
+        Bind((int)DataEvent.USER_IS_EXIST, (int)DataEvent.SET_INPUT_PASSWORD, (int)WWWEvent.ChangeZhenqi, (int)DataEvent.SYNC_STATUS);
     }
 
     public override void Execute(int eventCode, object message)
@@ -23,7 +23,7 @@ public class ChangeZhenqiWWW : WWWBase
             case (int)DataEvent.SET_INPUT_PASSWORD:
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
-            case (int)DataEvent.CHANGE_ZHENQI:
+            case (int)WWWEvent.ChangeZhenqi:
                 StartCoroutine(ChangeZhenqi(message.ToString()));
                 break;
             case (int)DataEvent.SYNC_STATUS:
@@ -90,8 +90,8 @@ public class ChangeZhenqiWWW : WWWBase
             if (jsonData["code"].ToString().Equals("1"))
             {
                 Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI_SHOW, 1);
-                Dispatch((int)AreaCode.UI, (int)UIEvent.ALERT_SHOW, jsonData["msg"].ToString());
-                Dispatch((int)AreaCode.DATA, (int)DataEvent.SYNC_STATUS, 1);
+                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
+                Dispatch((int)AreaCode.WWW, (int)DataEvent.SYNC_STATUS, 1);
             }
             else
             {
@@ -126,7 +126,7 @@ public class ChangeZhenqiWWW : WWWBase
             {
                 Dispatch((int)AreaCode.UI, (int)UIEvent.SET_INPUT_PASSWORD, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ALERT_SHOW, jsonData["msg"].ToString());
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
         }
     }
     /// <summary>
@@ -160,7 +160,7 @@ public class ChangeZhenqiWWW : WWWBase
             {
                 Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ALERT_SHOW, jsonData["msg"].ToString());
+            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
         }
     }
 }

@@ -85,7 +85,7 @@ public class CodePanel : UIBase
             // attempts no further decodes.
             isScan = false;
             webCameraTexture.Stop();
-            Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI_WALLET, txtQRcode.text);
+            Dispatch((int)AreaCode.UI, (int)UIEvent.GetCodeAddress, txtQRcode.text);
             UIManager.Instance.PopPanel();
         }
     }

@@ -32,7 +32,7 @@ public class CreateCharacterPanel : UIBase
     void Awake()
     {
         // Subscribes to the two event codes handled in Execute.
-        Bind((int)UIEvent.CREATECHARACTER_ENTER,(int)UIEvent.SHOW_FINANCING);
+        Bind((int)UIEvent.SetGenderIsDone,(int)UIEvent.SHOW_FINANCING);
         // These paths must match the panel's child hierarchy, or Find returns null and this line
         // throws.
         manImageRect = transform.Find("Gender/ManImage").GetComponent<RectTransform>();
@@ -61,7 +61,7 @@ public class CreateCharacterPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.CREATECHARACTER_ENTER:
+            case (int)UIEvent.SetGenderIsDone:
                 UIManager.Instance.PushPanel(UIPanelType.ChangeMenpaiPanel);
                 break;
             case (int)UIEvent.SHOW_FINANCING:
@@ -119,7 +119,7 @@ public class CreateCharacterPanel : UIBase
         if (!string.IsNullOrEmpty(playerNameField.text))
         {
             info.Name = playerNameField.text;
-            Dispatch(AreaCode.UI, (int)UIEvent.SHOW_HEADMAIN, info);
+            Dispatch(AreaCode.WWW, (int)WWWEvent.SavePlayerGender, info);
         }
         else return;
     }

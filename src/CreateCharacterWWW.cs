@@ -47,7 +47,7 @@ public class CreateCharacterWWW : WWWBase
         wwwForm.AddField("nickname", info.Name);
         wwwForm.AddField("sex", info.Gender);
         wwwForm.AddField("token", PlayerPrefs.GetString("LocalToken"));
-        WWW www = new WWW(APIManager.Save_User_Info_api, wwwForm);
+        WWW www = new WWW(UrlPath.SetPlayerGender, wwwForm);
         yield return www;
 
         if (www.error != null)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Dialog;
 
 /// <summary>
 /// Order delivery screen. It shows an entry form while the order has no address, otherwise the
@@ -26,7 +25,7 @@ public class DeliverGoodsPanel : UIBase
     {
         // 207 carries the order's id and IsDelive flag. DeliverGoods_Resp carries the fetched
         // address.
-        Bind(207, EventDefine.DeliverGoods_Resp);
+        Bind(207, UIEvent.SetDeliverInfo);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         setBg = transform.Find("SetBg").gameObject;
         getBg = transform.Find("GetBg").gameObject;
@@ -60,7 +59,7 @@ public class DeliverGoodsPanel : UIBase
                     getBg.SetActive(true);
                 }
                 break;
-            case EventDefine.DeliverGoods_Resp:
+            case UIEvent.SetDeliverInfo:
                 setDeliverInfo((DeliverGoodsModel)message);
                 break;
             default:
@@ -108,11 +107,11 @@ public class DeliverGoodsPanel : UIBase
         if (userName != string.Empty && phoneNum != string.Empty && address != string.Empty)
         {
             // The panel stays open here. It is popped only when the server answers with status 1.
-            Dispatch(4, EventDefine.DeliverGoods_Req, model);
+            Dispatch(4, WWWEvent.SetDeliverGoodsInfo, model);
         }
         else
         {
-            Dispatch(EventDefine.UI_Msg, EventDefine.UIMessage, "请填写完整信息！");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "请填写完整信息！");
         }
     }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Dialog;
 using LitJson;
 
 /// <summary>
@@ -13,17 +12,17 @@ public class DeliverGoodsWWW : WWWBase
     {
         // DeliverGoods_Req saves the address and DeliverGoods_Resp_1 fetches it. Both expect a
         // DeliverGoodsModel as the message.
-        Bind(EventDefine.DeliverGoods_Resp_1, EventDefine.DeliverGoods_Req);
+        Bind(WWWEvent.GetDeliverGoodsInfo, WWWEvent.SetDeliverGoodsInfo);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventDefine.DeliverGoods_Req:
+            case WWWEvent.SetDeliverGoodsInfo:
                 StartCoroutine(SetDeliver((DeliverGoodsModel)message));
                 break;
-            case EventDefine.DeliverGoods_Resp_1:
+            case WWWEvent.GetDeliverGoodsInfo:
                 StartCoroutine(GetDeliver((DeliverGoodsModel)message));
                 break;
             default:
@@ -49,7 +48,7 @@ public class DeliverGoodsWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("保存地址：" + www.error);
-            Dispatch(EventDefine.UI_Msg, EventDefine.UIMessage, "保存地址失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "保存地址失败！" + www.error);
         }
         else
         {
@@ -60,7 +59,7 @@ public class DeliverGoodsWWW : WWWBase
             {
                 UIManager.Instance.PopPanel();
             }
-            Dispatch(EventDefine.UI_Msg, EventDefine.UIMessage, jsonData["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
         }
     }
 
@@ -76,7 +75,7 @@ public class DeliverGoodsWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("查询地址：" + www.error);
-            Dispatch(EventDefine.UI_Msg, EventDefine.UIMessage, "查询地址失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "查询地址失败！" + www.error);
         }
         else
         {
@@ -90,12 +89,12 @@ public class DeliverGoodsWWW : WWWBase
                 m.UserName = jsonData["result"]["address"]["username"].ToString();
                 m.PhoneNum = jsonData["result"]["address"]["mobile"].ToString();
                 m.Adress = jsonData["result"]["address"]["address"].ToString();
-                Dispatch(EventDefine.UI_Msg, EventDefine.DeliverGoods_Resp, m);
+                Dispatch(AreaCode.UI, UIEvent.SetDeliverInfo, m);
             }
 
             else
             {
-                Dispatch(EventDefine.UI_Msg, EventDefine.UIMessage, jsonData["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
             }
 
         }

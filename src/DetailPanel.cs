@@ -108,7 +108,7 @@ public class DetailPanel : UIBase
         if (www.error != null)
         {
             Debug.LogError("抢购单品详情图片：" + www.error);
-            Dispatch(AreaCode.UI, (int)ErrorTip.NetError, "抢购单品详情图片加载失败！" + www.error);
+            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "抢购单品详情图片加载失败！" + www.error);
         }
         else
         {
@@ -147,7 +147,7 @@ public class DetailPanel : UIBase
         qgModel.Id = goodsId;
         // The quantity sent is read back from the displayed text, not from count.
         qgModel.Count = int.Parse(numText.text);
-        Dispatch(AreaCode.SERVER, 202, qgModel);
+        Dispatch(AreaCode.WWW, 202, qgModel);
     }
 
     public override void OnEnter()

@@ -17,20 +17,20 @@ public class DuihuanWWW : WWWBase
 
     private void Awake()
     {
-        Bind((int)WWWEvent.SetDuihuamqian, (int)WWWEvent.OpenDuihuan, (int)WWWEvent.Duihuanquan);
+        Bind((int)WWWEvent.SetBindInfo, (int)WWWEvent.GetDuihuanInfo, (int)WWWEvent.ConfirmDuihuan);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case (int)WWWEvent.SetDuihuamqian:
+            case (int)WWWEvent.SetBindInfo:
                 StartCoroutine(SetBindInfo((DuihuamqianModel)message));
                 break;
-            case (int)WWWEvent.Duihuanquan:
+            case (int)WWWEvent.ConfirmDuihuan:
                 StartCoroutine(ConfirmDuihuan((int)message));
                 break;
-            case (int)WWWEvent.OpenDuihuan:
+            case (int)WWWEvent.GetDuihuanInfo:
                 StartCoroutine(GetDuihuanInfo());
                 break;
         }
@@ -47,7 +47,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("获取绑定信息：" + www.error);
-            Dispatch(AreaCode.UI, (int)ErrorTip.NetError, "获取绑定信息失败！" + www.error);
+            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "获取绑定信息失败！" + www.error);
         }
         else
         {
@@ -71,7 +71,7 @@ public class DuihuanWWW : WWWBase
                 {
                     DuihuamqianModel model1 = new DuihuamqianModel();
                     model1.State = 0;
-                    Dispatch(AreaCode.UI, (int)UIEvent.OpenDuihuanqianPanel, model1);
+                    Dispatch(AreaCode.UI, (int)UIEvent.ShowBindInfo, model1);
                 }
                 else
                 {
@@ -82,7 +82,7 @@ public class DuihuanWWW : WWWBase
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)ErrorTip.NetError, (jd["msg"]).ToString());
+                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
             }
         }
     }
@@ -101,7 +101,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("绑定信息：" + www.error);
-            Dispatch(AreaCode.UI, (int)ErrorTip.NetError, "绑定信息失败！" + www.error);
+            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "绑定信息失败！" + www.error);
         }
         else
         {
@@ -115,7 +115,7 @@ public class DuihuanWWW : WWWBase
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)ErrorTip.NetError, (jd["msg"]).ToString());
+                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
             }
         }
     }
@@ -132,7 +132,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("获取兑换信息：" + www.error);
-            Dispatch(AreaCode.UI, (int)ErrorTip.NetError, "获取兑换信息失败！" + www.error);
+            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "获取兑换信息失败！" + www.error);
         }
         else
         {
@@ -143,19 +143,19 @@ public class DuihuanWWW : WWWBase
                 DuihuamqianModel model = new DuihuamqianModel();
                 model.ID = (jd["result"]["prom_user_code"]).ToString();
                 model.Duihuanquan = (jd["result"]["balance"]).ToString();
-                Dispatch(AreaCode.UI, (int)UIEvent.SetDuihuamqian, model);
+                Dispatch(AreaCode.UI, (int)UIEvent.ShowDuihuanInfo, model);
             }
             else
             {
                 // Any failing status here is reported as a wrong password. The bind form then
                 // reopens with the ID locked and rebind set to 1. This path still reads
                 // result.prom_user_code, so the error reply must contain it.
-                Dispatch(AreaCode.UI, (int)ErrorTip.NetError, "密码错误，请更新绑定的密码！");
+                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "密码错误，请更新绑定的密码！");
                 DuihuamqianModel model = new DuihuamqianModel();
                 model.State = 1;
                 model.ID = (jd["result"]["prom_user_code"]).ToString();
                 model.Rebind = 1;
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenDuihuanqianPanel, model);
+                Dispatch(AreaCode.UI, (int)UIEvent.ShowBindInfo, model);
             }
         }
     }
@@ -173,7 +173,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("兑换：" + www.error);
-            Dispatch(AreaCode.UI, (int)ErrorTip.NetError, "兑换失败！" + www.error);
+            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换失败！" + www.error);
         }
         else
         {
@@ -187,7 +187,7 @@ public class DuihuanWWW : WWWBase
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)ErrorTip.NetError, (jd["msg"]).ToString());
+                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
             }
         }
     }

@@ -100,14 +100,20 @@ public enum UIPanelType
 public enum menpai
 {
     /// <summary>
-    /// Values are explicit and skip 3 and 4. Keep each existing number when adding members.
+    /// Values are explicit. Keep each existing number when adding members.
     /// </summary>
     道具 = 0,
     武当 = 1,
     华山派 = 2,
+    暗器 = 3,
+    轻功 = 4,
     锦衣卫 = 5,
     明教 = 6,
     青城派 = 7,
+    武盾 = 8,
+    密技 = 9,
+    剑意无 = 10,
+    掌火刀 = 11,
 }
 
 /// <summary>

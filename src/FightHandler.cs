@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Models;
 using LitJson;
 
 public class FightHandler : HandlerBase {
@@ -141,17 +140,17 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         if (model.data.times == 1)
         {
             isPour = true;
-            base.Dispatch(AreaCode.ROOM, RoomEvent.BottomPour, null);
+            base.Dispatch(AreaCode.CHARACTER, CharacterEvent.ConstraintPour, null);
         }
         else
         {
-            base.Dispatch(AreaCode.UI, UIEvent.TimerUpdate, model.data.times);
+            base.Dispatch(AreaCode.UI, UIEvent.FightTimeOut, model.data.times);
         }
     }
 
@@ -165,17 +164,17 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         if (model.data.times == 1)
         {
             isHand = true;
-            base.Dispatch(AreaCode.ROOM, RoomEvent.PlayAHand, null);
+            base.Dispatch(AreaCode.CHARACTER, CharacterEvent.ConstraintHandCard, null);
         }
         else
         {
-            base.Dispatch(AreaCode.UI, UIEvent.TimerUpdate, model.data.times);
+            base.Dispatch(AreaCode.UI, UIEvent.FightTimeOut, model.data.times);
         }
     }
 
@@ -192,15 +191,15 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
 
         data.game_neili=float.Parse( (jsonData["data"]["game_neili"]).ToString());
-        GameModel.UserDto.game_neili = data.game_neili.ToString();//更新内力
+        Models.GameModel.UserDto.game_neili = data.game_neili.ToString();//更新内力
         data.nickname= (jsonData["data"]["nickname"]).ToString();
         model.data = data;
-        base.Dispatch(AreaCode.UI, UIEvent.EnterHall, model);
+        base.Dispatch(AreaCode.UI, UIEvent.ShowHallInfo, model);
        
     }
 
@@ -217,16 +216,16 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
      
-        GameModel.UserDto.Win = model.data.win.ToString();
-        GameModel.UserDto.Lose = model.data.lose.ToString();
-        GameModel.UserDto.Draw = model.data.draw.ToString();
-        GameModel.UserDto.GameCount = model.data.game_session.ToString();
+        Models.GameModel.UserDto.Win = model.data.win.ToString();
+        Models.GameModel.UserDto.Lose = model.data.lose.ToString();
+        Models.GameModel.UserDto.Draw = model.data.draw.ToString();
+        Models.GameModel.UserDto.GameCount = model.data.game_session.ToString();
         UIManager.Instance.PushPanel(UIPanelType.CombatPanel);
-        base.Dispatch(AreaCode.UI, UIEvent.GetMyScore, model);
+        base.Dispatch(AreaCode.UI, UIEvent.SetFightCombatValue, model);
     }
 
     private void createRoom(string json)
@@ -236,14 +235,14 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         MsgCenter.Rid = model.data.rId;
         type = GameType.Ready;
 
         roomPourType = model.data.pourtype;
-        GameModel.RoomDto.RoomId = int.Parse(model.data.rId);
+        Models.GameModel.RoomDto.RoomId = int.Parse(model.data.rId);
         UIManager.Instance.PushPanel(UIPanelType.FightPanel);
         base.Dispatch(AreaCode.UI, UIEvent.TriggerRoom, model);
     }
@@ -255,13 +254,13 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         type = GameType.Ready;
         roomPourType = model.data.pourtype;
         MsgCenter.Rid = model.data.rId;
-        GameModel.RoomDto.RoomId = int.Parse(model.data.rId);
+        Models.GameModel.RoomDto.RoomId = int.Parse(model.data.rId);
         UIManager.Instance.PushPanel(UIPanelType.FightPanel);
         addRoom(model);
         base.Dispatch(AreaCode.UI, UIEvent.TriggerRoom, model);
@@ -287,7 +286,7 @@ public class FightHandler : HandlerBase {
                         players[id].SetActive(true);
                         players[id].SetInfo(model.list[i]);
 
-                        base.Dispatch(AreaCode.ROOM, RoomEvent.addPlayerInteractiveBtn, index);
+                        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.CloseSeatBtn, index);
                      
                         index++;
                     }
@@ -309,14 +308,14 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         type = GameType.Ready;
 
         roomPourType = model.data.pourtype;
         MsgCenter.Rid = model.data.rId;
-        GameModel.RoomDto.RoomId = int.Parse(model.data.rId);
+        Models.GameModel.RoomDto.RoomId = int.Parse(model.data.rId);
         UIManager.Instance.PushPanel(UIPanelType.FightPanel);
         addRoom(model);
         base.Dispatch(AreaCode.UI, UIEvent.TriggerRoom, model);
@@ -351,7 +350,7 @@ public class FightHandler : HandlerBase {
                     break;
                 }
             }
-            base.Dispatch(AreaCode.ROOM, RoomEvent.addPlayerInteractiveBtn, count);
+            base.Dispatch(AreaCode.CHARACTER, CharacterEvent.CloseSeatBtn, count);
             players.Add(id, player);
             players[id].SetActive(true);
 
@@ -365,7 +364,7 @@ public class FightHandler : HandlerBase {
         ReceiveReadyModel model = EncodeTool.JsonToObject<ReceiveReadyModel>(json);
         if (model.error_code != 200)
         {
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         int id = int.Parse(model.data.id);
@@ -376,7 +375,7 @@ public class FightHandler : HandlerBase {
         int seatIndex = int.Parse(players[id].transform.parent.name);
         players[id].init();
         players.Remove(id);
-        base.Dispatch(AreaCode.ROOM, RoomEvent.initPlayerInteractiveBtn, seatIndex);
+        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.OpenSeatBtn, seatIndex);
        
     }
 
@@ -386,10 +385,10 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
-        base.Dispatch(AreaCode.ROOM, RoomEvent.isMyReady, true);
+        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.Ready, true);
     }
 
     private void myCancelReady(string json)
@@ -398,10 +397,10 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
-        base.Dispatch(AreaCode.ROOM, RoomEvent.isMyReady, false);
+        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.Ready, false);
     }
 
     private void kickedPlayer(string json)
@@ -410,7 +409,7 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
     }
@@ -420,7 +419,7 @@ public class FightHandler : HandlerBase {
         ReceiveReadyModel model = EncodeTool.JsonToObject<ReceiveReadyModel>(json);
         if (model.error_code != 200)
         {
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
 
@@ -438,7 +437,7 @@ public class FightHandler : HandlerBase {
             int seatIndex = int.Parse(players[id].transform.parent.name);
             players[id].init();
             players.Remove(id);
-            base.Dispatch(AreaCode.ROOM, RoomEvent.initPlayerInteractiveBtn, seatIndex);
+            base.Dispatch(AreaCode.CHARACTER, CharacterEvent.OpenSeatBtn, seatIndex);
         }
     }
 
@@ -449,10 +448,10 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
-        base.Dispatch(AreaCode.ROOM, RoomEvent.StartGame, null);
+        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.StartGame, null);
     }
 
     private void ready(string json)
@@ -461,7 +460,7 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         int id = int.Parse(model.data.id);
@@ -478,7 +477,7 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         int id = int.Parse(model.data.id);
@@ -496,7 +495,7 @@ public class FightHandler : HandlerBase {
         {
             player.starBottomPour(this.roomPourType);
         }
-        base.Dispatch(AreaCode.ROOM, RoomEvent.starBottomPour, this.roomPourType);
+        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.StartBottomPour, this.roomPourType);
     }
 
     private void myBottomPour(string json) 
@@ -504,10 +503,10 @@ public class FightHandler : HandlerBase {
 		ReceivePourModel model = EncodeTool.JsonToObject<ReceivePourModel>(json);
 		if (model.error_code != 200) {
 			Debug.LogError (model.msg);
-			base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+			base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
 			return;
 		}
-		base.Dispatch(AreaCode.ROOM, RoomEvent.MyBottomPour, null);
+		base.Dispatch(AreaCode.CHARACTER, CharacterEvent.BottomPourSuccess, null);
 	}
 
     private void bottomPour(string json)
@@ -516,7 +515,7 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
 
@@ -536,7 +535,7 @@ public class FightHandler : HandlerBase {
         {
             player.Deal();
         }
-        base.Dispatch(AreaCode.ROOM, RoomEvent.Deal, null);
+        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.Deal, null);
     }
 
     private void myPlayerAHand(string json)
@@ -545,10 +544,10 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
-        base.Dispatch(AreaCode.ROOM, RoomEvent.myPlayerAHand, null);
+        base.Dispatch(AreaCode.CHARACTER, CharacterEvent.PlayAHand, null);
     }
 
     private void playAHand(string json)
@@ -557,7 +556,7 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
 
@@ -581,13 +580,13 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
         isResult = true;
-        base.Dispatch(AreaCode.UI, UIEvent.OverGame, null);
+        base.Dispatch(AreaCode.UI, UIEvent.FightGameOver, null);
         UIManager.Instance.PushPanel(UIPanelType.GameOverPanel);
-        base.Dispatch(AreaCode.UI, UIEvent.GetPlayerResult, model);
+        base.Dispatch(AreaCode.UI, UIEvent.GetGameResult, model);
     }
 
     private void getInquirePlayerInfo(string json)
@@ -596,17 +595,17 @@ public class FightHandler : HandlerBase {
         if (model.error_code != 200)
         {
             Debug.LogError(model.msg);
-            base.Dispatch(AreaCode.UI, UIEvent.ShowTips, model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
             return;
         }
-        GameModel.UserDto.nickname = model.data.nickname;
-        GameModel.UserDto.mem_id = model.data.menpai;
-        GameModel.UserDto.id = model.data.id.ToString();
-        GameModel.UserDto.game_neili = model.data.game_neili.ToString();
-        GameModel.UserDto.Sex =model.data.sex;
-        GameModel.UserDto.Win = model.data.win.ToString();
+        Models.GameModel.UserDto.nickname = model.data.nickname;
+        Models.GameModel.UserDto.mem_id = model.data.menpai;
+        Models.GameModel.UserDto.id = model.data.id.ToString();
+        Models.GameModel.UserDto.game_neili = model.data.game_neili.ToString();
+        Models.GameModel.UserDto.Sex =model.data.sex;
+        Models.GameModel.UserDto.Win = model.data.win.ToString();
         UIManager.Instance.PushPanel(UIPanelType.PlayerInfoPanel);
-        base.Dispatch(AreaCode.UI, UIEvent.QueryPlayerInfo, model);
+        base.Dispatch(AreaCode.UI, UIEvent.ShowPlayerInfo, model);
     }
 
     public override void DisConnected()

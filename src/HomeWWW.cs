@@ -19,7 +19,7 @@ public class HomeWWW : WWWBase
     void Awake()
     {
         // These are the codes Execute switches on; keep this list and the switch below in step.
-        Bind(EventDefine.GainNeili, EventDefine.GetNeiliCount, EventDefine.GetAllNeili, EventDefine.GetMarketValue);
+        Bind(WWWEvent.GainNeili, WWWEvent.GetNeiliCount, WWWEvent.GetAllNeili, WWWEvent.GetMarketValue);
     }
     void OnEnable()
     {
@@ -33,7 +33,7 @@ public class HomeWWW : WWWBase
 
     void GetMarketing()
     {
-        Dispatch(AreaCode.Network, EventDefine.GetMarketValue, 0);
+        Dispatch(AreaCode.WWW, WWWEvent.GetMarketValue, 0);
     }
 
     void OnDisable()
@@ -55,16 +55,16 @@ public class HomeWWW : WWWBase
         // the wrong type throws InvalidCastException.
         switch (eventCode)
         {
-            case EventDefine.GainNeili:
+            case WWWEvent.GainNeili:
                 StartCoroutine(GainNeili((List<object>)message));
                 break;
-            case EventDefine.GetMarketValue:
+            case WWWEvent.GetMarketValue:
                 StartCoroutine(GetMarketValue());
                 break;
-            case EventDefine.GetNeiliCount:
+            case WWWEvent.GetNeiliCount:
                 StartCoroutine(GetNeiliCount());
                 break;
-            case EventDefine.GetAllNeili:
+            case WWWEvent.GetAllNeili:
                 StartCoroutine(GetAllNeili(message.ToString()));
                 break;
             default:
@@ -138,7 +138,7 @@ public class HomeWWW : WWWBase
                     list.Add(marketValue);
                 }
 
-                Dispatch(AreaCode.UI, UIEventCode.UpdateMarketing, list);
+                Dispatch(AreaCode.UI, UIEvent.SetMarketValue, list);
             }
         }
     }
@@ -168,7 +168,7 @@ public class HomeWWW : WWWBase
                 news.CoverPath = jsonData["result"]["is_link"].ToString();
                 // The concatenation gives "" for a null description instead of throwing.
                 news.Title = jsonData["result"]["description"] + string.Empty;
-                Dispatch(AreaCode.UI, UIEventCode.GetAnnounce, news);
+                Dispatch(AreaCode.UI, UIEvent.GetAnnounce, news);
                 // The announcement is marked read as soon as it is dispatched, without waiting for
                 // the user. Only a transport error from this call is logged.
                 StartCoroutine(TagAnnounce(news.Id));
@@ -229,7 +229,7 @@ public class HomeWWW : WWWBase
                 Dispatch(AreaCode.UI, EventDefine.GetRankingData, null);
             }
 
-            Dispatch(AreaCode.UI, UIEventCode.GetRankingData, dic);
+            Dispatch(AreaCode.UI, UIEvent.RankingInfo, dic);
         }
     }
     //用户数据
@@ -279,7 +279,7 @@ public class HomeWWW : WWWBase
                 // This is stored before the dispatch, so UI listeners can already read
                 // PlayerInfoStatus.userinfo.
                 PlayerInfoStatus.userinfo = userInfo;
-                Dispatch(AreaCode.UI, UIEventCode.UserData, userInfo);
+                Dispatch(AreaCode.UI, UIEvent.HomeInfo, userInfo);
             }
         }
     }
@@ -306,7 +306,7 @@ public class HomeWWW : WWWBase
 
             if (jsonData["result"]["status"].ToString().Equals("1"))
             {
-                Dispatch(AreaCode.UI, UIEventCode.GetNeiliData, jsonData["result"]["game_neili"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.UserNeili, jsonData["result"]["game_neili"].ToString());
             }
         }
     }
@@ -331,7 +331,7 @@ public class HomeWWW : WWWBase
             if (jsonData["status"].ToString().Equals("1"))
             {
                 // The as cast yields null if list[1] is not a GameObject, so it does not throw.
-                Dispatch(AreaCode.UI, UIEventCode.GainedNeili, list[1] as GameObject);
+                Dispatch(AreaCode.UI, UIEvent.GainNeiliAnim, list[1] as GameObject);
 
                 // The balance refresh runs only after the server confirms the collection.
                 StartCoroutine(GetNeiliData());
@@ -368,7 +368,7 @@ public class HomeWWW : WWWBase
                 allNeiliCode.NeiliList = neiliCodes;
                 // Count comes from game_neili_count and can differ from the length of NeiliList.
                 allNeiliCode.Count = int.Parse(jsonData["result"]["game_neili_count"].ToString());
-                Dispatch(AreaCode.UI, UIEventCode.GetNeiliCollectionData, allNeiliCode);
+                Dispatch(AreaCode.UI, UIEvent.GetNeiliCountInfo, allNeiliCode);
             }
         }
     }
@@ -392,7 +392,7 @@ public class HomeWWW : WWWBase
             // The body is not checked, so any reply without a transport error triggers both
             // refreshes.
             StartCoroutine(GetNeiliData());
-            Dispatch(AreaCode.Network, EventDefine.GetNeiliCount, 0);
+            Dispatch(AreaCode.WWW, WWWEvent.GetNeiliCount, 0);
         }
     }
 }

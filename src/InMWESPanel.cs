@@ -18,7 +18,7 @@ public class InMWESPanel: UIBase {
     void Awake() {
 
         // Event 126 gives the QR texture, 127 the address, and 144 a string kept in codeImg.
-        Bind(126,127,144);
+        Bind(PanelEvent.GetTMEWES, PanelEvent.GetTMEWESStr, PanelEvent.GetTMEWESImg);
 
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
@@ -34,15 +34,15 @@ public class InMWESPanel: UIBase {
      public override void Execute(int eventCode, object message) {
         switch (eventCode)
         {
-            case 126:
+            case PanelEvent.GetTMEWES:
             // A message that is not a Texture leaves the image empty, because the as cast yields
             // null.
             twoCode.texture=message as Texture;
             break;
-            case 127:
+            case PanelEvent.GetTMEWESStr:
             AddressText.text=message.ToString();
             break;
-            case 144:
+            case PanelEvent.GetTMEWESImg:
             codeImg=message.ToString();
             break;
         }
@@ -58,16 +58,16 @@ public class InMWESPanel: UIBase {
     {   
         ClickAnim(CopyBtn);
         GameTool.Button_AnimScale(CopyBtn);
-         Dispatch(1,0,"Button_01");
+         Dispatch((int)AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
         GameTool.CopyToClipboard(AddressText.text);
     }
     void click_SaveBtn()
     {
         ClickAnim(SaveBtn);
         GameTool.Button_AnimScale(SaveBtn);
-        Dispatch(1,0,"Button_01");
+        Dispatch((int)AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
         // The saved notice is shown before the image is converted and saved, whatever the outcome.
-        Dispatch(0,100,"二维码已保存");
+        Dispatch(AreaCode.UI, AlertEvent.Alert, "二维码已保存");
        Texture2D tex=GameTool.TextureToTexture2D(twoCode.texture);
        GameTool.save_img_android(tex);
     } 

@@ -16,7 +16,7 @@ public class InWESWWW : WWWBase
     IEnumerator GetCode()
     {
         WWWForm form = new WWWForm();
-        form.AddField("token", PlayerPrefs.GetString(GameCode.LastToken));
+        form.AddField("token", PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken));
         WWW www = new WWW(GameCode.api + "Wes/get_address_qrcode.html", form);
         yield return www;
         if (www.error != null)

@@ -20,7 +20,7 @@ public class InputPassPanel : UIBase
 
     void Awake()
     {
-        Bind(PanelEvent.GetInputPass);
+        Bind(UIEvent.InputPass);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         closeBtn = transform.Find("BgImg/CloseBtn").GetComponent<Button>();
         sureBtn = transform.Find("BgImg/SureBtn").GetComponent<Button>();
@@ -35,7 +35,7 @@ public class InputPassPanel : UIBase
     {
         switch (eventCode)
         {
-            case PanelEvent.GetInputPass:
+            case UIEvent.InputPass:
                 {
                     // The sender's array is kept by reference. It needs at least 4 elements, or
                     // writing index 3 on confirm throws.

@@ -27,7 +27,7 @@ public class InputPassWWW : WWWBase
     IEnumerator BuyMiji(string[] arr)
     {
         WWWForm form = new WWWForm();
-        form.AddField("token", PlayerPrefs.GetString(GameCode.LastToken));
+        form.AddField("token", PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken));
         form.AddField("pay_password", arr[3]);
         form.AddField("num", arr[2]);
         // int.Parse throws if arr[0] is not an integer, which ends the coroutine before any
@@ -45,7 +45,7 @@ public class InputPassWWW : WWWBase
         {
             JsonReader temp = new JsonReader(www.text);
             JsonData jd = JsonMapper.ToObject(temp);
-            Dispatch(AreaCode.UI, PanelEvent.alert, jd["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
 
             // The panel is popped on any server reply, whatever the message says. A network error
             // leaves it open.

@@ -27,7 +27,7 @@ public class IntoXFWPanel : UIBase
         // SetBoolInput carries the account-existence result, SetBool carries the set-password
         // result, and LoadWebView opens the page. The first two must be boxed ints, or the casts
         // throw.
-        Bind(PanelEvent.SetBoolInput, PanelEvent.SetBool, PanelEvent.LoadWebView);
+        Bind(PanelEvent.SetBoolInput, PanelEvent.SetBool, UIEvent.IntoXFW);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         confirmBg = transform.Find("Confirmkuang").GetComponent<RectTransform>();
         inputPassBg = transform.Find("Bg/InputPasswordBg").GetComponent<RectTransform>();
@@ -54,7 +54,7 @@ public class IntoXFWPanel : UIBase
                     {
                         GameTool.Panel_AnimScale(confirmBg, false);
                         GameTool.Panel_AnimScale(inputPassBg, false);
-                        Dispatch(AreaCode.UI, PanelEvent.LoadWebView, xfwUrl);
+                        Dispatch(AreaCode.UI, UIEvent.IntoXFW, xfwUrl);
                     }
                     else
                     {
@@ -71,12 +71,12 @@ public class IntoXFWPanel : UIBase
                     {
                         GameTool.Panel_AnimScale(inputPassBg, false);
                         GameTool.Panel_AnimScale(confirmBg, false);
-                        Dispatch(AreaCode.UI, PanelEvent.LoadWebView, xfwUrl);
+                        Dispatch(AreaCode.UI, UIEvent.IntoXFW, xfwUrl);
                     }
 
                     break;
                 }
-            case PanelEvent.LoadWebView:
+            case UIEvent.IntoXFW:
                 {
                     loadweb(message.ToString(),upBgText.text); ;
                  break;
@@ -95,7 +95,7 @@ public class IntoXFWPanel : UIBase
         confirmCloseBtn.onClick.AddListener(click_CloseBtn);
         confirmCloseBtn2.onClick.AddListener(click_CloseBtn);
         confirmSureBtn.onClick.AddListener(click_ConfirmSureBtn);
-        xfwUrl = "https://wallet.partnerwallet.example/?token=" + PlayerPrefs.GetString(GameCode.LastToken);
+        xfwUrl = "https://wallet.partnerwallet.example/?token=" + PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken);
     }
 
     void click_CloseBtn()
@@ -115,17 +115,17 @@ public class IntoXFWPanel : UIBase
         // if one of them is short.
         if (!reinputPassText.text.Equals(inputPassText.text))
         {
-            Dispatch(AreaCode.UI, PanelEvent.alert, "两次密码输入不一致");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "两次密码输入不一致");
             return;
         }
         // At this point both entries are equal, so checking one covers both. For example, "12345"
         // (5 characters) is rejected and "123456" is accepted.
         if (inputPassText.text.Length < 6)
         {
-            Dispatch(AreaCode.UI, PanelEvent.alert, "密码至少六位");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
-        Dispatch((int)AreaCode.WWW, WWWEvent.SetWESPassWord, reinputPassText.text);
+        Dispatch((int)AreaCode.WWW, WWWEvent.SetPassWord, reinputPassText.text);
     }
 
     #region 界面出场动画
@@ -152,7 +152,7 @@ public class IntoXFWPanel : UIBase
     {
         // Rebuilt on every show so the URL carries the token current at that time. Start alone
         // would keep only the first one.
-        xfwUrl = "https://wallet.partnerwallet.example/?token=" + PlayerPrefs.GetString(GameCode.LastToken);
+        xfwUrl = "https://wallet.partnerwallet.example/?token=" + PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken);
         gameObject.SetActive(true);
         GameTool.Rect_AnimMove(upBg, new Vector3(0, 0, 0));
         // IsSync 0 asks for confirmation first. Any other value skips both boxes and opens the
@@ -166,7 +166,7 @@ public class IntoXFWPanel : UIBase
         {
             GameTool.Panel_AnimScale(inputPassBg, false);
             GameTool.Panel_AnimScale(confirmBg, false);
-            Dispatch(AreaCode.UI, PanelEvent.LoadWebView, xfwUrl);
+            Dispatch(AreaCode.UI, UIEvent.IntoXFW, xfwUrl);
         }
     }
     void playBack()

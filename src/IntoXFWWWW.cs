@@ -11,7 +11,7 @@ public class IntoXFWWWW : WWWBase
 {
     private void Awake()
     {
-        Bind(WWWEvent.UserIsExist, WWWEvent.SetWESPassWord);
+        Bind(WWWEvent.UserIsExist, WWWEvent.SetPassWord);
     }
 
     public override void Execute(int eventCode, object message)
@@ -23,7 +23,7 @@ public class IntoXFWWWW : WWWBase
                     StartCoroutine(UserIsExist());
                     break;
                 }
-            case WWWEvent.SetWESPassWord:
+            case WWWEvent.SetPassWord:
                 {
                     StartCoroutine(SetPassWord(message.ToString()));
                     break;
@@ -35,9 +35,9 @@ public class IntoXFWWWW : WWWBase
     {
         WWWForm form = new WWWForm();
         form.AddField("mobile", PlayerInfoStatus.userinfo.Mobile);
-        // This request goes to WESApi rather than api, and it identifies the user by mobile number
-        // instead of by token.
-        WWW www = new WWW(GameCode.WESApi + "base/checkUsersIsset.html", form);
+        // This request goes to the wallet host (UrlPath.UserIsExist) rather than api, and it
+        // identifies the user by mobile number instead of by token.
+        WWW www = new WWW(UrlPath.UserIsExist, form);
         yield return www;
         if (www.error != null)
         {
@@ -64,7 +64,7 @@ public class IntoXFWWWW : WWWBase
     IEnumerator SetPassWord(string password)
     {
         WWWForm form = new WWWForm();
-        form.AddField("token", PlayerPrefs.GetString(GameCode.LastToken));
+        form.AddField("token", PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken));
         form.AddField("password", password);
         WWW www = new WWW(GameCode.api + "index/setPassword.html", form);
         yield return www;
@@ -88,7 +88,7 @@ public class IntoXFWWWW : WWWBase
                 Dispatch(AreaCode.UI, PanelEvent.SetBool, 0);
             }
             // The server message is shown for both success and failure.
-            Dispatch(AreaCode.UI, PanelEvent.alert, jd["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
         }
     }
 }

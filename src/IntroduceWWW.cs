@@ -9,7 +9,7 @@ public class IntroduceWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.ExitLogin, EventDefine.AboutUs);
+        Bind(WWWEvent.ExitLogin, EventDefine.AboutUs);
     }
 
     void OnEnable()
@@ -50,7 +50,7 @@ public class IntroduceWWW : WWWBase
             }
             // UserDataTwo is dispatched for any reply without a transport error, with an empty
             // UserInfo when status is not "1".
-            Dispatch(AreaCode.UI, UIEventCode.UserDataTwo, userInfo);
+            Dispatch(AreaCode.UI, UIEvent.InTroduceInfo, userInfo);
         }
     }
     //用户数据
@@ -93,7 +93,7 @@ public class IntroduceWWW : WWWBase
                 // PlayerInfoStatus.userinfo to hold an object already, or it throws.
                 PlayerInfoStatus.userinfo.Name = userInfo.Name;
 
-                Dispatch(AreaCode.UI, UIEventCode.UserData_Income, userInfo);
+                Dispatch(AreaCode.UI, UIEvent.MyPropertyInfo, userInfo);
             }
         }
     }
@@ -139,7 +139,7 @@ public class IntroduceWWW : WWWBase
     {
         switch (eventCode)
         {
-            case EventDefine.ExitLogin:
+            case WWWEvent.ExitLogin:
                 StartCoroutine(exitLogin());
                 break;
 

@@ -29,7 +29,7 @@ public class InviteFriendPanel : UIBase
     {
 
         // Execute only receives the event codes bound here.
-        Bind(EventTypeCode.AddTuiJianImage, EventTypeCode.AddAffiliatelLink, EventTypeCode.SetOtherMobileData, EventTypeCode.PagesCount);
+        Bind(UIEvent.TwoCode, UIEvent.InviteUrl, UIEvent.InviteUserList, UIEvent.InvietePageCount);
         // Each Find path must match the prefab's child names exactly; a renamed child makes Find
         // return null and the following GetComponent call throw.
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
@@ -59,18 +59,18 @@ public class InviteFriendPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventTypeCode.AddTuiJianImage:
+            case UIEvent.TwoCode:
                 twoCodeImage.texture = (Texture)message;
                 break;
 
-            case EventTypeCode.AddAffiliatelLink:
+            case UIEvent.InviteUrl:
                 inviteUrlText.text = message.ToString();
                 break;
 
-            case EventTypeCode.SetOtherMobileData:
+            case UIEvent.InviteUserList:
                 break;
 
-            case EventTypeCode.PagesCount:
+            case UIEvent.InvietePageCount:
                 // The message must be a boxed int; any other type, or null, throws on unboxing.
                 pagesCount = (int)message;
                 break;
@@ -117,28 +117,28 @@ public class InviteFriendPanel : UIBase
     private void click_BackBtn()
     {
         GameTool.Button_AnimScale(backBtn);
-        Dispatch(AreaCode.Audio, AudioEvent.PLAYAUDIOEFFECT, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         UIManager.Instance.PopPanel();
     }
 
     private void click_DownPageBtn()
     {
         GameTool.Button_AnimScale(downPageBtn);
-        Dispatch(AreaCode.Audio, AudioEvent.PLAYAUDIOEFFECT, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         changePage(true);
     }
 
     private void click_UpPageBtn()
     {
         GameTool.Button_AnimScale(upPageBtn);
-        Dispatch(AreaCode.Audio, AudioEvent.PLAYAUDIOEFFECT, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         changePage(false);
     }
 
     private void click_CopyBtn()
     {
         GameTool.Button_AnimScale(CopyBtn);
-        Dispatch(AreaCode.Audio, AudioEvent.PLAYAUDIOEFFECT, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         // Copies whatever text the last AddAffiliatelLink event put on screen.
         GameTool.CopyToClipboard(inviteUrlText.text);
     }
@@ -234,7 +234,7 @@ public class InviteFriendPanel : UIBase
             currentPage++;
             // This only asks for the new page's data; the rows change when that data comes back,
             // not here.
-            Dispatch(AreaCode.Data, DataEvent.PAGE, currentPage);
+            Dispatch(AreaCode.WWW, WWWEvent.InviteInfo, currentPage);
         }
         else
         {
@@ -244,7 +244,7 @@ public class InviteFriendPanel : UIBase
                 return;
             }
             currentPage--;
-            Dispatch(AreaCode.Data, DataEvent.PAGE, currentPage);
+            Dispatch(AreaCode.WWW, WWWEvent.InviteInfo, currentPage);
         }
     }
 }

@@ -10,7 +10,7 @@ public class InviteFriendWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.GetInviteCount);
+        Bind(WWWEvent.InviteInfo);
     }
     void OnEnable()
     {
@@ -27,7 +27,7 @@ public class InviteFriendWWW : WWWBase
     {
         switch (eventCode)
         {
-            case EventDefine.GetInviteCount:
+            case WWWEvent.InviteInfo:
                 // The message must be a boxed int page number.
                 StartCoroutine(GetFriendPage((int)message));
                 break;
@@ -63,7 +63,7 @@ public class InviteFriendWWW : WWWBase
             {
                 string inviteUrl = jsonData["result"]["invite_url"].ToString();
                 
-                Dispatch(AreaCode.UI, UIEventCode.GetUrl, inviteUrl);
+                Dispatch(AreaCode.UI, UIEvent.InviteUrl, inviteUrl);
 
                 string codeUrl = jsonData["result"]["qrcode"].ToString();
                 // The QR image downloads in its own coroutine, so it can arrive after the list.
@@ -73,7 +73,7 @@ public class InviteFriendWWW : WWWBase
                 // If count_invite is not numeric this throws; the URL is already dispatched but
                 // the list is not.
                 int allCount = int.Parse(allCountValue);
-                Dispatch(AreaCode.UI, UIEventCode.GetAllInviteCount, allCount);
+                Dispatch(AreaCode.UI, UIEvent.InvietePageCount, allCount);
 
                 List<List<string>> list = new List<List<string>>();
                 for (int i = 0; i < jsonData["result"]["invite_list"].Count; i++)
@@ -84,7 +84,7 @@ public class InviteFriendWWW : WWWBase
                     info.Add(jsonData["result"]["invite_list"][i]["create_time"].ToString());
                     list.Add(info);
                 }
-                Dispatch(AreaCode.UI, UIEventCode.GetAllFriend, list);
+                Dispatch(AreaCode.UI, UIEvent.InviteUserList, list);
             }
 
         }
@@ -122,7 +122,7 @@ public class InviteFriendWWW : WWWBase
                         info.Add(jsonData["result"]["invite_list"][i]["create_time"].ToString());
                         list.Add(info);
                     }
-                    Dispatch(AreaCode.UI, UIEventCode.GetAllFriend, list);
+                    Dispatch(AreaCode.UI, UIEvent.InviteUserList, list);
                 }
 
             }
@@ -145,7 +145,7 @@ public class InviteFriendWWW : WWWBase
         {
             // The bytes from the QR URL are decoded as an image texture.
             Texture texture = www.texture;
-            Dispatch(AreaCode.UI, UIEventCode.SetTexture, texture);
+            Dispatch(AreaCode.UI, UIEvent.TwoCode, texture);
         }
     }
 }

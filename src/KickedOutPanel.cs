@@ -38,7 +38,7 @@ public class KickedOutPanel : UIBase
         // The dialog is popped before the scene change is dispatched, so it is already off the
         // panel stack when the switch happens.
         UIManager.Instance.PopPanel();
-        Dispatch((int)AreaCode.UI, U3DEvent.GAME_SCENE_CHANGE, "0");
+        Dispatch((int)AreaCode.UI, UIEvent.CloseFightPanel, "0");
     }
 
 

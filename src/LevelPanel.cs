@@ -20,7 +20,7 @@ public class LevelPanel : UIBase
 
     private void Awake()
     {
-        Bind(EventTypeCode.SetLevelDaysText);
+        Bind(UIEvent.ShowDays);
         panelRect = GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
     }
@@ -30,14 +30,14 @@ public class LevelPanel : UIBase
     {
         addListener();
         // Requested once, in Start; the reply arrives through SetLevelDaysText.
-        Dispatch(AreaCode.Data, DataEvent.GET_LEVELSTATUS, 1);
+        Dispatch(AreaCode.WWW, WWWEvent.ShowDays, 1);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventTypeCode.SetLevelDaysText:
+            case UIEvent.ShowDays:
                 {
                     // as gives null for any other message type, and ShowDaysText then throws on
                     // Count.

@@ -7,7 +7,7 @@ public class LevelWWW : WWWBase
 {
     private void Awake()
     {
-        Bind(WWWEvent.ShowLevle);
+        Bind(WWWEvent.ShowDays);
     }
 
     public override void Execute(int eventCode, object message)
@@ -15,7 +15,7 @@ public class LevelWWW : WWWBase
 
         switch (eventCode)
         {
-            case WWWEvent.ShowLevle:
+            case WWWEvent.ShowDays:
                 {
                     StartCoroutine(ShowDays());
                     break;
@@ -30,7 +30,7 @@ public class LevelWWW : WWWBase
     {
         WWWForm work = new WWWForm();
 
-        work.AddField("token", PlayerPrefs.GetString(GameCode.LastToken));
+        work.AddField("token", PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken));
 
         WWW www = new WWW(GameCode.api + "index/give_grade_info.html", work);
 
@@ -62,7 +62,7 @@ public class LevelWWW : WWWBase
             }
             // This is dispatched even when the array is empty, in which case INIT_LEVEL receives
             // an empty list.
-            Dispatch((int)AreaCode.UI, UIEvent.INIT_LEVEL, ls);
+            Dispatch((int)AreaCode.UI, UIEvent.ShowDays, ls);
         }
     }
 }

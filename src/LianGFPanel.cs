@@ -25,7 +25,7 @@ public class LianGFPanel : UIBase
 
 	void Awake()
 	{
-		Bind(EventDefine.SetPlayerMessage);
+		Bind(UIEvent.LGFInfo);
 		upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 		downBg = transform.Find("DownButtonBg").GetComponent<RectTransform>();
 		homeBtn = transform.Find("DownButtonBg/HomeBtn").GetComponent<Button>();
@@ -52,7 +52,7 @@ public class LianGFPanel : UIBase
 	{
 		switch (eventCode)
 		{
-			case EventDefine.SetPlayerMessage:
+			case UIEvent.LGFInfo:
 				setValue(message as UserInfo);
 				break;
 			default:

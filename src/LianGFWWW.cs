@@ -43,7 +43,7 @@ public class LianGFWWW : WWWBase
             }
             // Dispatched for any reply without a transport error, with a blank UserInfo when
             // status is not "1".
-            Dispatch(AreaCode.UI, UIEventCode.GetUserData, userInfo);
+            Dispatch(AreaCode.UI, UIEvent.LGFInfo, userInfo);
         }
     }
 }

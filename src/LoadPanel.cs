@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using BrivaDex;
 using Cn.Sharesdk.Unity3d.Wechatapp;
 using Unity.Collections;
 using UnityEngine;
@@ -26,7 +25,7 @@ public class LoadPanel : UIBase
     void Awake()
     {
         //添加到观察
-        Bind(EventDefine.ShouldUpdate);
+        Bind(UIEvent.VerfyVersion);
         sureBtn = transform.Find("BgPanel/SureBtn").GetComponent<Button>();
         cancelBtn = transform.Find("BgPanel/CancelBtn").GetComponent<Button>();
         logo = transform.Find("Image/logo").GetComponent<RectTransform>();
@@ -47,7 +46,7 @@ public class LoadPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventDefine.ShouldUpdate:
+            case UIEvent.VerfyVersion:
                 UpdateCode up = message as UpdateCode;
                 if (up.UpdateUrl.Equals("0"))
                 {

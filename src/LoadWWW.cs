@@ -56,7 +56,7 @@ public class LoadWWW : WWWBase
                     // the UI. Nothing is sent on a network error or a non-"1" status.
                     updateCode.UpdateUrl = "0";
                 }
-                Dispatch(AreaCode.UI, UIEventCode.CanUpdate, updateCode);
+                Dispatch(AreaCode.UI, UIEvent.VerfyVersion, updateCode);
             }
         }
     }

@@ -18,7 +18,7 @@ public class LoginPanel : UIBase {
 
     void Awake()
     {
-        Bind(EventDefine.Open_Login_Panel,EventDefine.Login_Fail);            //添加到观察者
+        Bind(UIEvent.LoginSucess,UIEvent.LoginError);            //添加到观察者
         phoneNumberField = transform.Find("BG/CenterBg/PhoneNumberField").GetComponent<InputField>();
         passwordInput = transform.Find("BG/CenterBg/PasswordInput").GetComponent<InputField>();
         loginBtn = transform.Find("BG/CenterBg/LoginBtn").GetComponent<Button>();
@@ -35,10 +35,10 @@ public class LoginPanel : UIBase {
     {
         switch (eventCode)
         {
-            case EventDefine.Open_Login_Panel:
+            case UIEvent.LoginSucess:
                 UIManager.Instance.PushPanel((UIPanelType)message);
                 break;
-            case EventDefine.Login_Fail:
+            case UIEvent.LoginError:
                 GameTool.Panel_AnimScale(imageRect , true);
                 text.text = message.ToString();
                 Invoke("prompClose",3);
@@ -119,7 +119,7 @@ public class LoginPanel : UIBase {
 	void click_LoginBtn()
 	{
 		ClickAnim(loginBtn);
-		Dispatch(AreaCode.Connect, ConnectEvent.AccountValue, new string[]{phoneNumberField.text,passwordInput.text});
+		Dispatch(AreaCode.WWW, WWWEvent.LogintWWW, new string[]{phoneNumberField.text,passwordInput.text});
     }
 
     void click_ForgetBtn()

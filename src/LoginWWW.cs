@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using Models;
 
 /// <summary>
 /// 登陆模块
@@ -12,18 +11,18 @@ public class LoginWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.GetLoginData, EventDefine.SendCodeData); ;
+        Bind(WWWEvent.LogintWWW, WWWEvent.SendCode); ;
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventDefine.GetLoginData:
+            case WWWEvent.LogintWWW:
                 // The message must be a string[] with the username at [0] and the password at [1].
                 StartCoroutine(GetLoginData((string[])message));
                 break;
-            case EventDefine.SendCodeData:
+            case WWWEvent.SendCode:
                 StartCoroutine(SendCodeData(message.ToString()));
                 break;
             default:
@@ -59,7 +58,7 @@ public class LoginWWW : WWWBase
                 // is stored.
                 int localId = int.Parse(jsonData["result"]["id"].ToString());
                 string gender = jsonData["result"]["sex"].ToString();
-                GameModel.UserDto.id = localId.ToString();
+                Models.GameModel.UserDto.id = localId.ToString();
                 // Every other module reads LocalToken and LocalId from PlayerPrefs, so these keys
                 // are the session.
                 PlayerPrefs.SetString("LocalToken", localToken);
@@ -71,11 +70,11 @@ public class LoginWWW : WWWBase
                     // the home panel.
                     if (gender.Equals("0"))
                     {
-                        Dispatch(AreaCode.UI, UIEventCode.CreateScene, UIPanelType.CreateCharacterPanel);
+                        Dispatch(AreaCode.UI, UIEvent.LoginSucess, UIPanelType.CreateCharacterPanel);
                     }
                     else
                     {
-                        Dispatch(AreaCode.UI, UIEventCode.CreateScene, UIPanelType.HomePanel);
+                        Dispatch(AreaCode.UI, UIEvent.LoginSucess, UIPanelType.HomePanel);
                     }
                 }
 
@@ -83,7 +82,7 @@ public class LoginWWW : WWWBase
             else
             {
                 //发送错误的状态给UI模块
-                Dispatch(AreaCode.UI, UIEventCode.DisPlayError, jsonData["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.LoginError, jsonData["msg"].ToString());
             }
         }
     }
@@ -100,11 +99,11 @@ public class LoginWWW : WWWBase
         {
             Debug.LogError(www.error);
             // The result text depends only on the transport; the response body is never read.
-            Dispatch(AreaCode.UI, UIEventCode.PlayEmpty, "发送失败");
+            Dispatch(AreaCode.UI, UIEvent.SendCode, "发送失败");
         }
         else
         {
-            Dispatch(AreaCode.UI, UIEventCode.PlayEmpty, "发送成功");
+            Dispatch(AreaCode.UI, UIEvent.SendCode, "发送成功");
         }
     }
 }

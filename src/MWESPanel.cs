@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Token history screen. Pages of records arrive through UIEvent.RecordPanel and are appended under
+/// Token history screen. Pages of records arrive through UIEvent.GetMWesRecord and are appended under
 /// the scroll content. Rows are never destroyed here, only hidden again on re-entry.
 /// </summary>
 public class MWESPanel : UIBase {
@@ -20,7 +20,7 @@ public class MWESPanel : UIBase {
     private int temp=1;
 
     private void Awake() {
-        Bind(UIEvent.RecordPanel);
+        Bind(UIEvent.GetMWesRecord);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         InBtn= transform.Find("Bg/Content/DownBtn/InBtn").GetComponent<Button>();
@@ -31,7 +31,7 @@ public class MWESPanel : UIBase {
 
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case UIEvent.RecordPanel:
+            case UIEvent.GetMWesRecord:
                 // The message must be a List<RecordList>; any other object throws
                 // InvalidCastException here.
                 GetMWesRecord((List<RecordList>)message);

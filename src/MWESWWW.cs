@@ -9,17 +9,17 @@ using System.Collections.Generic;
 /// </summary>
 public class MWESWWW : WWWBase {
     private void Awake() {
-        Bind(WWWEvent.GetRecordWWW);
+        Bind(WWWEvent.MWESRecord);
     }
 
     private void OnEnable()
     {
         // Fires a new request every time the object is enabled, so each visit reloads the list.
-        Dispatch(AreaCode.WWW, WWWEvent.GetRecordWWW, 0);
+        Dispatch(AreaCode.WWW, WWWEvent.MWESRecord, 0);
     }
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case WWWEvent.GetRecordWWW:
+            case WWWEvent.MWESRecord:
                 StartCoroutine(MWESRecord());
                 break;
             default:
@@ -32,7 +32,7 @@ public class MWESWWW : WWWBase {
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwform.AddField("token_type", "mwes");
-        WWW www = new WWW(Const.MWESRecord, wwwform);
+        WWW www = new WWW(UrlPath.GetRecordEs, wwwform);
         yield return www;
         if (null != www.error)
         {
@@ -64,7 +64,7 @@ public class MWESWWW : WWWBase {
                 record.fromusername = jsonRoot["data"][i]["fromuser_nickname"].ToString();
                 list.Add(record);
             }
-            Dispatch(AreaCode.UI, UIEvent.RecordPanel, list);
+            Dispatch(AreaCode.UI, UIEvent.GetMWesRecord, list);
         }
 
     }

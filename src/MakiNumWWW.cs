@@ -55,7 +55,7 @@ public class MakiNumWWW : WWWBase
                 allRecordInfoCode.MakiRecordList = makiRecordCodeList;
             }
 
-            Dispatch(AreaCode.UI, UIEventCode.GetRecordList, allRecordInfoCode);
+            Dispatch(AreaCode.UI, UIEvent.MakiRecordInfo, allRecordInfoCode);
         }
     }
 }

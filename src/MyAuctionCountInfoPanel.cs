@@ -1,4 +1,3 @@
-using Proto.Command;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,7 +25,7 @@ public class MyAuctionCountInfoPanel : UIBase
     {
         // A MyAuctionToCountInfo message must be a List<AuctionCode>, because Execute casts it
         // directly.
-        Bind(EventDefine.MyAuctionToCountInfo, EventDefine.ChangeMyAuctionCountInfo);
+        Bind(UIEvent.ShowMyAuctionGoodsInfo_Suc, EventDefine.ChangeMyAuctionCountInfo);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         yesBtn = transform.Find("Btn/yesBtn").GetComponent<Button>();
         noBtn = transform.Find("Btn/noBtn").GetComponent<Button>();
@@ -54,7 +53,7 @@ public class MyAuctionCountInfoPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventDefine.MyAuctionToCountInfo:
+            case UIEvent.ShowMyAuctionGoodsInfo_Suc:
                 // Items from this message are tracked in objList, and OnDisable destroys
                 // everything in that list.
                 StartCoroutine(CreateItem(objList, (List<AuctionCode>)message));

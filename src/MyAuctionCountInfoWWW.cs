@@ -65,7 +65,7 @@ public class MyAuctionCountInfoWWW : WWWBase
                     auctionCode.Id = int.Parse(jsonData["result"]["user_bid_record"][i]["id"].ToString());
                     list.Add(auctionCode);
                 }//ENd for
-                Dispatch(AreaCode.UI,  UIEventCode.MyAuctionCount , list);
+                Dispatch(AreaCode.UI,  UIEvent.ShowMyAuctionGoodsInfo_Suc , list);
 
             }
         }

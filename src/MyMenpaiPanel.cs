@@ -1,6 +1,3 @@
-using Games.GlobeDefine;
-using Proto.Common;
-using Proto.Command;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,7 +40,7 @@ public class MyMenpaiPanel : UIBase
     {
         // GetIsJoinMenpai must carry a bool. GetLastNeili carries a value that is parsed as a
         // float.
-        Bind(EventDefine.GetIsJoinMenpai, EventDefine.GetMentuValue, EventDefine.GetMenpaiValue, EventDefine.SetGxRankValue, EventDefine.GetLastNeili);
+        Bind(UIEvent.IsAddMenpai, UIEvent.MentuInfo, UIEvent.MenpaiInfo, UIEvent.ShowGxRankInfo, UIEvent.GetDailyNeiliReword);
 
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
@@ -102,21 +99,21 @@ public class MyMenpaiPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventDefine.GetMentuValue:
+            case UIEvent.MentuInfo:
                 setMentuValue(message as MyMenpaiInfo);
                 break;
-            case EventDefine.GetMenpaiValue:
+            case UIEvent.MenpaiInfo:
                 setMenpaiValue(message as MyMenpaiInfo);
                 break;
-            case EventDefine.SetGxRankValue:
+            case UIEvent.ShowGxRankInfo:
                 setGxRankValue((List<MenpaiGxCode>)message);
                 break;
-            case EventDefine.GetLastNeili:
+            case UIEvent.GetDailyNeiliReword:
                 // If parsing fails, TryParse sets Dailyreword to 0. message must not be null,
                 // because ToString is called on it.
                 float.TryParse(message.ToString(), out Dailyreword);
                 break;
-            case EventDefine.GetIsJoinMenpai:
+            case UIEvent.IsAddMenpai:
                 isAddMenpai = (bool)message;
                 break;
         }

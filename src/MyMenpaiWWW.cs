@@ -12,7 +12,7 @@ public class MyMenpaiWWW : WWWBase
     private string curMenpai;
     void Awake()
     {
-        Bind(EventDefine.MyMenpaiOpen);
+        Bind(WWWEvent.GetMenpaiGxRankingInfo);
     }
 
     void OnEnable()
@@ -37,7 +37,7 @@ public class MyMenpaiWWW : WWWBase
     {
         switch (eventCode)
         {
-            case EventDefine.MyMenpaiOpen:
+            case WWWEvent.GetMenpaiGxRankingInfo:
                 {
                     break;
                 }
@@ -106,7 +106,7 @@ public class MyMenpaiWWW : WWWBase
                     code.GxValue = response["result"][i]["total_profit"].ToString();
                     list.Add(code);
                 }
-                Dispatch(AreaCode.UI, UIEventCode.MyMenpaiController_MenpaiGxFill, list);
+                Dispatch(AreaCode.UI, UIEvent.ShowGxRankInfo, list);
             }
         }
     }
@@ -133,11 +133,11 @@ public class MyMenpaiWWW : WWWBase
                 // request follows.
                 if (menpai_id.Equals("0"))
                 {
-                    Dispatch(AreaCode.UI, UIEventCode.MyMenpaiController_IsAddMenpai, false);
+                    Dispatch(AreaCode.UI, UIEvent.IsAddMenpai, false);
                 }
                 else
                 {
-                    Dispatch(AreaCode.UI, UIEventCode.MyMenpaiController_IsAddMenpai, true);
+                    Dispatch(AreaCode.UI, UIEvent.IsAddMenpai, true);
                     curMenpai = response["result"]["menpai"].ToString();
                     // Awaited so that GetInfo's wait panel also covers the sect detail request.
                     yield return StartCoroutine(GetMenpaiData(curMenpai));
@@ -197,7 +197,7 @@ public class MyMenpaiWWW : WWWBase
                 {
                     info.IsAddMenpai = true;
                 }
-                Dispatch(AreaCode.UI, UIEventCode.MyMenpaiController_MenpaiInfoFill, info);
+                Dispatch(AreaCode.UI, UIEvent.MenpaiInfo, info);
             }
         }
     }
@@ -235,7 +235,7 @@ public class MyMenpaiWWW : WWWBase
                 // Only MentuList is filled here; the other fields of this MyMenpaiInfo keep their
                 // defaults.
                 info.MentuList = list;
-                Dispatch(AreaCode.UI, UIEventCode.MyMenpaiController_MentuInfoFill, info);
+                Dispatch(AreaCode.UI, UIEvent.MentuInfo, info);
             }
         }
     }

@@ -2,7 +2,6 @@ using LitJson;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleFramework.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -48,8 +47,8 @@ public class MyMijiPanel : UIBase {
     
     void Awake()
     {
-        Bind(EventCode.MIJI_OVER_INFO
-           , EventCode.MIJI_ING_INFO
+        Bind(UIEvent.OverMijiInfo
+           , UIEvent.IngMijiInfo
            );
 
         Bg = transform.Find("Bg").GetComponent<Image>();
@@ -87,10 +86,10 @@ public class MyMijiPanel : UIBase {
     {
         switch (eventCode)
         {
-            case EventCode.MIJI_OVER_INFO:
+            case UIEvent.OverMijiInfo:
                 StartCoroutine(createMiji((List<MijiCode>)message));
                 break;
-            case EventCode.MIJI_ING_INFO:
+            case UIEvent.IngMijiInfo:
                 StartCoroutine(createIngMiji((List<MijiCode>)message));
                 break;
             default:
@@ -115,7 +114,7 @@ public class MyMijiPanel : UIBase {
     private void click_OverBtn()
     {
         GameTool.Button_AnimScale(overBtn);
-        Dispatch(AreaCode.AUDIO, AudioCode.PLAY_FX_MUSIC, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         // Only sets the flag; the ChangeMessage loop moves the views on the next frame.
         isOverBtn = true;
     }
@@ -123,14 +122,14 @@ public class MyMijiPanel : UIBase {
     private void click_IngBtn()
     {
         GameTool.Button_AnimScale(ingBtn);
-        Dispatch(AreaCode.AUDIO, AudioCode.PLAY_FX_MUSIC, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         isOverBtn = false;
     }
 
     private void click_BackBtn()
     {
         GameTool.Button_AnimScale(backBtn);
-        Dispatch(AreaCode.AUDIO, AudioCode.PLAY_FX_MUSIC, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         UIManager.Instance.PopPanel();
     }
 
@@ -277,7 +276,7 @@ public class MyMijiPanel : UIBase {
                 UIManager.Instance.PushPanel(UIPanelType.XiulianJinduPanel);
 
                 // 显示进度 
-                Dispatch(AreaCode.UI, (int)UIPanelType.XiulianJinduPanel, par);
+                Dispatch(AreaCode.UI, UIEvent.GetXiulianJindu, par);
 
             });
 

@@ -21,7 +21,7 @@ public class MyMijiRecordWWW : WWWBase
     {
         WWWForm wwwFrom = new WWWForm();//初始化表单类
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
-        WWW www = new WWW(Const.BAGMYBOOK, wwwFrom);//创建WWW对象
+        WWW www = new WWW(UrlPath.MyMijiRecord, wwwFrom);//创建WWW对象
         yield return www;//等待提交结果
         // On a network error or a non-success code nothing is dispatched.
         if (www.error != null)//无错误为空

@@ -61,7 +61,7 @@ public class MyMijiWWW : WWWBase
                     codeList.Add(code);
                 }
                 // Sent only when status is "1"; an empty result still sends an empty list.
-                Dispatch(AreaCode.UI, UIEventCode.MyMijiController_BeforeMijiFill, codeList);
+                Dispatch(AreaCode.UI, UIEvent.OverMijiInfo, codeList);
             }
         }
     }
@@ -109,7 +109,7 @@ public class MyMijiWWW : WWWBase
 
                     codeList.Add(code);
                 }
-                Dispatch(AreaCode.UI, UIEventCode.MyMijiController_CurrentMijiFill, codeList);
+                Dispatch(AreaCode.UI, UIEvent.IngMijiInfo, codeList);
             }
         }
     }

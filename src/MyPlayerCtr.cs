@@ -61,18 +61,18 @@ public class MyPlayerCtr : CharacterBase
     private void Awake()
     {
         Bind(
-            (int)EventCode.SetIdentity,
+            (int)CharacterEvent.Identity,
             (int)EventCode.PlayerIdentity,
-            (int)EventCode.CloseSeat,
-            (int)EventCode.OpenSeat,
-            (int)EventCode.PlayerReady,
-            (int)EventCode.StartBottomPour,
-            (int)EventCode.PourOutBottom,
-            (int)EventCode.StartSendCard,
-            (int)EventCode.StartHandCard,
-            (int)EventCode.ConstraintHandCard,
-            (int)EventCode.ConstraintPour,
-            (int)EventCode.RequestCombatResult
+            (int)CharacterEvent.CloseSeatBtn,
+            (int)CharacterEvent.OpenSeatBtn,
+            (int)CharacterEvent.Ready,
+            (int)CharacterEvent.StartBottomPour,
+            (int)CharacterEvent.BottomPourSuccess,
+            (int)CharacterEvent.Deal,
+            (int)CharacterEvent.PlayAHand,
+            (int)CharacterEvent.ConstraintHandCard,
+            (int)CharacterEvent.ConstraintPour,
+            (int)CharacterEvent.GetCombatResult
         );
         readyBtn = transform.Find("CardParent/ReadyBtn").GetComponent<Button>();
         readyBg = transform.Find("CardParent/ReadyBg").GetComponent<Image>();
@@ -95,16 +95,16 @@ public class MyPlayerCtr : CharacterBase
     {
         switch (eventCode)
         {
-            case (int)EventCode.SetIdentity:
+            case (int)CharacterEvent.Identity:
                 setIdentity((IdentityModel)message);
                 break;
-            case (int)EventCode.CloseSeat:
+            case (int)CharacterEvent.CloseSeatBtn:
                 closeSeatBtn((int)message);
                 break;
-            case (int)EventCode.OpenSeat:
+            case (int)CharacterEvent.OpenSeatBtn:
                 openSeatBtn((int)message);
                 break;
-            case (int)EventCode.PlayerReady:
+            case (int)CharacterEvent.Ready:
                 // true hides the ready button and shows the stake area; false only hides the stake
                 // area and leaves the ready button as it is.
                 bool isR = (bool)message;
@@ -113,27 +113,27 @@ public class MyPlayerCtr : CharacterBase
                 break;
             case (int)EventCode.PlayerIdentity:
                 break;
-            case (int)EventCode.StartBottomPour:
+            case (int)CharacterEvent.StartBottomPour:
                 // The text is later passed to int.Parse, so it must be a plain integer or
                 // FormatException is thrown.
                 startBottomPour((string)(message.ToString()));
                 break;
-            case (int)EventCode.PourOutBottom:
+            case (int)CharacterEvent.BottomPourSuccess:
                 pourBottom();
                 break;
-            case (int)EventCode.ConstraintPour:
+            case (int)CharacterEvent.ConstraintPour:
                 constraintPour();
                 break;
-            case (int)EventCode.StartSendCard:
+            case (int)CharacterEvent.Deal:
                 StartCoroutine(sendCard());
                 break;
-            case (int)EventCode.StartHandCard:
+            case (int)CharacterEvent.PlayAHand:
                 handCard();
                 break;
-            case (int)EventCode.ConstraintHandCard:
+            case (int)CharacterEvent.ConstraintHandCard:
                 constraintHandCard();
                 break;
-            case (int)EventCode.RequestCombatResult:
+            case (int)CharacterEvent.GetCombatResult:
                 requestCombatResult();
                 break;
             default:
@@ -431,7 +431,7 @@ public class MyPlayerCtr : CharacterBase
         // Hides the stake controls even if no stake was confirmed.
         bottomPourSuccess();
         gameType = GameType.PlayHand;
-        Dispacth(AreaCode.GAME, 68, null);
+        Dispacth(AreaCode.UI, 68, null);
         cardBg.gameObject.SetActive(false);
         for (int i = 0; i < myCards.Length; i++)
         {
@@ -457,7 +457,7 @@ public class MyPlayerCtr : CharacterBase
 
     void playAudio()
     {
-        Dispacth(AreaCode.UI, 0, "Gaizhang");
+        Dispacth(AreaCode.AUDIO, 0, "Gaizhang");
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using LitJson;
 using DG.Tweening;
-using SimpleFramework.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,7 +46,7 @@ public class MyPropertyPanel : UIBase
 
     void Awake()
     {
-        Bind(EventCode.MY_PROPERTY_INFO);
+        Bind(UIEvent.MyPropertyInfo);
 
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
@@ -98,7 +97,7 @@ public class MyPropertyPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventCode.MY_PROPERTY_INFO:
+            case UIEvent.MyPropertyInfo:
                 // The message must be a UserInfo. Anything else becomes null through the as-cast,
                 // and setValue then throws a NullReferenceException on its first field.
                 setValue(message as UserInfo);

@@ -12,7 +12,7 @@ public class NeiliAuctionWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.NeiliAuctionRefresh);
+        Bind(WWWEvent.CountDownListener);
     }
 
     void OnEnable()
@@ -27,7 +27,7 @@ public class NeiliAuctionWWW : WWWBase
     {
         switch (eventCode)
         {
-            case EventDefine.NeiliAuctionRefresh:
+            case WWWEvent.CountDownListener:
                 {
                     StartCoroutine(GetAuctionData());
                     StartCoroutine(getNeiliInfo());
@@ -88,11 +88,11 @@ public class NeiliAuctionWWW : WWWBase
                     code.Image = response["result"]["goods_list"][i]["cover_path"].ToString();
                     list.Add(code);
                 }
-                Dispatch(AreaCode.UI, UIEventCode.NeiliAuctionController_NeiliFill, list);
+                Dispatch(AreaCode.UI, UIEvent.AuctionInfo, list);
 
                 // The ad string is sent after the list, and only when status is "1".
                 string ad = response["result"]["ad"].ToString();
-                Dispatch(AreaCode.UI, UIEventCode.AuctionAdControoler_ChildAuctionImage, ad);
+                Dispatch(AreaCode.UI, UIEvent.ShowStr, ad);
             }
         }
     }
@@ -137,7 +137,7 @@ public class NeiliAuctionWWW : WWWBase
                 // other screens see the refreshed balance.
                 info.MakiValue = response["result"]["wes"].ToString();
                 PlayerInfoStatus.userinfo.Wes = info.MakiValue;
-                Dispatch(AreaCode.UI, UIEventCode.NeiliAuctionController_UserNeiliShow, info);
+                Dispatch(AreaCode.UI, UIEvent.NeiliInfoShow, info);
             }
         }
     }

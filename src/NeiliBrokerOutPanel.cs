@@ -40,9 +40,9 @@ public class NeiliBrokerOutPanel : UIBase
     private void Awake()
     {
         Bind(
-            (int)EventCode.ResNeiliBasePanelUpdata,
-            (int)EventCode.ResAddWaresItem,
-            (int)EventCode.ResAddRankItem
+            (int)UIEvent.NeiliBrokerOutData,
+            (int)UIEvent.GetQiangGouItemList,
+            (int)UIEvent.GetQianggouRankItemList
         );
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         contentRec = transform.Find("Bg/Content").GetComponent<RectTransform>();
@@ -71,15 +71,15 @@ public class NeiliBrokerOutPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)EventCode.ResNeiliBasePanelUpdata:
+            case (int)UIEvent.NeiliBrokerOutData:
                 neiliText.text = message.ToString();
                 break;
-            case (int)EventCode.ResAddWaresItem:
+            case (int)UIEvent.GetQiangGouItemList:
                 // Both events share AddItem; the parent passed in decides which prefab each row
                 // uses.
                 StartCoroutine(AddItem((QiangGouInfoModel)message, itemParent));
                 break;
-            case (int)EventCode.ResAddRankItem:
+            case (int)UIEvent.GetQianggouRankItemList:
                 StartCoroutine(AddItem((QiangGouInfoModel)message, rankParent));
                 break;
             default:
@@ -166,7 +166,7 @@ public class NeiliBrokerOutPanel : UIBase
                     () =>
                     {
                         UIManager.Instance.PushPanel(UIPanelType.DetailPanel);
-                        Dispatch(AreaCode.UI, (int)EventCode.ResEnter_DetailPanel, goodsId);
+                        Dispatch(AreaCode.WWW, (int)WWWEvent.GetQianggouItemInfo, goodsId);
                     }
                 );
                 objList.Add(go);

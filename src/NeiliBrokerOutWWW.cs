@@ -50,7 +50,7 @@ public class NeiliBrokerOutWWW : WWWBase
         {
             Debug.LogError("首页内力：" + www.error);
 
-            Dispatch(AreaCode.BROKER_OUT, EventCode.CODE_100, "当前内力值！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "当前内力值！" + www.error);
         }
         else
         {
@@ -61,11 +61,11 @@ public class NeiliBrokerOutWWW : WWWBase
             // "status". The balance arrives as text in result.wes.
             if (wes["result"]["status"].ToString().Equals("1"))
             {
-                Dispatch(AreaCode.BROKER_OUT, EventCode.UPDATE_NEILI_VALUE, wes["result"]["wes"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.NeiliBrokerOutData, wes["result"]["wes"].ToString());
             }
             else
             {
-                Dispatch(AreaCode.BROKER_OUT, EventCode.CODE_100, wes["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, wes["msg"].ToString());
             }
 
         }
@@ -89,7 +89,7 @@ public class NeiliBrokerOutWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("获取一元抢购商品列表：" + www.error);
-            Dispatch(AreaCode.BROKER_OUT, EventCode.CODE_100, "获取一元抢购商品列表失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "获取一元抢购商品列表失败！" + www.error);
         }
         else
         {
@@ -124,11 +124,11 @@ public class NeiliBrokerOutWWW : WWWBase
                     qiangGouInfoModel.ItemList.Add(qiangGouItemModel);
                 }
 
-                Dispatch(AreaCode.BROKER_OUT, EventCode.SET_QIANGGOU_ITEMLIST, qiangGouInfoModel);
+                Dispatch(AreaCode.UI, UIEvent.GetQiangGouItemList, qiangGouInfoModel);
             }
             else
             {
-                Dispatch(AreaCode.BROKER_OUT, EventCode.CODE_100, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }
@@ -150,7 +150,7 @@ public class NeiliBrokerOutWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("获取最近10件开奖物品：" + www.error);
-            Dispatch(AreaCode.BROKER_OUT, EventCode.CODE_100, "获取最近10件开奖物品失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "获取最近10件开奖物品失败！" + www.error);
         }
         else
         {
@@ -175,11 +175,11 @@ public class NeiliBrokerOutWWW : WWWBase
                     qiangGouInfoModel.ItemList.Add(qiangGouItemModel);
                 }
 
-                Dispatch(AreaCode.BROKER_OUT, EventCode.UPDATE_RANKLIST, qiangGouInfoModel);
+                Dispatch(AreaCode.UI, UIEvent.GetQianggouRankItemList, qiangGouInfoModel);
             }
             else
             {
-                Dispatch(AreaCode.BROKER_OUT, EventCode.CODE_100, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }

@@ -22,7 +22,7 @@ public class NeiliChangeListPanel : UIBase {
     private int temp = 1;
     void Awake()
     {
-        Bind(EventCode.SET_NEILI_LIST);
+        Bind(UIEvent.NeiliChangeList);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         itemParent = transform.Find("ScrollView/Viewport/Content");
@@ -34,7 +34,7 @@ public class NeiliChangeListPanel : UIBase {
     {
         switch (eventCode)
         {
-            case EventCode.SET_NEILI_LIST:
+            case UIEvent.NeiliChangeList:
                 RewordList(message as List<RewordPrefab>);
                 break;
         }
@@ -96,7 +96,7 @@ public class NeiliChangeListPanel : UIBase {
                 loadMore.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
                 // temp was already advanced when this batch arrived, so this sends the next page
                 // number.
-                Dispatch(AreaCode.COMMUNAL_AREA, EventCode.SEND_NEILI_LIST, temp);
+                Dispatch(AreaCode.WWW, WWWEvent.GetNeiliList, temp);
             });
         }
 

@@ -20,7 +20,7 @@ public class NeiliChangeListWWW : WWWBase {
 
     private new void Awake()
     {
-        Bind(EventCode.SEND_NEILI_LIST);
+        Bind(WWWEvent.GetNeiliList);
    }
 
     private void Start()
@@ -32,7 +32,7 @@ public class NeiliChangeListWWW : WWWBase {
     {
         switch (eventCode)
         {
-            case EventCode.SEND_NEILI_LIST:
+            case WWWEvent.GetNeiliList:
                 // The page arrives as a boxed int. Anything that is not numeric text makes
                 // int.Parse throw FormatException.
                 StartCoroutine(GetList(int.Parse(message.ToString())));
@@ -78,7 +78,7 @@ public class NeiliChangeListWWW : WWWBase {
                     list.Add(item);
                 }
             }
-            Dispatch(AreaCode.SHOP, EventCode.SET_NEILI_LIST, list);
+            Dispatch(AreaCode.UI, UIEvent.NeiliChangeList, list);
         }
     }
 }

@@ -53,11 +53,11 @@ public class NeiliChangeWESPanel : UIBase
 
             // Sent as a float; the request side turns it into text with ToString, so 12.5 goes out
             // as "12.5".
-            Dispatch(AreaCode.COMMUNAL_AREA, EventCode.SEND_NEILICAHNGE_WES, num);
+            Dispatch(AreaCode.WWW, WWWEvent.NeiliChangeWES, num);
         }
         else
         {
-            Dispatch(AreaCode.NEILI_CHANGE_WES,EventCode.CODE_100, "您输入的数量有误！");
+            Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage, "您输入的数量有误！");
         }
     }
 

@@ -11,14 +11,14 @@ public class NeiliChangeWESWWW : WWWBase
 {
     private new void Awake()
     {
-        Bind(EventCode.SEND_NEILICAHNGE_WES);
+        Bind(WWWEvent.NeiliChangeWES);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventCode.SEND_NEILICAHNGE_WES:
+            case WWWEvent.NeiliChangeWES:
                 StartCoroutine(NeiliChangeWES(message.ToString()));
                 break;
         }
@@ -47,7 +47,7 @@ public class NeiliChangeWESWWW : WWWBase
 
             // The server message is shown whatever the outcome, and then the panel is popped, even
             // when the exchange failed. A network error shows nothing and pops nothing.
-            Dispatch(AreaCode.SHOP, EventCode.CODE_100,data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage,data["msg"].ToString());
             UIManager.Instance.PopPanel();
         }
     }

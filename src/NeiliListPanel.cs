@@ -13,7 +13,7 @@ public class NeiliListPanel : UIBase
     private Transform itemParent;
     void Awake()
     {
-        Bind(EventCode.SET_NEILI_LIST_5);
+        Bind(UIEvent.GetRewordList);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         itemParent = transform.Find("ScrollView/Viewport/Content");
@@ -25,7 +25,7 @@ public class NeiliListPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventCode.SET_NEILI_LIST_5:
+            case UIEvent.GetRewordList:
                 RewordList(message as List<RewordPrefab>);
                 break;
         }

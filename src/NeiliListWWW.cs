@@ -54,7 +54,7 @@ public class NeiliListWWW : WWWBase
                 }
             }
             // A code other than 1 sends an empty list, which hides any rows shown earlier.
-            Dispatch(AreaCode.UIMANAGER, EventCode.SET_NEILI_LIST_5,list);
+            Dispatch(AreaCode.UI, UIEvent.GetRewordList,list);
         }
     }
 

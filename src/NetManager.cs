@@ -92,7 +92,7 @@ public class NetManager : ManagerBase
             // Each failed check recreates the peer after 1 s, so retries happen about every 4 s.
             if (!client.Connected()) {
                 if (!isOpenPanel) {
-                    MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)MsgEventCode.UI_AlertPanel_Status, "与服务器的连接已经断开！");
+                    MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "与服务器的连接已经断开！");
                     isOpenPanel = true;
                 }
                 WaitPanel.Instance.OpensSocket("正在尝试与服务器重新连接...");
@@ -149,7 +149,7 @@ public class NetManager : ManagerBase
             if (data["status"].ToString().Equals("1")) {
                 MsgCenter.Instance.Dispatch((int)AreaCode.UI, 111, true);
             } else {
-                MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)MsgEventCode.UI_AlertPanel_Status, "初始化数据失败！");
+                MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "初始化数据失败！");
             }
         }
     }

@@ -22,7 +22,7 @@ public class NewsPanel : UIBase
     private int temp = 1;
     void Awake()
     {
-        Bind(EventCode.SET_PIC_LIST);
+        Bind(UIEvent.GetNewsList);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         contentRec = transform.Find("NewsBg/Viewport/Content").GetComponent<RectTransform>();
@@ -36,7 +36,7 @@ public class NewsPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventCode.SET_PIC_LIST:
+            case UIEvent.GetNewsList:
                 StartCoroutine(GetNewsList(message as List<NewsPre>));
                 break;
         }
@@ -81,7 +81,7 @@ public class NewsPanel : UIBase
                     ClickAnim(item.GetComponent<Button>());
                     UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
                     string url = "http://t.appserver.example/wap.php/news/show_view/id/" + id;
-                    Dispatch(AreaCode.SHOP,EventCode.CODE_200, url);
+                    Dispatch(AreaCode.UI,UIEvent.LoadNew, url);
                     // The news panel animates out after the web panel is pushed.
                     playBack();
                 });
@@ -115,7 +115,7 @@ public class NewsPanel : UIBase
                     ClickAnim(item.GetComponent<Button>());
                     UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
                     string url = "https://t.appserver.example/wap.php/news/show_view/id/" + id;
-                    Dispatch(AreaCode.SHOP, EventCode.CODE_200, url);
+                    Dispatch(AreaCode.UI, UIEvent.LoadNew, url);
                     playBack();
                 });
             }
@@ -128,7 +128,7 @@ public class NewsPanel : UIBase
                 loadMore.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
                 // temp was already advanced when this batch arrived, so this requests the next
                 // page.
-                Dispatch(AreaCode.COMMUNAL_AREA, EventCode.SEND_GET_PIC_LIST, temp);
+                Dispatch(AreaCode.WWW, WWWEvent.GetNewsList, temp);
             });
         }
 

@@ -9,7 +9,7 @@ public class NewsWWW : WWWBase
 
     private new void Awake()
     {
-        Bind(EventCode.SEND_GET_PIC_LIST);
+        Bind(WWWEvent.GetNewsList);
     }
 
     /// <summary>
@@ -24,7 +24,7 @@ public class NewsWWW : WWWBase
     {
         switch (eventCode)
         {
-            case EventCode.SEND_GET_PIC_LIST:
+            case WWWEvent.GetNewsList:
                 StartCoroutine(GetNews(message.ToString()));
                 break;
         }
@@ -65,7 +65,7 @@ public class NewsWWW : WWWBase
 
                     list.Add(item);
                 }
-                Dispatch(AreaCode.UIMANAGER, EventCode.SET_PIC_LIST, list);
+                Dispatch(AreaCode.UI, UIEvent.GetNewsList, list);
             }
         }
     }

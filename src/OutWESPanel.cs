@@ -38,7 +38,7 @@ public class OutWESPanel : UIBase
     {
         // Listens for a picked address (OutWESPanel), a new address list (AddPanel) and a reset of
         // the address field (RandomMsg).
-        Bind(((int) UIEvent.OutWESPanel), ((int) UIEvent.AddPanel), ((int) UIEvent.RandomMsg));
+        Bind(((int) UIEvent.GetCodeAddress), ((int) UIEvent.AddAddressList), ((int) UIEvent.RandomMsg));
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         // The parent of this Text holds the address InputField. Clearing or filling the address
@@ -80,7 +80,7 @@ public class OutWESPanel : UIBase
     {
         switch (eventCode)
         {
-            case ((int)UIEvent.OutWESPanel):
+            case ((int)UIEvent.GetCodeAddress):
                 print(message.ToString());
                 // Only the Text child is written here. The parent InputField's text is left as it
                 // was.
@@ -90,7 +90,7 @@ public class OutWESPanel : UIBase
                 AddressText.transform.parent.GetComponent<InputField>().text = string.Empty;
                 AddressText.text = string.Empty;
                 break;
-            case ((int) UIEvent.AddPanel):
+            case ((int) UIEvent.AddAddressList):
                 // The message must be a List<NaAAddress>, or the cast throws.
                 AddAdressList((List<NaAAddress>)message);
                 break;
@@ -200,7 +200,7 @@ public class OutWESPanel : UIBase
         outStr[1] = AddressText.text;
         outStr[2] = PassInput.text;
 
-        Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.OutWESWWW), outStr);
+        Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.OutChangeWEs), outStr);
         PassInput.text = string.Empty;
         NumInput.text = string.Empty;
     }
@@ -228,7 +228,7 @@ public class OutWESPanel : UIBase
         {
             if (t.isOn)
             {
-                Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.DeleAddressWWW), t.transform.parent.transform.Find("Textid").GetComponent<Text>().text);
+                Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.DeleteAddre), t.transform.parent.transform.Find("Textid").GetComponent<Text>().text);
                 return;
             }
         }
@@ -237,7 +237,7 @@ public class OutWESPanel : UIBase
             AddressText.transform.parent.GetComponent<InputField>().text = string.Empty;
             return;
         }
-        Dispatch(((int)AreaCode.UI), ((int)UIEvent.RemindPanel), "请选择地址！");
+        Dispatch(((int)AreaCode.UI), ((int)UIEvent.OpenPromptMessage), "请选择地址！");
     }
     //选择币种
     private void click_CodeBtn()

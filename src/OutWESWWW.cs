@@ -14,25 +14,25 @@ public class OutWESWWW : WWWBase
 
     void Awake()
     {
-        Bind(((int)WWWEvent.GetAddressListWWW), (int)WWWEvent.OutWESWWW, (int)WWWEvent.DeleAddressWWW);
+        Bind(((int)WWWEvent.LoadAddressList), (int)WWWEvent.OutChangeWEs, (int)WWWEvent.DeleteAddre);
     }
 
     void OnEnable()
     {
         // The address list is requested every time this object is enabled.
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.GetAddressListWWW, 1);
+        Dispatch((int)AreaCode.WWW, (int)WWWEvent.LoadAddressList, 1);
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case ((int)WWWEvent.GetAddressListWWW):
+            case ((int)WWWEvent.LoadAddressList):
                 StartCoroutine(LoadAddressList());
                 break;
-            case ((int)WWWEvent.OutWESWWW):
+            case ((int)WWWEvent.OutChangeWEs):
                 StartCoroutine(OutChangeWEs((string[])message));
                 break;
-            case ((int)WWWEvent.DeleAddressWWW):
+            case ((int)WWWEvent.DeleteAddre):
                 StartCoroutine(DeleteAddress(message.ToString()));
                 break;
             default:
@@ -53,10 +53,10 @@ public class OutWESWWW : WWWBase
         }
         JsonReader jsreader = new JsonReader(www.text);
         JsonData Jdata = JsonMapper.ToObject(jsreader);
-        Dispatch((int)AreaCode.UI, (int)UIEvent.RemindPanel, Jdata["msg"].ToString());
+        Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, Jdata["msg"].ToString());
         // After a delete, clear the address field and then reload the list.
         Dispatch((int)AreaCode.UI, (int)UIEvent.RandomMsg, 0);
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.GetAddressListWWW, 0);
+        Dispatch((int)AreaCode.WWW, (int)WWWEvent.LoadAddressList, 0);
     }
 
     IEnumerator LoadAddressList()
@@ -86,7 +86,7 @@ public class OutWESWWW : WWWBase
             }
         }
 
-        Dispatch((int)AreaCode.UI, (int)UIEvent.AddPanel, ads);
+        Dispatch((int)AreaCode.UI, (int)UIEvent.AddAddressList, ads);
         Dispatch((int)AreaCode.UI, (int)UIEvent.RandomMsg, 0);
     }
 
@@ -106,7 +106,7 @@ public class OutWESWWW : WWWBase
         }
         JsonReader jsreader = new JsonReader(www.text);
         JsonData Jdata = JsonMapper.ToObject(jsreader);
-        Dispatch((int)AreaCode.UI, (int)UIEvent.RemindPanel, Jdata["msg"].ToString());
+        Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, Jdata["msg"].ToString());
 
         // Found by path under this object, so this component must sit on the transfer panel's
         // root. Re-enables the button click_OutBtn disabled.

@@ -106,7 +106,7 @@ public class PlayerCtr : CharacterBase
         ClickAnim(headBtn);
 
         // Asks the server for this seat's player by Id, sent as JSON through the NET area.
-        PlayerInfoCode playerInfoCode = new PlayerInfoCode((int)ProtoBufEvent.ReqOtherPlayerInfo, Id.ToString());
+        PlayerInfoCode playerInfoCode = new PlayerInfoCode((int)FightEvent.InquirePlayerInfo, Id.ToString());
         string sendStr = JsonMapper.ToJson(playerInfoCode);
         Dispacth((int)AreaCode.NET, ((int)NetEvent.SendMessage), sendStr);
     }

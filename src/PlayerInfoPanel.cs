@@ -1,4 +1,3 @@
-using Models.GameModel;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Models.GameModel;
 using LitJson;
 using System.Collections.Generic;
 using ProtoBuf;

@@ -17,13 +17,13 @@ public class PromptMessagePanel : UIBase {
     void Start() {
 
         // Listens for CommonMessage. Any message object is shown through its ToString.
-        Bind(EventDefine.CommonMessage);
+        Bind(UIEvent.OpenPromptMessage);
     }
     
   
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case EventDefine.CommonMessage:
+            case UIEvent.OpenPromptMessage:
                 openMessage(message.ToString());
                 break; 
         }

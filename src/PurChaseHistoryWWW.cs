@@ -22,12 +22,12 @@ public class PurChaseHistoryWWW : WWWBase
 
     void Awake()
     {
-        Bind(EventDefine.getIngInfo);
+        Bind(WWWEvent.GetMyQianggouItemList);
     }
 
     public override void Execute(int eventCode, object message)
     {
-        if(eventCode != EventDefine.getIngInfo)
+        if(eventCode != WWWEvent.GetMyQianggouItemList)
             return;
         switch ((int)message)
         {
@@ -47,12 +47,12 @@ public class PurChaseHistoryWWW : WWWBase
     {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("token",PlayerPrefs.GetString("LocalToken"));
-        WWW www = new WWW (HttpPath.quanggouSuccessUrl, wwwForm);
+        WWW www = new WWW (UrlPath.QianggouSucInfo, wwwForm);
         yield return www;
         if (www.error != null)
         {
             Debug.LogError("抢购成功列表：" + www.error);
-            Dispatch(AreaCode.PurChaseHistory, EventDefine.ShowTip, "无法获取抢购成功的列表信息！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "无法获取抢购成功的列表信息！" + www.error);
         }
         else
         {
@@ -74,11 +74,11 @@ public class PurChaseHistoryWWW : WWWBase
                     itemModel.OrdersId = (int) data["result"]["orders"][i]["orders_id"];
                     model.ItemList.Add(itemModel);
                 }
-                Dispatch(AreaCode.PurChaseHistory, EventDefine.getSuccessInfo, model);
+                Dispatch(AreaCode.UI, UIEvent.GetSucItem, model);
             }
             else
             {
-                Dispatch(AreaCode.PurChaseHistory, EventDefine.ShowTip, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }
@@ -87,12 +87,12 @@ public class PurChaseHistoryWWW : WWWBase
     {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("token",PlayerPrefs.GetString("LocalToken"));
-        WWW www = new WWW (HttpPath.quanggouFailUrl, wwwForm);
+        WWW www = new WWW (UrlPath.QianggouFailInfo, wwwForm);
         yield return www;
         if (www.error != null)
         {
             Debug.LogError("抢购失败列表：" + www.error);
-            Dispatch(AreaCode.PurChaseHistory, EventDefine.ShowTip, "无法获取抢购失败的列表信息！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "无法获取抢购失败的列表信息！" + www.error);
         }
         else
         {
@@ -112,11 +112,11 @@ public class PurChaseHistoryWWW : WWWBase
                     itemModel.ItemPrice = (int)data["result"]["orders"][i]["price"]*10;
                     model.ItemList.Add(itemModel);
                 }
-                Dispatch(AreaCode.PurChaseHistory, EventDefine.getFailInfo, model);
+                Dispatch(AreaCode.UI, UIEvent.GetFailItem, model);
             }
             else
             {
-                Dispatch(AreaCode.PurChaseHistory, EventDefine.ShowTip, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }
@@ -126,12 +126,12 @@ public class PurChaseHistoryWWW : WWWBase
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("token",PlayerPrefs.GetString("LocalToken"));
         wwwForm.AddField("type","ing");
-        WWW www = new WWW (HttpPath.quanggouIngUrl, wwwForm);
+        WWW www = new WWW (UrlPath.QianggouIngInfo, wwwForm);
         yield return www;
         if (www.error != null)
         {
             Debug.LogError("正在参与抢购列表：" + www.error);
-            Dispatch(AreaCode.PurChaseHistory, EventDefine.ShowTip, "无法获取正在抢购的列表信息！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "无法获取正在抢购的列表信息！" + www.error);
         }
         else
         {
@@ -156,11 +156,11 @@ public class PurChaseHistoryWWW : WWWBase
                             .ToString("F4"));
                     model.ItemList.Add(itemModel);
                 }
-                Dispatch(AreaCode.PurChaseHistory, EventDefine.getIngInfo, model);
+                Dispatch(AreaCode.UI, UIEvent.GetIngItem, model);
             }
             else
             {
-                Dispatch(AreaCode.PurChaseHistory, EventDefine.ShowTip, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }

@@ -15,7 +15,7 @@ public class RandNumPanel : UIBase
 
     void Awake()
     {
-        Bind(EventDefine.ShowRandPanel);
+        Bind(UIEvent.GetRandNums);
         bg = transform.Find("Bg").GetComponent<RectTransform>();
         closeBtn = transform.Find("CloseBtn").GetComponent<Button>();
         sureBtn = transform.Find("Bg/SureBtn").GetComponent<Button>();
@@ -26,7 +26,7 @@ public class RandNumPanel : UIBase
 
     public override void Execute(int eventCode, object message)
     {
-        if(eventCode == EventDefine.ShowRandPanel)
+        if(eventCode == UIEvent.GetRandNums)
             showNums((QiangGouItemModel) message);
     }
 
@@ -68,7 +68,7 @@ public class RandNumPanel : UIBase
         model.Id = goodsId;
         model.AllNums = nums;
         
-        Dispatch(AreaCode.Main,EventDefine.SurePayPurchase,model);
+        Dispatch(AreaCode.WWW,WWWEvent.SurePay,model);
     }
 
     void click_RefreshBtn()
@@ -77,7 +77,7 @@ public class RandNumPanel : UIBase
         QiangGouItemModel model = new QiangGouItemModel();
         model.Id = goodsId;
         model.Count = count;
-        Dispatch(AreaCode.Main,EventDefine.RefreshNumbers,model);
+        Dispatch(AreaCode.WWW,WWWEvent.GetRandNums,model);
     }
 
     void showNums(QiangGouItemModel model)

@@ -9,17 +9,17 @@ public class RandNumWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.RefreshNumbers,EventDefine.SurePayPurchase);
+        Bind(WWWEvent.GetRandNums,WWWEvent.SurePay);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventDefine.RefreshNumbers:
+            case WWWEvent.GetRandNums:
                 StartCoroutine(GetRandNums((QiangGouItemModel)message));
                 break;
-            case EventDefine.SurePayPurchase:
+            case WWWEvent.SurePay:
                 StartCoroutine(surePay((QiangGouItemModel)message));
                 break;
             default:
@@ -33,12 +33,12 @@ public class RandNumWWW : WWWBase
         wwwForm.AddField("goods_id",model.Id);
         wwwForm.AddField("num",model.Count);
         wwwForm.AddField("token",PlayerPrefs.GetString("LocalToken"));
-        WWW www = new WWW (HttpPath.quanggouGetRandNumUrl, wwwForm);
+        WWW www = new WWW (UrlPath.GetRandNums, wwwForm);
         yield return www;
         if (www.error != null)
         {
             Debug.LogError("获取一元抢购随机码：" + www.error);
-            Dispatch(AreaCode.RandNumPanel, EventDefine.ShowTip, "获取一元抢购随机码失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "获取一元抢购随机码失败！" + www.error);
         }
         else
         {
@@ -51,11 +51,11 @@ public class RandNumWWW : WWWBase
                 _model.Count = model.Count;
                 _model.AllNums = num;
                 _model.Id = model.Id;
-                Dispatch(AreaCode.RandNumPanel, EventDefine.ShowRandPanel, _model);
+                Dispatch(AreaCode.UI, UIEvent.GetRandNums, _model);
             }
             else
             {
-                Dispatch(AreaCode.PurChaseHistory, EventDefine.ShowTip, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }
@@ -66,21 +66,21 @@ public class RandNumWWW : WWWBase
         wwwForm.AddField("token",PlayerPrefs.GetString("LocalToken"));
         wwwForm.AddField("select_num",model.AllNums);
         wwwForm.AddField("goods_id",model.Id);
-        WWW www = new WWW (HttpPath.qianggouPayUrl, wwwForm);
+        WWW www = new WWW (UrlPath.SurePay, wwwForm);
         yield return www;
         if (www.error != null)
         {
             Debug.LogError("抢购支付失败：" + www.error);
-            Dispatch(AreaCode.RandNumPanel, EventDefine.ShowTip, "抢购支付失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "抢购支付失败！" + www.error);
         }
         else
         {
             JsonReader reader = new JsonReader(www.text);
             JsonData data = JsonMapper.ToObject(reader);
             string msg = data["msg"].ToString();
-            Dispatch(AreaCode.RandNumPanel, EventDefine.ShowTip, msg + "!");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, msg + "!");
             UIManager.Instance.PopPanel();
-            Dispatch(AreaCode.Main, EventDefine.RefreshNeili,model.Id);
+            Dispatch(AreaCode.WWW, EventDefine.RefreshNeili,model.Id);
         }
     }
 }

@@ -49,7 +49,7 @@ public class RankWWW : WWWBase
                     code.CurrentMonthValue = response["result"][i]["profit"].ToString();
                     codeList.Add(code);
                 }
-                Dispatch(AreaCode.UI, UIEventCode.RankingController_PersonalRankFill, codeList);
+                Dispatch(AreaCode.UI, UIEvent.PersonalRankInfo, codeList);
             }
         }
     }

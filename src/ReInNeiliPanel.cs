@@ -18,7 +18,7 @@ public class ReInNeiliPanel : UIBase
     {
         Bind(EventDefine.ShowRePanel,
             EventDefine.SetPasswordFinish,
-            EventDefine.ChangeXfluFinish);
+            UIEvent.ReInNeili);
 
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         confirmBg = transform.Find("Confirmkuang").GetComponent<RectTransform>();
@@ -67,7 +67,7 @@ public class ReInNeiliPanel : UIBase
                     GameTool.Panel_AnimScale(duihuanBg, true);
                 }
                 break;
-            case EventDefine.ChangeXfluFinish:
+            case UIEvent.ReInNeili:
                 if((int)message == 1)
                 {
                     UIManager.Instance.PopPanel();
@@ -109,38 +109,38 @@ public class ReInNeiliPanel : UIBase
 
     void click_ConfirmSureBtn()
     {
-        Dispatch(AreaCode.Main,EventDefine.Setpassword, PlayerInfoStatus.userinfo.Mobile);
+        Dispatch(AreaCode.WWW,EventDefine.Setpassword, PlayerInfoStatus.userinfo.Mobile);
     }
 
     void click_SetPassSureBtn()
     {
         if (!reinputPassText.text.Equals(inputPassText.text))
         {
-            Dispatch(AreaCode.ReCast, EventDefine.ShowTip, "两次密码输入不一致");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "两次密码输入不一致");
             return;
         }
         if (inputPassText.text.Length < 6)
         {
-            Dispatch(AreaCode.ReCast, EventDefine.ShowTip, "密码至少六位");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
-        Dispatch(AreaCode.Main,EventDefine.TrueSetPassword, reinputPassText.text);
+        Dispatch(AreaCode.WWW,EventDefine.TrueSetPassword, reinputPassText.text);
     }
 
     void click_duihuanSureBtn()
     {
         if (string.IsNullOrEmpty(inputNeiliText.text) || inputNeiliText.text.Equals("0"))
         {
-            Dispatch(AreaCode.ReCast, EventDefine.ShowTip, "兑换数量不能为空");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
         }
         if (int.Parse(inputNeiliText.text) > float.Parse(ownedNeiliText.text))
         {
-            Dispatch(AreaCode.ReCast, EventDefine.ShowTip, "兑换数量不能大于已拥有的内力值");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的内力值");
             return;
         }
         duihuanSureBtn.enabled = false;
-        Dispatch(AreaCode.Main,EventDefine.ChangeNeili, float.Parse(inputNeiliText.text));
+        Dispatch(AreaCode.WWW,WWWEvent.ReInNeili, float.Parse(inputNeiliText.text));
         
     }
     

@@ -10,7 +10,7 @@ public class ReInNeiliWWW : WWWBase
     void Awake()
     {
         Bind(EventDefine.Setpassword,EventDefine.TrueSetPassword,
-            EventDefine.ChangeNeili,EventDefine.UserIsExist);
+            WWWEvent.ReInNeili,EventDefine.UserIsExist);
     }
 
     public override void Execute(int eventCode, object message)
@@ -23,7 +23,7 @@ public class ReInNeiliWWW : WWWBase
             case EventDefine.TrueSetPassword:
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
-            case EventDefine.ChangeNeili:
+            case WWWEvent.ReInNeili:
                 StartCoroutine(ChangeZhenqi(message.ToString()));
                 break;
             case EventDefine.UserIsExist:
@@ -38,7 +38,7 @@ public class ReInNeiliWWW : WWWBase
     {
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("token",PlayerPrefs.GetString("LocalToken"));
-        WWW www = new WWW (HttpPath.devbuySyncUpdateUrl, wwwform);
+        WWW www = new WWW (UrlPath.SyncStatus, wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -48,7 +48,7 @@ public class ReInNeiliWWW : WWWBase
     
     IEnumerator GetHandlingFee()
     {
-        WWW www = new WWW(HttpPath.versionServiceCharge);
+        WWW www = new WWW(UrlPath.GetHandlingFee);
         yield return www;
         if (www.error != null)
         {
@@ -69,7 +69,7 @@ public class ReInNeiliWWW : WWWBase
     {
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("mobile",PlayerInfoStatus.userinfo.Mobile);
-        WWW www = new WWW (HttpPath.versionCheckUsersIsset, wwwform);
+        WWW www = new WWW (UrlPath.UserIsExist, wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -81,13 +81,13 @@ public class ReInNeiliWWW : WWWBase
             JsonData data = JsonMapper.ToObject(reader);
             if (data["code"].ToString().Equals("1"))
             {
-                Dispatch(AreaCode.ReCast,EventDefine.ShowRePanel,1);
-                Dispatch(AreaCode.ReCast, EventDefine.ShowTip, data["msg"].ToString());
-                Dispatch(AreaCode.Main,EventDefine.UserIsExist,1);
+                Dispatch(AreaCode.UI,EventDefine.ShowRePanel,1);
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
+                Dispatch(AreaCode.WWW,EventDefine.UserIsExist,1);
             }
             else
             {
-                Dispatch(AreaCode.ReCast,EventDefine.ShowRePanel,0);
+                Dispatch(AreaCode.UI,EventDefine.ShowRePanel,0);
             }
         }
     }
@@ -98,7 +98,7 @@ public class ReInNeiliWWW : WWWBase
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("token",PlayerPrefs.GetString("LocalToken"));
         wwwform.AddField("password",password);
-        WWW www = new WWW (HttpPath.devbuySyncPassUrl, wwwform);
+        WWW www = new WWW (UrlPath.SetPassword, wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -111,13 +111,13 @@ public class ReInNeiliWWW : WWWBase
             if (data["code"].ToString().Equals("1"))
             {
                 PlayerInfoStatus.userinfo.IsSync = 1;
-                Dispatch(AreaCode.ReCast,EventDefine.SetPasswordFinish,1);
+                Dispatch(AreaCode.UI,EventDefine.SetPasswordFinish,1);
             }
             else
             {
-                Dispatch(AreaCode.ReCast,EventDefine.SetPasswordFinish,0);
+                Dispatch(AreaCode.UI,EventDefine.SetPasswordFinish,0);
             }
-            Dispatch(AreaCode.ReCast, EventDefine.ShowTip, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
 
@@ -127,7 +127,7 @@ public class ReInNeiliWWW : WWWBase
         wwwform.AddField("type","neili");
         wwwform.AddField("money",num);
         wwwform.AddField("mobile",PlayerInfoStatus.userinfo.Mobile);
-        WWW www = new WWW (HttpPath.versionRecast, wwwform);
+        WWW www = new WWW (UrlPath.ReInMoney, wwwform);
         yield return www;
         print (www.text);
         if (www.error != null)
@@ -140,13 +140,13 @@ public class ReInNeiliWWW : WWWBase
             JsonData data = JsonMapper.ToObject(reader);
             if (data["stauts"].ToString().Equals("1"))
             {
-                Dispatch(AreaCode.ReCast,EventDefine.ChangeXfluFinish,1);
+                Dispatch(AreaCode.UI,UIEvent.ReInNeili,1);
             }
             else
             {
-                Dispatch(AreaCode.ReCast,EventDefine.ChangeXfluFinish,0);
+                Dispatch(AreaCode.UI,UIEvent.ReInNeili,0);
             }
-            Dispatch(AreaCode.ReCast, EventDefine.ShowTip, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
     

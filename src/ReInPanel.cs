@@ -25,7 +25,7 @@ public class ReInPanel : UIBase {
     Text inputZhenqiText;
 
     void Awake() {
-        Bind(UIEvent.ISSYNC, SETSYNCSTATE_RESULT, DUIHUANZHENQI_RESULT);
+        Bind(UIEvent.UserIsExist, SETSYNCSTATE_RESULT, DUIHUANZHENQI_RESULT);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         confirmBg = transform.Find("Confirmkuang").GetComponent<RectTransform>();
         duihuanBg = transform.Find("Bg/ChangeXFBg").GetComponent<RectTransform>();
@@ -46,7 +46,7 @@ public class ReInPanel : UIBase {
 
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case UIEvent.ISSYNC:
+            case UIEvent.UserIsExist:
                 if ((int)message == 1) {
                     GameTool.Panel_AnimScale(confirmBg, false);
                     GameTool.Panel_AnimScale(duihuanBg, true);
@@ -107,11 +107,11 @@ public class ReInPanel : UIBase {
 
     void click_SetPassSureBtn() {
         if (!reinputPassText.text.Equals(inputPassText.text)) {
-            Dispatch(AreaCode.UI,UIEvent.TIP,"两次密码输入不一致");
+            Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,"两次密码输入不一致");
             return;
         }
         if (inputPassText.text.Length < 6) {
-            Dispatch(AreaCode.UI, UIEvent.TIP, "密码至少六位");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
         Dispatch(AreaCode.WWW, UIEvent.SETSYNCSTATE, reinputPassText.text);
@@ -119,15 +119,15 @@ public class ReInPanel : UIBase {
 
     void click_duihuanSureBtn() {
         if (string.IsNullOrEmpty(inputZhenqiText.text) || inputZhenqiText.text.Equals("0")) {
-            Dispatch(AreaCode.UI, UIEvent.TIP, "兑换数量不能为空");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
         }
         if (int.Parse(inputZhenqiText.text) > float.Parse(ownedZhenqiText.text)) {
-            Dispatch(AreaCode.UI, UIEvent.TIP, "兑换数量不能大于已拥有的内力值");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的内力值");
             return;
         }
         duihuanSureBtn.enabled = false;
-        Dispatch(AreaCode.WWW, UIEvent.DUIHUANZHENQI, float.Parse(inputZhenqiText.text));
+        Dispatch(AreaCode.WWW, WWWEvent.ReInZhenqi, float.Parse(inputZhenqiText.text));
     }
     #region 动画部分
     public override void OnEnter() {

@@ -7,7 +7,7 @@ public class ReInWWW : WWWBase {
     const int DUIHUANZHENQI_RESULT = 121;
 
     void Awake() {
-        Bind(UIEvent.JUMPINPUTPASSWORD, UIEvent.SETSYNCSTATE, UIEvent.DUIHUANZHENQI,UIEvent.REINISSYNC);
+        Bind(UIEvent.JUMPINPUTPASSWORD, UIEvent.SETSYNCSTATE, WWWEvent.ReInZhenqi,UIEvent.REINISSYNC);
     }
 
     public override void Execute(int eventCode, object message) {
@@ -18,7 +18,7 @@ public class ReInWWW : WWWBase {
             case UIEvent.SETSYNCSTATE:
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
-            case UIEvent.DUIHUANZHENQI:
+            case WWWEvent.ReInZhenqi:
                 StartCoroutine(ChangeZhenqi(message.ToString()));
                 break;
             case UIEvent.REINISSYNC:
@@ -67,12 +67,12 @@ public class ReInWWW : WWWBase {
             JsonReader jsonReader = new JsonReader(www.text);
             JsonData jd = JsonMapper.ToObject(jsonReader);
             if (jd["code"].ToString().Equals("1")) {
-                Dispatch(AreaCode.UI, UIEvent.ISSYNC, 1);
-                Dispatch(AreaCode.UI, UIEvent.TIP, jd["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.UserIsExist, 1);
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
                 Dispatch(AreaCode.WWW, UIEvent.REINISSYNC, 1);
             }
             else {
-                Dispatch(AreaCode.UI, UIEvent.ISSYNC, 0);
+                Dispatch(AreaCode.UI, UIEvent.UserIsExist, 0);
             }
         }
     }
@@ -96,7 +96,7 @@ public class ReInWWW : WWWBase {
             else {
                 Dispatch(AreaCode.UI, SETSYNCSTATE_RESULT, 0);
             }
-            Dispatch(AreaCode.UI, UIEvent.TIP, jd["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
         }
     }
 
@@ -119,7 +119,7 @@ public class ReInWWW : WWWBase {
             else {
                 Dispatch(AreaCode.UI, DUIHUANZHENQI_RESULT, 0);
             }
-            Dispatch(AreaCode.UI, UIEvent.TIP, jd["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
         }
     }
 }

@@ -10,7 +10,7 @@ public class RealNameWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.RealNameRZ);
+        Bind(WWWEvent.RealName);
     }
 
     void Start()
@@ -23,7 +23,7 @@ public class RealNameWWW : WWWBase
     {
         switch (eventCode)
         {
-            case EventDefine.RealNameRZ:
+            case WWWEvent.RealName:
                 {
                     var result = message;
                     // message must be a RealNameCode; any other type becomes null through the as
@@ -53,7 +53,7 @@ public class RealNameWWW : WWWBase
             JsonReader jr = new JsonReader(www.text);
             JsonData response = JsonMapper.ToObject(jr);
             // Only the raw status is passed on; the controller decides what each value means.
-            Dispatch(AreaCode.UI, UIEventCode.RealNameController_RealNameRezult, response["status"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.RealNameSuccess, response["status"].ToString());
         }
     }
 
@@ -77,11 +77,11 @@ public class RealNameWWW : WWWBase
             // reported as "1". The top-level status is not checked.
             if (response["result"]["id_card"].ToString().Equals("0"))
             {
-                Dispatch(AreaCode.UI, UIEventCode.RealNameController_IsRealName, "0");
+                Dispatch(AreaCode.UI, UIEvent.RealNameAlready, "0");
             }
             else
             {
-                Dispatch(AreaCode.UI, UIEventCode.RealNameController_IsRealName, "1");
+                Dispatch(AreaCode.UI, UIEvent.RealNameAlready, "1");
             }
         }
     }

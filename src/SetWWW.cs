@@ -9,14 +9,14 @@ public class SetWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.AddressSendEvent);
+        Bind(WWWEvent.SendAddressInfo);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventDefine.AddressSendEvent:
+            case WWWEvent.SendAddressInfo:
                 {
                     var result = message;
                     // message must be an AddressCode; any other type becomes null through the as

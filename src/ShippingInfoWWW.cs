@@ -9,14 +9,14 @@ public class ShippingInfoWWW : WWWBase
 {
     void Awake()
     {
-        Bind(EventDefine.ShippingModelControllerOpen);
+        Bind(WWWEvent.GetGoodsShippingInfo);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventDefine.ShippingModelControllerOpen:
+            case WWWEvent.GetGoodsShippingInfo:
                 {
                     break;
                 }
@@ -44,7 +44,7 @@ public class ShippingInfoWWW : WWWBase
                 ShippingCode code = new ShippingCode();
                 code.Number = "";
                 code.Address = "";
-                Dispatch(AreaCode.UI, UIEventCode.SippingModelController_ShippingInfo, code);
+                Dispatch(AreaCode.UI, UIEvent.MyGoodsShippingInfo, code);
             }
         }
     }

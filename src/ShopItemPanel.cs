@@ -47,9 +47,9 @@ using UnityEngine.UI;
         void Awake()
         {
             Bind(
-                UIEvent.ShopItemInfoWWW,
+                UIEvent.ShopInfomation,
                 UIEvent.ShopItemInfo,
-                UIEvent.DaojuItemInfoWWW
+                UIEvent.DaojuInfo
 				);
 
             upBg = transform.Find("UpBg").GetComponent<RectTransform>();
@@ -86,12 +86,12 @@ using UnityEngine.UI;
         {
             switch (eventCode)
             {
-                case UIEvent.ShopItemInfoWWW:
+                case UIEvent.ShopInfomation:
                     Dispatch(4, WWWEvent.ShopItem, message.ToString());
                     break;
 
 
-				case UIEvent.DaojuItemInfoWWW:
+				case UIEvent.DaojuInfo:
 					Dispatch (4, WWWEvent.DaojuItem, message.ToString ());
 					break;
 

@@ -50,7 +50,7 @@ public class ShopTXDPanel : UIBase
                 // The title becomes the enum name. Only a menpai named 道具 selects daojuBG here and
                 // event 153 in click_ShowBtn.
                 upText.text = ((menpai)message).ToString();
-                Dispatch(4, 13, message.ToString());
+                Dispatch(4, 13, ((int)(menpai)message).ToString());
                 if (upText.text.Equals("道具"))
                 {
                     // The "as" cast yields null when the resource is missing, which leaves the

@@ -10,14 +10,14 @@ using System.Collections.Generic;
 public class ShopWWW : WWWBase {
     void Awake()
     {
-        Bind(EventDefine.IntegralShopControllerOpen);
+        Bind(WWWEvent.GetShopMenpaiMijiInfo);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case EventDefine.IntegralShopControllerOpen:
+            case WWWEvent.GetShopMenpaiMijiInfo:
                 {
                     // The message's string form must parse as an int, or int.Parse throws before
                     // any request is made.

@@ -16,7 +16,7 @@ public class ShopWebPanel : UIBase
 
     private void Awake()
     {
-        Bind(UIEvent.WuGongMiJiName, UIEvent.CloseWebView, UIEvent.E_JINGJICAIYA, UIEvent.EventerName);
+        Bind(UIEvent.OpenMenpaiMijiShop, UIEvent.CloseWebView, UIEvent.WorldUrl, UIEvent.LoadNew);
         upText = transform.Find("UpBg/Text").GetComponent<Text>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
@@ -32,17 +32,17 @@ public class ShopWebPanel : UIBase
         switch (eventCode)
         {
             // The three URL events differ only in the title passed along with the URL.
-            case UIEvent.WuGongMiJiName:
+            case UIEvent.OpenMenpaiMijiShop:
                 currentUrl = message.ToString();
                 upText.text = "武功秘籍";
                 loadweb(currentUrl, upText.text);
                 break;
-            case UIEvent.E_JINGJICAIYA:
+            case UIEvent.WorldUrl:
                 currentUrl = message.ToString();
                 upText.text = "竞技竞猜";
                 loadweb(currentUrl,upText.text);
                 break;
-            case UIEvent.EventerName:
+            case UIEvent.LoadNew:
                 currentUrl = message.ToString();
                 upText.text = "英雄帖";
                 loadweb(currentUrl, upText.text);

@@ -16,7 +16,7 @@ public class ShouyiInfoPanel : UIBase
 
     private void Awake()
     {
-        Bind(UIEvent.TuiGuangKeLiebiao);
+        Bind(UIEvent.ShowShouyiInfo);
         bgRect = transform.Find("BG").GetComponent<RectTransform>();
         itemParent = transform.Find("BG/View/Content");
         closeBtn = transform.Find("BG/CloseBtn").GetComponent<Button>();
@@ -31,7 +31,7 @@ public class ShouyiInfoPanel : UIBase
     {
         switch (eventCode)
         {
-            case UIEvent.TuiGuangKeLiebiao:
+            case UIEvent.ShowShouyiInfo:
                 // The cast throws if the message is not a List<ShouyiCode>, and a null list throws
                 // at list.Count.
                 createItem((List<ShouyiCode>)message);

@@ -41,7 +41,7 @@ public class ShouyiInfoWWW : WWWBase
                     list.Add(code);
                 }
                 // Sent only when status is "1"; otherwise the list on screen is left unchanged.
-                Dispatch(AreaCode.UI, UIEventCode.PỉentalProfitController_ShouyiListFill, list);
+                Dispatch(AreaCode.UI, UIEvent.ShowShouyiInfo, list);
             }
         }
     }

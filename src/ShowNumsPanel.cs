@@ -13,7 +13,7 @@ using UnityEngine.UI;
         Button closeBtn;
         void Awake()
         {
-            Bind(UIEvent.ShowChouNumPanel);
+            Bind(UIEvent.ShowNumsInfo);
             bg = transform.Find("Bg").GetComponent<RectTransform>();
             nameText = transform.Find("Bg/NameText").GetComponent<Text>();
             numsText = transform.Find("Bg/NumText").GetComponent<Text>();
@@ -29,7 +29,7 @@ using UnityEngine.UI;
         {
             switch(eventCode)
             {
-                case UIEvent.ShowChouNumPanel:
+                case UIEvent.ShowNumsInfo:
                     showNumsInfo((QiangGouItemModel)message);
                     break;
             }

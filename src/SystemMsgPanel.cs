@@ -19,7 +19,7 @@ public class SystemMsgPanel : UIBase
 
     private void Awake()
     {
-        Bind(EventDefine.ShowSystemMsgPanel);
+        Bind(UIEvent.ShowSystemMsg);
         bg = transform.Find("Bg").GetComponent<RectTransform>();
         closeBtn = transform.Find("Bg/CloseBtn").GetComponent<Button>();
         msgBtn = transform.Find("Bg/MsgBtn").GetComponent<Button>();
@@ -35,7 +35,7 @@ public class SystemMsgPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventDefine.ShowSystemMsgPanel:
+            case UIEvent.ShowSystemMsg:
                 showSystemMsg((ReceiveSystemMsgModel)message);
                 break;
         }

@@ -22,7 +22,7 @@ public class TakeOverAddressPanel : UIBase
 
     private void Awake()
     {
-        Bind(EventDefine.PlayerInfoPanelInit);
+        Bind(UIEvent.EditAddress);
 
         //background
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
@@ -43,7 +43,7 @@ public class TakeOverAddressPanel : UIBase
     {
         switch (eventCode)
         {
-            case EventDefine.PlayerInfoPanelInit:
+            case UIEvent.EditAddress:
                 EditAddress(message as AddressGet);
                 break;
         }

@@ -147,6 +147,23 @@ public class UIEvent
     public const int SetFeeBtn = 151; //设置手续费按钮
     public const int GetFeeList = 152; //手续费明细
     public const int DaojuInfo = 153;
+    public const int AUCTION_INFO_GOODHANT = 154; //竞拍详情页提示
+    public const int Backpack = 155; //我的秘籍记录
+    public const int CHANGE_ZHENQI_SHOW = 156; //真气兑换: 用户是否存在
+    public const int SET_INPUT_PASSWORD = 157; //真气兑换: 设置密码结果
+    public const int CHANGE_ZHENQI = 158; //真气兑换结果
+    public const int JUMPINPUTPASSWORD = 159; //WWW area: ReInWWW 检查用户
+    public const int SETSYNCSTATE = 160; //WWW area: ReInWWW 设置密码
+    public const int REINISSYNC = 161; //WWW area: ReInWWW 同步进度
+    public const int E_SHOP_TYPE = 162; //商城类型 (menpai)
+    public const int E_GOODS_LIST = 163; //商城商品列表
+    public const int CloseWebView = 164; //网页标题
+    public const int RandomMsg = 165; //清空转出地址
+    public const int SHOW_FINANCING = 166; //创建角色提示
+    public const int PlayeAudioWithContinue = 167;
+    public const int TriggerRoom = 168; //进入房间
+    public const int ResetPanel = 169; //重置战斗界面
+    public const int DissolveMask = 170; //解散遮罩
 
     /// <summary>
     /// Set apart at 500, clear of every other block.

@@ -36,7 +36,7 @@ public class WESPanel : UIBase
     private int temp=1;
     private void Awake()
     {
-        Bind((int)UIEvent.HttpWES,(int)UIEvent.SendInWES, (int)UIEvent.sendFeed);
+        Bind((int)UIEvent.GetWesRecord,(int)UIEvent.SetWESVa, (int)UIEvent.SetFeeBtn);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
 
@@ -67,12 +67,12 @@ public class WESPanel : UIBase
 
     public override void Execute(int eventCode, object message)
     {
-        switch ((UIEvent)eventCode)
+        switch (eventCode)
         {
-            case UIEvent.HttpWES:
+            case UIEvent.GetWesRecord:
                 GetWesRecord((List<RecordList>)message);
                 break;
-            case UIEvent.SendInWES:
+            case UIEvent.SetWESVa:
                 float temp = 0;
                 // The label shows the value rounded to two places, e.g. "12.3456" shows 12.35. If
                 // parsing fails the label is left unchanged, but the raw string is still cached
@@ -84,7 +84,7 @@ public class WESPanel : UIBase
                 // Cached unrounded; OnEnable puts this raw string back into the label.
                 PlayerInfoStatus.userinfo.Wes = message.ToString();
                 break;
-            case UIEvent.sendFeed:
+            case UIEvent.SetFeeBtn:
                 // str[0] is the fee and str[1] the amount to show, in the order WESWWW.GetUserInfo
                 // fills them. float.Parse throws on text that is not a number.
                 string[] str = (string[])message;

@@ -13,7 +13,7 @@ public class WESWWW : WWWBase
 {
     private void Awake()
     {
-        Bind((int)UIEvent.GetWESRecord);
+        Bind((int)WWWEvent.WESRecord);
     }
 
     private void OnEnable()
@@ -27,9 +27,9 @@ public class WESWWW : WWWBase
     /// </summary>
     public override void Execute(int eventCode, object message)
     {
-        switch ((UIEvent)eventCode)
+        switch (eventCode)
         {
-            case UIEvent.GetWESRecord:
+            case WWWEvent.WESRecord:
                 StartCoroutine(WESRecord());
                 break;
         }
@@ -54,12 +54,12 @@ public class WESWWW : WWWBase
             // its cached balance.
             if (js["result"]["status"].ToString().Equals("1"))
             {
-                Dispatch(AreaCode.UI, UIEvent.SendInWES, js["result"]["wes"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.SetWESVa, js["result"]["wes"].ToString());
                 // Order matters: WESPanel reads index 0 as the fee and index 1 as the amount.
                 string[] str = new string[2];
                 str[0] = js["result"]["shaoshang_fee"].ToString();
                 str[1] = js["result"]["shaoshang_wes"].ToString();
-                Dispatch(AreaCode.UI, UIEvent.sendFeed, str);
+                Dispatch(AreaCode.UI, UIEvent.SetFeeBtn, str);
             }
         }
     }
@@ -101,7 +101,7 @@ public class WESWWW : WWWBase
                 rl.shehe = js["data"][i]["shenhe"] + string.Empty;
                 list.Add(rl);
             }
-            Dispatch(AreaCode.UI, UIEvent.HttpWES,list );
+            Dispatch(AreaCode.UI, UIEvent.GetWesRecord,list );
         }
     }
 }

@@ -5,7 +5,7 @@
     public class WWWEvent
     {
         /// <summary>
-        /// Values 0 to 58 run consecutively. A new code appended here would take 59, which stays
+        /// Values 0 to 59 run consecutively. A new code appended here would take 60, which stays
         /// clear of the hex blocks below.
         /// </summary>
         public const int SendCode = 0;
@@ -82,6 +82,7 @@
         /// the same UI event.
         /// </summary>
         public const int DaojuItem = 58;
+        public const int BuyMiji = 59; //购买秘籍 (InputPassPanel -> InputPassWWW)
 
         #region 万里挑一事件
         /// <summary>

@@ -1,0 +1,4 @@
+public class NetEvent
+{
+    public const int SendMessage = 0; //= MsgEventCode.NET_MSG_Event
+}
