@@ -1,0 +1,251 @@
+// Stand-in for the game's HTTP API server (the "api.php" tree the client reaches through WWW).
+// Plain: one in-memory GameState (seed.json beside the program), changed by the requests.
+//
+// HOW TO ADD ENDPOINTS (other jobs do this in their own file, without editing this one):
+//   1. Add a file Api.<Area>.cs with `public sealed partial class ApiServer { ... }`.
+//   2. Write one instance method per endpoint, marked with the path as the client's URL has it
+//      (UrlPath.cs / the WWW class; host ignored, compared without case):
+//          [Api("/api.php/index/get_user_info.html")]
+//          Reply GetUserInfo(ApiRequest q) { var u = UserOf(q); ... return Status(1, "", result); }
+//      The constructor finds these methods by reflection; a path marked twice throws at start-up.
+//   3. Read fields with q["name"] (form first, then query string; null when absent), find the
+//      player with UserOf(q) (by the "token" field), reply with a JsonObject (converted to a Reply)
+//      or Reply.File(...). Status(status, msg, result) builds the usual {status, msg, result}.
+//      Handlers run one at a time under lock(State).
+//   4. State of your own: add properties in a `public sealed partial class GameState` / `User`
+//      in your file, and their starting values in seed.json (snake_case keys).
+using System.Collections.Specialized;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+public sealed partial class ApiServer
+{
+    readonly Dictionary<string, Func<ApiRequest, Reply>> routes = new(StringComparer.OrdinalIgnoreCase);
+    HttpListener listener;
+    int port;
+
+    /// <summary>The state the server holds; tests may read and change it (lock (State) while the client runs).</summary>
+    public GameState State { get; }
+
+    /// <summary>Where the one-line request log goes; default the console. Set to null for silence.</summary>
+    public Action<string> Log { get; set; } = Console.WriteLine;
+
+    /// <summary>The real port (after Start when 0 was asked).</summary>
+    public int Port => port;
+
+    /// <summary>http://127.0.0.1:PORT — the value for GAME_API_BASE.</summary>
+    public string BaseUrl => "http://127.0.0.1:" + port;
+
+    /// <param name="port">0 = a free port, chosen at Start.</param>
+    /// <param name="seedPath">null = seed.json beside this program.</param>
+    public ApiServer(int port, string seedPath = null)
+    {
+        this.port = port;
+        seedPath ??= Path.Combine(Path.GetDirectoryName(typeof(ApiServer).Assembly.Location) ?? AppContext.BaseDirectory, "seed.json");
+        State = GameState.Load(seedPath);
+        foreach (var m in GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            foreach (var a in m.GetCustomAttributes<ApiAttribute>())
+            {
+                if (routes.ContainsKey(a.Path)) throw new InvalidOperationException("endpoint registered twice: " + a.Path);
+                routes[a.Path] = (Func<ApiRequest, Reply>)Delegate.CreateDelegate(typeof(Func<ApiRequest, Reply>), this, m);
+            }
+    }
+
+    /// <summary>The paths this server answers.</summary>
+    public IEnumerable<string> Paths => routes.Keys;
+
+    public void Start()
+    {
+        if (port == 0)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+        }
+        listener = new HttpListener();
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Prefixes.Add("http://localhost:" + port + "/");
+        listener.Start();
+        var l = listener;
+        Task.Run(async () =>
+        {
+            while (l.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = await l.GetContextAsync(); }
+                catch { break; }
+                _ = Task.Run(() => Handle(ctx));
+            }
+        });
+    }
+
+    public void Stop()
+    {
+        var l = listener;
+        listener = null;
+        if (l == null) return;
+        try { l.Stop(); l.Close(); } catch { }
+    }
+
+    void Handle(HttpListenerContext ctx)
+    {
+        Reply reply;
+        var q = ApiRequest.From(ctx.Request);
+        if (!routes.TryGetValue(q.Path, out var handler))
+            reply = new Reply { StatusCode = 404, Body = Encoding.UTF8.GetBytes("{\"status\":0,\"msg\":\"no such endpoint\"}") };
+        else
+        {
+            try { lock (State) reply = handler(q); }
+            catch (Exception e)
+            {
+                reply = new Reply { StatusCode = 500, Body = Encoding.UTF8.GetBytes(e.ToString()), ContentType = "text/plain; charset=utf-8" };
+            }
+        }
+        Log?.Invoke(q.Method + " " + q.Path + (q.AllFields.Count > 0 ? " " + string.Join(" ", q.AllFields.Select(kv => kv.Key + "=" + kv.Value)) : "")
+            + (reply.StatusCode != 200 ? " -> " + reply.StatusCode : ""));
+        try
+        {
+            ctx.Response.StatusCode = reply.StatusCode;
+            ctx.Response.ContentType = reply.ContentType;
+            ctx.Response.ContentLength64 = reply.Body.Length;
+            ctx.Response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
+            ctx.Response.Close();
+        }
+        catch { }
+    }
+
+    // ---- shared helpers for the handlers ----
+
+    /// <summary>The player whose token the request carries ("token" field), or null.</summary>
+    public User UserOf(ApiRequest q) => State.UserByToken(q["token"]);
+
+    /// <summary>{"status": status, "msg": msg, "result": result} (result left out when null).</summary>
+    public static JsonObject Status(int status, string msg, JsonNode result = null)
+    {
+        var o = new JsonObject { ["status"] = status, ["msg"] = msg ?? "" };
+        if (result != null) o["result"] = result;
+        return o;
+    }
+
+    /// <summary>The reply for a missing or stale token.</summary>
+    public static JsonObject NotLoggedIn() => Status(0, "登录已失效，请重新登录");
+
+    /// <summary>An amount as the API writes it: a string, invariant culture, no trailing zeros ("1200.5").</summary>
+    public static string Num(decimal d) => d.ToString("0.##########", CultureInfo.InvariantCulture);
+
+    public static decimal ParseNum(string s) =>
+        decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out var d) ? d : 0m;
+
+    public static int? ParseInt(string s) => int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : null;
+}
+
+/// <summary>Marks an ApiServer method as the handler of a path (as the client's URL has it).</summary>
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public sealed class ApiAttribute : Attribute
+{
+    public string Path { get; }
+    public ApiAttribute(string path) { Path = path; }
+}
+
+/// <summary>One request: method, path, the form fields (POST) and the query string.</summary>
+public sealed class ApiRequest
+{
+    public string Method { get; init; }
+    public string Path { get; init; }
+    /// <summary>scheme://host:port as the request reached this server (for URLs that point back here).</summary>
+    public string Origin { get; init; }
+    public NameValueCollection Query { get; init; } = new();
+    public Dictionary<string, string> Form { get; init; } = new();
+
+    /// <summary>A field from the form, else from the query string; null when absent.</summary>
+    public string this[string name] => Form.TryGetValue(name, out var v) ? v : Query[name];
+
+    public List<KeyValuePair<string, string>> AllFields
+    {
+        get
+        {
+            var l = Form.ToList();
+            foreach (string k in Query.AllKeys) if (k != null && !Form.ContainsKey(k)) l.Add(new(k, Query[k]));
+            return l;
+        }
+    }
+
+    public static ApiRequest From(HttpListenerRequest r)
+    {
+        var form = new Dictionary<string, string>();
+        if (r.HasEntityBody)
+        {
+            byte[] body;
+            using (var ms = new MemoryStream()) { r.InputStream.CopyTo(ms); body = ms.ToArray(); }
+            var ct = r.ContentType ?? "";
+            if (ct.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
+                ParseMultipart(body, ct, form);
+            else
+                foreach (var pair in Encoding.UTF8.GetString(body).Split('&', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var i = pair.IndexOf('=');
+                    var k = WebUtility.UrlDecode(i < 0 ? pair : pair[..i]);
+                    form[k] = i < 0 ? "" : WebUtility.UrlDecode(pair[(i + 1)..]);
+                }
+        }
+        var query = new NameValueCollection();
+        var qs = r.Url.Query.TrimStart('?');
+        foreach (var pair in qs.Split('&', StringSplitOptions.RemoveEmptyEntries))
+        {
+            var i = pair.IndexOf('=');
+            query[WebUtility.UrlDecode(i < 0 ? pair : pair[..i])] = i < 0 ? "" : WebUtility.UrlDecode(pair[(i + 1)..]);
+        }
+        return new ApiRequest
+        {
+            Method = r.HttpMethod,
+            Path = r.Url.AbsolutePath,
+            Origin = r.Url.Scheme + "://" + r.Url.Authority,
+            Query = query,
+            Form = form,
+        };
+    }
+
+    static void ParseMultipart(byte[] body, string contentType, Dictionary<string, string> form)
+    {
+        var b = contentType.Split(';').Select(s => s.Trim()).FirstOrDefault(s => s.StartsWith("boundary=", StringComparison.OrdinalIgnoreCase));
+        if (b == null) return;
+        var boundary = "--" + b["boundary=".Length..].Trim('"');
+        var text = Encoding.UTF8.GetString(body);
+        foreach (var part in text.Split(boundary))
+        {
+            var sep = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+            if (sep < 0) continue;
+            var head = part[..sep];
+            var n = head.IndexOf("name=\"", StringComparison.OrdinalIgnoreCase);
+            if (n < 0) continue;
+            var name = head[(n + 6)..];
+            name = name[..name.IndexOf('"')];
+            var value = part[(sep + 4)..];
+            if (value.EndsWith("\r\n")) value = value[..^2];
+            form[name] = value;
+        }
+    }
+}
+
+/// <summary>A reply: JSON (a JsonNode converts to it) or raw bytes.</summary>
+public sealed class Reply
+{
+    static readonly JsonSerializerOptions JsonOut = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+    public int StatusCode { get; init; } = 200;
+    public string ContentType { get; init; } = "application/json; charset=utf-8";
+    public byte[] Body { get; init; } = Array.Empty<byte>();
+
+    public static implicit operator Reply(JsonNode json) =>
+        new() { Body = Encoding.UTF8.GetBytes(json.ToJsonString(JsonOut)) };
+
+    public static Reply File(byte[] bytes, string contentType = "application/octet-stream") =>
+        new() { Body = bytes, ContentType = contentType };
+}
