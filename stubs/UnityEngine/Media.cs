@@ -90,9 +90,16 @@ namespace UnityEngine
 
         public float volume { get; set; } = 1f;
 
-        public void Play() { }
+        public bool isPlaying { get; private set; }
 
-        public void Pause() { }
+        // The speaker: a played clip is printed as one line.
+        public void Play()
+        {
+            isPlaying = true;
+            System.Console.WriteLine("Audio: " + gameObject.name + " plays " + (clip == null ? "nothing" : clip.name));
+        }
+
+        public void Pause() { isPlaying = false; }
     }
 
     public struct WebCamDevice

@@ -103,10 +103,17 @@ namespace UnityEngine.UI
     {
         string textValue = "";
 
+        // The Text that draws the value (set in the editor); it shows each new value, as in Unity.
+        public Text textComponent;
+
         public string text
         {
             get { return textValue; }
-            set { textValue = value ?? ""; }
+            set
+            {
+                textValue = value ?? "";
+                if (textComponent != null) textComponent.text = textValue;
+            }
         }
     }
 
