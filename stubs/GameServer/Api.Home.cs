@@ -35,7 +35,7 @@ public sealed partial class ApiServer
         return Status(1, "");
     }
 
-    // HomeWWW.cs:198-201 (GetRankingData; nothing calls it yet): id, token.
+    // HomeWWW.cs GetRankingData (run by GetInfo): id, token.
     // Reads status, result.top10[].{nickname, zhenqi, game_neili}.
     [Api("/api.php/index/getIndexData.html")]
     Reply GetIndexData(ApiRequest q)

@@ -98,7 +98,10 @@ public sealed partial class ApiServer
     {
         Reply reply;
         var q = ApiRequest.From(ctx.Request);
+        // A path marked with a trailing '/' also answers every path under it (pages whose path carries values).
         if (!routes.TryGetValue(q.Path, out var handler))
+            handler = routes.FirstOrDefault(r => r.Key.EndsWith('/') && q.Path.StartsWith(r.Key, StringComparison.OrdinalIgnoreCase)).Value;
+        if (handler == null)
             reply = new Reply { StatusCode = 404, Body = Encoding.UTF8.GetBytes("{\"status\":0,\"msg\":\"no such endpoint\"}") };
         else
         {

@@ -63,6 +63,8 @@ public sealed partial class User
     public int MenpaiId { get; set; }
     public string Menpai { get; set; } = "";
     public int IsSync { get; set; }
+    /// <summary>The payment password (setPassword); null until set. Payments check it.</summary>
+    public string PayPassword { get; set; }
     public int SuccessBidCount { get; set; }
     /// <summary>"0" = not verified (RealNameWWW).</summary>
     public string IdCard { get; set; } = "0";

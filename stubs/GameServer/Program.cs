@@ -8,5 +8,5 @@ var roomPort = int.TryParse(Environment.GetEnvironmentVariable("GAME_ROOM_PORT")
 var api = new ApiServer(apiPort);
 api.Start();
 Console.WriteLine("api server: " + api.BaseUrl + " (" + api.State.Users.Count + " accounts)");
-new RoomServer(roomPort).Start();
+new RoomServer(roomPort) { State = api.State }.Start();
 Thread.Sleep(Timeout.Infinite);

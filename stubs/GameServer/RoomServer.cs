@@ -64,6 +64,12 @@ public sealed class RoomServer
 
     public RoomServer(int port) { Port = port; }
 
+    /// <summary>The HTTP side's accounts: a player's nickname, sex and game_neili come from there, and results go back.</summary>
+    public GameState State { get; set; }
+
+    /// <summary>Friend requests asked in rooms (1010), "from>to"; the client handles no reply.</summary>
+    public List<string> FriendRequests { get; } = new();
+
     public int Port { get; private set; }
 
     public void Start()
@@ -99,6 +105,7 @@ public sealed class RoomServer
         public int Win, Lose, Draw, Sessions;
         public Conn Conn;
         public Room Room;
+        public User User;
     }
 
     enum Phase { Ready, Bet, Hand }
@@ -127,6 +134,14 @@ public sealed class RoomServer
         {
             p = new Player { Id = id, Nickname = "玩家" + id };
             players[id] = p;
+            User u = null;
+            if (State != null) lock (State) { u = State.UserById(id); }
+            if (u != null)
+            {
+                p.User = u;
+                p.Nickname = u.Nickname;
+                p.Sex = u.Sex;
+            }
         }
         return p;
     }
@@ -287,7 +302,7 @@ public sealed class RoomServer
             case 1032: kick(p, str(msg["id"])); break;
             case 1034:
             case 1035: seat(p, code == 1034, str(msg["index"])); break;
-            case 1010: break; // add friend: the client handles no reply
+            case 1010: FriendRequests.Add(p.Id + ">" + str(msg["friendId"])); break; // add friend: the client handles no reply
         }
     }
 
@@ -295,6 +310,7 @@ public sealed class RoomServer
     {
         // The hall is shown again after a round or a dissolve: whoever is back there has left the room.
         leaveRoom(p, 1028);
+        if (p.User != null) lock (State) { p.Neili = (long)p.User.GameNeili; }
         var data = new JsonObject
         {
             ["game_neili"] = p.Neili,
@@ -522,12 +538,12 @@ public sealed class RoomServer
             int stake = room.Bets.TryGetValue(m.Id, out var b) ? b : 0;
             int outcome = Restrains[card] == bankerCard ? 1 : Restrains[bankerCard] == card ? -1 : 0;
             long count = outcome * stake;
-            m.Neili += count;
+            addNeili(m, count);
             bankerCount -= count;
             record(m, outcome);
             rows.Add(resultRow(m, 0, card, count, outcome));
         }
-        banker.Neili += bankerCount;
+        addNeili(banker, bankerCount);
         int bankerOutcome = Math.Sign(bankerCount);
         record(banker, bankerOutcome);
         rows.Insert(0, resultRow(banker, 1, bankerCard, bankerCount, bankerOutcome));
@@ -538,6 +554,12 @@ public sealed class RoomServer
         room.Bets.Clear();
         room.Hands.Clear();
         broadcast(room, room.LastResult);
+    }
+
+    void addNeili(Player p, long count)
+    {
+        p.Neili += count;
+        if (p.User != null) lock (State) { p.User.GameNeili += count; }
     }
 
     static void record(Player p, int outcome)
