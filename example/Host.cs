@@ -25,7 +25,7 @@ public class Host
 
     /// <summary>
     /// Lays the scene: the canvas that UIManager fills, the scene's panels (wait spinner, toast,
-    /// quit prompt), the audio sources, and the object that carries MsgCenter.
+    /// quit prompt), and the object that carries MsgCenter.
     /// </summary>
     public void Lay()
     {
@@ -43,9 +43,10 @@ public class Host
         GameObject bg = Make(close, "bg");
         Make(bg, "SureBtn", typeof(Image), typeof(Button));
         Make(bg, "CancelBtn", typeof(Image), typeof(Button));
+        // The quit prompt starts closed: no backdrop, its box scaled to nothing.
+        close.GetComponent<Image>().enabled = false;
+        bg.transform.localScale = Vector3.zero;
         close.AddComponent<CloseGamePanel>();
-        Make(null, "BGAudio", typeof(AudioSource)).AddComponent<BGAudio>();
-        Make(null, "EffectAudio", typeof(AudioSource)).AddComponent<EffectAudio>();
         new GameObject("GameRoot").AddComponent<MsgCenter>();
         Settle();
     }
@@ -205,7 +206,8 @@ public class Host
 
     private static void Show(Transform t, string path, StringBuilder sb)
     {
-        if (!t.gameObject.activeSelf)
+        // Inactive, or scaled to nothing by a closing animation.
+        if (!t.gameObject.activeSelf || t.localScale.x == 0)
         {
             return;
         }

@@ -16,7 +16,7 @@ public class PromptMessagePanel : UIBase {
     
     void Start() {
 
-        // Listens for CommonMessage. Any message object is shown through its ToString.
+        // Listens for OpenPromptMessage. Any message object is shown through its ToString.
         Bind(UIEvent.OpenPromptMessage);
     }
     

@@ -19,6 +19,8 @@ public sealed class GameRun : IDisposable
         Api.Start();
         Environment.SetEnvironmentVariable("GAME_API_BASE", Api.BaseUrl);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        // The room server (only RoomTests start one, on 8088) is reached here, never at the code's address.
+        Environment.SetEnvironmentVariable("GAME_SERVER_IP", "127.0.0.1");
         Host = new Host(Output, false);
     }
 

@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class AccountTests
+{
+    const string Login = "Canvas/Panel/LoginPanel(Clone)/BG/CenterBg/";
+
+    [Fact]
+    public void StartRoutesByTheSavedLogin()
+    {
+        using GameRun game = new GameRun().Start();
+        Assert.Contains(Login + "LoginBtn [button]", game.Show());
+        game.Login();
+        // A restart with the saved login goes straight home.
+        game.Start();
+        Assert.Null(GameObject.Find("Canvas/Panel/LoginPanel(Clone)"));
+        Assert.NotNull(GameObject.Find("Canvas/Panel/HomePanel(Clone)"));
+    }
+
+    [Fact]
+    public void NewerVersionDownloadsAndInstalls()
+    {
+        using GameRun game = new GameRun();
+        game.Api.State.AppVersion.Android = "9.9";
+        TextWriter console = Console.Out;
+        StringWriter device = new StringWriter();
+        Console.SetOut(device);
+        try
+        {
+            game.Start();
+            game.Host.Wait(3);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("Android:", device.ToString());
+        Assert.Null(GameObject.Find("Canvas/Panel/LoginPanel(Clone)"));
+    }
+
+    [Fact]
+    public void LoginSavesTheTokenAndAWrongPairShowsTheServersMessage()
+    {
+        using GameRun game = new GameRun().Login("13800000001", "bad");
+        Assert.Contains("账号或密码错误", game.Show(Login + "Image"));
+        Assert.False(PlayerPrefs.HasKey("LocalToken"));
+
+        game.Type(Login + "PasswordInput", "123456");
+        game.Click(Login + "LoginBtn");
+        Assert.Equal(game.Api.State.UserByMobile("13800000001").Token, PlayerPrefs.GetString("LocalToken"));
+        Assert.NotNull(GameObject.Find("Canvas/Panel/HomePanel(Clone)"));
+    }
+
+    [Fact]
+    public void ForgottenPasswordIsResetBySmsCode()
+    {
+        using GameRun game = new GameRun().Start();
+        game.Click(Login + "ForgetBtn");
+        string form = "Canvas/Panel/ForgetPassPanel(Clone)/Bg/";
+        game.Type(form + "PhoneInput", "13800000002");
+        game.Type(form + "PasswordInput", "new111");
+        game.Type(form + "RePasswordInput", "new112");
+        game.Click(form + "SendBtn");
+        Assert.Contains("两次密码不一致!", game.Show("Canvas/PromptMessagePanel"));
+
+        game.Type(form + "RePasswordInput", "new111");
+        game.Click(form + "SendBtn");
+        game.Type(form + "authCodeInput", game.Api.State.SmsCodes["13800000002"]);
+        game.Click(form + "SureBtn");
+        Assert.Equal("new111", game.Api.State.UserByMobile("13800000002").Password);
+
+        game.Type(Login + "PhoneNumberField", "13800000002");
+        game.Type(Login + "PasswordInput", "new111");
+        game.Click(Login + "LoginBtn");
+        Assert.True(PlayerPrefs.HasKey("LocalToken"));
+    }
+
+    [Fact]
+    public void CreateCharacterSavesNameAndGender()
+    {
+        using GameRun game = new GameRun().Login("13800000002", "654321");
+        string form = "Canvas/Panel/CreateCharacterPanel(Clone)/Gender/ChangeBg/";
+        game.Type(form + "NameField", "张三");
+        game.Click(form + "ManBtn");
+        game.Click(form + "SureBtn");
+        User user = game.Api.State.UserByMobile("13800000002");
+        Assert.Equal("张三", user.Nickname);
+        Assert.Equal("man", user.Sex);
+        Assert.Equal("man", PlayerPrefs.GetString("Gender"));
+        Assert.NotNull(GameObject.Find("Canvas/Panel/ChangeMenpaiPanel(Clone)"));
+    }
+
+    [Fact]
+    public void LogoutForgetsTheSavedLogin()
+    {
+        using GameRun game = new GameRun().Login();
+        game.Click("Canvas/Panel/HomePanel(Clone)/Nav/JieshaoPanelBtn");
+        game.Click("Canvas/Panel/JieshaoPanel(Clone)/MyInfoBg/ExitBtn");
+        Assert.False(PlayerPrefs.HasKey("LocalToken"));
+        Assert.Null(game.Api.State.UserByMobile("13800000001").Token);
+        game.Start();
+        Assert.Contains(Login + "LoginBtn [button]", game.Show());
+    }
+
+    [Fact]
+    public void BackTwiceAsksAndLeaveQuits()
+    {
+        using GameRun game = new GameRun().Start();
+        game.Host.Back();
+        game.Host.Back();
+        Assert.Contains("LeavePanel(Clone)/LeaveBtn [button]", game.Show());
+        game.Click("Canvas/Panel/LeavePanel(Clone)/LeaveBtn");
+        Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void ButtonClicksReachTheEffectSound()
+    {
+        using GameRun game = new GameRun().Start();
+        game.Click(Login + "ForgetBtn");
+        AudioSource effect = GameObject.Find("EffectAudio").GetComponent<AudioSource>();
+        Assert.True(effect.isPlaying);
+        Assert.Equal("Button_01", effect.clip.name);
+    }
+}
