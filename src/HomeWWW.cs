@@ -74,7 +74,7 @@ public class HomeWWW : WWWBase
 
     IEnumerator GetInfo()
     {
-        // The panel opens before the first request and closes only after all four requests have
+        // The panel opens before the first request and closes only after all five requests have
         // finished.
         WaitPanel.Instance.Open();
         yield return StartCoroutine(GetMarketValue());
@@ -82,6 +82,7 @@ public class HomeWWW : WWWBase
         // Name into.
         yield return StartCoroutine(GetUserData());
         yield return StartCoroutine(GetNeiliCount());
+        yield return StartCoroutine(GetRankingData());
         yield return StartCoroutine(GetAnnounce());
 
         WaitPanel.Instance.Close();
