@@ -246,7 +246,6 @@ public class IntroducePanel : UIBase
         homeBtn.onClick.AddListener(click_Home);
         auctionBtn.onClick.AddListener(click_AuctionBtn);
         shopBtn.onClick.AddListener(click_ShopBtn);
-        addZhenqiBtn.onClick.AddListener(click_TaskBtn);
         AuctionBtn.onClick.AddListener(click_Auction2Btn);
         WESBtn.onClick.AddListener(click_WESBtn);
         MWESBtn.onClick.AddListener(click_MWESBtn);
@@ -268,7 +267,6 @@ public class IntroducePanel : UIBase
         homeBtn.onClick.RemoveListener(click_Home);
         auctionBtn.onClick.RemoveListener(click_AuctionBtn);
         shopBtn.onClick.RemoveListener(click_ShopBtn);
-        addZhenqiBtn.onClick.RemoveListener(click_TaskBtn);
         AuctionBtn.onClick.RemoveListener(click_Auction2Btn);
         WESBtn.onClick.RemoveListener(click_WESBtn);
         MWESBtn.onClick.RemoveListener(click_MWESBtn);

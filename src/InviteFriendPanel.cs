@@ -68,6 +68,7 @@ public class InviteFriendPanel : UIBase
                 break;
 
             case UIEvent.InviteUserList:
+                createFirendInfo(message as List<List<string>>);
                 break;
 
             case UIEvent.InvietePageCount:

@@ -131,14 +131,14 @@ public class LianGFPanel : UIBase
 	{
 		GameTool.Button_AnimScale(homeBtn);
         UIManager.Instance.PushPanel(UIPanelType.HomePanel);
-        Dispatch(AreaCode.UI, UIEvent.PlayeAudioWithContinue,"Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON,"Button_01");
     }
 	//介绍按钮
 	void click_JieshaoBtn()
 	{
 		GameTool.Button_AnimScale(jieshaoBtn);
 		UIManager.Instance.PushPanel(UIPanelType.NeiliAuctionPanel);
-		Dispatch(AreaCode.UI, UIEvent.PlayeAudioWithContinue,"Button_01");
+		Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON,"Button_01");
 	}
 	//商城按钮
 	void click_ShopBtn()
@@ -152,7 +152,7 @@ public class LianGFPanel : UIBase
 	{
 		GameTool.Button_AnimScale(myPropertyBtn);
 		UIManager.Instance.PushPanel(UIPanelType.MyPropertyPanel);
-		Dispatch(AreaCode.UI, UIEvent.PlayeAudioWithContinue,"Button_01");
+		Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON,"Button_01");
 
 	}
 
@@ -160,7 +160,7 @@ public class LianGFPanel : UIBase
 	{
 		GameTool.Button_AnimScale(myProBtn);
 		UIManager.Instance.PushPanel(UIPanelType.MyPropertyPanel);
-		Dispatch(AreaCode.UI, UIEvent.PlayeAudioWithContinue,"Button_01");
+		Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON,"Button_01");
 
 	}
 	
@@ -168,20 +168,20 @@ public class LianGFPanel : UIBase
 	{
 		GameTool.Button_AnimScale(taskBtn);
 		UIManager.Instance.PushPanel(UIPanelType.TaskPanel);
-		Dispatch(AreaCode.UI, UIEvent.PlayeAudioWithContinue,"Button_01");
+		Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON,"Button_01");
 	}
 	
 	void click_AuctionNeiliBtn()
 	{
 		GameTool.Button_AnimScale(auctionNeiliBtn);
-		Dispatch(AreaCode.UI, UIEvent.PlayeAudioWithContinue,"Button_01");
+		Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON,"Button_01");
 
 	}
 
 	void click_auctionQubiBtn()
 	{
 		GameTool.Button_AnimScale(auctionQubiBtn);
-		Dispatch(AreaCode.UI, UIEvent.PlayeAudioWithContinue,"Button_01");
+		Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON,"Button_01");
 
 	}
 	
