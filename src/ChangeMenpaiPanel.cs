@@ -155,7 +155,7 @@ public class ChangeMenpaiPanel : UIBase
     private void click_ShopBtn()
     {
         ClickAnim(shopBtn);
-       
+        Dispatch((int)AreaCode.WWW, WWWEvent.ShopRumenMiji, dicMijiName[currentMenpaiType]);
     }
 
     private void click_mijiBackBtn()

@@ -39,6 +39,7 @@ public class MyMenpaiWWW : WWWBase
         {
             case WWWEvent.GetMenpaiGxRankingInfo:
                 {
+                    StartCoroutine(GetMenpaiRankData());
                     break;
                 }
         }
@@ -178,7 +179,7 @@ public class MyMenpaiWWW : WWWBase
                 {
                     MentuCode code = new MentuCode();
                     code.Name = response["result"]["menpai_place_list"][i]["nickname"].ToString();
-                    code.Level = response["result"]["menpai_place_list"][i]["nickname"].ToString();
+                    code.Level = response["result"]["menpai_place_list"][i]["level_name"].ToString();
                     code.Zhiwei = response["result"]["menpai_place_list"][i]["mpname"].ToString();
                     code.ShopZhenqi = response["result"]["menpai_place_list"][i]["zhenqi"].ToString();
                     code.TudiCount = response["result"]["menpai_place_list"][i]["invite_num"].ToString();
