@@ -14,6 +14,7 @@ public class ShippingInfoPanel : UIBase
 
     private void Awake()
     {
+        Bind(UIEvent.MyGoodsShippingInfo);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         numText = transform.Find("Bg/numBg/num").GetComponent<Text>();
@@ -25,6 +26,18 @@ public class ShippingInfoPanel : UIBase
     void Start()
     {
         addListener();
+    }
+
+    public override void Execute(int eventCode, object message)
+    {
+        switch (eventCode)
+        {
+            case UIEvent.MyGoodsShippingInfo:
+                ShippingCode code = message as ShippingCode;
+                numText.text = code.Number;
+                addressText.text = code.Address;
+                break;
+        }
     }
 
     void addListener()
@@ -49,6 +62,7 @@ public class ShippingInfoPanel : UIBase
     public override void OnEnter()
     {
         playForward();
+        Dispatch(AreaCode.WWW, WWWEvent.GetGoodsShippingInfo, null);
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ public class ShippingInfoWWW : WWWBase
         {
             case WWWEvent.GetGoodsShippingInfo:
                 {
+                    StartCoroutine(GetShippingData());
                     break;
                 }
         }
@@ -26,9 +27,9 @@ public class ShippingInfoWWW : WWWBase
     IEnumerator GetShippingData()
     {
         WWWForm wwwForm = new WWWForm();
-        wwwForm.AddField("token", "LocalToken");
+        wwwForm.AddField("token", PlayerPrefs.GetString("LocalToken"));
 
-        WWW www = new WWW("", wwwForm);
+        WWW www = new WWW(UrlPath.GetShippingUrl, wwwForm);
         yield return www;
         if (www.error != null)
         {
@@ -42,8 +43,8 @@ public class ShippingInfoWWW : WWWBase
             if (response["status"].ToString().Equals("1"))
             {
                 ShippingCode code = new ShippingCode();
-                code.Number = "";
-                code.Address = "";
+                code.Number = response["result"]["ship_mobile"].ToString();
+                code.Address = response["result"]["ship_address"].ToString();
                 Dispatch(AreaCode.UI, UIEvent.MyGoodsShippingInfo, code);
             }
         }

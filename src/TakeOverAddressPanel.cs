@@ -56,6 +56,7 @@ public class TakeOverAddressPanel : UIBase
         model.name = NameInput.text;
         model.phonenum = PhoneInput.text;
         model.address = AddressInput1.text + "省" + AddressInput2.text + "市" + AddressInput3.text;
+        model.id = Textid.text;
         Dispatch(AreaCode.WWW, WWWEvent.TakeOverAddress, model);
     }
 
@@ -73,6 +74,7 @@ public class TakeOverAddressPanel : UIBase
     {
         NameInput.text = string.Empty;
         PhoneInput.text = string.Empty;
+        Textid.text = string.Empty;
     }
 
     // UI_Listener======================================================

@@ -104,7 +104,7 @@
 		public const string GetNewVersion = config + "/api.php/base/get_app_version.html";
 
 		//获取邮费
-		public const string GetShippingUrl = "";
+		public const string GetShippingUrl = config + "/api.php/index/get_bid_shipping.html";
 
 		//获取分享内容
 		public const string GetShareInfoUrl = config + "/api.php/index/get_share_info.html";
