@@ -23,7 +23,7 @@ public class DeliverGoodsPanel : UIBase
 
     private void Awake()
     {
-        // 207 carries the order's id and IsDelive flag. DeliverGoods_Resp carries the fetched
+        // 207 carries the order's id and IsDelive flag. SetDeliverInfo carries the fetched
         // address.
         Bind(207, UIEvent.SetDeliverInfo);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();

@@ -10,7 +10,7 @@ public class DeliverGoodsWWW : WWWBase
 {
     private void Awake()
     {
-        // DeliverGoods_Req saves the address and DeliverGoods_Resp_1 fetches it. Both expect a
+        // SetDeliverGoodsInfo saves the address and GetDeliverGoodsInfo fetches it. Both expect a
         // DeliverGoodsModel as the message.
         Bind(WWWEvent.GetDeliverGoodsInfo, WWWEvent.SetDeliverGoodsInfo);
     }

@@ -13,6 +13,5 @@ public class EventDefine
     public const int Setpassword = 606; //WWW: ReInNeiliPanel -> ReInNeiliWWW 检查用户
     public const int TrueSetPassword = 607; //WWW: ReInNeiliPanel -> ReInNeiliWWW 设置密码
     public const int UserIsExist = 608; //WWW: ReInNeiliWWW -> ReInNeiliWWW 同步进度
-    public const int RefreshNeili = 609; //WWW: RandNumWWW 支付后刷新内力
     public const int AboutUs = 610; //WWW: IntroduceWWW
 }

@@ -193,9 +193,6 @@ public class PurChaseHistoryPanel : UIBase
             });
 
             int id = list[i].OrdersId;
-            // para holds the order id and "1" and is sent with event 138 once the address list is
-            // pushed.
-            string[] para = { id.ToString(), "1" };
             // State 0 leaves delivery open. States 1, 2 and 3 disable both the row and the deliver
             // button and label them 已发货, 已兑换 or 未发货. Any other state keeps the prefab defaults.
             switch (list[i].ItemState)
@@ -208,8 +205,8 @@ public class PurChaseHistoryPanel : UIBase
                         DeliverGoodsModel model2 = new DeliverGoodsModel();
                         model2.OrdersId = id;
                         model2.IsDelive = 0;
-                        UIManager.Instance.PushPanel(UIPanelType.GetAddressList);
-                        this.Dispatch(AreaCode.UI, 138, para);
+                        UIManager.Instance.PushPanel(UIPanelType.DeliverGoodsPanel);
+                        this.Dispatch(AreaCode.UI, 207, model2);
                     });
                     break;
                 case 1:

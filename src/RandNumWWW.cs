@@ -80,7 +80,7 @@ public class RandNumWWW : WWWBase
             string msg = data["msg"].ToString();
             Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, msg + "!");
             UIManager.Instance.PopPanel();
-            Dispatch(AreaCode.WWW, EventDefine.RefreshNeili,model.Id);
+            Dispatch(AreaCode.WWW, WWWEvent.GetQianggouItemInfo,model.Id);
         }
     }
 }
