@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Camera QR scanner. The first decoded text is sent as the wallet address through
-/// CHANGE_ZHENQI_WALLET, and then the panel closes.
+/// Camera QR scanner. The panel closes on the first decoded text, which is then sent as the wallet
+/// address through GetCodeAddress.
 /// </summary>
 public class CodePanel : UIBase
 {
@@ -82,11 +82,12 @@ public class CodePanel : UIBase
         {
             txtQRcode.text = result.Text;
             // Scanning is switched off and the camera stopped before the panel pops, so Update
-            // attempts no further decodes.
+            // attempts no further decodes. The address goes out after the pop, once the screen
+            // below has been shown again and has cleared its fields.
             isScan = false;
             webCameraTexture.Stop();
-            Dispatch((int)AreaCode.UI, (int)UIEvent.GetCodeAddress, txtQRcode.text);
             UIManager.Instance.PopPanel();
+            Dispatch((int)AreaCode.UI, (int)UIEvent.GetCodeAddress, txtQRcode.text);
         }
     }
     private void click_BackBtn()

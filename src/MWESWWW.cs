@@ -37,6 +37,7 @@ public class MWESWWW : WWWBase {
         if (null != www.error)
         {
             Debug.Log(www.error);
+            yield break;
         }        
         JsonReader read = new JsonReader(www.text);
         JsonData jsonRoot = JsonMapper.ToObject(read);

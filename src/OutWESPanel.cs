@@ -36,8 +36,8 @@ public class OutWESPanel : UIBase
 
     void Awake()
     {
-        // Listens for a picked address (OutWESPanel), a new address list (AddPanel) and a reset of
-        // the address field (RandomMsg).
+        // Listens for a scanned address (GetCodeAddress), a new address list (AddAddressList) and a
+        // reset of the address field (RandomMsg).
         Bind(((int) UIEvent.GetCodeAddress), ((int) UIEvent.AddAddressList), ((int) UIEvent.RandomMsg));
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
@@ -82,9 +82,7 @@ public class OutWESPanel : UIBase
         {
             case ((int)UIEvent.GetCodeAddress):
                 print(message.ToString());
-                // Only the Text child is written here. The parent InputField's text is left as it
-                // was.
-                AddressText.text = message.ToString();
+                AddressText.transform.parent.GetComponent<InputField>().text = message.ToString();
                 break;
             case ((int) UIEvent.RandomMsg):
                 AddressText.transform.parent.GetComponent<InputField>().text = string.Empty;

@@ -87,7 +87,6 @@ public class OutWESWWW : WWWBase
         }
 
         Dispatch((int)AreaCode.UI, (int)UIEvent.AddAddressList, ads);
-        Dispatch((int)AreaCode.UI, (int)UIEvent.RandomMsg, 0);
     }
 
     IEnumerator OutChangeWEs(string[] str)

@@ -74,6 +74,7 @@ public class WESWWW : WWWBase
         if (www.error != null)
         {
             Debug.Log(www.error);
+            yield break;
         }
         JsonReader jr = new JsonReader(www.text);
         JsonData js = JsonMapper.ToObject(jr);
