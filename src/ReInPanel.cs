@@ -123,7 +123,7 @@ public class ReInPanel : UIBase {
             return;
         }
         if (int.Parse(inputZhenqiText.text) > float.Parse(ownedZhenqiText.text)) {
-            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的内力值");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的真气值");
             return;
         }
         duihuanSureBtn.enabled = false;

@@ -216,6 +216,7 @@ public class UIManager : ManagerBase
         pathDic.Add(UIPanelType.zhenqiChangeListPanel, "UI/Panel/zhenqiChangeListPanel");
         pathDic.Add(UIPanelType.NewsPanel, "UI/Panel/NewsPanel");
         pathDic.Add(UIPanelType.FeeRecordPanel, "UI/Panel/FeeRecordPanel");
+        pathDic.Add(UIPanelType.DuihuanQuanPanel, "UI/Panel/DuihuanQuanPanel");
     }
     /// <summary>
     /// 获取UI窗体
