@@ -24,6 +24,7 @@ public class AuctionWWW : WWWBase
         switch (eventCode)
         {
             case (int)EventDefine.Get_MakiValue:
+                StartCoroutine(InitNetInfo());
                 break;
             default:
                 break;

@@ -154,6 +154,12 @@ public class ClientPeer
         {
             //ar.AsyncState 参6
             int len = socket.EndReceive(ar);
+            // 0 bytes: the server closed the connection. Closing here lets Connected() report it.
+            if (len == 0)
+            {
+                socket.Close();
+                return;
+            }
 
             // Copy only the len bytes read. The rest of receiveBuffer still holds bytes from
             // earlier reads.

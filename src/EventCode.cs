@@ -4,6 +4,5 @@
 public class EventCode
 {
     public const int UserInfo = 700; //UI: SetWWW 保存地址的结果 -> SetPanel
-    public const int PlaySound = 701; //UI: MyPlayerCtr 下注/发牌音效
     public const int PlayerIdentity = 702; //CHARACTER: MyPlayerCtr
 }

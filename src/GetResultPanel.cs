@@ -38,7 +38,7 @@ public class GetResultPanel: UIBase {
         ClickAnim(getResultBtn);
         // The request carries the local id from PlayerPrefs (0 if never stored) and the current
         // room id. It is sent as JSON on channel 3.
-        MessageCode code=new MessageCode(1026,PlayerPrefs.GetInt("LocalId").ToString(),curRoomId);
+        MessageCode code=new MessageCode(1026,curRoomId,PlayerPrefs.GetInt("LocalId").ToString());
         // 获取赛事成绩
         string sendData=LitJson.JsonMapper.ToJson(code);
         Dispatch(3, 0, sendData);

@@ -404,7 +404,7 @@ public class MyPlayerCtr : CharacterBase
             sureBtn.gameObject.SetActive(true);
             setActivePourBtns(true);
             bottomPoursInit(pourType);
-            Dispacth(AreaCode.UI, (int)EventCode.PlaySound, "bottom");
+            Dispacth(AreaCode.AUDIO, AudioEvent.EffectAudio, "bottom");
         }
         else
         {
@@ -437,7 +437,7 @@ public class MyPlayerCtr : CharacterBase
         {
             myCards[i].gameObject.SetActive(true);
             yield return new WaitForSeconds(0.5f);
-            Dispacth(AreaCode.UI, (int)EventCode.PlaySound, "deal");
+            Dispacth(AreaCode.AUDIO, AudioEvent.EffectAudio, "deal");
             // Five cards land at x = -240, -120, 0, 120, 240 and y = -180. changeCard uses the
             // same formula to send cards back, so both must change together.
             float targetPosX = -240 + i * 120;

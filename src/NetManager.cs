@@ -38,7 +38,7 @@ public class NetManager : ManagerBase
     /// 开始链接
     /// </summary>
     public void StartConect() {
-        client = new ClientPeer("203.0.113.10", 8088);
+        client = new ClientPeer(System.Environment.GetEnvironmentVariable("GAME_SERVER_IP") ?? "203.0.113.10", 8088);
 
         client.Conect();
         StartCoroutine(conected());
@@ -103,7 +103,7 @@ public class NetManager : ManagerBase
 
                 yield return new WaitForSeconds(1f);
 
-                client = new ClientPeer("203.0.113.10", 8088);
+                client = new ClientPeer(System.Environment.GetEnvironmentVariable("GAME_SERVER_IP") ?? "203.0.113.10", 8088);
 
                 client.Conect();
                 
