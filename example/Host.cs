@@ -194,6 +194,7 @@ public class Host
     /// </summary>
     public string Show(string path)
     {
+        path = path.TrimEnd('/');
         GameObject go = GameObject.Find(path);
         if (go == null)
         {

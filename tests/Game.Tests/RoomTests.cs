@@ -45,9 +45,15 @@ public sealed class RoomTests : IDisposable
         game.Dispose();
     }
 
+    /// <summary>Runs the game until done, for as many real seconds: socket replies are not requests the host waits for.</summary>
     void Until(Func<bool> done, float seconds = 15)
     {
-        for (float t = 0; t < seconds && !done(); t += 0.1f) game.Host.Wait(0.1f);
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < seconds && !done())
+        {
+            game.Host.Wait(0.1f);
+            Thread.Sleep(5);
+        }
         Assert.True(done(), game.Show());
     }
 
