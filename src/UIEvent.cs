@@ -160,7 +160,6 @@ public class UIEvent
     public const int CloseWebView = 164; //网页标题
     public const int RandomMsg = 165; //清空转出地址
     public const int SHOW_FINANCING = 166; //创建角色提示
-    public const int PlayeAudioWithContinue = 167;
     public const int TriggerRoom = 168; //进入房间
     public const int ResetPanel = 169; //重置战斗界面
     public const int DissolveMask = 170; //解散遮罩

@@ -6,7 +6,7 @@ using System.Text.Json.Serialization;
 
 public sealed partial class ApiServer
 {
-    const string AuctionCover = "/Uploads/auction/cover.png";
+    const string AuctionCover = "/uploads/picture.png";
 
     // NeiliAuctionWWW.cs:45-47: token. Reads status, result.goods_list[].{bid_price, price, name,
     // bid_start_time, bid_end_time (DateTime.Parse), nickname, is_start "0"/"1"/"2", id, cover_path}, result.ad.
@@ -82,11 +82,6 @@ public sealed partial class ApiServer
             });
         return Status(1, "", new JsonObject { ["host"] = q.Origin, ["user_bid_record"] = list });
     }
-
-    // The lots' cover picture: a 1x1 PNG.
-    [Api(AuctionCover)]
-    Reply AuctionCoverPng(ApiRequest q) => Reply.File(Convert.FromBase64String(
-        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="), "image/png");
 
     AuctionLot Lot(string id) => ParseInt(id) is int i ? State.AuctionLots.FirstOrDefault(l => l.Id == i) : null;
 

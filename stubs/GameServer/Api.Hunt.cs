@@ -145,11 +145,6 @@ public sealed partial class ApiServer
         return Status(1, "", new JsonObject { ["address"] = new JsonObject { ["username"] = a.Username, ["mobile"] = a.Mobile, ["address"] = a.Address } });
     }
 
-    // The items' cover pictures (cover_path of the seed): a 1x1 PNG.
-    [Api("/Uploads/yyg/cover.png")]
-    Reply YygCover(ApiRequest q) => Reply.File(Convert.FromBase64String(
-        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="), "image/png");
-
     YygGoods Goods(ApiRequest q) => ParseInt(q["goods_id"]) is int id ? State.YygGoods.FirstOrDefault(g => g.Id == id) : null;
 
     IEnumerable<(YygOrder, YygGoods)> OrdersOf(User u) =>

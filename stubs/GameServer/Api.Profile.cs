@@ -2,7 +2,6 @@
 // (LevelWWW), the neili income record (MakiNumWWW), the daily neili list (NeiliListWWW, and
 // MyMenpaiWWW's sum), invite friends (InviteFriendWWW), share (ShareWWW), news (NewsWWW), and the
 // pictures these screens load (level icons, invite QR, news covers).
-using System.IO.Compression;
 using System.Text.Json.Nodes;
 
 public sealed partial class ApiServer
@@ -96,7 +95,7 @@ public sealed partial class ApiServer
         return Status(1, "", new JsonObject
         {
             ["invite_url"] = link,
-            ["qrcode"] = q.Origin + "/uploads/picture.png?qrcode=" + Uri.EscapeDataString(link),
+            ["qrcode"] = q.Origin + "/wes/qrcode.png?text=" + Uri.EscapeDataString(link),
             ["count_invite"] = u.Invites.Count,
             ["invite_list"] = list,
         });
@@ -141,45 +140,9 @@ public sealed partial class ApiServer
 
     static string InviteLink(ApiRequest q, User u) => q.Origin + "/wap.php/invite/reg/code/" + u.Id;
 
-    // The pictures (level icons, invite QR, news covers): a blank PNG; the client only shows it.
+    // The pictures (level icons, news and lot covers): a blank PNG; the client only shows it.
     [Api("/uploads/picture.png")]
-    Reply Picture(ApiRequest q) => Reply.File(BlankPng(q["qrcode"] != null ? 200 : 64), "image/png");
-
-    static byte[] BlankPng(int size)
-    {
-        var raw = new byte[size * (size + 1)];
-        for (int y = 0; y < size; y++) Array.Fill(raw, (byte)255, y * (size + 1) + 1, size);
-        var z = new MemoryStream();
-        using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) zs.Write(raw);
-        var png = new MemoryStream();
-        png.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 });
-        var ihdr = new byte[13];
-        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(ihdr, size);
-        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(ihdr.AsSpan(4), size);
-        ihdr[8] = 8; // 8-bit greyscale
-        Chunk(png, "IHDR", ihdr);
-        Chunk(png, "IDAT", z.ToArray());
-        Chunk(png, "IEND", Array.Empty<byte>());
-        return png.ToArray();
-    }
-
-    static void Chunk(Stream s, string type, byte[] data)
-    {
-        var head = new byte[8];
-        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(head, data.Length);
-        System.Text.Encoding.ASCII.GetBytes(type, 0, 4, head, 4);
-        s.Write(head);
-        s.Write(data);
-        uint crc = 0xFFFFFFFF;
-        foreach (var b in head.Skip(4).Concat(data))
-        {
-            crc ^= b;
-            for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-        }
-        var tail = new byte[4];
-        System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(tail, ~crc);
-        s.Write(tail);
-    }
+    Reply Picture(ApiRequest q) => Reply.File(GreyPng(64, 64, (x, y) => 255), "image/png");
 }
 
 public sealed partial class GameState

@@ -118,11 +118,17 @@ public sealed partial class ApiServer
     static byte[] QrPng(string text)
     {
         var m = new QRCodeWriter().encode(text, BarcodeFormat.QR_CODE, 0, 0);
-        int s = 4, w = m.Width * s, h = m.Height * s;
+        const int s = 4;
+        return GreyPng(m.Width * s, m.Height * s, (x, y) => m[x / s, y / s] ? (byte)0 : (byte)255);
+    }
+
+    /// <summary>A grey-scale PNG of w by h pixels, each given by grey(x, y).</summary>
+    static byte[] GreyPng(int w, int h, Func<int, int, byte> grey)
+    {
         var raw = new byte[(w + 1) * h];
         for (int y = 0; y < h; y++)
             for (int x = 0; x < w; x++)
-                raw[y * (w + 1) + 1 + x] = m[x / s, y / s] ? (byte)0 : (byte)255;
+                raw[y * (w + 1) + 1 + x] = grey(x, y);
         var png = new MemoryStream();
         png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
         var ihdr = new byte[13];

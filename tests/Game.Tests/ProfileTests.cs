@@ -156,7 +156,7 @@ public class ProfileTests
         string page1 = game.Show(I + "CenterBg");
         Assert.Contains("/wap.php/invite/reg/code/1001\"", page1);
         Assert.Contains("Mobile \"" + u.Invites[1].Mobile + "\"", page1);
-        Assert.Equal(200, GameObject.Find(I + "CenterBg/Image/TwoCodeBg/TwoCode").GetComponent<RawImage>().texture.width);
+        Assert.True(GameObject.Find(I + "CenterBg/Image/TwoCodeBg/TwoCode").GetComponent<RawImage>().texture.width > 8);
 
         game.Click(I + "DownBg/DownPageBtn");
         Assert.Contains("Mobile \"" + u.Invites[3].Mobile + "\"", game.Show(I + "CenterBg/InviteInfo"));
