@@ -25,7 +25,7 @@ public class Host
 
     /// <summary>
     /// Lays the scene: the canvas that UIManager fills, the scene's panels (wait spinner, toast,
-    /// quit prompt), and the object that carries MsgCenter.
+    /// quit prompt), the music and effect players, and the object that carries MsgCenter.
     /// </summary>
     public void Lay()
     {
@@ -47,6 +47,8 @@ public class Host
         close.GetComponent<Image>().enabled = false;
         bg.transform.localScale = Vector3.zero;
         close.AddComponent<CloseGamePanel>();
+        Make(null, "BGAudio", typeof(AudioSource)).AddComponent<BGAudio>();
+        Make(null, "EffectAudio", typeof(AudioSource)).AddComponent<EffectAudio>();
         new GameObject("GameRoot").AddComponent<MsgCenter>();
         Settle();
     }

@@ -162,7 +162,7 @@ public class AddRoomPanel : UIBase
                                 if (k == numsText.Length - 1)
                                 {
                                     // Sends the stored LocalId and the joined room number as JSON
-                                    // on the Protocal area.
+                                    // to the NET area (code 0), i.e. on the socket.
                                     AddRoomModel mm = new AddRoomModel(1003, PlayerPrefs.GetInt("LocalId").ToString(), n);
                                     string jsondata = LitJson.JsonMapper.ToJson(mm);
                                     Dispatch(AreaCode.NET, 0, jsondata);

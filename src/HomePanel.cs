@@ -93,11 +93,7 @@ public class HomePanel : UIBase
                 setNeili((AllNeiliCode)message);
                 break;
             case UIEvent.GainNeiliAnim:
-                GameObject item = message as GameObject;
-                if (item != null)
-                {
-                    item.SetActive(false);
-                }
+                ((GameObject)message).SetActive(false);
                 break;
             default:
                 break;

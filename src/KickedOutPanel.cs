@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Dialog for a session ended elsewhere. Confirming closes it and requests a scene change.
+/// Dialog for a session ended elsewhere. Confirming closes it and closes the fight panel (CloseFightPanel).
 /// </summary>
 public class KickedOutPanel : UIBase
 {
@@ -35,8 +35,8 @@ public class KickedOutPanel : UIBase
     void click_SureBtn()
     {
         ClickAnim(surBtn);
-        // The dialog is popped before the scene change is dispatched, so it is already off the
-        // panel stack when the switch happens.
+        // The dialog is popped before CloseFightPanel is dispatched, so it is already off the
+        // panel stack when the fight panel closes.
         UIManager.Instance.PopPanel();
         Dispatch((int)AreaCode.UI, UIEvent.CloseFightPanel, "0");
     }

@@ -46,7 +46,7 @@ public class MyPropertyPanel : UIBase
 
     void Awake()
     {
-        Bind(UIEvent.MyPropertyInfo);
+        Bind(EventCode.MY_PROPERTY_INFO);
 
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
@@ -97,7 +97,7 @@ public class MyPropertyPanel : UIBase
     {
         switch (eventCode)
         {
-            case UIEvent.MyPropertyInfo:
+            case EventCode.MY_PROPERTY_INFO:
                 // The message must be a UserInfo. Anything else becomes null through the as-cast,
                 // and setValue then throws a NullReferenceException on its first field.
                 setValue(message as UserInfo);

@@ -59,7 +59,7 @@ public class MyPropertyWWW : WWWBase
                 userInfo.Mwes = response["result"]["mwes"].ToString();
                 userInfo.AuctionGoodsCount = response["result"]["successBidCount"].ToString();
                 userInfo.Image = response["result"]["game_qb"].ToString();
-                Dispatch(AreaCode.UI, UIEvent.MyPropertyInfo, userInfo);
+                Dispatch(AreaCode.UI, UIEventCode.ParctitalRoomController_UserDataFill, userInfo);
             }
         }
     }

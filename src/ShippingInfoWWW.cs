@@ -3,7 +3,7 @@ using System.Collections;
 using LitJson;
 
 /// <summary>
-/// Binds ShippingModelControllerOpen in Awake so that Execute receives that event.
+/// On GetGoodsShippingInfo fetches the won lot's shipping info and sends it as MyGoodsShippingInfo.
 /// </summary>
 public class ShippingInfoWWW : WWWBase
 {

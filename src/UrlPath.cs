@@ -103,7 +103,7 @@
 		//获取新version
 		public const string GetNewVersion = config + "/api.php/base/get_app_version.html";
 
-		//获取邮费
+		//获取收货信息
 		public const string GetShippingUrl = config + "/api.php/index/get_bid_shipping.html";
 
 		//获取分享内容

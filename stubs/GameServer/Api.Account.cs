@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Account jobs: log in (LoginWWW), SMS code and password reset (FindPassWWW, LoginWWW), create the
 // character (CreateCharacterWWW), log out and the profile data (IntroduceWWW), get_user_info for
 // every screen that reads it.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Shipping (收货) addresses: the list and picking one for a won lot (AddressListWWW), adding and editing
 // one (TakeOverAddressWWW), and the auction-win shipping form and its view (SetWWW, ShippingInfoWWW).
 using System.Text.Json.Nodes;

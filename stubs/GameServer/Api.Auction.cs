@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Auctions (拍卖): the hall's lots (NeiliAuctionWWW), a lot's detail and bids (AuctionItemInfoWWW),
 // and the player's won lots (MyAuctionCountInfoWWW). A lot is upcoming before its start, running until
 // its end, then won by its highest bid.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Exchanges: neili and zhenqi to WES with their paged records (NeiliChangeWESWWW,
 // NeiliChangeListWWW, ZhenqiChangeWESWWW, ZhenqiChangeListWWW); neili and zhenqi to the partner
 // wallet (携丰委) with its account check, sync and payment password (ChangeXFWWW, ChangeZhenqiWWW,

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Home screen (HomeWWW): coin prices, announcement, ranking, neili waiting to be collected, and
 // collecting it (one bubble or all), which moves it to the player's game_neili.
 using System.Text.Json.Nodes;
@@ -19,9 +20,11 @@ public sealed partial class ApiServer
     [Api("/api.php/wes/get_ads.html")]
     Reply GetAds(ApiRequest q)
     {
-        if (UserOf(q) == null) return NotLoggedIn();
+        var u = UserOf(q);
+        if (u == null) return NotLoggedIn();
         var a = State.Announcement;
-        if (a == null) return Status(0, "暂无公告");
+        // A notice the player has read (has_read_ad) is not shown again.
+        if (a == null || u.ReadAds.Contains(a.Id)) return Status(0, "暂无公告");
         return Status(1, "", new JsonObject { ["id"] = a.Id, ["is_link"] = a.IsLink, ["description"] = a.Description });
     }
 

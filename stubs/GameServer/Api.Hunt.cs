@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // The treasure hunt (一元/WES 夺宝): the lobby's item list and recent winners, an item's detail,
 // lucky numbers held for a player and paid for in WES, the player's records (won, lost, ongoing),
 // and the delivery address of a won order. An item is drawn when its last share is paid.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Profile jobs: change the nickname (ChangeNameWWW), real-name check (RealNameWWW), the level table
 // (LevelWWW), the neili income record (MakiNumWWW), the daily neili list (NeiliListWWW, and
 // MyMenpaiWWW's sum), invite friends (InviteFriendWWW), share (ShareWWW), news (NewsWWW), and the

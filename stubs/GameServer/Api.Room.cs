@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // The HTTP part of the card rooms: init_game_status (AuctionWWW.InitNetInfo before the hall,
 // NetManager.InitNetInfo after a reconnect). Reads status; "1" lets the client go on.
 using System.Text.Json.Nodes;

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Sect jobs: choose a sect and its starter books (ChangeMenpaiWWW), my sect with its members, the
 // disciples and the sects' contribution ranking (MyMenpaiWWW), the personal ranking in the sect
 // (RankWWW), the monthly earnings (ShouyiInfoWWW). Sects are ranked by their total_profit.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Shop jobs: the goods of a category (ShopWWW), an item's detail and buying it with the payment
 // password (ShopItemWWW, InputPassWWW), my secret books finished and in training (MyMijiWWW), the
 // purchase records (MyMijiRecordWWW). A purchase spends WES or MWES; a bought book starts training.

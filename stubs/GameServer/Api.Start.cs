@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // Start jobs: the version check of LoadWWW and the update download of LoadPanel.
 using System.Text;
 using System.Text.Json.Nodes;

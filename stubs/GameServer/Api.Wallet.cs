@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's HTTP API (ApiServer.cs).
 // The wallet: WES / MWES transfer records, the deposit address and its QR picture, the saved
 // withdrawal addresses and the WES withdrawal (held for review, the balance lowered at once).
 using System.IO.Compression;

@@ -57,9 +57,6 @@ public sealed partial class ApiServer
             }
     }
 
-    /// <summary>The paths this server answers.</summary>
-    public IEnumerable<string> Paths => routes.Keys;
-
     public void Start()
     {
         if (port == 0)
@@ -71,7 +68,6 @@ public sealed partial class ApiServer
         }
         listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        listener.Prefixes.Add("http://localhost:" + port + "/");
         listener.Start();
         var l = listener;
         Task.Run(async () =>
@@ -184,27 +180,10 @@ public sealed class ApiRequest
     {
         var form = new Dictionary<string, string>();
         if (r.HasEntityBody)
-        {
-            byte[] body;
-            using (var ms = new MemoryStream()) { r.InputStream.CopyTo(ms); body = ms.ToArray(); }
-            var ct = r.ContentType ?? "";
-            if (ct.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
-                ParseMultipart(body, ct, form);
-            else
-                foreach (var pair in Encoding.UTF8.GetString(body).Split('&', StringSplitOptions.RemoveEmptyEntries))
-                {
-                    var i = pair.IndexOf('=');
-                    var k = WebUtility.UrlDecode(i < 0 ? pair : pair[..i]);
-                    form[k] = i < 0 ? "" : WebUtility.UrlDecode(pair[(i + 1)..]);
-                }
-        }
+            using (var reader = new StreamReader(r.InputStream, Encoding.UTF8))
+                foreach (var (k, v) in Pairs(reader.ReadToEnd())) form[k] = v;
         var query = new NameValueCollection();
-        var qs = r.Url.Query.TrimStart('?');
-        foreach (var pair in qs.Split('&', StringSplitOptions.RemoveEmptyEntries))
-        {
-            var i = pair.IndexOf('=');
-            query[WebUtility.UrlDecode(i < 0 ? pair : pair[..i])] = i < 0 ? "" : WebUtility.UrlDecode(pair[(i + 1)..]);
-        }
+        foreach (var (k, v) in Pairs(r.Url.Query.TrimStart('?'))) query[k] = v;
         return new ApiRequest
         {
             Method = r.HttpMethod,
@@ -215,26 +194,13 @@ public sealed class ApiRequest
         };
     }
 
-    static void ParseMultipart(byte[] body, string contentType, Dictionary<string, string> form)
-    {
-        var b = contentType.Split(';').Select(s => s.Trim()).FirstOrDefault(s => s.StartsWith("boundary=", StringComparison.OrdinalIgnoreCase));
-        if (b == null) return;
-        var boundary = "--" + b["boundary=".Length..].Trim('"');
-        var text = Encoding.UTF8.GetString(body);
-        foreach (var part in text.Split(boundary))
+    // The name=value pairs of a url-encoded form or query string.
+    static IEnumerable<(string, string)> Pairs(string s) =>
+        s.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(pair =>
         {
-            var sep = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-            if (sep < 0) continue;
-            var head = part[..sep];
-            var n = head.IndexOf("name=\"", StringComparison.OrdinalIgnoreCase);
-            if (n < 0) continue;
-            var name = head[(n + 6)..];
-            name = name[..name.IndexOf('"')];
-            var value = part[(sep + 4)..];
-            if (value.EndsWith("\r\n")) value = value[..^2];
-            form[name] = value;
-        }
-    }
+            var i = pair.IndexOf('=');
+            return (WebUtility.UrlDecode(i < 0 ? pair : pair[..i]), i < 0 ? "" : WebUtility.UrlDecode(pair[(i + 1)..]));
+        });
 }
 
 /// <summary>A reply: JSON (a JsonNode converts to it) or raw bytes.</summary>

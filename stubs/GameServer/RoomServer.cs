@@ -141,6 +141,7 @@ public sealed class RoomServer
                 p.User = u;
                 p.Nickname = u.Nickname;
                 p.Sex = u.Sex;
+                p.Menpai = u.MenpaiId != 0 ? u.Menpai : "0";
             }
         }
         return p;

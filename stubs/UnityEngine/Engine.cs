@@ -48,9 +48,6 @@ namespace UnityEngine
 
         /// <summary>WWW requests still running.</summary>
         public static int PendingRequests { get { return WWW.Pending; } }
-
-        /// <summary>The scene's root objects, in order of creation.</summary>
-        public static IReadOnlyList<GameObject> Roots { get { return Scene.RootsSnapshot(); } }
     }
 
     internal static class Scheduler

@@ -34,10 +34,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) { Scheduler.StopCoroutines(this, c => c.methodName == methodName); }
 
-        public void StopCoroutine(IEnumerator routine) { Scheduler.StopCoroutines(this, c => ReferenceEquals(c.routine, routine)); }
-
-        public void StopCoroutine(Coroutine routine) { Scheduler.StopCoroutines(this, c => ReferenceEquals(c, routine)); }
-
         public void StopAllCoroutines() { Scheduler.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { Scheduler.AddInvoke(this, methodName, time, -1f); }

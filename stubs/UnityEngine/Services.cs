@@ -112,8 +112,6 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(Text(message)); }
 
-        public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
-
         public static void LogError(object message) { Write("Error: " + Text(message)); }
 
         // A script exception, as Unity's console shows it: type, message and where it was thrown (the first stack
