@@ -48,7 +48,6 @@ public sealed partial class ApiServer
     {
         var mobile = q["mobile"];
         var u = State.UserByMobile(mobile);
-        JsonObject Code(int code, string msg) => new() { ["code"] = code, ["msg"] = msg };
         if (u == null) return Code(0, "该手机号未注册");
         if (string.IsNullOrEmpty(q["mobile_code"]) || !State.SmsCodes.TryGetValue(mobile, out var sent) || sent != q["mobile_code"])
             return Code(0, "验证码错误");

@@ -32,7 +32,7 @@ public sealed partial class ApiServer
         }
         else
         {
-            a = new ShippingAddress { Id = State.Users.SelectMany(x => x.ShippingAddresses).Select(x => x.Id).DefaultIfEmpty(0).Max() + 1 };
+            a = new ShippingAddress { Id = NextId(State.Users.SelectMany(x => x.ShippingAddresses).Select(x => x.Id)) };
             u.ShippingAddresses.Add(a);
         }
         a.Name = q["name"];

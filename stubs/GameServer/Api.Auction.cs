@@ -99,8 +99,6 @@ public sealed partial class ApiServer
         }
         return list;
     }
-
-    static string Time(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 }
 
 public sealed partial class GameState

@@ -77,8 +77,8 @@ public sealed partial class ApiServer
     Reply CheckUsersIsset(ApiRequest q)
     {
         var u = State.UserByMobile(q["mobile"]);
-        if (u == null || !u.XfwAccount) return new JsonObject { ["code"] = 0, ["msg"] = "钱包账户不存在，请设置支付密码" };
-        return new JsonObject { ["code"] = 1, ["msg"] = "账户同步成功" };
+        if (u == null || !u.XfwAccount) return Code(0, "钱包账户不存在，请设置支付密码");
+        return Code(1, "账户同步成功");
     }
 
     // After an account check that passed: token. Reply not read.
@@ -96,8 +96,7 @@ public sealed partial class ApiServer
     Reply SetPassword(ApiRequest q)
     {
         var u = UserOf(q);
-        JsonObject Code(int code, string msg) => new() { ["code"] = code, ["msg"] = msg };
-        if (u == null) return Code(0, "登录已失效，请重新登录");
+        if (u == null) return Code(0, LoginExpired);
         if ((q["password"] ?? "").Length < 6) return Code(0, "密码至少六位");
         u.PayPassword = q["password"];
         u.XfwAccount = true;
@@ -207,7 +206,7 @@ public sealed partial class ApiServer
         else
         {
             var o = State.RechargeOrders.FirstOrDefault(x => x.UserId == u.Id && x.PackageId == p.Id && !x.Paid);
-            if (o == null) State.RechargeOrders.Add(o = new RechargeOrder { No = "R" + (1000 + State.RechargeOrders.Count + 1), UserId = u.Id, PackageId = p.Id });
+            if (o == null) State.RechargeOrders.Add(o = new RechargeOrder { No = "R" + (1000 + NextId(State.RechargeOrders.Select(x => int.Parse(x.No[1..], System.Globalization.CultureInfo.InvariantCulture) - 1000))), UserId = u.Id, PackageId = p.Id });
             html = "<h1>" + WebUtility.HtmlEncode(p.Name) + "</h1><p>¥" + Num(p.Price) + "，" + Num(p.GameNeili) + " 内力</p><p>订单 " + o.No + "：未支付</p>";
         }
         return Reply.File(Encoding.UTF8.GetBytes(html), "text/html; charset=utf-8");

@@ -85,8 +85,8 @@ public sealed partial class ApiServer
         g.RemainSum -= numbers.Length;
         State.YygOrders.Add(new YygOrder
         {
-            Id = State.YygOrders.Select(o => o.Id).DefaultIfEmpty(0).Max() + 1, UserId = u.Id, Nickname = u.Nickname,
-            GoodsId = g.Id, SelectNum = held, CreateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+            Id = NextId(State.YygOrders.Select(o => o.Id)), UserId = u.Id, Nickname = u.Nickname,
+            GoodsId = g.Id, SelectNum = held, CreateTime = Time(DateTime.Now),
         });
         if (g.RemainSum == 0)
         {

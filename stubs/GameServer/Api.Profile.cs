@@ -74,11 +74,11 @@ public sealed partial class ApiServer
     Reply GetDaliyGameNeiliRecord(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return new JsonObject { ["code"] = 0, ["msg"] = "登录已失效，请重新登录" };
+        if (u == null) return Code(0, LoginExpired);
         var list = new JsonArray();
         foreach (var r in u.DailyNeili)
             list.Add(new JsonObject { ["nickname"] = r.Nickname, ["release_num"] = Num(r.ReleaseNum), ["create_time"] = r.CreateTime.ToString() });
-        return new JsonObject { ["code"] = 1, ["msg"] = "", ["data"] = list };
+        return Code(1, "", list);
     }
 
     // InviteFriendWWW.cs:44-87: token, page. Reads status, result.{invite_url, qrcode (a picture URL),

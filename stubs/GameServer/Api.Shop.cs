@@ -18,7 +18,7 @@ public sealed partial class ApiServer
     Reply GoodsList(ApiRequest q, IEnumerable<Goods> goods)
     {
         var list = new JsonArray();
-        if (UserOf(q) == null) return new JsonObject { ["status"] = 0, ["msg"] = "登录已失效，请重新登录", ["data"] = list };
+        if (UserOf(q) == null) return new JsonObject { ["status"] = 0, ["msg"] = LoginExpired, ["data"] = list };
         foreach (var g in goods)
             list.Add(new JsonObject
             {
@@ -76,8 +76,8 @@ public sealed partial class ApiServer
         if (type == "wes") u.Wes -= cost; else u.Mwes -= cost;
         u.BookOrders.Add(new BookOrder
         {
-            Id = State.Users.Sum(x => x.BookOrders.Count) + 1, BookId = g.Id, Name = g.Name, Price = g.Price,
-            Total = cost, Type = type, CreateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+            Id = NextId(State.Users.SelectMany(x => x.BookOrders).Select(o => o.Id)), BookId = g.Id, Name = g.Name, Price = g.Price,
+            Total = cost, Type = type, CreateTime = Time(DateTime.Now),
         });
         if (!daoju)
         {
@@ -118,7 +118,7 @@ public sealed partial class ApiServer
     Reply GetBookOrder(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return new JsonObject { ["code"] = 0, ["msg"] = "登录已失效，请重新登录" };
+        if (u == null) return Code(0, LoginExpired);
         var list = new JsonArray();
         foreach (var o in Enumerable.Reverse(u.BookOrders))
         {
@@ -130,7 +130,7 @@ public sealed partial class ApiServer
                 ["create_time"] = o.CreateTime, ["type"] = o.Type,
             });
         }
-        return new JsonObject { ["code"] = 1, ["msg"] = "", ["data"] = list };
+        return Code(1, "", list);
     }
 
     // A goods picture: the blank picture of Api.Profile.cs.

@@ -18,7 +18,7 @@ public sealed partial class ApiServer
     Reply GetTransferRecord(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return WalletCode(0, "登录已失效，请重新登录");
+        if (u == null) return Code(0, LoginExpired);
         var data = new JsonArray();
         foreach (var t in Enumerable.Reverse(u.Transfers).Where(t => t.TokenType == (q["token_type"] ?? "wes")))
             data.Add(new JsonObject
@@ -28,7 +28,7 @@ public sealed partial class ApiServer
                 ["touser"] = t.Touser, ["fromuser"] = t.Fromuser,
                 ["touser_nickname"] = t.TouserNickname, ["fromuser_nickname"] = t.FromuserNickname,
             });
-        return WalletCode(1, "", data);
+        return Code(1, "", data);
     }
 
     // InWESWWW.cs / InMWESWWW.cs: token, token_type. Reads code, data.{qrcode (a picture URL), address}.
@@ -36,9 +36,9 @@ public sealed partial class ApiServer
     Reply GetAddressQrcode(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return WalletCode(0, "登录已失效，请重新登录");
+        if (u == null) return Code(0, LoginExpired);
         string address = q["token_type"] == "mwes" ? u.MwesAddress : u.WesAddress;
-        return WalletCode(1, "", new JsonObject
+        return Code(1, "", new JsonObject
         {
             ["address"] = address,
             ["qrcode"] = q.Origin + "/wes/qrcode.png?text=" + Uri.EscapeDataString(address),
@@ -54,11 +54,11 @@ public sealed partial class ApiServer
     Reply GetTokenAddress(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return WalletCode(0, "登录已失效，请重新登录");
+        if (u == null) return Code(0, LoginExpired);
         var data = new JsonArray();
         foreach (var a in u.TokenAddresses)
             data.Add(new JsonObject { ["id"] = a.Id, ["name"] = a.Name, ["address"] = a.Address });
-        return WalletCode(1, "", data);
+        return Code(1, "", data);
     }
 
     // AddAddressWWW.cs: token, address, name. Reply not read.
@@ -66,11 +66,11 @@ public sealed partial class ApiServer
     Reply AddTokenAddress(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return WalletCode(0, "登录已失效，请重新登录");
-        if (string.IsNullOrEmpty(q["name"]) || string.IsNullOrEmpty(q["address"])) return WalletCode(0, "昵称或节点地址不能为空！");
-        int id = State.Users.SelectMany(x => x.TokenAddresses).Select(a => a.Id).DefaultIfEmpty(0).Max() + 1;
+        if (u == null) return Code(0, LoginExpired);
+        if (string.IsNullOrEmpty(q["name"]) || string.IsNullOrEmpty(q["address"])) return Code(0, "昵称或节点地址不能为空！");
+        int id = NextId(State.Users.SelectMany(x => x.TokenAddresses).Select(a => a.Id));
         u.TokenAddresses.Add(new TokenAddress { Id = id, Name = q["name"], Address = q["address"] });
-        return WalletCode(1, "添加成功");
+        return Code(1, "添加成功");
     }
 
     // OutWESWWW.cs:42-47: token, id. Reads msg.
@@ -78,9 +78,9 @@ public sealed partial class ApiServer
     Reply DelTokenAddress(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return WalletCode(0, "登录已失效，请重新登录");
+        if (u == null) return Code(0, LoginExpired);
         int n = u.TokenAddresses.RemoveAll(a => a.Id.ToString() == q["id"]);
-        return n > 0 ? WalletCode(1, "删除成功") : WalletCode(0, "地址不存在");
+        return n > 0 ? Code(1, "删除成功") : Code(0, "地址不存在");
     }
 
     // OutWESWWW.cs:93-101: token, pay_password, amout, toAddress. Reads msg; the client closes the
@@ -89,30 +89,22 @@ public sealed partial class ApiServer
     Reply WesToImtoken(ApiRequest q)
     {
         var u = UserOf(q);
-        if (u == null) return WalletCode(0, "登录已失效，请重新登录");
+        if (u == null) return Code(0, LoginExpired);
         decimal amout = ParseNum(q["amout"]);
-        if (amout <= 0) return WalletCode(0, "请输入正确的转出数量");
-        if (string.IsNullOrEmpty(q["toAddress"])) return WalletCode(0, "请输入转出地址");
-        if (string.IsNullOrEmpty(u.PayPassword)) return WalletCode(0, "请先设置支付密码");
-        if (q["pay_password"] != u.PayPassword) return WalletCode(0, "支付密码错误");
-        if (amout > u.Wes) return WalletCode(0, "WES余额不足");
+        if (amout <= 0) return Code(0, "请输入正确的转出数量");
+        if (string.IsNullOrEmpty(q["toAddress"])) return Code(0, "请输入转出地址");
+        if (string.IsNullOrEmpty(u.PayPassword)) return Code(0, "请先设置支付密码");
+        if (q["pay_password"] != u.PayPassword) return Code(0, "支付密码错误");
+        if (amout > u.Wes) return Code(0, "WES余额不足");
         u.Wes -= amout;
         u.Transfers.Add(new Transfer
         {
-            Id = State.Users.SelectMany(x => x.Transfers).Select(t => t.Id).DefaultIfEmpty(0).Max() + 1,
+            Id = NextId(State.Users.SelectMany(x => x.Transfers).Select(t => t.Id)),
             TokenType = "wes", Type = "1", Amout = amout, Status = "0", Shenhe = "0", ToAddress = q["toAddress"],
             Fromuser = u.Id.ToString(), FromuserNickname = u.Nickname,
-            CreateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+            CreateTime = Time(DateTime.Now),
         });
-        return WalletCode(1, WithdrawOk);
-    }
-
-    /// <summary>{"code": code, "msg": msg, "data": data} as the wallet endpoints answer.</summary>
-    static JsonObject WalletCode(int code, string msg, JsonNode data = null)
-    {
-        var o = new JsonObject { ["code"] = code, ["msg"] = msg };
-        if (data != null) o["data"] = data;
-        return o;
+        return Code(1, WithdrawOk);
     }
 
     /// <summary>A grey-scale PNG of the QR code of text, 4 pixels a module.</summary>

@@ -133,8 +133,25 @@ public sealed partial class ApiServer
         return o;
     }
 
+    /// <summary>{"code": code, "msg": msg, "data": data} (data left out when null).</summary>
+    public static JsonObject Code(int code, string msg, JsonNode data = null)
+    {
+        var o = new JsonObject { ["code"] = code, ["msg"] = msg };
+        if (data != null) o["data"] = data;
+        return o;
+    }
+
+    /// <summary>The message for a missing or stale token.</summary>
+    public const string LoginExpired = "登录已失效，请重新登录";
+
     /// <summary>The reply for a missing or stale token.</summary>
-    public static JsonObject NotLoggedIn() => Status(0, "登录已失效，请重新登录");
+    public static JsonObject NotLoggedIn() => Status(0, LoginExpired);
+
+    /// <summary>The next free id: one more than the largest of ids, 1 when there are none.</summary>
+    public static int NextId(IEnumerable<int> ids) => ids.DefaultIfEmpty(0).Max() + 1;
+
+    /// <summary>A time as the API writes it: "yyyy-MM-dd HH:mm:ss".</summary>
+    public static string Time(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
     /// <summary>An amount as the API writes it: a string, invariant culture, no trailing zeros ("1200.5").</summary>
     public static string Num(decimal d) => d.ToString("0.##########", CultureInfo.InvariantCulture);

@@ -404,7 +404,7 @@ public sealed class RoomServer
         p.Room = room;
         send(p, roomReply(replyCode, room, p));
         var joined = envelope(1020, playerData(p, room));
-        foreach (var m in room.Members) if (m != p) send(m, joined);
+        broadcast(room, joined, p);
     }
 
     void fastMatch(Player p, string pourtypeText)
@@ -446,7 +446,7 @@ public sealed class RoomServer
         if (isReady) room.ReadyIds.Add(p.Id); else room.ReadyIds.Remove(p.Id);
         send(p, envelope(mine, idData(p)));
         var note = envelope(others, idData(p));
-        foreach (var m in room.Members) if (m != p) send(m, note);
+        broadcast(room, note, p);
 
         // There is no start request: the round starts once two or more members are all ready.
         if (isReady && room.Members.Count >= 2 && room.Members.All(m => room.ReadyIds.Contains(m.Id)))
@@ -489,7 +489,7 @@ public sealed class RoomServer
         var data = new JsonObject { ["id"] = p.Id.ToString(), ["pour"] = pour.ToString() };
         send(p, envelope(1016, data));
         var note = envelope(1017, data.DeepClone());
-        foreach (var m in room.Members) if (m != p) send(m, note);
+        broadcast(room, note, p);
         if (allBet(room)) deal(room);
     }
 
@@ -522,7 +522,7 @@ public sealed class RoomServer
         room.Hands[p.Id] = hand;
         send(p, envelope(1023, idData(p)));
         var note = envelope(1024, idData(p));
-        foreach (var m in room.Members) if (m != p) send(m, note);
+        broadcast(room, note, p);
         if (room.Members.All(m => room.Hands.ContainsKey(m.Id))) settle(room);
     }
 
@@ -603,7 +603,7 @@ public sealed class RoomServer
         }
         removeMember(room, p);
         var note = envelope(noteCode, idData(p));
-        foreach (var m in room.Members) send(m, note);
+        broadcast(room, note);
         afterLeave(room);
     }
 
@@ -694,7 +694,7 @@ public sealed class RoomServer
                         {
                             room.Hands[m.Id] = Cards[random.Next(Cards.Length)];
                             var note = envelope(1024, idData(m));
-                            foreach (var o in room.Members) if (o != m) send(o, note);
+                            broadcast(room, note, m);
                         }
                         settle(room);
                     }
@@ -760,9 +760,10 @@ public sealed class RoomServer
 
     void send(Player p, string frame) => p.Conn?.Send(frame);
 
-    void broadcast(Room room, string frame)
+    /// <summary>Sends frame to every member of room, but not to except (when given).</summary>
+    void broadcast(Room room, string frame, Player except = null)
     {
-        foreach (var m in room.Members) send(m, frame);
+        foreach (var m in room.Members) if (m != except) send(m, frame);
     }
 
     static string str(JsonNode n)
