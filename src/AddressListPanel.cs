@@ -61,7 +61,7 @@ public class AddressListPanel : UIBase
       
     }
     /// <summary>
-    /// Builds [order id, selected address id, type] for SendGoodsAddressInfo. This order matches
+    /// Builds [order id, selected address id, type] for SendGoodsWWW. This order matches
     /// the form fields AddressListWWW posts.
     /// </summary>
     private void click_SureBtn()

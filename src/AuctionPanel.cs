@@ -162,7 +162,7 @@ public class AuctionPanel : UIBase
     {
         ClickAnim(baofaGuizeBtn);
         UIManager.Instance.PushPanel(UIPanelType.GuizePanel);
-        // GuizeMessage picks the rules page: 0 auction, 1 PK, 2 world, 3 baofa.
+        // ShowGuize picks the rules page: 0 auction, 1 PK, 2 world, 3 baofa.
         Dispatch(AreaCode.UI, UIEvent.ShowGuize, 3);
     }
 

@@ -78,7 +78,7 @@ public class ChangeFightRoomPanel : UIBase
         HallMessageCode hallCode = new HallMessageCode((int)FightEvent.ExitHall, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
-        // The NET area gets event code 0; the request is identified only by the NetCode inside the
+        // The NET area gets event code 0; the request is identified only by the FightEvent inside the
         // JSON.
         Dispatch((int)AreaCode.NET, 0, json);
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 /// <summary>
-/// Posts a nickname change with the stored token. Reports 1 or 0 through RequestChangeNameResult,
+/// Posts a nickname change with the stored token. Reports 1 or 0 through ChangeName,
 /// and always toasts the server's msg.
 /// </summary>
 public class ChangeNameWWW : WWWBase

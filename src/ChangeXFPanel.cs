@@ -145,7 +145,7 @@ public class ChangeXFPanel : UIBase
     }
     void click_ConfirmSureBtn()
     {
-        // The reply comes back as Get_UserIsExist, which picks the next box.
+        // The reply comes back as UserIsExist2, which picks the next box.
         Dispatch((int)AreaCode.WWW, (int)WWWEvent.UserIsExist2, PlayerInfoStatus.userinfo.Mobile);
     }
     void click_SetPassSureBtn()

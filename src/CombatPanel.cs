@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Shows the match count and the win, loss and draw shares, filled in from the CombatModel carried
-/// by the COMBAT event.
+/// by the SetFightCombatValue event.
 /// </summary>
 public class CombatPanel : UIBase
 {

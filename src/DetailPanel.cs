@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Detail view for one flash-sale item. It fills itself from event 202 and sends purchase requests
-/// to the server area with that same code.
+/// to the WWW area with that same code.
 /// </summary>
 public class DetailPanel : UIBase
 {

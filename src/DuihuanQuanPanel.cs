@@ -26,7 +26,7 @@ public class DuihuanQuanPanel : UIBase
     private string id;
     private string password;
     /// <summary>
-    /// Taken from the last OpenDuihuanqianPanel message and sent with the next bind. DuihuanWWW
+    /// Taken from the last ShowBindInfo message and sent with the next bind. DuihuanWWW
     /// sets it to 1 when the balance request fails.
     /// </summary>
     private int rebind = 0;

@@ -11,7 +11,7 @@ public class DuihuanWWW : WWWBase
     void OnEnable()
     {
         // Every activation checks the binding status right away, without waiting for the
-        // OpenDuihuan event.
+        // GetDuihuanInfo event.
         StartCoroutine(OpenDuihuan());
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Payment-password prompt for a purchase. The purchase fields arrive through GetInputPass, and
+/// Payment-password prompt for a purchase. The purchase fields arrive through InputPass, and
 /// InputPassWWW sends them to the server.
 /// </summary>
 public class InputPassPanel : UIBase

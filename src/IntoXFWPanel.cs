@@ -25,7 +25,7 @@ public class IntoXFWPanel : UIBase
     void Awake()
     {
         // SetBoolInput carries the account-existence result, SetBool carries the set-password
-        // result, and LoadWebView opens the page. The first two must be boxed ints, or the casts
+        // result, and IntoXFW opens the page. The first two must be boxed ints, or the casts
         // throw.
         Bind(PanelEvent.SetBoolInput, PanelEvent.SetBool, UIEvent.IntoXFW);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();

@@ -48,7 +48,7 @@ public class IntroduceWWW : WWWBase
                 userInfo.Gender = jsonData["result"]["sex"].ToString();
 
             }
-            // UserDataTwo is dispatched for any reply without a transport error, with an empty
+            // InTroduceInfo is dispatched for any reply without a transport error, with an empty
             // UserInfo when status is not "1".
             Dispatch(AreaCode.UI, UIEvent.InTroduceInfo, userInfo);
         }

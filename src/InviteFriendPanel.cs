@@ -140,7 +140,7 @@ public class InviteFriendPanel : UIBase
     {
         GameTool.Button_AnimScale(CopyBtn);
         Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
-        // Copies whatever text the last AddAffiliatelLink event put on screen.
+        // Copies whatever text the last InviteUrl event put on screen.
         GameTool.CopyToClipboard(inviteUrlText.text);
     }
 

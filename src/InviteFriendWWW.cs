@@ -15,7 +15,7 @@ public class InviteFriendWWW : WWWBase
     void OnEnable()
     {
         // Page 1 also carries the invite URL, the QR code and the total count. Later pages come
-        // through GetInviteCount.
+        // through InviteInfo.
         StartCoroutine(GetFriendData(1));
     }
     /// <summary>

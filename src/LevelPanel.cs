@@ -29,7 +29,7 @@ public class LevelPanel : UIBase
     void Start()
     {
         addListener();
-        // Requested once, in Start; the reply arrives through SetLevelDaysText.
+        // Requested once, in Start; the reply arrives through ShowDays.
         Dispatch(AreaCode.WWW, WWWEvent.ShowDays, 1);
     }
 

@@ -60,7 +60,7 @@ public class LevelWWW : WWWBase
 
                 ls.Add(item);
             }
-            // This is dispatched even when the array is empty, in which case INIT_LEVEL receives
+            // This is dispatched even when the array is empty, in which case ShowDays receives
             // an empty list.
             Dispatch((int)AreaCode.UI, UIEvent.ShowDays, ls);
         }

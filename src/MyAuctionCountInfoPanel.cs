@@ -23,7 +23,7 @@ public class MyAuctionCountInfoPanel : UIBase
 
     private void Awake()
     {
-        // A MyAuctionToCountInfo message must be a List<AuctionCode>, because Execute casts it
+        // A ShowMyAuctionGoodsInfo_Suc message must be a List<AuctionCode>, because Execute casts it
         // directly.
         Bind(UIEvent.ShowMyAuctionGoodsInfo_Suc, EventDefine.ChangeMyAuctionCountInfo);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
@@ -217,7 +217,7 @@ public class MyAuctionCountInfoPanel : UIBase
     private void OnDisable()
     {
         // Every built item is destroyed and the lists are emptied, so the next
-        // MyAuctionToCountInfo builds the lists from scratch.
+        // ShowMyAuctionGoodsInfo_Suc builds the lists from scratch.
         for (int i = 0; i < objList.Count; i++)
         {
             Destroy(objList[i]);

@@ -38,7 +38,7 @@ public class MyMenpaiPanel : UIBase
 
     private void Awake()
     {
-        // GetIsJoinMenpai must carry a bool. GetLastNeili carries a value that is parsed as a
+        // IsAddMenpai must carry a bool. GetDailyNeiliReword carries a value that is parsed as a
         // float.
         Bind(UIEvent.IsAddMenpai, UIEvent.MentuInfo, UIEvent.MenpaiInfo, UIEvent.ShowGxRankInfo, UIEvent.GetDailyNeiliReword);
 
@@ -320,7 +320,7 @@ public class MyMenpaiPanel : UIBase
         {
             menpaiBtn.transform.Find("Image").gameObject.SetActive(true);
             mentuBtn.transform.Find("Image").gameObject.SetActive(false);
-            // isAddMenpai is re-read every frame, so a later GetIsJoinMenpai switches between the
+            // isAddMenpai is re-read every frame, so a later IsAddMenpai switches between the
             // not-joined and joined views without a tap.
             if (isAddMenpai == false)
             {
@@ -335,8 +335,8 @@ public class MyMenpaiPanel : UIBase
 
     private void OnDisable()
     {
-        // Destroys all generated rows and empties both lists, so fresh GetMentuValue and
-        // GetMenpaiValue messages rebuild the rows.
+        // Destroys all generated rows and empties both lists, so fresh MentuInfo and
+        // MenpaiInfo messages rebuild the rows.
         for (int i = 0; i < mentuList.Count; i++)
         {
             Destroy(mentuList[i]);
@@ -357,7 +357,7 @@ public class MyMenpaiPanel : UIBase
         }
         else
         {
-            // Dailyreword holds the last GetLastNeili value. It is 0 until one arrives.
+            // Dailyreword holds the last GetDailyNeiliReword value. It is 0 until one arrives.
             neiliText.text = "今日奖励：" + Dailyreword + " 内力值";
         }
 
@@ -365,7 +365,7 @@ public class MyMenpaiPanel : UIBase
         List<MentuCode> menpaiList = info.MentuList;
         mentuText.text = info.MentuList.Count + "个";
 
-        // Rows are appended, so another GetMentuValue while the panel is shown adds a second set.
+        // Rows are appended, so another MentuInfo while the panel is shown adds a second set.
         createMentuItem(menpaiList, mentuList);
     }
 

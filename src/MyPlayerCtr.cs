@@ -340,7 +340,7 @@ public class MyPlayerCtr : CharacterBase
         BottomPourModel model = new BottomPourModel(1016, PlayerPrefs.GetInt("LocalId").ToString(), name);
         string json = LitJson.JsonMapper.ToJson(model);
         Dispacth(AreaCode.NET, 0, json);
-        // Stays disabled until the server's PourOutBottom re-enables it in pourBottom.
+        // Stays disabled until the server's BottomPourSuccess re-enables it in pourBottom.
         sureBtn.enabled = false;
     }
 

@@ -6,7 +6,7 @@ using System;
 
 /// <summary>
 /// Loads the auction list and the player's wes balance on enable, and again on each
-/// NeiliAuctionRefresh event.
+/// CountDownListener event.
 /// </summary>
 public class NeiliAuctionWWW : WWWBase
 {

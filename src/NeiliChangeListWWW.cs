@@ -10,7 +10,7 @@ using UnityEngine.Networking;
 /// </summary>
 public class NeiliChangeListWWW : WWWBase {
     /// <summary>
-    /// Enabling always fetches page 1. Later pages arrive through SEND_NEILI_LIST, carrying the
+    /// Enabling always fetches page 1. Later pages arrive through GetNeiliList, carrying the
     /// page number from the panel.
     /// </summary>
     private void OnEnable()

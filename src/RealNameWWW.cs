@@ -4,7 +4,7 @@ using LitJson;
 
 /// <summary>
 /// Reports whether the user has passed real-name verification, and submits a name and ID card
-/// number when RealNameRZ arrives.
+/// number when RealName arrives.
 /// </summary>
 public class RealNameWWW : WWWBase
 {

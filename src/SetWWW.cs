@@ -3,7 +3,7 @@ using System.Collections;
 using LitJson;
 
 /// <summary>
-/// Sends the shipping details for an auction win when AddressSendEvent fires.
+/// Sends the shipping details for an auction win when SendAddressInfo fires.
 /// </summary>
 public class SetWWW : WWWBase
 {

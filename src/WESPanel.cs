@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Screen for the token balance, the fee notice and the transfer history. The record list arrives
-/// whole through HttpWES and is shown ten rows per page. Each full page ends with a load-more entry
+/// whole through GetWesRecord and is shown ten rows per page. Each full page ends with a load-more entry
 /// that holds the rest of the list.
 /// </summary>
 public class WESPanel : UIBase
@@ -401,7 +401,7 @@ public class WESPanel : UIBase
 
     private void OnDisable()
     {
-        // The fee notice stays hidden until the next sendFeed shows it.
+        // The fee notice stays hidden until the next SetFeeBtn shows it.
         FeeBg.gameObject.SetActive(false);
         FeeBg.transform.Find("Text").GetComponent<Text>().text = "0";
     }

@@ -23,7 +23,7 @@ public class WESWWW : WWWBase
     }
 
     /// <summary>
-    /// GetWESRecord starts a new record request.
+    /// WESRecord starts a new record request.
     /// </summary>
     public override void Execute(int eventCode, object message)
     {
