@@ -2,6 +2,7 @@
 // objects that the scripts find by name or reach through a static Instance, runs the frame loop,
 // and takes the typed commands click, type, back, wait, show and quit.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -68,14 +69,28 @@ public class Host
     }
 
     /// <summary>
-    /// Reads commands until quit, the end of the input or the game's own quit.
+    /// Reads commands until quit, the end of the input or the game's own quit; between commands the
+    /// game keeps running in real time, as on the phone.
     /// </summary>
     public void Run(TextReader input)
     {
-        string line;
-        while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        new Thread(() =>
         {
-            if (!Command(line))
+            string read;
+            while ((read = input.ReadLine()) != null)
+            {
+                lines.Add(read);
+            }
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+        while (!Engine.QuitRequested && !lines.IsCompleted)
+        {
+            if (!lines.TryTake(out string line))
+            {
+                Frame();
+            }
+            else if (!Command(line))
             {
                 break;
             }
