@@ -107,6 +107,18 @@ public sealed partial class ApiServer
         return Code(1, WithdrawOk);
     }
 
+    // FeeRecordWWW.cs: token. Reads code, data[].{id, amout, create_time}. Newest first.
+    [Api("/api.php/wes/get_shaoshang_record.html")]
+    Reply GetShaoshangRecord(ApiRequest q)
+    {
+        var u = UserOf(q);
+        if (u == null) return Code(0, LoginExpired);
+        var data = new JsonArray();
+        foreach (var r in Enumerable.Reverse(u.ShaoshangRecords))
+            data.Add(new JsonObject { ["id"] = r.Id, ["amout"] = Num(r.Amout), ["create_time"] = r.CreateTime });
+        return Code(1, "", data);
+    }
+
     /// <summary>A grey-scale PNG of the QR code of text, 4 pixels a module.</summary>
     static byte[] QrPng(string text)
     {
@@ -169,6 +181,15 @@ public sealed partial class User
     public List<Transfer> Transfers { get; set; } = new();
     /// <summary>Saved withdrawal addresses (get/add/del_token_address).</summary>
     public List<TokenAddress> TokenAddresses { get; set; } = new();
+    /// <summary>Fee (shaoshang) records (get_shaoshang_record), oldest first.</summary>
+    public List<ShaoshangRecord> ShaoshangRecords { get; set; } = new();
+}
+
+public sealed class ShaoshangRecord
+{
+    public int Id { get; set; }
+    public decimal Amout { get; set; }
+    public string CreateTime { get; set; } = "";
 }
 
 public sealed class Transfer

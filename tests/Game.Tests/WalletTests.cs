@@ -45,9 +45,22 @@ public class WalletTests
         Assert.Contains("Text3 \"+20\"", wes);
 
         game.Click(Wes + "Bg/Content/HeadBg/rewordBg");
-        Assert.Contains("BackBtn", game.Show(P + "FeeRecordPanel(Clone)"));
         game.Click(P + "FeeRecordPanel(Clone)/UpBg/BackBtn");
         Assert.Equal(3, game.Show(Wes.TrimEnd('/')).Split('\n').Count(l => l.Contains("/Text1 ")));
+    }
+
+    [Fact]
+    public void FeePageFromTheWalletListsThePlayersOwnRecords()
+    {
+        foreach (var (phone, rows) in new[] { ("13800000001", "-0.4 -0.6 -1.5"), ("13800000003", "-0.3 -0.5") })
+        {
+            using GameRun game = new GameRun().Login(phone);
+            game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
+            game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/WESBtn");
+            game.Click(Wes + "Bg/Content/HeadBg/rewordBg");
+            string fee = game.Show(P + "FeeRecordPanel(Clone)");
+            Assert.Equal(rows, string.Join(" ", fee.Split('\n').Where(l => l.Contains("/Text3 ")).Select(l => l.Split('"')[1])));
+        }
     }
 
     [Fact]
