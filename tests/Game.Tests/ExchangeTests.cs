@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -11,15 +10,6 @@ public class ExchangeTests
     const string Home = P + "HomePanel(Clone)/";
     const string Hub = P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/";
     const string Prompt = "Canvas/PromptMessagePanel";
-
-    static string Console(Action act)
-    {
-        TextWriter old = System.Console.Out;
-        StringWriter console = new StringWriter();
-        System.Console.SetOut(console);
-        try { act(); } finally { System.Console.SetOut(old); }
-        return console.ToString();
-    }
 
     static GameRun Open(string navButton, out User u, Action<User> before = null)
     {
@@ -180,11 +170,11 @@ public class ExchangeTests
         Assert.Contains("\"两次密码输入不一致\"", game.Show(Prompt));
         game.Type(panel + "Bg/InputPasswordBg/ReInputPass", "654321");
         string page = "StartWebView(https://wallet.partnerwallet.example/?token=" + u.Token;
-        Assert.Contains(page, Console(() => game.Click(panel + "Bg/InputPasswordBg/SureBtn")));
+        Assert.Contains(page, GameRun.Printed(() => game.Click(panel + "Bg/InputPasswordBg/SureBtn")));
         Assert.Equal(("654321", 1), (u.PayPassword, u.IsSync));
 
         game.Click(panel + "UpBg/BackBtn");
-        Assert.Contains(page, Console(() => game.Click(P + "AuctionPanel(Clone)/Bg/Content/XFWBg/AuctionBtn")));
+        Assert.Contains(page, GameRun.Printed(() => game.Click(P + "AuctionPanel(Clone)/Bg/Content/XFWBg/AuctionBtn")));
         Assert.DoesNotContain("InputPasswordBg", game.Show(panel.TrimEnd('/')));
     }
 
@@ -234,7 +224,7 @@ public class ExchangeTests
         string panel = P + "PayPanel(Clone)/";
         Assert.Equal("button is disabled: " + panel + "Bg/ItemBg01/SureBtn", game.Host.Click(panel + "Bg/ItemBg01/SureBtn"));
         game.Click(panel + "Bg/ItemBg01");
-        string log = Console(() => game.Click(panel + "Bg/ItemBg01/SureBtn"));
+        string log = GameRun.Printed(() => game.Click(panel + "Bg/ItemBg01/SureBtn"));
         Assert.Contains("UpBg/Text \"武功秘籍\"", game.Show(P + "ShopWebPanel(Clone)"));
         string url = Regex.Match(log, @"StartWebView\((\S+), ").Groups[1].Value;
         Assert.EndsWith("/id/262/token/" + u.Token + "/user_id/1001", url);

@@ -61,6 +61,18 @@ public sealed class GameRun : IDisposable
 
     public string Show(string path = "Canvas") => Host.Show(path);
 
+    /// <summary>
+    /// What is printed on the console while act runs: the game's logs and the engine stand-in's Android calls.
+    /// </summary>
+    public static string Printed(Action act)
+    {
+        TextWriter old = Console.Out;
+        StringWriter console = new StringWriter();
+        Console.SetOut(console);
+        try { act(); } finally { Console.SetOut(old); }
+        return console.ToString();
+    }
+
     public void Dispose()
     {
         Api.Stop();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,15 +15,6 @@ public class ProfileTests
         u = game.Api.State.UserByMobile("13800000001");
         game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
         return game;
-    }
-
-    static string Android(Action act)
-    {
-        TextWriter old = Console.Out;
-        StringWriter console = new StringWriter();
-        Console.SetOut(console);
-        try { act(); } finally { Console.SetOut(old); }
-        return console.ToString();
     }
 
     [Fact]
@@ -170,7 +160,7 @@ public class ProfileTests
         using GameRun game = OpenHub(out User u);
         game.Click(Hub + "MyInfoBg/InviteBtn");
         game.Click(P + "InviteFriendPanel(Clone)/CenterBg/Image/ShareBtn");
-        string shared = Android(() => game.Click(P + "SharePanel(Clone)/bg/QuanBtn"));
+        string shared = GameRun.Printed(() => game.Click(P + "SharePanel(Clone)/bg/QuanBtn"));
         Assert.Contains("excuteShare(" + game.Api.State.ShareInfo.Title + ", ", shared);
         Assert.Contains("/wap.php/invite/reg/code/1001, " + game.Api.State.ShareInfo.Content + ", 1, 2)", shared);
     }
@@ -181,7 +171,7 @@ public class ProfileTests
         using GameRun game = new GameRun().Login();
         game.Click(P + "HomePanel(Clone)/Nav/kefuUIPanelBtn");
         Assert.Contains("Textemail \"kefu@game.example\"", game.Show(P + "kefuUIPanel(Clone)"));
-        string copied = Android(() => game.Click(P + "kefuUIPanel(Clone)/bg/CopyBtn"));
+        string copied = GameRun.Printed(() => game.Click(P + "kefuUIPanel(Clone)/bg/CopyBtn"));
         Assert.Contains("copyTextToClipboard(com.unity3d.player.UnityPlayer.currentActivity, kefu@game.example)", copied);
     }
 
@@ -194,7 +184,7 @@ public class ProfileTests
         foreach (NewsItem n in game.Api.State.News)
             Assert.Contains("TitleText \"" + n.Title + "\"", news);
 
-        string opened = Android(() => game.Click(P + "NewsPanel(Clone)/NewsBg/Viewport/Content/NewsItemBg(Clone)"));
+        string opened = GameRun.Printed(() => game.Click(P + "NewsPanel(Clone)/NewsBg/Viewport/Content/NewsItemBg(Clone)"));
         Assert.Contains("StartWebView(http://t.appserver.example/wap.php/news/show_view/id/12, 英雄帖)", opened);
         Assert.Contains("UpBg/Text \"英雄帖\"", game.Show(P + "ShopWebPanel(Clone)"));
     }

@@ -23,15 +23,6 @@ public class WalletTests
         return game;
     }
 
-    static string Log(Action act)
-    {
-        TextWriter old = System.Console.Out;
-        StringWriter console = new StringWriter();
-        System.Console.SetOut(console);
-        try { act(); } finally { System.Console.SetOut(old); }
-        return console.ToString();
-    }
-
     [Fact]
     public void WesWalletShowsBalanceFeeNoticeAndHistoryAndOpensTheFeePage()
     {
@@ -69,7 +60,7 @@ public class WalletTests
         using GameRun game = new GameRun().Login();
         game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
         game.Api.Stop();
-        string log = Log(() => game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/MWESBtn"));
+        string log = GameRun.Printed(() => game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/MWESBtn"));
         Assert.DoesNotContain("Exception", log);
         Assert.DoesNotContain("Text1", game.Show(P + "MWESPanel(Clone)"));
     }
