@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -24,19 +22,11 @@ public class AccountTests
     {
         using GameRun game = new GameRun();
         game.Api.State.AppVersion.Android = "9.9";
-        TextWriter console = Console.Out;
-        StringWriter device = new StringWriter();
-        Console.SetOut(device);
-        try
-        {
-            game.Start();
-            game.Host.Wait(3);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("Android:", device.ToString());
+        string printed = GameRun.Printed(() => { game.Start(); game.Host.Wait(3); });
+        Assert.Contains(game.Api.BaseUrl + "/download/game.apk", printed);
+        Assert.Contains("ValueText \"读取完毕\"", game.Show("Canvas/Panel/LoadPanel(Clone)"));
+        Assert.Contains("Android: new java.lang.String(/storage/emulated/0/com.air.landtianxiadao.apk)", printed);
+        Assert.Contains("Android: com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent)", printed);
         Assert.Null(GameObject.Find("Canvas/Panel/LoginPanel(Clone)"));
     }
 
