@@ -28,6 +28,7 @@ public class ProfileTests
         Assert.Contains("Lockneili/Text \"" + ApiServer.Num(u.SuoGameNeili) + "\"", hub);
 
         game.Click(Hub + "MyInfoBg/TongZhenChangeBtn");
+        Assert.Contains("UpBg/BackBtn [button]", game.Show(P + "TongZhengChangePanel(Clone)"));
         game.Click(P + "TongZhengChangePanel(Clone)/UpBg/BackBtn");
         game.Click(Hub + "MyInfoBg/AddZhenqiBtn");
         Assert.Contains("RealNameBtn", game.Show(P + "TaskPanel(Clone)"));
