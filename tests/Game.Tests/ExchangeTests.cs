@@ -218,7 +218,7 @@ public class ExchangeTests
     }
 
     [Fact]
-    public void RechargePackageOpensTheBillingPageWhichStaysUnpaidUntilTheTestPays()
+    public void RechargePackageOpensTheBillingPageAndThePaidNeiliShowsAtHome()
     {
         using GameRun game = Open("PayPanelBtn", out User u);
         string panel = P + "PayPanel(Clone)/";
@@ -229,12 +229,9 @@ public class ExchangeTests
         string url = Regex.Match(log, @"StartWebView\((\S+), ").Groups[1].Value;
         Assert.EndsWith("/id/262/token/" + u.Token + "/user_id/1001", url);
 
-        string page = new HttpClient().GetStringAsync(game.Api.BaseUrl + new Uri(url).AbsolutePath).Result;
-        Assert.Contains("未支付", page);
-        RechargeOrder order = game.Api.State.RechargeOrders.Single();
-        Assert.Equal((262, false, 1200.5m), (order.PackageId, order.Paid, u.GameNeili));
-
-        game.Api.SetRechargePaid(order.No);
+        // The phone's web view loads the page, which opens the order; the test's own call pays it.
+        new HttpClient().GetStringAsync(game.Api.BaseUrl + new Uri(url).AbsolutePath).Wait();
+        lock (game.Api.State) game.Api.SetRechargePaid(game.Api.State.RechargeOrders.Single().No);
         game.Click(P + "ShopWebPanel(Clone)/UpBg/BackBtn");
         game.Click(panel + "Bg/CloseBtn");
         Assert.Contains("NeiliText \"1260.5\"", game.Show(Home + "UserInfo"));

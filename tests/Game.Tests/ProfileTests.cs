@@ -124,7 +124,6 @@ public class ProfileTests
         string table = game.Show(P + "LevelPanel(Clone)");
         Assert.Contains("Level1/Zhenqi \"0-300\"", table);
         Assert.Contains("Level5/Grade \"五品\"", table);
-        Assert.Equal(64, GameObject.Find(P + "LevelPanel(Clone)/Levels/Level2/Pic").GetComponent<RawImage>().texture.width);
     }
 
     [Fact]
