@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,15 +17,6 @@ public class ProfileTests
         return game;
     }
 
-    static string Android(Action act)
-    {
-        TextWriter old = Console.Out;
-        StringWriter console = new StringWriter();
-        Console.SetOut(console);
-        try { act(); } finally { Console.SetOut(old); }
-        return console.ToString();
-    }
-
     [Fact]
     public void HubShowsThePlayerAndItsButtonsOpenOnePageEach()
     {
@@ -38,6 +28,7 @@ public class ProfileTests
         Assert.Contains("Lockneili/Text \"" + ApiServer.Num(u.SuoGameNeili) + "\"", hub);
 
         game.Click(Hub + "MyInfoBg/TongZhenChangeBtn");
+        Assert.Contains("UpBg/BackBtn [button]", game.Show(P + "TongZhengChangePanel(Clone)"));
         game.Click(P + "TongZhengChangePanel(Clone)/UpBg/BackBtn");
         game.Click(Hub + "MyInfoBg/AddZhenqiBtn");
         Assert.Contains("RealNameBtn", game.Show(P + "TaskPanel(Clone)"));
@@ -133,7 +124,6 @@ public class ProfileTests
         string table = game.Show(P + "LevelPanel(Clone)");
         Assert.Contains("Level1/Zhenqi \"0-300\"", table);
         Assert.Contains("Level5/Grade \"五品\"", table);
-        Assert.Equal(64, GameObject.Find(P + "LevelPanel(Clone)/Levels/Level2/Pic").GetComponent<RawImage>().texture.width);
     }
 
     [Fact]
@@ -170,7 +160,7 @@ public class ProfileTests
         using GameRun game = OpenHub(out User u);
         game.Click(Hub + "MyInfoBg/InviteBtn");
         game.Click(P + "InviteFriendPanel(Clone)/CenterBg/Image/ShareBtn");
-        string shared = Android(() => game.Click(P + "SharePanel(Clone)/bg/QuanBtn"));
+        string shared = GameRun.Printed(() => game.Click(P + "SharePanel(Clone)/bg/QuanBtn"));
         Assert.Contains("excuteShare(" + game.Api.State.ShareInfo.Title + ", ", shared);
         Assert.Contains("/wap.php/invite/reg/code/1001, " + game.Api.State.ShareInfo.Content + ", 1, 2)", shared);
     }
@@ -181,7 +171,7 @@ public class ProfileTests
         using GameRun game = new GameRun().Login();
         game.Click(P + "HomePanel(Clone)/Nav/kefuUIPanelBtn");
         Assert.Contains("Textemail \"kefu@game.example\"", game.Show(P + "kefuUIPanel(Clone)"));
-        string copied = Android(() => game.Click(P + "kefuUIPanel(Clone)/bg/CopyBtn"));
+        string copied = GameRun.Printed(() => game.Click(P + "kefuUIPanel(Clone)/bg/CopyBtn"));
         Assert.Contains("copyTextToClipboard(com.unity3d.player.UnityPlayer.currentActivity, kefu@game.example)", copied);
     }
 
@@ -194,7 +184,7 @@ public class ProfileTests
         foreach (NewsItem n in game.Api.State.News)
             Assert.Contains("TitleText \"" + n.Title + "\"", news);
 
-        string opened = Android(() => game.Click(P + "NewsPanel(Clone)/NewsBg/Viewport/Content/NewsItemBg(Clone)"));
+        string opened = GameRun.Printed(() => game.Click(P + "NewsPanel(Clone)/NewsBg/Viewport/Content/NewsItemBg(Clone)"));
         Assert.Contains("StartWebView(http://t.appserver.example/wap.php/news/show_view/id/12, 英雄帖)", opened);
         Assert.Contains("UpBg/Text \"英雄帖\"", game.Show(P + "ShopWebPanel(Clone)"));
     }

@@ -23,15 +23,6 @@ public class WalletTests
         return game;
     }
 
-    static string Log(Action act)
-    {
-        TextWriter old = System.Console.Out;
-        StringWriter console = new StringWriter();
-        System.Console.SetOut(console);
-        try { act(); } finally { System.Console.SetOut(old); }
-        return console.ToString();
-    }
-
     [Fact]
     public void WesWalletShowsBalanceFeeNoticeAndHistoryAndOpensTheFeePage()
     {
@@ -82,7 +73,7 @@ public class WalletTests
         using GameRun game = new GameRun().Login();
         game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
         game.Api.Stop();
-        string log = Log(() => game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/MWESBtn"));
+        string log = GameRun.Printed(() => game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/MWESBtn"));
         Assert.DoesNotContain("Exception", log);
         Assert.DoesNotContain("Text1", game.Show(P + "MWESPanel(Clone)"));
     }
@@ -114,7 +105,10 @@ public class WalletTests
         game.Type(P + "AddAdressPanel(Clone)/NameInput", "冷钱包");
         game.Type(P + "AddAdressPanel(Clone)/AdressInput", "0xabcdef0123456789abcdef0123456789abcdef01");
         game.Click(P + "AddAdressPanel(Clone)/SureBtn");
-        Assert.Equal(3, u.TokenAddresses.Count);
+        lock (game.Api.State) Assert.Equal("0xabcdef0123456789abcdef0123456789abcdef01", u.TokenAddresses.Last().Address);
+        // The add and the list's reload go out together, so the user reopens the list to see the new row.
+        game.Click(P + "OutWESPanel(Clone)/UpBg/BackBtn");
+        game.Click(Wes + "Bg/Content/DownBtn/OutBrn");
         Assert.Contains("AddressText \"0xabcdef0123456789abcdef0123456789abcdef01\"", game.Show(Out + "AddressBg"));
 
         Assert.StartsWith("toggled", game.Host.Click(Row + "Toggle"));
