@@ -155,12 +155,12 @@ public class Host
                 {
                     return "button is disabled: " + path;
                 }
-                button.onClick.Invoke();
+                Send(button.onClick.Invoke);
                 return "clicked " + path;
             }
             if (c is Toggle toggle)
             {
-                toggle.isOn = true;
+                Send(() => toggle.isOn = true);
                 return "toggled " + path;
             }
         }
@@ -169,16 +169,29 @@ public class Host
         {
             if (c is IPointerDownHandler down)
             {
-                down.OnPointerDown(new PointerEventData());
+                Send(() => down.OnPointerDown(new PointerEventData()));
                 pressed = true;
             }
             if (c is IPointerUpHandler up)
             {
-                up.OnPointerUp(new PointerEventData());
+                Send(() => up.OnPointerUp(new PointerEventData()));
                 pressed = true;
             }
         }
         return pressed ? "pressed " + path : "nothing to click at " + path;
+    }
+
+    // The event system's part: a listener's exception is logged as the engine logs a script's, and the game goes on.
+    private static void Send(Action listener)
+    {
+        try
+        {
+            listener();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
     }
 
     public string Type(string path, string text)

@@ -116,7 +116,7 @@ namespace UnityEngine
 
         // A script exception, as Unity's console shows it: type, message and where it was thrown (the first stack
         // line in the game's code, else the first line), on one line.
-        internal static void LogException(Exception e)
+        public static void LogException(Exception e)
         {
             string first = null, script = null;
             if (e.StackTrace != null)

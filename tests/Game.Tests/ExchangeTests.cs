@@ -156,6 +156,8 @@ public class ExchangeTests
         using GameRun game = Open("ChangeZhenqiPanelBtn", out User u, before: x => { x.IsSync = 1; x.XfwAccount = true; });
         string panel = P + "ChangeZhenqiPanel(Clone)/";
         Assert.DoesNotContain("Confirmkuang", game.Show(panel.TrimEnd('/')));
+        game.Type(panel + "Bg/ChangeXFBg/NumInput", "1.5");
+        Assert.Contains("Exception: System.FormatException", Console(() => game.Click(panel + "Bg/ChangeXFBg/SureBtn")));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "400");
         game.Type(panel + "Bg/ChangeXFBg/AddressInput", "0xZQ");
         game.Click(panel + "Bg/ChangeXFBg/SureBtn");
