@@ -1,6 +1,6 @@
 // The host's part of the game, what the Unity player and the game's scene would do: lays the scene
 // objects that the scripts find by name or reach through a static Instance, runs the frame loop,
-// and takes the typed commands click, type, back, wait, show and quit.
+// and takes the typed commands click, type, hold, back, wait, show and quit.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -118,6 +118,10 @@ public class Host
                 string[] pathText = arg.Split(' ', 2);
                 output.WriteLine(Type(pathText[0], pathText.Length > 1 ? pathText[1] : ""));
                 break;
+            case "hold":
+                int space = arg.LastIndexOf(' ');
+                output.WriteLine(Hold(arg.Substring(0, Math.Max(space, 0)), float.Parse(arg.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture)));
+                break;
             case "back":
                 Back();
                 break;
@@ -130,7 +134,7 @@ public class Host
             case "quit":
                 return false;
             default:
-                output.WriteLine("unknown command: " + parts[0] + " (click PATH, type PATH TEXT, back, wait SECONDS, show [PATH], quit)");
+                output.WriteLine("unknown command: " + parts[0] + " (click PATH, type PATH TEXT, hold PATH SECONDS, back, wait SECONDS, show [PATH], quit)");
                 break;
         }
         Settle();
@@ -164,21 +168,43 @@ public class Host
                 return "toggled " + path;
             }
         }
+        bool pressed = Press(go, true) | Press(go, false);
+        return pressed ? "pressed " + path : "nothing to click at " + path;
+    }
+
+    /// <summary>
+    /// Holds a finger on the object at path: pointer down, the game runs for the given seconds, pointer up.
+    /// </summary>
+    public string Hold(string path, float seconds)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null || !Press(go, true))
+        {
+            return "nothing to hold at " + path;
+        }
+        Wait(seconds);
+        Press(go, false);
+        return "held " + path;
+    }
+
+    // Sends pointer down (or up) to the object's press handlers; false when it has none.
+    private static bool Press(GameObject go, bool down)
+    {
         bool pressed = false;
         foreach (Component c in go.Components)
         {
-            if (c is IPointerDownHandler down)
+            if (down && c is IPointerDownHandler d)
             {
-                Send(() => down.OnPointerDown(new PointerEventData()));
+                Send(() => d.OnPointerDown(new PointerEventData()));
                 pressed = true;
             }
-            if (c is IPointerUpHandler up)
+            if (!down && c is IPointerUpHandler u)
             {
-                Send(() => up.OnPointerUp(new PointerEventData()));
+                Send(() => u.OnPointerUp(new PointerEventData()));
                 pressed = true;
             }
         }
-        return pressed ? "pressed " + path : "nothing to click at " + path;
+        return pressed;
     }
 
     // The event system's part: a listener's exception is logged as the engine logs a script's, and the game goes on.

@@ -63,20 +63,23 @@ public class HuntTests
     }
 
     [Fact]
-    public void PickedNumbersArePaidFromTheBalance()
+    public void SharesCountedWhileHoldingPlusArePickedAndPaidFromTheBalance()
     {
         using GameRun game = OpenDetail();
+        game.Host.Command("hold " + Detail + "Bg/NeiliNumBg/SumBtn 0.5");
+        Assert.Contains("NumText \"5\"", game.Show(Detail + "Bg/NeiliNumBg"));
         game.Click(Detail + "Bg/ShopBtn");
         game.Click(Rand + "Bg/RefreshBtn");
         User u = game.Api.State.UserById(1001);
         string held = u.YygHeld[1];
+        Assert.Equal(5, held.Split(',').Length);
         Assert.Contains("Bg/NumsText \"" + held + "\"", game.Show(Rand));
-        Assert.Contains("Bg/NeiliText \"10 WES\"", game.Show(Rand));
+        Assert.Contains("Bg/NeiliText \"50 WES\"", game.Show(Rand));
         game.Click(Rand + "Bg/SureBtn");
         Assert.Contains("\"支付成功!\"", game.Show(Toast));
-        Assert.Equal(78.1234m, u.Wes);
+        Assert.Equal(38.1234m, u.Wes);
         Assert.Contains(game.Api.State.YygOrders, o => o.UserId == 1001 && o.GoodsId == 1 && o.SelectNum == held);
-        Assert.Contains("Bg/ResidueText \"59\"", game.Show(Detail));
+        Assert.Contains("Bg/ResidueText \"55\"", game.Show(Detail));
     }
 
     [Fact]
