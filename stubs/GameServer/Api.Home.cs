@@ -39,13 +39,14 @@ public sealed partial class ApiServer
     }
 
     // HomeWWW.cs GetRankingData (run by GetInfo): id, token.
-    // Reads status, result.top10[].{nickname, zhenqi, game_neili}.
+    // Reads status, result.top10[].{nickname, zhenqi, game_neili}. The players held with a character,
+    // by zhenqi (the first value the client shows), then game_neili, as they stand now.
     [Api("/api.php/index/getIndexData.html")]
     Reply GetIndexData(ApiRequest q)
     {
         if (UserOf(q) == null) return NotLoggedIn();
         var top = new JsonArray();
-        foreach (var r in State.Ranking.Take(10))
+        foreach (var r in State.Users.Where(u => u.Nickname != "").OrderByDescending(u => u.Zhenqi).ThenByDescending(u => u.GameNeili).Take(10))
             top.Add(new JsonObject { ["nickname"] = r.Nickname, ["zhenqi"] = Num(r.Zhenqi), ["game_neili"] = Num(r.GameNeili) });
         return Status(1, "", new JsonObject { ["top10"] = top });
     }

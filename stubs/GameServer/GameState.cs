@@ -16,9 +16,6 @@ public sealed partial class GameState
     /// <summary>The announcement get_ads gives; null = none.</summary>
     public Announcement Announcement { get; set; }
 
-    /// <summary>getIndexData's top10.</summary>
-    public List<RankEntry> Ranking { get; set; } = new();
-
     /// <summary>Last SMS code "sent" to each mobile (sendsmscode); modifyPassword uses it up.</summary>
     public Dictionary<string, string> SmsCodes { get; set; } = new();
 
@@ -119,11 +116,4 @@ public sealed class Announcement
     public int Id { get; set; }
     public string IsLink { get; set; } = "0";
     public string Description { get; set; }
-}
-
-public sealed class RankEntry
-{
-    public string Nickname { get; set; }
-    public decimal Zhenqi { get; set; }
-    public decimal GameNeili { get; set; }
 }

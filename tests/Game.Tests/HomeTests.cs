@@ -17,7 +17,7 @@ public class HomeTests
         Assert.Contains("UserInfo/ZhenqiText \"" + ApiServer.Num(u.Zhenqi) + "\"", home);
         Assert.Contains("Announce/Text \"" + game.Api.State.Announcement.Description + "\"", home);
         Assert.Contains("Market/Content/Item0/Price1Text \"" + game.Api.State.CoinPrices[0].CurrentPrice + "\"", home);
-        Assert.Contains("Rank/Content/Item0/NameText \"" + game.Api.State.Ranking[0].Nickname + "\"", home);
+        Assert.Contains("Rank/Content/Item2/NameText \"" + u.Nickname + "\"", home);
         Assert.Contains("Neili/Content/Item1/Text \"" + ApiServer.Num(u.UngetNeili[1].GameNeili) + "\"", home);
         Assert.Contains("Neili/CountText \"" + u.UngetNeili.Count + "\"", home);
         Assert.Equal(u.Nickname, PlayerInfoStatus.userinfo.Name);
@@ -42,5 +42,11 @@ public class HomeTests
         Assert.Equal(start + all, u.GameNeili);
         Assert.Contains("NeiliText \"" + ApiServer.Num(start + all) + "\"", game.Show(Home + "UserInfo"));
         Assert.Contains("CountText \"0\"", game.Show(Home + "Neili"));
+
+        // The ranking is loaded again when the home screen comes back.
+        Assert.Contains("Item2/NeiliText \"" + ApiServer.Num(start) + "\"", game.Show(Home + "Rank"));
+        game.Click(Home + "Nav/TaskPanelBtn");
+        game.Click("Canvas/Panel/TaskPanel(Clone)/UpBg/BackBtn");
+        Assert.Contains("Item2/NeiliText \"" + ApiServer.Num(start + all) + "\"", game.Show(Home + "Rank"));
     }
 }
