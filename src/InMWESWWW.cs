@@ -17,7 +17,6 @@ public class InMWESWWW : WWWBase
     {
         WWWForm form = new WWWForm();
         form.AddField("token", PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken));
-        form.AddField("token_type", "mwes");
         WWW www = new WWW(GameCode.api + "Wes/get_address_qrcode.html", form);
         yield return www;
         if (www.error != null)

@@ -31,17 +31,16 @@ public sealed partial class ApiServer
         return Code(1, "", data);
     }
 
-    // InWESWWW.cs / InMWESWWW.cs: token, token_type. Reads code, data.{qrcode (a picture URL), address}.
+    // InWESWWW.cs / InMWESWWW.cs: token. Reads code, data.{qrcode (a picture URL), address}.
     [Api("/api.php/Wes/get_address_qrcode.html")]
     Reply GetAddressQrcode(ApiRequest q)
     {
         var u = UserOf(q);
         if (u == null) return Code(0, LoginExpired);
-        string address = q["token_type"] == "mwes" ? u.MwesAddress : u.WesAddress;
         return Code(1, "", new JsonObject
         {
-            ["address"] = address,
-            ["qrcode"] = q.Origin + "/wes/qrcode.png?text=" + Uri.EscapeDataString(address),
+            ["address"] = u.WesAddress,
+            ["qrcode"] = q.Origin + "/wes/qrcode.png?text=" + Uri.EscapeDataString(u.WesAddress),
         });
     }
 
@@ -162,9 +161,8 @@ public sealed partial class ApiServer
 
 public sealed partial class User
 {
-    /// <summary>The deposit addresses get_address_qrcode gives (token_type wes / mwes).</summary>
+    /// <summary>The deposit address get_address_qrcode gives.</summary>
     public string WesAddress { get; set; } = "";
-    public string MwesAddress { get; set; } = "";
     /// <summary>WES and MWES records (get_transfer_record), oldest first.</summary>
     public List<Transfer> Transfers { get; set; } = new();
     /// <summary>Saved withdrawal addresses (get/add/del_token_address).</summary>

@@ -75,7 +75,7 @@ public class WalletTests
     }
 
     [Fact]
-    public void DepositShowsTheWesAndTheMwesAddressWithTheirQrPictures()
+    public void BothDepositPagesShowTheAddressWithItsQrPicture()
     {
         using GameRun game = OpenWes(out User u);
         game.Click(Wes + "Bg/Content/DownBtn/InBtn");
@@ -87,8 +87,7 @@ public class WalletTests
         game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
         game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/MWESBtn");
         game.Click(P + "MWESPanel(Clone)/Bg/Content/DownBtn/InBtn");
-        Assert.NotEqual(u.WesAddress, u.MwesAddress);
-        Assert.Contains("TextBg/Text \"" + u.MwesAddress + "\"", game.Show(P + "InMWESPanel(Clone)"));
+        Assert.Contains("TextBg/Text \"" + u.WesAddress + "\"", game.Show(P + "InMWESPanel(Clone)"));
         Assert.True(GameObject.Find(P + "InMWESPanel(Clone)/Bg/Content/codeBg/twoCode").GetComponent<RawImage>().texture.width > 8);
     }
 
