@@ -38,7 +38,7 @@ public class HomePanel : UIBase
 
     void Awake()
     {
-        Bind(UIEvent.SetMarketValue, UIEvent.GetAnnounce, UIEvent.RankingInfo, EventDefine.GetRankingData,
+        Bind(UIEvent.SetMarketValue, UIEvent.GetAnnounce, UIEvent.RankingInfo,
             UIEvent.HomeInfo, UIEvent.UserNeili, UIEvent.GetNeiliCountInfo, UIEvent.GainNeiliAnim);
         for (int i = 0; i < navTypes.Length; i++)
         {
@@ -80,8 +80,6 @@ public class HomePanel : UIBase
                 break;
             case UIEvent.RankingInfo:
                 setRanking((Dictionary<int, List<string>>)message);
-                break;
-            case EventDefine.GetRankingData:
                 break;
             case UIEvent.HomeInfo:
                 setUserInfo((UserInfo)message);

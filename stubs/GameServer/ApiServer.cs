@@ -1,19 +1,5 @@
 // Stand-in for the game's HTTP API server (the "api.php" tree the client reaches through WWW).
 // Plain: one in-memory GameState (seed.json beside the program), changed by the requests.
-//
-// HOW TO ADD ENDPOINTS (other jobs do this in their own file, without editing this one):
-//   1. Add a file Api.<Area>.cs with `public sealed partial class ApiServer { ... }`.
-//   2. Write one instance method per endpoint, marked with the path as the client's URL has it
-//      (UrlPath.cs / the WWW class; host ignored, compared without case):
-//          [Api("/api.php/index/get_user_info.html")]
-//          Reply GetUserInfo(ApiRequest q) { var u = UserOf(q); ... return Status(1, "", result); }
-//      The constructor finds these methods by reflection; a path marked twice throws at start-up.
-//   3. Read fields with q["name"] (form first, then query string; null when absent), find the
-//      player with UserOf(q) (by the "token" field), reply with a JsonObject (converted to a Reply)
-//      or Reply.File(...). Status(status, msg, result) builds the usual {status, msg, result}.
-//      Handlers run one at a time under lock(State).
-//   4. State of your own: add properties in a `public sealed partial class GameState` / `User`
-//      in your file, and their starting values in seed.json (snake_case keys).
 using System.Collections.Specialized;
 using System.Globalization;
 using System.Net;
@@ -36,19 +22,14 @@ public sealed partial class ApiServer
     /// <summary>Where the one-line request log goes; default the console. Set to null for silence.</summary>
     public Action<string> Log { get; set; } = Console.WriteLine;
 
-    /// <summary>The real port (after Start when 0 was asked).</summary>
-    public int Port => port;
-
     /// <summary>http://127.0.0.1:PORT — the value for GAME_API_BASE.</summary>
     public string BaseUrl => "http://127.0.0.1:" + port;
 
     /// <param name="port">0 = a free port, chosen at Start.</param>
-    /// <param name="seedPath">null = seed.json beside this program.</param>
-    public ApiServer(int port, string seedPath = null)
+    public ApiServer(int port)
     {
         this.port = port;
-        seedPath ??= Path.Combine(Path.GetDirectoryName(typeof(ApiServer).Assembly.Location) ?? AppContext.BaseDirectory, "seed.json");
-        State = GameState.Load(seedPath);
+        State = GameState.Load(Path.Combine(Path.GetDirectoryName(typeof(ApiServer).Assembly.Location) ?? AppContext.BaseDirectory, "seed.json"));
         foreach (var m in GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             foreach (var a in m.GetCustomAttributes<ApiAttribute>())
             {
