@@ -147,7 +147,7 @@ public class ExchangeTests
         string panel = P + "ChangeZhenqiPanel(Clone)/";
         Assert.DoesNotContain("Confirmkuang", game.Show(panel.TrimEnd('/')));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "1.5");
-        Assert.Contains("Exception: System.FormatException", Console(() => game.Click(panel + "Bg/ChangeXFBg/SureBtn")));
+        Assert.Contains("Exception: System.FormatException", GameRun.Printed(() => game.Click(panel + "Bg/ChangeXFBg/SureBtn")));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "400");
         game.Type(panel + "Bg/ChangeXFBg/AddressInput", "0xZQ");
         game.Click(panel + "Bg/ChangeXFBg/SureBtn");
