@@ -154,10 +154,11 @@ public class ClientPeer
         {
             //ar.AsyncState 参6
             int len = socket.EndReceive(ar);
-            // 0 bytes: the server closed the connection. Closing here lets Connected() report it.
+            // 0 bytes: the server closed the connection, or DisConect shut it down. Shutdown (not
+            // Close, which would break DisConect's own calls) lets Connected() report it.
             if (len == 0)
             {
-                socket.Close();
+                socket.Shutdown(SocketShutdown.Both);
                 return;
             }
 
@@ -182,6 +183,9 @@ public class ClientPeer
         }
         catch (Exception e)
         {
+            // The socket is no longer connected (DisConect shut or closed it under this receive, or the
+            // link is gone, which the reconnect job reports): nothing to log.
+            if (socket?.Connected != true) return;
             UnityEngine.Debug.LogError(e.Message);
         }
     }
