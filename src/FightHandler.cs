@@ -27,6 +27,9 @@ public class FightHandler : HandlerBase {
             case FightEvent.MyResult:
                 getMyCombatInfo(json);
                 break;
+            case FightEvent.Message:
+                systemMsg(json);
+                break;
             case FightEvent.CreateRoom:
                 createRoom(json);
                 break;
@@ -226,6 +229,19 @@ public class FightHandler : HandlerBase {
         Models.GameModel.UserDto.GameCount = model.data.game_session.ToString();
         UIManager.Instance.PushPanel(UIPanelType.CombatPanel);
         base.Dispatch(AreaCode.UI, UIEvent.SetFightCombatValue, model);
+    }
+
+    private void systemMsg(string json)
+    {
+        ReceiveSystemMsgModel model = EncodeTool.JsonToObject<ReceiveSystemMsgModel>(json);
+        if (model.error_code != 200)
+        {
+            Debug.LogError(model.msg);
+            base.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, model.msg);
+            return;
+        }
+        UIManager.Instance.PushPanel(UIPanelType.SystemMsgPanel);
+        base.Dispatch(AreaCode.UI, UIEvent.ShowSystemMsg, model);
     }
 
     private void createRoom(string json)

@@ -77,6 +77,7 @@ public class SystemMsgPanel : UIBase
         {
             GameObject obj = Instantiate(Resources.Load("UI/Item/SystemMsg")) as GameObject;
             obj.transform.SetParent(systemMsgParent, false);
+            obj.transform.Find("Text").GetComponent<Text>().text = msgs[i];
             objList.Add(obj);
         }
     }

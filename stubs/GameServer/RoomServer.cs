@@ -319,6 +319,15 @@ public sealed class RoomServer
             ["sex"] = p.Sex,
         };
         send(p, envelope(1001, data));
+        // The system messages held for the player go out once, on entering the hall (ReceiveSystemMsgModel).
+        List<string> msgs;
+        lock (State) { State.SystemMsgs.Remove(p.Id, out msgs); }
+        if (msgs?.Count > 0)
+            send(p, frame(new JsonObject
+            {
+                ["code"] = 1005, ["error_code"] = Ok, ["msg"] = "ok",
+                ["list"] = new JsonArray(msgs.Select(m => (JsonNode)m).ToArray()),
+            }));
     }
 
     void exitHall(Player p)
@@ -771,4 +780,10 @@ public sealed class RoomServer
         if (n == null) return null;
         return n.GetValueKind() == JsonValueKind.String ? n.GetValue<string>() : n.ToJsonString();
     }
+}
+
+public sealed partial class GameState
+{
+    /// <summary>System messages held for each player id, sent once as 1005 when the player enters the hall.</summary>
+    public Dictionary<int, List<string>> SystemMsgs { get; set; } = new();
 }

@@ -81,6 +81,14 @@ public sealed class RoomTests : IDisposable
     }
 
     [Fact]
+    public void EnteringTheHallShowsTheSystemMessages()
+    {
+        EnterHall();
+        string list = "Canvas/Panel/SystemMsgPanel(Clone)/Bg/MessageScroll/Content";
+        Until(() => Shows(list, "对战大厅每晚20点至22点开放双倍内力场。") && Shows(list, "擂主离开房间时房间解散，请勿中途退出。"));
+    }
+
+    [Fact]
     public void JoinByNumberRefusesAWrongNumberThenJoins()
     {
         EnterHall();
