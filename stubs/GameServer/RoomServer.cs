@@ -39,7 +39,6 @@ public sealed class RoomServer
     /// <summary>Pause after each frame sent to one client, so each frame arrives in a read of its own.</summary>
     const int FramePauseMs = 30;
     const int Ok = 200, Refused = 400;
-    const long DefaultNeili = 10000;
 
     static readonly string[] Cards = { "J", "M", "S", "H", "T" };
     static readonly Dictionary<string, string> CardNames = new()
@@ -101,7 +100,7 @@ public sealed class RoomServer
         public string Nickname;
         public string Sex = "man";
         public string Menpai = "0";
-        public long Neili = DefaultNeili;
+        public long Neili;
         public int Win, Lose, Draw, Sessions;
         public Conn Conn;
         public Room Room;
@@ -128,21 +127,17 @@ public sealed class RoomServer
         public int Capacity => Math.Max(2, MaxMembers - ClosedSeats.Count);
     }
 
+    /// <summary>The player of an account of the HTTP side; null for an id that is no account.</summary>
     Player player(int id)
     {
         if (!players.TryGetValue(id, out var p))
         {
-            p = new Player { Id = id, Nickname = "玩家" + id };
-            players[id] = p;
             User u = null;
             if (State != null) lock (State) { u = State.UserById(id); }
-            if (u != null)
-            {
-                p.User = u;
-                p.Nickname = u.Nickname;
-                p.Sex = u.Sex;
-                p.Menpai = u.MenpaiId != 0 ? u.Menpai : "0";
-            }
+            if (u == null) return null;
+            p = new Player { Id = id, User = u, Nickname = u.Nickname, Sex = u.Sex, Neili = (long)u.GameNeili };
+            p.Menpai = u.MenpaiId != 0 ? u.Menpai : "0";
+            players[id] = p;
         }
         return p;
     }
@@ -274,8 +269,11 @@ public sealed class RoomServer
         else
         {
             string idText = code == 1002 ? str(msg["data"]?["id"]) : str(msg["id"]);
-            if (!int.TryParse(idText, out int id)) return;
-            p = player(id);
+            if (!int.TryParse(idText, out int id) || (p = player(id)) == null)
+            {
+                c.Send(refuse(code, "没有该玩家"));
+                return;
+            }
             if (p.Conn != c)
             {
                 if (c.Player != null && c.Player.Conn == c) c.Player.Conn = null;
@@ -633,12 +631,12 @@ public sealed class RoomServer
 
     void playerInfo(Player asker, string targetText)
     {
-        if (!int.TryParse(targetText, out int id))
+        Player t = null;
+        if (!int.TryParse(targetText, out int id) || (t = player(id)) == null)
         {
             send(asker, refuse(1031, "没有该玩家"));
             return;
         }
-        var t = player(id);
         var data = new JsonObject
         {
             ["menpai"] = t.Menpai,
