@@ -309,7 +309,7 @@ public sealed class RoomServer
     {
         // The hall is shown again after a round or a dissolve: whoever is back there has left the room.
         leaveRoom(p, 1028);
-        if (p.User != null) lock (State) { p.Neili = (long)p.User.GameNeili; }
+        lock (State) { p.Neili = (long)p.User.GameNeili; }
         var data = new JsonObject
         {
             ["game_neili"] = p.Neili,
@@ -567,7 +567,7 @@ public sealed class RoomServer
     void addNeili(Player p, long count)
     {
         p.Neili += count;
-        if (p.User != null) lock (State) { p.User.GameNeili += count; }
+        lock (State) { p.User.GameNeili += count; }
     }
 
     static void record(Player p, int outcome)
