@@ -25,7 +25,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW
+    public sealed class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         static int pending;
@@ -108,6 +108,14 @@ namespace UnityEngine
                 if (done) tex = t;
                 return t;
             }
+        }
+
+        // Lets go of the reply and its texture, as Unity releases the request's buffers.
+        public void Dispose()
+        {
+            if (!done) return;
+            body = new byte[0];
+            tex = null;
         }
 
         public void LoadImageIntoTexture(Texture2D t)
