@@ -166,11 +166,12 @@ public class MWESPanel : UIBase {
                 // With exactly ten records the remainder is empty. The load-more row still
                 // appears, and a click only grows the content height.
                 var newlist = list.GetRange(10, list.Count - 10);
-                // The lambda captures this page's remainder. Each click renders its next ten,
-                // recursing until a page has fewer than ten.
+                // The lambda captures this page's remainder. The row's one click renders its next
+                // ten, recursing until a page has fewer than ten.
                 gom.transform.Find("Text").GetComponent<Button>().onClick.AddListener(() =>
                 {
                     gom.transform.Find("Text").GetComponent<Text>().color = Color.white;
+                    gom.transform.Find("Text").GetComponent<Button>().enabled = false;
                     GetMWesRecord(newlist);
                 });
         }

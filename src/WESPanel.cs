@@ -108,8 +108,8 @@ public class WESPanel : UIBase
 
     /// <summary>
     /// Renders at most ten records from list. With ten or more, it adds a load-more entry whose
-    /// click renders the remainder the same way. For example, 25 records become pages of 10, 10 and
-    /// 5.
+    /// first click renders the remainder the same way. For example, 25 records become pages of 10,
+    /// 10 and 5.
     /// </summary>
     private void GetWesRecord(List<RecordList> list)
     {
@@ -360,6 +360,7 @@ public class WESPanel : UIBase
             temp666.transform.Find("Text").GetComponent<Button>().onClick.AddListener(() =>
             {
                 temp666.transform.Find("Text").GetComponent<Text>().color=Color.white;
+                temp666.transform.Find("Text").GetComponent<Button>().enabled = false;
                 GetWesRecord(newlist);
             });
             

@@ -68,6 +68,33 @@ public class WalletTests
     }
 
     [Fact]
+    public void LoadMoreRowShowsTheNextPageOnceOnly()
+    {
+        using GameRun game = new GameRun().Login();
+        User u = game.Api.State.UserByMobile("13800000001");
+        lock (game.Api.State)
+            for (int i = 0; i < 22; i++)
+            {
+                u.Transfers.Add(new Transfer { Id = 100 + i, TokenType = "wes", Type = "0", Amout = 1, CreateTime = "2026-12-10 10:00:00" });
+                u.Transfers.Add(new Transfer { Id = 200 + i, TokenType = "mwes", Type = "9", Amout = 1, CreateTime = "2026-12-10 10:00:00", ToAddress = u.WesAddress });
+            }
+        const string more = "Bg/Content/Panel/ScrollVie/Viewport/Content/LoadMorePanel(Clone)/Text";
+        game.Click(P + "HomePanel(Clone)/Nav/WESPanelBtn");
+        game.Click(Wes + more);
+        game.Host.Click(Wes + more);
+        game.Host.Settle();
+        Assert.Equal(20, game.Show(Wes.TrimEnd('/')).Split('\n').Count(l => l.Contains("/Text1 ")));
+        game.Click(Wes + "UpBg/BackBtn");
+
+        game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
+        game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/MWESBtn");
+        game.Click(P + "MWESPanel(Clone)/" + more);
+        game.Host.Click(P + "MWESPanel(Clone)/" + more);
+        game.Host.Settle();
+        Assert.Equal(20, game.Show(P + "MWESPanel(Clone)").Split('\n').Count(l => l.Contains("/Text1 ")));
+    }
+
+    [Fact]
     public void MwesHistoryOnANetworkErrorStopsQuietly()
     {
         using GameRun game = new GameRun().Login();
