@@ -63,9 +63,9 @@ public class MWESPanel : UIBase {
                     }
                     
                 }
-                // Insert at index 5 needs at least five characters; a shorter address throws
-                // ArgumentOutOfRangeException. The example above becomes "ABCDE*****HIJKL".
-                string res= NewToAdd.Insert(5, "*****");
+                // Insert at index 5 needs at least five characters, so a shorter address (a record
+                // without one) is kept as it is. The example above becomes "ABCDE*****HIJKL".
+                string res= NewToAdd.Length < 5 ? NewToAdd : NewToAdd.Insert(5, "*****");
                 // Type "3" is a transfer. Status "1" shows as incoming from fromusername, and any
                 // other status as outgoing to tousername. Type "4" is a purchase shown as
                 // outgoing, and every other type shows as incoming.
@@ -123,7 +123,7 @@ public class MWESPanel : UIBase {
                         }
 
                     }
-                    string res = NewToAdd.Insert(5, "*****");
+                    string res = NewToAdd.Length < 5 ? NewToAdd : NewToAdd.Insert(5, "*****");
                     if (list[i].type.Equals("3"))
                     {
                         if (list[i].status.Equals("1"))

@@ -95,6 +95,20 @@ public class WalletTests
     }
 
     [Fact]
+    public void MwesHistoryShowsATransferWithoutAnAddress()
+    {
+        using GameRun game = new GameRun().Login();
+        User u = game.Api.State.UserByMobile("13800000001");
+        lock (game.Api.State)
+            u.Transfers.Add(new Transfer { Id = 100, TokenType = "mwes", Type = "3", Status = "1", Amout = 2, CreateTime = "2026-12-10 10:00:00", Fromuser = "1003", FromuserNickname = "赵灵儿" });
+        game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
+        game.Click(P + "JieshaoPanel(Clone)/Bg/Content/propertyBg/MWESBtn");
+        string mwes = game.Show(P + "MWESPanel(Clone)");
+        Assert.Contains("Text3 \"+2\"", mwes);
+        Assert.Contains("Text1 \"购买秘籍\"", mwes);
+    }
+
+    [Fact]
     public void MwesHistoryOnANetworkErrorStopsQuietly()
     {
         using GameRun game = new GameRun().Login();
