@@ -46,10 +46,10 @@ public class OutWESWWW : WWWBase
         wwwForm.AddField("id", id);
         WWW www = new WWW("https://api.service.example/api.php/wes/del_token_address.html", wwwForm);
         yield return www;
-        // The error is only logged, and parsing still runs on the response text.
         if (www.error != null)
         {
             Debug.Log(www.error);
+            yield break;
         }
         JsonReader jsreader = new JsonReader(www.text);
         JsonData Jdata = JsonMapper.ToObject(jsreader);
@@ -68,6 +68,7 @@ public class OutWESWWW : WWWBase
         if (www.error != null)
         {
             Debug.Log(www.error);
+            yield break;
         }
         JsonReader jsreader = new JsonReader(www.text);
         JsonData Jdata = JsonMapper.ToObject(jsreader);
@@ -102,6 +103,8 @@ public class OutWESWWW : WWWBase
         if (www.error != null)
         {
             Debug.Log(www.error);
+            transform.Find("Bg/Content/OutBtn").GetComponent<Button>().enabled = true;
+            yield break;
         }
         JsonReader jsreader = new JsonReader(www.text);
         JsonData Jdata = JsonMapper.ToObject(jsreader);

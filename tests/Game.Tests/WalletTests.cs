@@ -187,6 +187,20 @@ public class WalletTests
     }
 
     [Fact]
+    public void WithdrawalOnANetworkErrorLeavesTheButtonToTryAgain()
+    {
+        using GameRun game = OpenWes(out User u);
+        game.Click(Wes + "Bg/Content/DownBtn/OutBrn");
+        game.Type(Out + "TextBg", "0x1111aaaa2222bbbb3333cccc4444dddd5555eeee");
+        game.Type(Out + "NumInput", "8");
+        game.Type(Out + "PassInput", "888888");
+        game.Api.Stop();
+        string log = GameRun.Printed(() => game.Click(Out + "OutBtn"));
+        Assert.DoesNotContain("Exception", log);
+        Assert.Contains("OutBtn [button]", game.Show(Out.TrimEnd('/')));
+    }
+
+    [Fact]
     public void ScannedQrAddressFillsTheWithdrawalAddress()
     {
         const string address = "0xfeedbeef00112233445566778899aabbccddeeff";
