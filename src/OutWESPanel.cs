@@ -189,13 +189,13 @@ public class OutWESPanel : UIBase
     //转账
     void click_OutBtn()
     {
-        // The button stays disabled until OutWESWWW re-enables it after the server reply.
+        // The button stays disabled until OutWESWWW re-enables it when the request ends.
         OutBtn.enabled = false;
         ClickAnim(OutBtn);
         // outStr is reused on every click. The order (0 amount, 1 address, 2 password) is the
         // order OutChangeWEs reads.
         outStr[0] = NumInput.text;
-        outStr[1] = AddressText.text;
+        outStr[1] = AddressText.transform.parent.GetComponent<InputField>().text;
         outStr[2] = PassInput.text;
 
         Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.OutChangeWEs), outStr);
