@@ -39,7 +39,8 @@ public class CodePanel : UIBase
             WebCamDevice[] devices = WebCamTexture.devices;
             var deviceName = devices[0].name;
             // 打开摄像头开始扫描
-            webCameraTexture = new WebCamTexture(deviceName, Screen.width, Screen.height);
+            if (webCameraTexture == null)
+                webCameraTexture = new WebCamTexture(deviceName, Screen.width, Screen.height);
             cameraTexture.texture = webCameraTexture;
             cameraTexture.transform.localEulerAngles = new Vector3(0, 0, -90);
             webCameraTexture.Play();
@@ -48,8 +49,8 @@ public class CodePanel : UIBase
     }
     private void OnEnable()
     {
-        // Runs Start again on every enable, which asks for permission and creates a new camera
-        // texture each time.
+        // Runs Start again on every enable, which asks for permission and plays the one camera
+        // texture again.
         StartCoroutine(Start());
     }
     void Update()
@@ -93,6 +94,8 @@ public class CodePanel : UIBase
     private void click_BackBtn()
     {
         ClickAnim(backBtn);
+        isScan = false;
+        if (webCameraTexture != null) webCameraTexture.Stop();
         UIManager.Instance.PopPanel();
     }
 
