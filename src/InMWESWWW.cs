@@ -8,6 +8,9 @@ using UnityEngine;
 /// </summary>
 public class InMWESWWW : WWWBase
 {
+    // The QR picture last shown; it is destroyed when the next download replaces it.
+    Texture tex;
+
     void OnEnable()
     {
         StartCoroutine(GetCode());
@@ -53,7 +56,8 @@ public class InMWESWWW : WWWBase
         }
         else
         {
-            Texture tex = www.texture;
+            if (tex != null) Destroy(tex);
+            tex = www.texture;
             Dispatch(AreaCode.UI, PanelEvent.GetTMEWES, tex);
         }
     }
