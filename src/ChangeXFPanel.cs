@@ -99,10 +99,14 @@ public class ChangeXFPanel : UIBase
                 }
                 break;
             case (int)UIEvent.ChangeXFW:
-                // The panel closes only on success; on 0 it stays open.
+                // The panel closes only on success; on 0 it stays open and the sure button works again.
                 if ((int)message == 1)
                 {
                     UIManager.Instance.PopPanel();
+                }
+                else
+                {
+                    duihuanSureBtn.enabled = true;
                 }
                 break;
             default:
@@ -166,8 +170,8 @@ public class ChangeXFPanel : UIBase
     }
     void click_duihuanSureBtn()
     {
-        // Both empty and the default "0" are rejected.
-        if (string.IsNullOrEmpty(inputNeiliText.text) || inputNeiliText.text.Equals("0"))
+        // Empty, the default "0" and a negative amount are rejected.
+        if (string.IsNullOrEmpty(inputNeiliText.text) || int.Parse(inputNeiliText.text) <= 0)
         {
             Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
@@ -179,10 +183,10 @@ public class ChangeXFPanel : UIBase
             Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的内力值");
             return;
         }
-        // Disabled before sending so another tap cannot send a duplicate exchange; OnEnable turns
-        // it back on.
+        // Disabled before sending so another tap cannot send a duplicate exchange; a failed
+        // exchange or OnEnable turns it back on.
         duihuanSureBtn.enabled = false;
-        // Sent as "<amount>-<wallet>"; ChangeXFWWW splits on '-' and reads parts 0 and 1.
+        // Sent as "<amount>-<wallet>"; ChangeXFWWW splits at the first '-' and reads parts 0 and 1.
         Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeObnoZo, inputNeiliText.text + "-" + inputWallet.text);
 
     }

@@ -138,9 +138,9 @@ public class ChangeXFWWW : WWWBase
     }
     IEnumerator ChangeObnoZo(string str)
     {
-        // The panel always includes one '-', so s has at least two parts: "100-abc" gives num
-        // "100" and wallet "abc", and "100-" gives an empty wallet.
-        string[] s = str.Split(new char[] { '-' });
+        // The panel sends a positive amount and one '-', then the wallet, so s has two parts:
+        // "100-abc" gives num "100" and wallet "abc", "100-a-b" wallet "a-b", and "100-" an empty one.
+        string[] s = str.Split(new char[] { '-' }, 2);
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwform.AddField("type", "neili");
@@ -153,6 +153,7 @@ public class ChangeXFWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError(www.error);
+            Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeXFW, 0);
         }
         else
         {

@@ -89,11 +89,14 @@ public class ChangeZhenqiPanel : UIBase
                 }
                 break;
             case (int)UIEvent.CHANGE_ZHENQI:
-                // Only success closes the panel. After a failure the sure button stays disabled
-                // until OnEnable runs again.
+                // Only success closes the panel. After a failure the sure button works again.
                 if ((int)message == 1)
                 {
                     UIManager.Instance.PopPanel();
+                }
+                else
+                {
+                    duihuanSureBtn.enabled = true;
                 }
                 break;
             default:
@@ -156,8 +159,8 @@ public class ChangeZhenqiPanel : UIBase
     }
     private void click_duihuanSureBtn()
     {
-        // An empty amount or "0" is rejected before any parsing.
-        if (string.IsNullOrEmpty(inputZhenqiText.text) || inputZhenqiText.text.Equals("0"))
+        // An empty amount, "0" or a negative one is rejected.
+        if (string.IsNullOrEmpty(inputZhenqiText.text) || int.Parse(inputZhenqiText.text) <= 0)
         {
             Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
@@ -173,8 +176,8 @@ public class ChangeZhenqiPanel : UIBase
         {
             // Disabled before sending so a second request cannot start while one is pending.
             duihuanSureBtn.enabled = false;
-            // Sent as "amount-wallet", for example "50-abc". ChangeZhenqiWWW splits on '-' and
-            // reads parts 0 and 1, so the format must stay in step with that split.
+            // Sent as "amount-wallet", for example "50-abc". ChangeZhenqiWWW splits at the first
+            // '-', so the format must stay in step with that split.
             Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeZhenqi, inputZhenqiText.text + "-" + inputWallet.text);
         }
     }

@@ -130,12 +130,13 @@ public class ChangeZhenqiWWW : WWWBase
         }
     }
     /// <summary>
-    /// str is "amount-wallet" from the panel: s[0] is the amount and s[1] is the wallet. This reply
+    /// str is "amount-wallet" from the panel: s[0] is the amount and s[1] is the wallet, split at the
+    /// first '-' so a wallet holding a '-' stays whole. This reply
     /// reports its result in "status", not "code".
     /// </summary>
     private IEnumerator ChangeZhenqi(string str)
     {
-        var s = str.Split('-');
+        var s = str.Split('-', 2);
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwForm.AddField("type", "zhenqi");
@@ -145,8 +146,9 @@ public class ChangeZhenqiWWW : WWWBase
         yield return www;
         if (www.error != null)
         {
-            // No UI event is sent on a network error, so the panel's sure button stays disabled.
+            // A network error is reported as a failure, so the panel's sure button works again.
             Debug.LogError(www.error);
+            Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI, 0);
         }
         else
         {

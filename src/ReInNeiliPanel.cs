@@ -72,6 +72,10 @@ public class ReInNeiliPanel : UIBase
                 {
                     UIManager.Instance.PopPanel();
                 }
+                else
+                {
+                    duihuanSureBtn.enabled = true;
+                }
                 break;
             default:
                 break;

@@ -71,6 +71,9 @@ public class ReInPanel : UIBase {
                 if ((int)message == 1) {
                     UIManager.Instance.PopPanel();
                 }
+                else {
+                    duihuanSureBtn.enabled = true;
+                }
                 break;
             default:
                 break;

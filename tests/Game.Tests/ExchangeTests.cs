@@ -148,14 +148,17 @@ public class ExchangeTests
         Assert.DoesNotContain("Confirmkuang", game.Show(panel.TrimEnd('/')));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "1.5");
         Assert.Contains("Exception: System.FormatException", GameRun.Printed(() => game.Click(panel + "Bg/ChangeXFBg/SureBtn")));
+        game.Type(panel + "Bg/ChangeXFBg/NumInput", "-5");
+        game.Type(panel + "Bg/ChangeXFBg/AddressInput", "0xZQ-01");
+        game.Click(panel + "Bg/ChangeXFBg/SureBtn");
+        Assert.Contains("\"兑换数量不能为空\"", game.Show(Prompt));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "400");
-        game.Type(panel + "Bg/ChangeXFBg/AddressInput", "0xZQ");
         game.Click(panel + "Bg/ChangeXFBg/SureBtn");
         Assert.Contains("\"兑换数量不能大于已拥有的真气值\"", game.Show(Prompt));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "40");
         game.Click(panel + "Bg/ChangeXFBg/SureBtn");
         Assert.Equal(310m, u.Zhenqi);
-        Assert.Equal(("zhenqi", "0xZQ"), (u.XfwRecords[0].Type, u.XfwRecords[0].Wallet));
+        Assert.Equal(("zhenqi", "0xZQ-01"), (u.XfwRecords[0].Type, u.XfwRecords[0].Wallet));
         Assert.Contains("ZhenqiText \"310\"", game.Show(Home + "UserInfo"));
     }
 
