@@ -91,7 +91,8 @@ public class NeiliChangeListPanel : UIBase {
             loadMore.transform.Find("Text").GetComponent<Button>().onClick.AddListener(() =>
             {
                 // Alpha 0 hides the button without removing it, so it stays in the layout above
-                // the next page.
+                // the next page, disabled so that a second tap asks for no page.
+                loadMore.transform.Find("Text").GetComponent<Button>().enabled = false;
                 loadMore.transform.Find("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 0);
                 loadMore.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
                 // temp was already advanced when this batch arrived, so this sends the next page

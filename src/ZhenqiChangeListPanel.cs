@@ -92,7 +92,8 @@ public class ZhenqiChangeListPanel : UIBase
             go.transform.Find("Text").GetComponent<Button>().onClick.AddListener(() =>
             {
                 // Alpha 0 hides the button's text and image, but the button object stays in the
-                // content.
+                // content, disabled so that a second tap asks for no page.
+                go.transform.Find("Text").GetComponent<Button>().enabled = false;
                 go.transform.Find("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 0);
                 go.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
 

@@ -76,6 +76,29 @@ public class ExchangeTests
     }
 
     [Fact]
+    public void HistoriesAskForTheNextPageOnceWhenLoadMoreIsTappedTwice()
+    {
+        using GameRun game = Open("JieshaoPanelBtn", out User u, before: x =>
+            x.ZhenqiToWesRecords.AddRange(Enumerable.Range(1, 10).Select(i => new ExchangeRecord { Num = i, CreateTime = 1765000000 + i })));
+        void TapLoadMoreTwice(string hubButton, string exchangePanel, string listPanel, int records)
+        {
+            game.Click(Hub + hubButton);
+            game.Click(P + exchangePanel + "/DetailBtn");
+            string list = P + listPanel + "/ScrollView/Viewport/Content";
+            Assert.Equal(10, Rows(game.Show(list)));
+            // the second tap comes while the next page is on its way
+            game.Host.Click(list + "/LoadMorePanel(Clone)/Text");
+            game.Host.Click(list + "/LoadMorePanel(Clone)/Text");
+            game.Host.Settle();
+            Assert.Equal(records, Rows(game.Show(list)));
+            game.Click(P + listPanel + "/UpBg/BackBtn");
+            game.Click(P + exchangePanel + "/UpBg/BackBtn");
+        }
+        TapLoadMoreTwice("UnLockneili", "NeiliChangeWESPanel(Clone)", "NeiliChangeListPanel(Clone)", u.NeiliToWesRecords.Count);
+        TapLoadMoreTwice("UnLockZhenqi", "ZhenqiChangeWESPanel(Clone)", "zhenqiChangeListPanel(Clone)", u.ZhenqiToWesRecords.Count);
+    }
+
+    [Fact]
     public void ZhenqiToThePartnerWalletSetsThePasswordFirstThenMovesTheBalance()
     {
         using GameRun game = Open("ReInPanelBtn", out User u);
