@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
@@ -51,9 +52,9 @@ public class NeiliChangeWESPanel : UIBase
         if (float.TryParse(NumInput.text, out num))
         {
 
-            // Sent as a float; the request side turns it into text with ToString, so 12.5 goes out
-            // as "12.5".
-            Dispatch(AreaCode.WWW, WWWEvent.NeiliChangeWES, num);
+            // Read in the phone's number format and sent as invariant text, so 12.5 goes out as
+            // "12.5" whatever the phone's decimal separator.
+            Dispatch(AreaCode.WWW, WWWEvent.NeiliChangeWES, num.ToString(CultureInfo.InvariantCulture));
         }
         else
         {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine.UI;
 using UnityEngine;
 
@@ -63,8 +64,9 @@ public class ZhenqiChangeWESPanel : UIBase
         // An empty or non-numeric entry shows an error message instead of sending a request.
         if (float.TryParse(NumInput.text, out num))
         {
-            // The amount is sent as a float. The request script posts its string form.
-            Dispatch(TestArea, ZhenqiChangeEvent, num);
+            // The amount is read in the phone's number format and sent in the invariant one
+            // ("1.5"), which the request script posts as it is.
+            Dispatch(TestArea, ZhenqiChangeEvent, num.ToString(CultureInfo.InvariantCulture));
         }
         else
         {

@@ -25,8 +25,8 @@ public class ZhenqiChangeWESWWW : WWWBase
         switch (eventCode)
         {
             case ZhenqiChangeEvent:
-                // The message is the float from the exchange panel, posted as the "zhenqi" field
-                // in its default string form.
+                // The message is the amount's invariant text from the exchange panel, posted as
+                // the "zhenqi" field.
                 StartCoroutine(ZhenqiChangeWES(message.ToString()));
                 break;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -73,6 +74,24 @@ public class ExchangeTests
         string rows = game.Show(P + "zhenqiChangeListPanel(Clone)");
         Assert.Equal(4, Rows(rows));
         Assert.Contains("NumText \"+30\"", rows.Split('\n')[2]);
+    }
+
+    [Fact]
+    public void ExchangesToWesTakeAFractionTypedOnAPhoneWithADecimalComma()
+    {
+        using GameRun game = Open("JieshaoPanelBtn", out User u);
+        void Exchange(string hubButton, string panel)
+        {
+            game.Click(Hub + hubButton);
+            game.Type(P + panel + "/Bg/Content/NumInput", "1,5");
+            CultureInfo machine = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { game.Click(P + panel + "/Bg/Content/ChangeBtn"); }
+            finally { CultureInfo.CurrentCulture = machine; }
+        }
+        Exchange("UnLockneili", "NeiliChangeWESPanel(Clone)");
+        Exchange("UnLockZhenqi", "ZhenqiChangeWESPanel(Clone)");
+        Assert.Equal((1199m, 348.5m), (u.GameNeili, u.Zhenqi));
     }
 
     [Fact]
