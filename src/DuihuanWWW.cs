@@ -31,7 +31,8 @@ public class DuihuanWWW : WWWBase
                 StartCoroutine(ConfirmDuihuan((int)message));
                 break;
             case (int)WWWEvent.GetDuihuanInfo:
-                StartCoroutine(GetDuihuanInfo());
+                // Checks the binding first, as on enable; a bound account then gets its balance.
+                StartCoroutine(OpenDuihuan());
                 break;
         }
     }

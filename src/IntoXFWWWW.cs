@@ -59,6 +59,7 @@ public class IntoXFWWWW : WWWBase
                 Dispatch(AreaCode.UI, PanelEvent.SetBoolInput, 0);
             }
         }
+        www.Dispose();
     }
 
     IEnumerator SetPassWord(string password)
@@ -90,5 +91,6 @@ public class IntoXFWWWW : WWWBase
             // The server message is shown for both success and failure.
             Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
         }
+        www.Dispose();
     }
 }
