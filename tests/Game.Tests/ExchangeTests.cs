@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -76,6 +77,47 @@ public class ExchangeTests
     }
 
     [Fact]
+    public void ExchangesToWesTakeAFractionTypedOnAPhoneWithADecimalComma()
+    {
+        using GameRun game = Open("JieshaoPanelBtn", out User u);
+        void Exchange(string hubButton, string panel)
+        {
+            game.Click(Hub + hubButton);
+            game.Type(P + panel + "/Bg/Content/NumInput", "1,5");
+            CultureInfo machine = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { game.Click(P + panel + "/Bg/Content/ChangeBtn"); }
+            finally { CultureInfo.CurrentCulture = machine; }
+        }
+        Exchange("UnLockneili", "NeiliChangeWESPanel(Clone)");
+        Exchange("UnLockZhenqi", "ZhenqiChangeWESPanel(Clone)");
+        Assert.Equal((1199m, 348.5m), (u.GameNeili, u.Zhenqi));
+    }
+
+    [Fact]
+    public void HistoriesAskForTheNextPageOnceWhenLoadMoreIsTappedTwice()
+    {
+        using GameRun game = Open("JieshaoPanelBtn", out User u, before: x =>
+            x.ZhenqiToWesRecords.AddRange(Enumerable.Range(1, 10).Select(i => new ExchangeRecord { Num = i, CreateTime = 1765000000 + i })));
+        void TapLoadMoreTwice(string hubButton, string exchangePanel, string listPanel, int records)
+        {
+            game.Click(Hub + hubButton);
+            game.Click(P + exchangePanel + "/DetailBtn");
+            string list = P + listPanel + "/ScrollView/Viewport/Content";
+            Assert.Equal(10, Rows(game.Show(list)));
+            // the second tap comes while the next page is on its way
+            game.Host.Click(list + "/LoadMorePanel(Clone)/Text");
+            game.Host.Click(list + "/LoadMorePanel(Clone)/Text");
+            game.Host.Settle();
+            Assert.Equal(records, Rows(game.Show(list)));
+            game.Click(P + listPanel + "/UpBg/BackBtn");
+            game.Click(P + exchangePanel + "/UpBg/BackBtn");
+        }
+        TapLoadMoreTwice("UnLockneili", "NeiliChangeWESPanel(Clone)", "NeiliChangeListPanel(Clone)", u.NeiliToWesRecords.Count);
+        TapLoadMoreTwice("UnLockZhenqi", "ZhenqiChangeWESPanel(Clone)", "zhenqiChangeListPanel(Clone)", u.ZhenqiToWesRecords.Count);
+    }
+
+    [Fact]
     public void ZhenqiToThePartnerWalletSetsThePasswordFirstThenMovesTheBalance()
     {
         using GameRun game = Open("ReInPanelBtn", out User u);
@@ -148,14 +190,17 @@ public class ExchangeTests
         Assert.DoesNotContain("Confirmkuang", game.Show(panel.TrimEnd('/')));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "1.5");
         Assert.Contains("Exception: System.FormatException", GameRun.Printed(() => game.Click(panel + "Bg/ChangeXFBg/SureBtn")));
+        game.Type(panel + "Bg/ChangeXFBg/NumInput", "-5");
+        game.Type(panel + "Bg/ChangeXFBg/AddressInput", "0xZQ-01");
+        game.Click(panel + "Bg/ChangeXFBg/SureBtn");
+        Assert.Contains("\"兑换数量不能为空\"", game.Show(Prompt));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "400");
-        game.Type(panel + "Bg/ChangeXFBg/AddressInput", "0xZQ");
         game.Click(panel + "Bg/ChangeXFBg/SureBtn");
         Assert.Contains("\"兑换数量不能大于已拥有的真气值\"", game.Show(Prompt));
         game.Type(panel + "Bg/ChangeXFBg/NumInput", "40");
         game.Click(panel + "Bg/ChangeXFBg/SureBtn");
         Assert.Equal(310m, u.Zhenqi);
-        Assert.Equal(("zhenqi", "0xZQ"), (u.XfwRecords[0].Type, u.XfwRecords[0].Wallet));
+        Assert.Equal(("zhenqi", "0xZQ-01"), (u.XfwRecords[0].Type, u.XfwRecords[0].Wallet));
         Assert.Contains("ZhenqiText \"310\"", game.Show(Home + "UserInfo"));
     }
 
