@@ -22,7 +22,7 @@ public class AddAddressWWW : WWWBase {
     }
     /// <summary>
     /// Expects two strings, the name at index 0 and the address at index 1. Failures are only
-    /// logged.
+    /// logged. Once answered, the add panel is popped and the address list reloaded.
     /// </summary>
     IEnumerator AddAddress(string[] str)
     {
@@ -37,5 +37,7 @@ public class AddAddressWWW : WWWBase {
         {
             Debug.Log(www.error);
         }
+        UIManager.Instance.PopPanel();
+        Dispatch(AreaCode.WWW, WWWEvent.LoadAddressList, 0);
     }
 }

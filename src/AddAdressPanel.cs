@@ -45,13 +45,10 @@ public class AddAdressPanel : UIBase {
         }
         // The same two-element array is reused on every submit. The order (name, then address)
         // matches what AddAddressWWW reads.
-        list[0] = nameText.text;
-        list[1] = addressText.text; 
+        list[0] = nameInput.text;
+        list[1] = addressInput.text; 
+        // AddAddressWWW pops this panel and reloads the address list once the add is answered.
         Dispatch(AreaCode.WWW, WWWEvent.AddAddress, list);
-        UIManager.Instance.PopPanel();
-        // Asks for a fresh address list after this panel is popped. The add request may still be
-        // running as a coroutine at this point.
-        Dispatch(AreaCode.WWW, WWWEvent.LoadAddressList, 0);
 
     }
 

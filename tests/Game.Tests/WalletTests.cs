@@ -105,9 +105,6 @@ public class WalletTests
         game.Type(P + "AddAdressPanel(Clone)/AdressInput", "0xabcdef0123456789abcdef0123456789abcdef01");
         game.Click(P + "AddAdressPanel(Clone)/SureBtn");
         lock (game.Api.State) Assert.Equal("0xabcdef0123456789abcdef0123456789abcdef01", u.TokenAddresses.Last().Address);
-        // The add and the list's reload go out together, so the user reopens the list to see the new row.
-        game.Click(P + "OutWESPanel(Clone)/UpBg/BackBtn");
-        game.Click(Wes + "Bg/Content/DownBtn/OutBrn");
         Assert.Contains("AddressText \"0xabcdef0123456789abcdef0123456789abcdef01\"", game.Show(Out + "AddressBg"));
 
         Assert.StartsWith("toggled", game.Host.Click(Row + "Toggle"));
