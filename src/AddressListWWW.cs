@@ -37,7 +37,8 @@ public class AddressListWWW : WWWBase
 
         wwwForm.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwForm.AddField("order_id", str[0]);
-        wwwForm.AddField("shipping_id", str[1]);
+        // With no address picked the id is null, which the form cannot take: it goes as empty.
+        wwwForm.AddField("shipping_id", str[1] ?? string.Empty);
         wwwForm.AddField("type",str[2]);
         WWW www = new WWW("https://api.shop.example/api.php/wes/add_bid_success_shipping.html", wwwForm);
         yield return www;
