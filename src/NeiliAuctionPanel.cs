@@ -41,6 +41,7 @@ public class NeiliAuctionPanel : UIBase
 
     List<string> listAuctionTextureUrl = new List<string>();
     List<GameObject> listAuctionItem = new List<GameObject>();
+    List<Texture> listAuctionTexture = new List<Texture>();
     private void Awake()
     {
         // Bound in Awake so events raised before Start are still received.
@@ -291,6 +292,12 @@ public class NeiliAuctionPanel : UIBase
             Destroy(listAuctionItem[i]);
         }
         listAuctionItem.Clear();
+        // The downloaded pictures go with their rows.
+        for(int i = 0;i < listAuctionTexture.Count;i++)
+        {
+            Destroy(listAuctionTexture[i]);
+        }
+        listAuctionTexture.Clear();
         listAuctionTextureUrl.Clear();
         btnInit();
     }
@@ -328,6 +335,8 @@ public class NeiliAuctionPanel : UIBase
         while(fixedTime > 0)
         {
             yield return new WaitForSeconds(1);
+            // The row is gone once another countdown's refresh has destroyed every row.
+            if (obj == null) yield break;
             fixedTime--;
 
             Text t = obj.transform.Find("TimeText").GetComponent<Text>();
@@ -437,7 +446,9 @@ public class NeiliAuctionPanel : UIBase
             Debug.LogError(w.error);
             yield break;
         }
-        obj.transform.Find("Image").GetComponent<RawImage>().texture = w.texture;
+        Texture2D texture = w.texture;
+        listAuctionTexture.Add(texture);
+        obj.transform.Find("Image").GetComponent<RawImage>().texture = texture;
     }
     
 }
