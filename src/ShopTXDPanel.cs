@@ -21,6 +21,8 @@ public class ShopTXDPanel : UIBase
     /// while the panel stays active.
     /// </summary>
     private Dictionary<string, List<GameObject>> dic = new Dictionary<string, List<GameObject>>();
+    // The downloaded item pictures, destroyed with the buttons in OnDisable.
+    private List<Texture> textures = new List<Texture>();
 
     private void Awake()
     {
@@ -213,8 +215,11 @@ public class ShopTXDPanel : UIBase
         }
         else 
         {
-            obj.transform.Find("Image").GetComponent<RawImage>().texture = w.texture;
+            Texture2D texture = w.texture;
+            textures.Add(texture);
+            obj.transform.Find("Image").GetComponent<RawImage>().texture = texture;
         }
+        w.Dispose();
     }
 
     void OnDisable()
@@ -230,5 +235,10 @@ public class ShopTXDPanel : UIBase
             item.Clear();
         }
         dic.Clear();
+        for (int i = 0; i < textures.Count; i++)
+        {
+            GameObject.Destroy(textures[i]);
+        }
+        textures.Clear();
     }
 }
