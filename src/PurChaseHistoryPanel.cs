@@ -271,7 +271,7 @@ public class PurChaseHistoryPanel : UIBase
                 UIManager.Instance.PushPanel(UIPanelType.ShowNumsPanel);
                 this.Dispatch(AreaCode.UI, 208, model1);
             });
-            sucList.Add(go);
+            failList.Add(go);
         }
     }
 
@@ -325,6 +325,7 @@ public class PurChaseHistoryPanel : UIBase
         {
             item.transform.Find("ItemSprite").GetComponent<RawImage>().texture = www.texture;
         }
+        www.Dispose();
     }
 
     /// <summary>

@@ -79,8 +79,11 @@ public class RandNumWWW : WWWBase
             JsonData data = JsonMapper.ToObject(reader);
             string msg = data["msg"].ToString();
             Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, msg + "!");
-            UIManager.Instance.PopPanel();
-            Dispatch(AreaCode.WWW, WWWEvent.GetQianggouItemInfo,model.Id);
+            if ((int)data["status"] == 1)
+            {
+                UIManager.Instance.PopPanel();
+                Dispatch(AreaCode.WWW, WWWEvent.GetQianggouItemInfo,model.Id);
+            }
         }
     }
 }
