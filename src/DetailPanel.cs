@@ -11,6 +11,7 @@ public class DetailPanel : UIBase
     RectTransform upBg;
     Button backBtn;
     RawImage itemSprite;
+    Texture itemTexture;
     Text itemInfoText;
     Text itemPriceText;
 
@@ -112,8 +113,12 @@ public class DetailPanel : UIBase
         }
         else
         {
-            itemSprite.texture = www.texture;
+            // The previous item's picture is destroyed once the next one replaces it.
+            if (itemTexture != null) Destroy(itemTexture);
+            itemTexture = www.texture;
+            itemSprite.texture = itemTexture;
         }
+        www.Dispose();
     }
 
     void addListener()

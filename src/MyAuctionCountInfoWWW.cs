@@ -69,5 +69,6 @@ public class MyAuctionCountInfoWWW : WWWBase
 
             }
         }
+        www.Dispose();
     }
 }

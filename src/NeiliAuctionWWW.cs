@@ -95,6 +95,7 @@ public class NeiliAuctionWWW : WWWBase
                 Dispatch(AreaCode.UI, UIEvent.ShowStr, ad);
             }
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -140,5 +141,6 @@ public class NeiliAuctionWWW : WWWBase
                 Dispatch(AreaCode.UI, UIEvent.NeiliInfoShow, info);
             }
         }
+        www.Dispose();
     }
 }
