@@ -142,6 +142,8 @@ public class AuctionPanel : UIBase
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("OpenWang");
+        jo.Dispose();
+        jc.Dispose();
     }
     /// <summary>
     /// Same as above, but for the activity method "OpenChi".
@@ -151,6 +153,8 @@ public class AuctionPanel : UIBase
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("OpenChi");
+        jo.Dispose();
+        jc.Dispose();
     }
     private void click_BaofaBtn()
     {

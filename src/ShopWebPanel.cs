@@ -126,6 +126,8 @@ public class ShopWebPanel : UIBase
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("StartWebView", url, text);//调用Java中的StartWebView方法打开网址
+        jo.Dispose();
+        jc.Dispose();
     }
 
     public void OpenUrl(string url)
@@ -133,6 +135,7 @@ public class ShopWebPanel : UIBase
         if (_view != null)
         {
             _view.CleanCache();
+            CloseUrl();
         }
         _view = UniWebViewHelper.CreateUniWebView(gameObject, url, 110, 0, 0, 0);
         // The handler is attached once per created view and removed in CloseUrl.
