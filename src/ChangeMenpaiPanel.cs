@@ -304,6 +304,8 @@ public class ChangeMenpaiPanel : UIBase
 
     public override void OnEnter()
     {
+        // Each opening sends the first sect until another is picked, as OnDisable highlights it again.
+        menpaiSelect = menpai.华山派;
         playForward();
     }
 

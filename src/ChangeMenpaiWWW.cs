@@ -48,12 +48,19 @@ public class ChangeMenpaiWWW : WWWBase {
         WWW www = new WWW("https://t.game.example/api.php/Wes/select_menpai.html", wwwForm);
         yield return www;
         print(www.text);
-        // Any response without a transport error opens HomePanel. The JSON body is not read.
+        // Only an accepted selection (status "1") opens HomePanel; a refusal shows the server's msg.
         if (www.error != null) {
             Debug.Log(www.error);
         }
         else {
-            UIManager.Instance.PushPanel(UIPanelType.HomePanel);
+            JsonReader reader = new JsonReader(www.text);
+            JsonData data = JsonMapper.ToObject(reader);
+            if (data["status"].ToString().Equals("1")) {
+                UIManager.Instance.PushPanel(UIPanelType.HomePanel);
+            }
+            else {
+                Dispatch((int)AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
+            }
         }
 
 

@@ -29,6 +29,36 @@ public class SectTests
     }
 
     [Fact]
+    public void ReopenedSectChoiceSendsTheHighlightedFirstSect()
+    {
+        using GameRun game = OpenMySect("13800000003");
+        string choose = "Canvas/Panel/ChangeMenpaiPanel(Clone)/";
+        game.Click(Menpai + "MenpaiBg/MenpaiBtn");
+        game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
+        game.Click(choose + "BG/QBtn");
+        game.Click(choose + "UpBg/BackBtn");
+        game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
+        game.Click(choose + "BG/SureBtn");
+        Assert.Contains("MenpaiText \"华山派\"", game.Show("Canvas/Panel/HomePanel(Clone)/UserInfo"));
+        Assert.Equal(2, game.Api.State.UserByMobile("13800000003").MenpaiId);
+    }
+
+    [Fact]
+    public void RefusedSectChoiceShowsTheServersMessageAndStays()
+    {
+        using GameRun game = OpenMySect("13800000003");
+        string choose = "Canvas/Panel/ChangeMenpaiPanel(Clone)/";
+        game.Click(Menpai + "MenpaiBg/MenpaiBtn");
+        game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
+        // The session ends on the server (a login on another phone) before the choice is sent.
+        game.Api.State.UserByMobile("13800000003").Token = null;
+        game.Click(choose + "BG/SureBtn");
+        Assert.Contains(ApiServer.LoginExpired, game.Show("Canvas/PromptMessagePanel"));
+        Assert.Contains("BG/SureBtn [button]", game.Show(choose.TrimEnd('/')));
+        Assert.Equal(0, game.Api.State.UserByMobile("13800000003").MenpaiId);
+    }
+
+    [Fact]
     public void MySectShowsDisciplesMembersAndContributionRanking()
     {
         using GameRun game = OpenMySect();
