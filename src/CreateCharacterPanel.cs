@@ -52,8 +52,10 @@ public class CreateCharacterPanel : UIBase
     }
     private void OnEnable()
     {
-        // Runs every time the panel is enabled, so reopening starts as female with a blank name.
+        // Runs every time the panel is enabled, so reopening starts as female, shown as such, with
+        // a blank name.
         isMan = false;
+        changeGender();
         playerNameField.text = string.Empty;
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class AccountTests
@@ -80,6 +81,23 @@ public class AccountTests
         Assert.Equal("man", user.Sex);
         Assert.Equal("man", PlayerPrefs.GetString("Gender"));
         Assert.NotNull(GameObject.Find("Canvas/Panel/ChangeMenpaiPanel(Clone)"));
+    }
+
+    [Fact]
+    public void ReopenedCharacterFormShowsTheGenderItSends()
+    {
+        using GameRun game = new GameRun().Login("13800000002", "654321");
+        string form = "Canvas/Panel/CreateCharacterPanel(Clone)/Gender/ChangeBg/";
+        game.Type(form + "NameField", "张三");
+        game.Click(form + "ManBtn");
+        game.Click(form + "SureBtn");
+        game.Click("Canvas/Panel/ChangeMenpaiPanel(Clone)/UpBg/BackBtn");
+
+        Assert.Equal(Color.green, GameObject.Find(form + "WomenBtn").GetComponent<Image>().color);
+        Assert.Equal(Color.white, GameObject.Find(form + "ManBtn").GetComponent<Image>().color);
+        game.Type(form + "NameField", "赵敏");
+        game.Click(form + "SureBtn");
+        Assert.Equal("women", game.Api.State.UserByMobile("13800000002").Sex);
     }
 
     [Fact]
