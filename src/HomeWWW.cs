@@ -305,7 +305,7 @@ public class HomeWWW : WWWBase
             JsonReader reader = new JsonReader(www.text);
             JsonData jsonData = JsonMapper.ToObject(reader);
 
-            if (jsonData["result"]["status"].ToString().Equals("1"))
+            if (jsonData["status"].ToString().Equals("1"))
             {
                 Dispatch(AreaCode.UI, UIEvent.UserNeili, jsonData["result"]["game_neili"].ToString());
             }

@@ -39,7 +39,7 @@ public class IntroduceWWW : WWWBase
             JsonData jsonData = JsonMapper.ToObject(reader);
             UserInfo userInfo = new UserInfo();
 
-            if (jsonData["result"]["status"].ToString().Equals("1"))
+            if (jsonData["status"].ToString().Equals("1"))
             {
                 userInfo.Name = jsonData["result"]["nickname"].ToString();
                 userInfo.LevelStr = jsonData["result"]["level_name"].ToString();
@@ -71,7 +71,7 @@ public class IntroduceWWW : WWWBase
             JsonData jsonData = JsonMapper.ToObject(reader);
             UserInfo userInfo = new UserInfo();
 
-            if (jsonData["result"]["status"].ToString().Equals("1"))
+            if (jsonData["status"].ToString().Equals("1"))
             {
                 userInfo.Name = jsonData["result"]["nickname"].ToString();
                 userInfo.ZhenqiValue = jsonData["result"]["zhenqi"].ToString();

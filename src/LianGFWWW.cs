@@ -34,7 +34,7 @@ public class LianGFWWW : WWWBase
             JsonData jsonData = JsonMapper.ToObject(reader);
             UserInfo userInfo = new UserInfo();
 
-            if (jsonData["result"]["status"].ToString().Equals("1"))
+            if (jsonData["status"].ToString().Equals("1"))
             {
                 userInfo.Name = jsonData["result"]["nickname"].ToString();
                 userInfo.MakiValue = jsonData["result"]["game_neili"].ToString();

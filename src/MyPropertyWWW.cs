@@ -39,9 +39,7 @@ public class MyPropertyWWW : WWWBase
             JsonData response = JsonMapper.ToObject(jr);
 
             UserInfo userInfo = new UserInfo();
-            // Success here is read from result.status, not from a top-level status as in the other
-            // get_user_info readers.
-            if (response["result"]["status"].ToString().Equals("1"))
+            if (response["status"].ToString().Equals("1"))
             {
                 userInfo.Name = response["result"]["nickname"].ToString();
                 userInfo.ZhenqiValue = response["result"]["zhenqi"].ToString();

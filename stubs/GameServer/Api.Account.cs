@@ -93,9 +93,9 @@ public sealed partial class ApiServer
         return Status(1, "", new JsonObject { ["balance"] = Num(q["type"] == "mwes" ? u.Mwes : u.Wes) });
     }
 
-    // token. One reply for every reader, so it carries the status both at the top (HomeWWW.GetUserData,
-    // MyMenpaiWWW, NeiliAuctionWWW, AuctionWWW, ChangeMenpaiWWW, RankWWW, DuihuanWWW) and in result
-    // (IntroduceWWW, HomeWWW.GetNeiliData, LianGFWWW, MyPropertyWWW, NeiliBrokerOutWWW, WESWWW).
+    // token. One reply for every reader, so it carries the status both at the top (HomeWWW, IntroduceWWW,
+    // LianGFWWW, MyPropertyWWW, MyMenpaiWWW, NeiliAuctionWWW, AuctionWWW, ChangeMenpaiWWW, RankWWW,
+    // DuihuanWWW) and in result (NeiliBrokerOutWWW, WESWWW).
     // Amounts are strings (the client parses them or shows them), id / is_sync / menpai_id ints.
     [Api("/api.php/index/get_user_info.html")]
     Reply GetUserInfo(ApiRequest q)
