@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using LitJson;
+using System.Globalization;
 
 /// <summary>
 /// 首页网络模块
@@ -266,14 +267,14 @@ public class HomeWWW : WWWBase
                 userInfo.Gender = jsonData["result"]["sex"].ToString();
                 userInfo.IsSync = int.Parse(jsonData["result"]["is_sync"].ToString());
                 userInfo.Level = jsonData["result"]["level"].ToString();
-                userInfo.DailyNeili = float.Parse(jsonData["result"]["daliy_neili"].ToString());
-                userInfo.Suozhenqi = float.Parse(jsonData["result"]["suozhenqi"].ToString());
-                userInfo.Zhenqi = float.Parse(jsonData["result"]["zhenqi"].ToString());
-                userInfo.Jiangzhenqi = float.Parse(jsonData["result"]["jiangzhenqi"].ToString());
-                userInfo.Suogameneili = float.Parse(jsonData["result"]["suo_game_neili"].ToString());
-                userInfo.Gameneili = float.Parse(jsonData["result"]["game_neili"].ToString());
-                userInfo.Xiaofeigameneili = float.Parse(jsonData["result"]["xiaofei_game_neili"].ToString());
-                userInfo.Youxigameneili = float.Parse(jsonData["result"]["youxi_game_neili"].ToString());
+                userInfo.DailyNeili = float.Parse(jsonData["result"]["daliy_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Suozhenqi = float.Parse(jsonData["result"]["suozhenqi"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Zhenqi = float.Parse(jsonData["result"]["zhenqi"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Jiangzhenqi = float.Parse(jsonData["result"]["jiangzhenqi"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Suogameneili = float.Parse(jsonData["result"]["suo_game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Gameneili = float.Parse(jsonData["result"]["game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Xiaofeigameneili = float.Parse(jsonData["result"]["xiaofei_game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Youxigameneili = float.Parse(jsonData["result"]["youxi_game_neili"].ToString(), CultureInfo.InvariantCulture);
                 userInfo.Wes = jsonData["result"]["wes"].ToString();
                 userInfo.Mwes = jsonData["result"]["mwes"].ToString();
 

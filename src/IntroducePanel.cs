@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 /// <summary>
 /// Profile and assets screen. It fills its texts from messages 35 (name, level, avatar) and 32
@@ -198,11 +199,11 @@ public class IntroducePanel : UIBase
         UnLockneiliText.text = info.Gameneili.ToString();
         auctionGoodsText.text = info.AuctionGoodsCount;
         menpaiText.text = info.JiedianName;
-        // float.Parse throws on a null or non-numeric Wes or Mwes and reads the text with the
-        // device's current culture, so the same server string can parse differently by region. The
-        // value is rounded to 4 places, e.g. "12.3456789" shows as 12.3457.
-        WESText.text = Math.Round(float.Parse(info.Wes),4) + "";
-        MWESText.text = Math.Round(float.Parse(info.Mwes),4) + "";
+        // float.Parse throws on a null or non-numeric Wes or Mwes; it reads the server's dot
+        // decimals whatever the device's region. The value is rounded to 4 places, e.g.
+        // "12.3456789" shows as 12.3457.
+        WESText.text = Math.Round(float.Parse(info.Wes, CultureInfo.InvariantCulture),4) + "";
+        MWESText.text = Math.Round(float.Parse(info.Mwes, CultureInfo.InvariantCulture),4) + "";
 
         // Only these four fields are written back to the shared PlayerInfoStatus.userinfo, and it
         // must already exist. The other fields there keep their old values.

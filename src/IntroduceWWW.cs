@@ -1,6 +1,7 @@
 using UnityEngine;
 using LitJson;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// 简介界面数据模块
@@ -79,10 +80,10 @@ public class IntroduceWWW : WWWBase
                 userInfo.QubiValue = jsonData["result"]["game_qb"].ToString();
                 userInfo.Gender = jsonData["result"]["sex"].ToString();
                 userInfo.LevelStr = jsonData["result"]["level_name"].ToString();
-                userInfo.Suogameneili = float.Parse(jsonData["result"]["suo_game_neili"].ToString());
-                userInfo.Suozhenqi = float.Parse(jsonData["result"]["suozhenqi"].ToString());
-                userInfo.Gameneili = float.Parse(jsonData["result"]["game_neili"].ToString());
-                userInfo.Zhenqi = float.Parse(jsonData["result"]["zhenqi"].ToString());
+                userInfo.Suogameneili = float.Parse(jsonData["result"]["suo_game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Suozhenqi = float.Parse(jsonData["result"]["suozhenqi"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Gameneili = float.Parse(jsonData["result"]["game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Zhenqi = float.Parse(jsonData["result"]["zhenqi"].ToString(), CultureInfo.InvariantCulture);
                 userInfo.Wes = jsonData["result"]["wes"].ToString();
                 userInfo.Mwes = jsonData["result"]["mwes"].ToString();
                 userInfo.AuctionGoodsCount = jsonData["result"]["successBidCount"].ToString();

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Loads the player's profile for the training-room screen each time the object is enabled.
@@ -49,10 +50,10 @@ public class MyPropertyWWW : WWWBase
                 userInfo.LevelStr = response["result"]["level_name"].ToString();
                 // float.Parse throws on a missing or non-numeric value, which ends the coroutine
                 // before any event is dispatched.
-                userInfo.Suogameneili = float.Parse(response["result"]["suo_game_neili"].ToString());
-                userInfo.Suozhenqi = float.Parse(response["result"]["suozhenqi"].ToString());
-                userInfo.Gameneili = float.Parse(response["result"]["game_neili"].ToString());
-                userInfo.Zhenqi = float.Parse(response["result"]["zhenqi"].ToString());
+                userInfo.Suogameneili = float.Parse(response["result"]["suo_game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Suozhenqi = float.Parse(response["result"]["suozhenqi"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Gameneili = float.Parse(response["result"]["game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Zhenqi = float.Parse(response["result"]["zhenqi"].ToString(), CultureInfo.InvariantCulture);
                 userInfo.Wes = response["result"]["wes"].ToString();
                 userInfo.Mwes = response["result"]["mwes"].ToString();
                 userInfo.AuctionGoodsCount = response["result"]["successBidCount"].ToString();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -152,6 +153,32 @@ public class ProfileTests
         Assert.Contains("Mobile \"" + u.Invites[3].Mobile + "\"", game.Show(I + "CenterBg/InviteInfo"));
         game.Click(I + "DownBg/UpPageBtn");
         Assert.Contains("Mobile \"" + u.Invites[0].Mobile + "\"", game.Show(I + "CenterBg/InviteInfo"));
+    }
+
+    [Fact]
+    public void ProfileScreensReadTheServersDecimalsOnACommaLocale()
+    {
+        CultureInfo old = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        try
+        {
+            using GameRun game = new GameRun().Login();
+            User u = game.Api.State.UserByMobile("13800000001");
+            Assert.Contains("UserInfo/NameText \"" + u.Nickname + "\"", game.Show(P + "HomePanel(Clone)"));
+
+            game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
+            string hub = game.Show(Hub.TrimEnd('/'));
+            Assert.Contains("WESBtn/Text \"88,1234\"", hub);
+            Assert.Contains("UnLockneili/Text \"1200,5\"", hub);
+
+            game.Click(Hub + "MyInfoBg/MyPropertyBtn");
+            Assert.Contains("NeiliBg/neiliInfo \"1200.5\"", game.Show(P + "MyPropertyPanel(Clone)"));
+            Assert.DoesNotContain("资源加载中", game.Show("Canvas/WaitPanel"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = old;
+        }
     }
 
     [Fact]
