@@ -96,6 +96,7 @@ public class InviteFriendPanel : UIBase
         CopyBtn.onClick.AddListener(click_CopyBtn);
         friendBtn.onClick.AddListener(click_FriendBtn);
         friend2Btn.onClick.AddListener(click_FriendBtn);
+        quanBtn.onClick.AddListener(click_FriendBtn);
     }
 
     private void removeListener()
@@ -107,6 +108,7 @@ public class InviteFriendPanel : UIBase
 
         friendBtn.onClick.RemoveListener(click_FriendBtn);
         friend2Btn.onClick.RemoveListener(click_FriendBtn);
+        quanBtn.onClick.RemoveListener(click_FriendBtn);
     }
 
     private void click_FriendBtn()
@@ -195,14 +197,19 @@ public class InviteFriendPanel : UIBase
 
 
     /// <summary>
-    /// Each inner list holds the mobile at [0] and the time at [1]. Rows are created only when none
-    /// exist. Later calls rewrite the existing rows by index, so a longer list overruns inviteList
-    /// and a shorter one leaves old text in the extra rows.
+    /// Each inner list holds the mobile at [0] and the time at [1]. Rows are created anew when their
+    /// number differs from the list's (the first page, or a shorter last page); otherwise the
+    /// existing rows are rewritten by index.
     /// </summary>
     private void createFirendInfo(List<List<string>> list)
     {
-        if (inviteList.Count <= 0)
+        if (inviteList.Count != list.Count)
         {
+            for (int i = 0; i < inviteList.Count; i++)
+            {
+                Destroy(inviteList[i]);
+            }
+            inviteList.Clear();
             for (int i = 0; i < list.Count; i++)
             {
                 GameObject go = Instantiate(Resources.Load("UI/Frient") as GameObject);
@@ -226,9 +233,9 @@ public class InviteFriendPanel : UIBase
     {
         if (isChange)
         {
-            // Paging forward stops once currentPage reaches pagesCount / 2 in integer division.
-            // pagesCount 5 allows pages 1 to 2, and pagesCount 1 never gets past page 1.
-            if (pagesCount / 2 <= currentPage)
+            // pagesCount holds the number of invitees, two to a page: paging forward stops at the
+            // last page, so 5 allows pages 1 to 3, and 1 or 2 never get past page 1.
+            if ((pagesCount + 1) / 2 <= currentPage)
             {
                 return;
             }

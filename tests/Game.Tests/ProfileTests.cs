@@ -156,6 +156,20 @@ public class ProfileTests
     }
 
     [Fact]
+    public void InvitePagingReachesAnOddLastInviteeAndDropsThePreviousRows()
+    {
+        using GameRun game = OpenHub(out User u);
+        const string I = P + "InviteFriendPanel(Clone)/";
+        u.Invites.Add(new Invitee { Mobile = "135****3456", CreateTime = "2026-12-12 09:00:00" });
+        game.Click(Hub + "MyInfoBg/InviteBtn");
+        game.Click(I + "DownBg/DownPageBtn");
+        game.Click(I + "DownBg/DownPageBtn");
+        string page3 = game.Show(I + "CenterBg/InviteInfo");
+        Assert.Contains("Mobile \"135****3456\"", page3);
+        Assert.DoesNotContain("Mobile \"" + u.Invites[3].Mobile + "\"", page3);
+    }
+
+    [Fact]
     public void ProfileScreensReadTheServersDecimalsOnACommaLocale()
     {
         CultureInfo old = CultureInfo.CurrentCulture;
@@ -190,6 +204,11 @@ public class ProfileTests
         string shared = GameRun.Printed(() => game.Click(P + "SharePanel(Clone)/bg/QuanBtn"));
         Assert.Contains("excuteShare(" + game.Api.State.ShareInfo.Title + ", ", shared);
         Assert.Contains("/wap.php/invite/reg/code/1001, " + game.Api.State.ShareInfo.Content + ", 1, 2)", shared);
+
+        // The moments button opens the same share page.
+        game.Click(P + "SharePanel(Clone)/UpBg/BackBtn");
+        game.Click(P + "InviteFriendPanel(Clone)/CenterBg/Image/ShareFriendsBtn");
+        Assert.Contains("bg/QuanBtn [button]", game.Show(P + "SharePanel(Clone)"));
     }
 
     [Fact]
