@@ -54,13 +54,14 @@ public class LevelPanel : UIBase
     private void ShowDaysText(List<LevelStatus> levelList)
     {
 
-        // picList, gradeList and zhenqiNeedList must each hold at least levelList.Count entries,
-        // or indexing throws.
+        // picList, gradeList, zhenqiNeedList and daysList must each hold at least levelList.Count
+        // entries, or indexing throws.
         for (int i = 0; i < levelList.Count; i++)
         {
             // One download per level; each finishes on its own and fills only its own slot.
             StartCoroutine(loadPic(picList[i], levelList[i].PicAddress));
             gradeList[i].text = levelList[i].GradeName;//显示的为等级名称
+            daysList[i].text = levelList[i].DayNeed;
             string zhenNeed = levelList[i].ZhenqiNeed;
  
             // The first row shows a range up to the next level's requirement: "0" and "300" give

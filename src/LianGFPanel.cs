@@ -88,6 +88,7 @@ public class LianGFPanel : UIBase
 		homeBtn.onClick.AddListener(click_Home);
 		jieshaoBtn.onClick.AddListener(click_JieshaoBtn);
 		shopBtn.onClick.AddListener(click_ShopBtn);
+		myPropertyBtn.onClick.AddListener(click_MyPropertyBtn);
 		myProBtn.onClick.AddListener(click_MyProBtn);
 		taskBtn.onClick.AddListener(click_TaskBtn);
 		auctionNeiliBtn.onClick.AddListener(click_AuctionNeiliBtn);
@@ -99,6 +100,7 @@ public class LianGFPanel : UIBase
 		homeBtn.onClick.RemoveListener(click_Home);
 		jieshaoBtn.onClick.RemoveListener(click_JieshaoBtn);
 		shopBtn.onClick.RemoveListener(click_ShopBtn);
+		myPropertyBtn.onClick.RemoveListener(click_MyPropertyBtn);
 		myProBtn.onClick.RemoveListener(click_MyProBtn);
 		taskBtn.onClick.RemoveListener(click_TaskBtn);
 		auctionNeiliBtn.onClick.RemoveListener(click_AuctionNeiliBtn);

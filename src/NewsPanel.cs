@@ -80,7 +80,7 @@ public class NewsPanel : UIBase
                 {
                     ClickAnim(item.GetComponent<Button>());
                     UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
-                    string url = "http://t.appserver.example/wap.php/news/show_view/id/" + id;
+                    string url = "https://t.appserver.example/wap.php/news/show_view/id/" + id;
                     Dispatch(AreaCode.UI,UIEvent.LoadNew, url);
                     // The news panel animates out after the web panel is pushed.
                     playBack();

@@ -125,6 +125,8 @@ public class ProfileTests
         string table = game.Show(P + "LevelPanel(Clone)");
         Assert.Contains("Level1/Zhenqi \"0-300\"", table);
         Assert.Contains("Level5/Grade \"五品\"", table);
+        foreach (GradeRow g in game.Api.State.Grades)
+            Assert.Contains("Level" + g.Grade + "/Days \"" + g.Day + "\"", table);
     }
 
     [Fact]
@@ -136,6 +138,8 @@ public class ProfileTests
         Assert.Contains("nameBg/name \"李逍遥\"", room);
         Assert.Contains("neiliText \"1200.5\"", room);
         Assert.Contains("qubiText \"80\"", room);
+        game.Click(P + "LiangongfangPanel(Clone)/DownButtonBg/MyPropertyBtn");
+        Assert.Contains("HeadBg/nameBg/Text \"李逍遥\"", game.Show(P + "MyPropertyPanel(Clone)"));
     }
 
     [Fact]
@@ -231,7 +235,7 @@ public class ProfileTests
             Assert.Contains("TitleText \"" + n.Title + "\"", news);
 
         string opened = GameRun.Printed(() => game.Click(P + "NewsPanel(Clone)/NewsBg/Viewport/Content/NewsItemBg(Clone)"));
-        Assert.Contains("StartWebView(http://t.appserver.example/wap.php/news/show_view/id/12, 英雄帖)", opened);
+        Assert.Contains("StartWebView(https://t.appserver.example/wap.php/news/show_view/id/12, 英雄帖)", opened);
         Assert.Contains("UpBg/Text \"英雄帖\"", game.Show(P + "ShopWebPanel(Clone)"));
     }
 }
