@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ChangeNamePanel : UIBase
 {
-    Text newNameText;
+    InputField newNameText;
     Text usedNameText;
     Button closeBtn;
     Button sureBtn;
@@ -21,8 +21,8 @@ public class ChangeNamePanel : UIBase
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
         usedNameText = transform.Find("BgImg/UsedNameBg/UsedNameText").GetComponent<Text>();
-        // Reads the InputField's child display Text, not InputField.text.
-        newNameText = transform.Find("BgImg/NameInput/Text").GetComponent<Text>();
+        // The InputField itself: its child Text draws only the visible part of a long name.
+        newNameText = transform.Find("BgImg/NameInput").GetComponent<InputField>();
         closeBtn = transform.Find("BgImg/CloseBtn").GetComponent<Button>();
         sureBtn = transform.Find("BgImg/SureBtn").GetComponent<Button>();
 
@@ -55,9 +55,7 @@ public class ChangeNamePanel : UIBase
     void OnEnable()
     {
         usedNameText.text = PlayerInfoStatus.userinfo.Name;
-        // Cleared through the parent InputField, because the field redraws its child Text from its
-        // own value.
-        newNameText.transform.parent.GetComponent<InputField>().text = string.Empty;
+        newNameText.text = string.Empty;
     }
     void click_CloseBtn()
     {

@@ -9,6 +9,12 @@ public class RecordPanel : UIBase {
     void Awake() {
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
+        backBtn.onClick.AddListener(click_BackBtn);
+    }
+
+    void click_BackBtn() {
+        ClickAnim(backBtn);
+        UIManager.Instance.PopPanel();
     }
     #region 动画部分
     public override void OnEnter() {
