@@ -183,8 +183,8 @@ public class MyMenpaiPanel : UIBase
         shouyiRankBtn.onClick.AddListener(click_ShouyiRankBtn);
         neiliBtn.onClick.AddListener(click_neililistBtn);
         gxCloseBtn.onClick.AddListener(click_GxCloseBtn);
-        // addBtn reuses the share handler, so it also opens InviteFriendPanel.
-        addBtn.onClick.AddListener(click_AddShouyiBtn);
+        // addBtn also opens InviteFriendPanel, animating itself.
+        addBtn.onClick.AddListener(click_AddBtn);
     }
 
     private void removeListener()
@@ -199,7 +199,7 @@ public class MyMenpaiPanel : UIBase
         shouyiRankBtn.onClick.RemoveListener(click_ShouyiRankBtn);
         neiliBtn.onClick.RemoveListener(click_neililistBtn);
         gxCloseBtn.onClick.RemoveListener(click_GxCloseBtn);
-        addBtn.onClick.RemoveListener(click_AddShouyiBtn);
+        addBtn.onClick.RemoveListener(click_AddBtn);
     }
 
     //奖励说明的按钮
@@ -220,6 +220,12 @@ public class MyMenpaiPanel : UIBase
     private void click_AddShouyiBtn()
     {
         ClickAnim(addShouyiBtn);
+        UIManager.Instance.PushPanel(UIPanelType.InviteFriendPanel);
+    }
+
+    private void click_AddBtn()
+    {
+        ClickAnim(addBtn);
         UIManager.Instance.PushPanel(UIPanelType.InviteFriendPanel);
     }
 

@@ -282,7 +282,9 @@ public class MyPropertyPanel : UIBase
 
     private void playForward()
     {
-        // Activated first so the object is visible while the top bar slides in.
+        // Activated first so the object is visible while the top bar slides in; a pending
+        // deactivation from a pause is cancelled.
+        CancelInvoke("active");
         gameObject.SetActive(true);
         GameTool.Rect_AnimMove(upBg, new Vector3(0, 0, 0));
     }

@@ -121,8 +121,8 @@ public class SharePanel : UIBase
     {
         openPrompt();
         prompInfo.text = prompt + "!";
-        // Each call schedules its own close, so a second notice within three seconds is hidden
-        // when the first call's timer fires.
+        // A notice stays three seconds; an earlier notice's pending close is cancelled.
+        CancelInvoke("closePrompt");
         Invoke("closePrompt", 3);
     }
 
