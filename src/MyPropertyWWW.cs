@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Loads the player's profile for the training-room screen each time the object is enabled.
@@ -39,9 +40,7 @@ public class MyPropertyWWW : WWWBase
             JsonData response = JsonMapper.ToObject(jr);
 
             UserInfo userInfo = new UserInfo();
-            // Success here is read from result.status, not from a top-level status as in the other
-            // get_user_info readers.
-            if (response["result"]["status"].ToString().Equals("1"))
+            if (response["status"].ToString().Equals("1"))
             {
                 userInfo.Name = response["result"]["nickname"].ToString();
                 userInfo.ZhenqiValue = response["result"]["zhenqi"].ToString();
@@ -51,10 +50,10 @@ public class MyPropertyWWW : WWWBase
                 userInfo.LevelStr = response["result"]["level_name"].ToString();
                 // float.Parse throws on a missing or non-numeric value, which ends the coroutine
                 // before any event is dispatched.
-                userInfo.Suogameneili = float.Parse(response["result"]["suo_game_neili"].ToString());
-                userInfo.Suozhenqi = float.Parse(response["result"]["suozhenqi"].ToString());
-                userInfo.Gameneili = float.Parse(response["result"]["game_neili"].ToString());
-                userInfo.Zhenqi = float.Parse(response["result"]["zhenqi"].ToString());
+                userInfo.Suogameneili = float.Parse(response["result"]["suo_game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Suozhenqi = float.Parse(response["result"]["suozhenqi"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Gameneili = float.Parse(response["result"]["game_neili"].ToString(), CultureInfo.InvariantCulture);
+                userInfo.Zhenqi = float.Parse(response["result"]["zhenqi"].ToString(), CultureInfo.InvariantCulture);
                 userInfo.Wes = response["result"]["wes"].ToString();
                 userInfo.Mwes = response["result"]["mwes"].ToString();
                 userInfo.AuctionGoodsCount = response["result"]["successBidCount"].ToString();

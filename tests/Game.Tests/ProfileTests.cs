@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -124,6 +125,8 @@ public class ProfileTests
         string table = game.Show(P + "LevelPanel(Clone)");
         Assert.Contains("Level1/Zhenqi \"0-300\"", table);
         Assert.Contains("Level5/Grade \"五品\"", table);
+        foreach (GradeRow g in game.Api.State.Grades)
+            Assert.Contains("Level" + g.Grade + "/Days \"" + g.Day + "\"", table);
     }
 
     [Fact]
@@ -135,6 +138,8 @@ public class ProfileTests
         Assert.Contains("nameBg/name \"李逍遥\"", room);
         Assert.Contains("neiliText \"1200.5\"", room);
         Assert.Contains("qubiText \"80\"", room);
+        game.Click(P + "LiangongfangPanel(Clone)/DownButtonBg/MyPropertyBtn");
+        Assert.Contains("HeadBg/nameBg/Text \"李逍遥\"", game.Show(P + "MyPropertyPanel(Clone)"));
     }
 
     [Fact]
@@ -155,6 +160,46 @@ public class ProfileTests
     }
 
     [Fact]
+    public void InvitePagingReachesAnOddLastInviteeAndDropsThePreviousRows()
+    {
+        using GameRun game = OpenHub(out User u);
+        const string I = P + "InviteFriendPanel(Clone)/";
+        u.Invites.Add(new Invitee { Mobile = "135****3456", CreateTime = "2026-12-12 09:00:00" });
+        game.Click(Hub + "MyInfoBg/InviteBtn");
+        game.Click(I + "DownBg/DownPageBtn");
+        game.Click(I + "DownBg/DownPageBtn");
+        string page3 = game.Show(I + "CenterBg/InviteInfo");
+        Assert.Contains("Mobile \"135****3456\"", page3);
+        Assert.DoesNotContain("Mobile \"" + u.Invites[3].Mobile + "\"", page3);
+    }
+
+    [Fact]
+    public void ProfileScreensReadTheServersDecimalsOnACommaLocale()
+    {
+        CultureInfo old = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        try
+        {
+            using GameRun game = new GameRun().Login();
+            User u = game.Api.State.UserByMobile("13800000001");
+            Assert.Contains("UserInfo/NameText \"" + u.Nickname + "\"", game.Show(P + "HomePanel(Clone)"));
+
+            game.Click(P + "HomePanel(Clone)/Nav/JieshaoPanelBtn");
+            string hub = game.Show(Hub.TrimEnd('/'));
+            Assert.Contains("WESBtn/Text \"88,1234\"", hub);
+            Assert.Contains("UnLockneili/Text \"1200,5\"", hub);
+
+            game.Click(Hub + "MyInfoBg/MyPropertyBtn");
+            Assert.Contains("NeiliBg/neiliInfo \"1200.5\"", game.Show(P + "MyPropertyPanel(Clone)"));
+            Assert.DoesNotContain("资源加载中", game.Show("Canvas/WaitPanel"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = old;
+        }
+    }
+
+    [Fact]
     public void ShareSendsTheInviteToTheSharingStandIn()
     {
         using GameRun game = OpenHub(out User u);
@@ -163,6 +208,11 @@ public class ProfileTests
         string shared = GameRun.Printed(() => game.Click(P + "SharePanel(Clone)/bg/QuanBtn"));
         Assert.Contains("excuteShare(" + game.Api.State.ShareInfo.Title + ", ", shared);
         Assert.Contains("/wap.php/invite/reg/code/1001, " + game.Api.State.ShareInfo.Content + ", 1, 2)", shared);
+
+        // The moments button opens the same share page.
+        game.Click(P + "SharePanel(Clone)/UpBg/BackBtn");
+        game.Click(P + "InviteFriendPanel(Clone)/CenterBg/Image/ShareFriendsBtn");
+        Assert.Contains("bg/QuanBtn [button]", game.Show(P + "SharePanel(Clone)"));
     }
 
     [Fact]
@@ -185,7 +235,7 @@ public class ProfileTests
             Assert.Contains("TitleText \"" + n.Title + "\"", news);
 
         string opened = GameRun.Printed(() => game.Click(P + "NewsPanel(Clone)/NewsBg/Viewport/Content/NewsItemBg(Clone)"));
-        Assert.Contains("StartWebView(http://t.appserver.example/wap.php/news/show_view/id/12, 英雄帖)", opened);
+        Assert.Contains("StartWebView(https://t.appserver.example/wap.php/news/show_view/id/12, 英雄帖)", opened);
         Assert.Contains("UpBg/Text \"英雄帖\"", game.Show(P + "ShopWebPanel(Clone)"));
     }
 }
