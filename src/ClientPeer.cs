@@ -203,8 +203,18 @@ public class ClientPeer
             return;
         }
 
+        // Only the bytes up to the last '#' are whole messages; the rest (a message cut by the
+        // 1024-byte read) stays cached until the next read brings its end.
+        int end = Array.LastIndexOf(data, (byte)'#') + 1;
+        dataCache.AddRange(new ArraySegment<byte>(data, end, data.Length - end));
+        if (end == 0)
+        {
+            isProcessReceive = false;
+            return;
+        }
+
         //解析缓存数据
-        string dataStr = Encoding.UTF8.GetString(data);
+        string dataStr = Encoding.UTF8.GetString(data, 0, end);
         // Every message ends with '#', so an empty piece follows the last one. "a#b#" gives
         // ["a","b",""], so the loop stops at Length-1. "a#" gives ["a",""] and goes to the else
         // branch.
@@ -238,8 +248,8 @@ public class ClientPeer
     
             SocketMsgQueue.Enqueue(socketMsg);
         }
-        // Recurse to pick up bytes cached in the meantime. Recursion stops once the cache is
-        // empty, and that is where isProcessReceive is reset.
+        // Recurse to pick up bytes cached in the meantime. Recursion stops once the cache holds no
+        // whole message, and that is where isProcessReceive is reset.
         processReceive();
     }
     

@@ -3,9 +3,8 @@
 // hands it to FightHandler; replies use the same code as the request. Everything is in memory and
 // is lost when the program ends.
 //
-// Client limits this server lives within (ClientPeer.processReceive): a frame split across two reads
-// is lost and stops the client's receiving, so every frame is short, pure ASCII (non-ASCII and '#'
-// are written as \uXXXX) and sent on its own, about 30 ms after the one before.
+// Every frame is pure ASCII (non-ASCII and '#' are written as \uXXXX) and sent on its own, about 30 ms
+// after the one before; one longer than the client's 1024-byte read arrives over several reads.
 //
 // The result rule (the client shows each player's card, a count and 胜/平/败, GameOverPanel):
 // every player is dealt the same five cards, 金 J, 木 M, 水 S, 火 H, 土 T (CardCode), and plays one.

@@ -83,9 +83,13 @@ public sealed class RoomTests : IDisposable
     [Fact]
     public void EnteringTheHallShowsTheSystemMessages()
     {
+        // Enough messages that their frame is longer than one 1024-byte read of the socket.
+        lock (game.Api.State)
+            for (int i = 1; i <= 12; i++) game.Api.State.SystemMsgs[1001].Add("第" + i + "条：今日对战奖励已发放，请查收。");
         EnterHall();
         string list = "Canvas/Panel/SystemMsgPanel(Clone)/Bg/MessageScroll/Content";
-        Until(() => Shows(list, "对战大厅每晚20点至22点开放双倍内力场。") && Shows(list, "擂主离开房间时房间解散，请勿中途退出。"));
+        Until(() => Shows(list, "对战大厅每晚20点至22点开放双倍内力场。") && Shows(list, "擂主离开房间时房间解散，请勿中途退出。")
+            && Shows(list, "第12条：今日对战奖励已发放，请查收。"));
     }
 
     [Fact]
