@@ -352,12 +352,13 @@ public class FightHandler : HandlerBase {
         }
         if (id != PlayerPrefs.GetInt("LocalId"))
         {
-            int count = players.Count;
+            // The first seat that is neither closed nor taken by a player still in the room.
+            int count = 0;
             PlayerCtr player ;
             for (;;)
             {
                 player = GameObject.Find("FightPanel(Clone)/" + count + "/Player").GetComponent<PlayerCtr>();
-                if (player.isCloseSeat)
+                if (player.isCloseSeat || players.ContainsValue(player))
                 {
                     count++;
                 }

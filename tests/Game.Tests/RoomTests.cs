@@ -182,6 +182,23 @@ public sealed class RoomTests : IDisposable
     }
 
     [Fact]
+    public void ASeatLeftFreeTakesTheNextPlayer()
+    {
+        EnterHall();
+        CreateAndPeerJoins();
+        string roomId = game.Show(Fight + "RoomId").Split('：')[1].Trim().Trim('"');
+        using Peer second = new Peer(2001), third = new Peer(2002);
+        second.Send("{\"code\":1003,\"id\":\"2001\",\"roomId\":\"" + roomId + "\"}");
+        Until(() => Shows(Fight + "1/Player", "昵称：令狐冲"));
+        // 赵灵儿 leaves seat 0; the next player sits there, and 令狐冲 keeps seat 1.
+        peer.Send("{\"code\":1027,\"id\":\"1003\",\"rId\":\"" + roomId + "\"}");
+        Until(() => !Shows(Fight + "0/Player", "赵灵儿"));
+        third.Send("{\"code\":1003,\"id\":\"2002\",\"roomId\":\"" + roomId + "\"}");
+        Until(() => Shows(Fight + "0/Player", "昵称：独孤求败"));
+        Assert.Contains("昵称：令狐冲", game.Show(Fight + "1/Player"));
+    }
+
+    [Fact]
     public void TheKickedPlayerIsTold()
     {
         EnterHall();
