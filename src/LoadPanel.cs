@@ -20,6 +20,7 @@ public class LoadPanel : UIBase
     private Text valueText;
     private Image slider;
     private string url;
+    private bool fileWritten;                  //安装包已写入
     
 
     void Awake()
@@ -168,6 +169,8 @@ public class LoadPanel : UIBase
         {
              string testPath = "/storage/emulated/0/com.air.landtianxiadao.apk";
              yield return StartCoroutine(createFile(testPath, www.bytes));
+             // A package that could not be written is not installed; createFile's error stays shown.
+             if (!fileWritten) yield break;
              valueText.text = "读取完毕";                  
 
                 APKInstall.GetInstance().installAPP(testPath);
@@ -179,13 +182,16 @@ public class LoadPanel : UIBase
     IEnumerator createFile(string path, byte[] bytes)
     {
         valueText.text = "正在读取文件"; 
+        fileWritten = false;
         yield return new WaitForSeconds(2);
         try
         {
-            FileStream fs = new FileStream(path,FileMode.OpenOrCreate,FileAccess.ReadWrite);
+            // Create truncates an earlier, larger download at the same path.
+            FileStream fs = new FileStream(path,FileMode.Create,FileAccess.ReadWrite);
             fs.Write(bytes,0,bytes.Length);
             fs.Close();
             fs.Dispose();
+            fileWritten = true;
             valueText.text = "读取成功"; 
         }
         catch (System.Exception ex)

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -20,14 +21,32 @@ public class AccountTests
     [Fact]
     public void NewerVersionDownloadsAndInstalls()
     {
+        const string apk = "/storage/emulated/0/com.air.landtianxiadao.apk";
         using GameRun game = new GameRun();
         game.Api.State.AppVersion.Android = "9.9";
+        // This machine has no phone storage folder, so the package cannot be written: nothing is installed.
+        Assert.False(Directory.Exists("/storage"));
         string printed = GameRun.Printed(() => { game.Start(); game.Host.Wait(3); });
-        Assert.Contains(game.Api.BaseUrl + "/download/game.apk", printed);
-        Assert.Contains("ValueText \"读取完毕\"", game.Show("Canvas/Panel/LoadPanel(Clone)"));
-        Assert.Contains("Android: new java.lang.String(/storage/emulated/0/com.air.landtianxiadao.apk)", printed);
-        Assert.Contains("Android: com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent)", printed);
-        Assert.Null(GameObject.Find("Canvas/Panel/LoginPanel(Clone)"));
+        Assert.Contains("ValueText \"更新出错，请退出游戏重新进入\"", game.Show("Canvas/Panel/LoadPanel(Clone)"));
+        Assert.DoesNotContain("startActivity", printed);
+
+        // With the folder, holding a larger earlier download: the new package replaces it whole, then installs.
+        Directory.CreateDirectory(Path.GetDirectoryName(apk));
+        try
+        {
+            File.WriteAllBytes(apk, new byte[4096]);
+            printed = GameRun.Printed(() => { game.Start(); game.Host.Wait(3); });
+            Assert.Contains(game.Api.BaseUrl + "/download/game.apk", printed);
+            Assert.Contains("ValueText \"读取完毕\"", game.Show("Canvas/Panel/LoadPanel(Clone)"));
+            Assert.DoesNotContain((byte)0, File.ReadAllBytes(apk));
+            Assert.Contains("Android: new java.lang.String(" + apk + ")", printed);
+            Assert.Contains("Android: com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent)", printed);
+            Assert.Null(GameObject.Find("Canvas/Panel/LoginPanel(Clone)"));
+        }
+        finally
+        {
+            Directory.Delete("/storage", true);
+        }
     }
 
     [Fact]
