@@ -70,14 +70,16 @@ public class GameTool : MonoBehaviour
     {
         if (state)
         {
+            // A fade-out still running is stopped, so its end does not switch the image off.
+            image.DOKill();
             image.enabled = true;
             // Fades to black at 80% opacity.
             image.DOColor(new Color(0, 0, 0, 0.8f), AnimTimer);
         }
         else
         {
-            image.DOColor(new Color(0, 0, 0, 0), AnimTimer);
-            image.enabled = false;
+            // The image is switched off once the fade has ended.
+            image.DOColor(new Color(0, 0, 0, 0), AnimTimer).OnComplete(() => image.enabled = false);
         }
     }
     /// <summary>

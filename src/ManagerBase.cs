@@ -77,7 +77,7 @@ public class ManagerBase : MonoBase {
             return;
         }
         List<MonoBase> list = dic[eventCode];
-        if (list.Count == 1)
+        if (list.Count == 1 && list[0] == mono)
         {
             dic.Remove(eventCode);
         }

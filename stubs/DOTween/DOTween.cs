@@ -75,6 +75,9 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        // Tweens here end at once, so none is left running to kill.
+        public static int DOKill(this Component target, bool complete = false) { return 0; }
+
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return Tweens.Make(() => target.localScale, v => target.localScale = v, endValue);
