@@ -233,9 +233,9 @@ public class GameTool : MonoBehaviour
     public static void CopyToClipboard(string input)
     {
         // The Java class com.air.land.ClipboardTools must be present in the Android build.
-        AndroidJavaObject _clipboardTools = new AndroidJavaObject("com.air.land.ClipboardTools");
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject context = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject _clipboardTools = new AndroidJavaObject("com.air.land.ClipboardTools");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject context = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
         // Without a current activity, nothing is copied.
         if (context == null)
@@ -291,9 +291,9 @@ public class GameTool : MonoBehaviour
     }
     private static void save_img_android(string srcpath)
     {
-        AndroidJavaObject _clipboardTools = new AndroidJavaObject("com.air.land.ClipboardTools");
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject context = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject _clipboardTools = new AndroidJavaObject("com.air.land.ClipboardTools");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject context = jc.GetStatic<AndroidJavaObject>("currentActivity");
         if (context == null) { return; }
         _clipboardTools.Call("SaveImageToGallery", context, srcpath);
     }

@@ -34,8 +34,9 @@ public class PromptMessagePanel : UIBase {
         this.panelImage.enabled = true;
         GameTool.Panel_AnimScale(bg,true);
         message.text = msg;
-        // Each call schedules its own close after 3 seconds. Closes scheduled by earlier messages
-        // are not cancelled.
+        // Each call schedules the close 3 seconds on; a close scheduled by an earlier message is
+        // cancelled first.
+        CancelInvoke("closeMessage");
         Invoke("closeMessage",3);
     }
     
