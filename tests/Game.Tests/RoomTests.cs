@@ -83,9 +83,13 @@ public sealed class RoomTests : IDisposable
     [Fact]
     public void EnteringTheHallShowsTheSystemMessages()
     {
+        // Enough messages that their frame is longer than one 1024-byte read of the socket.
+        lock (game.Api.State)
+            for (int i = 1; i <= 12; i++) game.Api.State.SystemMsgs[1001].Add("第" + i + "条：今日对战奖励已发放，请查收。");
         EnterHall();
         string list = "Canvas/Panel/SystemMsgPanel(Clone)/Bg/MessageScroll/Content";
-        Until(() => Shows(list, "对战大厅每晚20点至22点开放双倍内力场。") && Shows(list, "擂主离开房间时房间解散，请勿中途退出。"));
+        Until(() => Shows(list, "对战大厅每晚20点至22点开放双倍内力场。") && Shows(list, "擂主离开房间时房间解散，请勿中途退出。")
+            && Shows(list, "第12条：今日对战奖励已发放，请查收。"));
     }
 
     [Fact]
@@ -175,6 +179,23 @@ public sealed class RoomTests : IDisposable
         Until(() => Shows(Fight + "0/Player", "赵灵儿"));
         peer.Send("{\"code\":1027,\"id\":\"1003\",\"rId\":\"\"}");
         Until(() => game.Host.Click("Canvas/Panel/DissolvePanel(Clone)/Bg/BackBtn").StartsWith("clicked"));
+    }
+
+    [Fact]
+    public void ASeatLeftFreeTakesTheNextPlayer()
+    {
+        EnterHall();
+        CreateAndPeerJoins();
+        string roomId = game.Show(Fight + "RoomId").Split('：')[1].Trim().Trim('"');
+        using Peer second = new Peer(2001), third = new Peer(2002);
+        second.Send("{\"code\":1003,\"id\":\"2001\",\"roomId\":\"" + roomId + "\"}");
+        Until(() => Shows(Fight + "1/Player", "昵称：令狐冲"));
+        // 赵灵儿 leaves seat 0; the next player sits there, and 令狐冲 keeps seat 1.
+        peer.Send("{\"code\":1027,\"id\":\"1003\",\"rId\":\"" + roomId + "\"}");
+        Until(() => !Shows(Fight + "0/Player", "赵灵儿"));
+        third.Send("{\"code\":1003,\"id\":\"2002\",\"roomId\":\"" + roomId + "\"}");
+        Until(() => Shows(Fight + "0/Player", "昵称：独孤求败"));
+        Assert.Contains("昵称：令狐冲", game.Show(Fight + "1/Player"));
     }
 
     [Fact]
