@@ -124,6 +124,8 @@ public class NewsPanel : UIBase
             loadMore.transform.SetParent(itemParent, false);
             loadMore.transform.Find("Text").GetComponent<Button>().onClick.AddListener(() =>
             {
+                // Disabled so that a second tap asks for no page again.
+                loadMore.transform.Find("Text").GetComponent<Button>().enabled = false;
                 loadMore.transform.Find("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 0);
                 loadMore.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
                 // temp was already advanced when this batch arrived, so this requests the next

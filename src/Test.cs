@@ -24,7 +24,7 @@ public class Test : MonoBehaviour
 
         string path = Application.dataPath;
 
-        WWW www = new WWW("http://downloads.example/uploads/apk/txcj.apk");
+        WWW www = new WWW("https://downloads.example/uploads/apk/txcj.apk");
 
         while (!www.isDone)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -237,5 +238,21 @@ public class ProfileTests
         string opened = GameRun.Printed(() => game.Click(P + "NewsPanel(Clone)/NewsBg/Viewport/Content/NewsItemBg(Clone)"));
         Assert.Contains("StartWebView(https://t.appserver.example/wap.php/news/show_view/id/12, 英雄帖)", opened);
         Assert.Contains("UpBg/Text \"英雄帖\"", game.Show(P + "ShopWebPanel(Clone)"));
+    }
+
+    [Fact]
+    public void NewsLoadMoreTappedTwiceAddsTheNextPageOnce()
+    {
+        using GameRun game = new GameRun();
+        game.Api.State.News.AddRange(Enumerable.Range(100, 10).Select(i => new NewsItem { Id = i, CreateTime = 1765000000 + i, Title = "第" + i + "期" }));
+        game.Login();
+        game.Click(P + "HomePanel(Clone)/Nav/NewsPanelBtn");
+        string content = P + "NewsPanel(Clone)/NewsBg/Viewport/Content";
+        game.Host.Wait(1); // the rows are laid one a frame
+        // the second tap comes while the next page is on its way
+        Assert.StartsWith("clicked", game.Host.Click(content + "/LoadMorePanel(Clone)/Text"));
+        game.Host.Click(content + "/LoadMorePanel(Clone)/Text");
+        game.Host.Settle();
+        Assert.Equal(game.Api.State.News.Count, game.Show(content).Split('\n').Count(l => l.Contains("/TitleText ")));
     }
 }
