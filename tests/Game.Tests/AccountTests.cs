@@ -88,7 +88,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void CreateCharacterSavesNameAndGender()
+    public void CreateCharacterSavesNameAndGenderAndReopensWithTheGenderItSends()
     {
         using GameRun game = new GameRun().Login("13800000002", "654321");
         string form = "Canvas/Panel/CreateCharacterPanel(Clone)/Gender/ChangeBg/";
@@ -100,18 +100,9 @@ public class AccountTests
         Assert.Equal("man", user.Sex);
         Assert.Equal("man", PlayerPrefs.GetString("Gender"));
         Assert.NotNull(GameObject.Find("Canvas/Panel/ChangeMenpaiPanel(Clone)"));
-    }
 
-    [Fact]
-    public void ReopenedCharacterFormShowsTheGenderItSends()
-    {
-        using GameRun game = new GameRun().Login("13800000002", "654321");
-        string form = "Canvas/Panel/CreateCharacterPanel(Clone)/Gender/ChangeBg/";
-        game.Type(form + "NameField", "张三");
-        game.Click(form + "ManBtn");
-        game.Click(form + "SureBtn");
+        // Reopened, the form shows the gender it now sends.
         game.Click("Canvas/Panel/ChangeMenpaiPanel(Clone)/UpBg/BackBtn");
-
         Assert.Equal(Color.green, GameObject.Find(form + "WomenBtn").GetComponent<Image>().color);
         Assert.Equal(Color.white, GameObject.Find(form + "ManBtn").GetComponent<Image>().color);
         game.Type(form + "NameField", "赵敏");

@@ -11,12 +11,19 @@ public class SectTests
         return game;
     }
 
+    // 13800000003 has no sect: my sect, then the sect choice.
+    static GameRun OpenSectChoice()
+    {
+        GameRun game = OpenMySect("13800000003");
+        game.Click(Menpai + "MenpaiBg/MenpaiBtn");
+        game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
+        return game;
+    }
+
     [Fact]
     public void PlayerWithoutSectJoinsTheChosenOne()
     {
-        using GameRun game = OpenMySect("13800000003");
-        game.Click(Menpai + "MenpaiBg/MenpaiBtn");
-        game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
+        using GameRun game = OpenSectChoice();
         string choose = "Canvas/Panel/ChangeMenpaiPanel(Clone)/";
         game.Click(choose + "BG/QBtn");
         // The sect's starter books open in the web shop.
@@ -31,10 +38,8 @@ public class SectTests
     [Fact]
     public void ReopenedSectChoiceSendsTheHighlightedFirstSect()
     {
-        using GameRun game = OpenMySect("13800000003");
+        using GameRun game = OpenSectChoice();
         string choose = "Canvas/Panel/ChangeMenpaiPanel(Clone)/";
-        game.Click(Menpai + "MenpaiBg/MenpaiBtn");
-        game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
         game.Click(choose + "BG/QBtn");
         game.Click(choose + "UpBg/BackBtn");
         game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
@@ -46,10 +51,8 @@ public class SectTests
     [Fact]
     public void RefusedSectChoiceShowsTheServersMessageAndStays()
     {
-        using GameRun game = OpenMySect("13800000003");
+        using GameRun game = OpenSectChoice();
         string choose = "Canvas/Panel/ChangeMenpaiPanel(Clone)/";
-        game.Click(Menpai + "MenpaiBg/MenpaiBtn");
-        game.Click(Menpai + "MenpaiNoBg/JoinMenpaiBtn");
         // The session ends on the server (a login on another phone) before the choice is sent.
         game.Api.State.UserByMobile("13800000003").Token = null;
         game.Click(choose + "BG/SureBtn");
