@@ -34,7 +34,7 @@ public class ChangeMenpaiPanel : UIBase
 
     private void Awake()
     {
-        Bind((int)UIEvent.IsGender, (int)UIEvent.OpenShop);
+        Bind(UIEvent.IsGender, UIEvent.OpenShop);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         HBtn = transform.Find("BG/HBtn").GetComponent<Button>();
         JBtn = transform.Find("BG/JBtn").GetComponent<Button>();
@@ -99,16 +99,16 @@ public class ChangeMenpaiPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.IsGender:
+            case UIEvent.IsGender:
                 // message must be a bool. Until this event arrives isMan is false, so the female
                 // previews are used.
                 isMan = (bool)message;
                 showImage(MenpaiImageType.HM, MenpaiImageType.HW);
                 break;
-            case (int)UIEvent.OpenShop:
+            case UIEvent.OpenShop:
                 UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
                 // The message is forwarded as a string after the shop panel is pushed.
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenMenpaiMijiShop, message.ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenMenpaiMijiShop, message.ToString());
                 break;
             default:
                 break;
@@ -149,13 +149,13 @@ public class ChangeMenpaiPanel : UIBase
     private void click_SureBtn()
     {
         ClickAnim(sureBtn);
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.CreateMenpai, (int)menpaiSelect);
+        Dispatch(AreaCode.WWW, WWWEvent.CreateMenpai, (int)menpaiSelect);
     }
 
     private void click_ShopBtn()
     {
         ClickAnim(shopBtn);
-        Dispatch((int)AreaCode.WWW, WWWEvent.ShopRumenMiji, dicMijiName[currentMenpaiType]);
+        Dispatch(AreaCode.WWW, WWWEvent.ShopRumenMiji, dicMijiName[currentMenpaiType]);
     }
 
     private void click_mijiBackBtn()

@@ -59,7 +59,7 @@ public class ChangeMenpaiWWW : WWWBase {
                 UIManager.Instance.PushPanel(UIPanelType.HomePanel);
             }
             else {
-                Dispatch((int)AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
 
@@ -83,10 +83,10 @@ public class ChangeMenpaiWWW : WWWBase {
             if (data["status"].ToString().Equals("1")) {
                 // Any sex value other than "man", including an empty one, is reported as false.
                 if (data["result"]["sex"].ToString().Equals("man")) {
-                    Dispatch((int)AreaCode.UI, UIEvent.IsGender, true);
+                    Dispatch(AreaCode.UI, UIEvent.IsGender, true);
                 }
                 else {
-                    Dispatch((int)AreaCode.UI, UIEvent.IsGender, false);
+                    Dispatch(AreaCode.UI, UIEvent.IsGender, false);
                 }
                 if (!data["result"]["menpai_id"].ToString().Equals("0")) {
                     UIManager.Instance.PushPanel(UIPanelType.HomePanel);
@@ -131,7 +131,7 @@ public class ChangeMenpaiWWW : WWWBase {
                     // S/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/12/token/…/user_id/5.
                     // A missing LocalId gives 0.
                     string goodURL = siteURL + "/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/" + goodId + "/token/" + PlayerPrefs.GetString("LocalToken") + "/user_id/" + PlayerPrefs.GetInt("LocalId");
-                    Dispatch((int)AreaCode.UI, UIEvent.OpenShop, goodURL);
+                    Dispatch(AreaCode.UI, UIEvent.OpenShop, goodURL);
 
                   
                 }

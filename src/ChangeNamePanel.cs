@@ -17,7 +17,7 @@ public class ChangeNamePanel : UIBase
 
     void Awake()
     {
-        Bind((int)UIEvent.ChangeName);
+        Bind(UIEvent.ChangeName);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
         usedNameText = transform.Find("BgImg/UsedNameBg/UsedNameText").GetComponent<Text>();
@@ -39,7 +39,7 @@ public class ChangeNamePanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.ChangeName:
+            case UIEvent.ChangeName:
                 // Expects a boxed int; 1 closes the panel, and any other value leaves it open for
                 // another try.
                 if ((int)message == 1)
@@ -72,10 +72,10 @@ public class ChangeNamePanel : UIBase
         // Only an empty name is rejected here; any other text is sent to the server.
         if (string.IsNullOrEmpty(newNameText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "新昵称不能为空");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "新昵称不能为空");
             return;
         }
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeName, newNameText.text);
+        Dispatch(AreaCode.WWW, WWWEvent.ChangeName, newNameText.text);
     }
     //进入动画
     public override void OnEnter()

@@ -11,13 +11,13 @@ public class ChangeNameWWW : WWWBase
     public ChangeNameWWW() { }
     void Awake()
     {
-        Bind((int)WWWEvent.ChangeName);
+        Bind(WWWEvent.ChangeName);
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case (int)WWWEvent.ChangeName:
+            case WWWEvent.ChangeName:
                 // message.ToString() throws NullReferenceException if message is null.
                 StartCoroutine(ChangeName(message.ToString()));
                 break;
@@ -46,16 +46,16 @@ public class ChangeNameWWW : WWWBase
 
             if (data["status"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeName, 1);
+                Dispatch(AreaCode.UI, UIEvent.ChangeName, 1);
                 // The cached name changes only on success, so the panel shows it the next time it
                 // is enabled.
                 PlayerInfoStatus.userinfo.Name = newname;
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeName, 0);
+                Dispatch(AreaCode.UI, UIEvent.ChangeName, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
 }

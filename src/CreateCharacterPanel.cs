@@ -32,7 +32,7 @@ public class CreateCharacterPanel : UIBase
     void Awake()
     {
         // Subscribes to the two event codes handled in Execute.
-        Bind((int)UIEvent.SetGenderIsDone,(int)UIEvent.SHOW_FINANCING);
+        Bind(UIEvent.SetGenderIsDone,UIEvent.SHOW_FINANCING);
         // These paths must match the panel's child hierarchy, or Find returns null and this line
         // throws.
         manImageRect = transform.Find("Gender/ManImage").GetComponent<RectTransform>();
@@ -63,10 +63,10 @@ public class CreateCharacterPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.SetGenderIsDone:
+            case UIEvent.SetGenderIsDone:
                 UIManager.Instance.PushPanel(UIPanelType.ChangeMenpaiPanel);
                 break;
-            case (int)UIEvent.SHOW_FINANCING:
+            case UIEvent.SHOW_FINANCING:
                 // Throws if message is null.
                 prompText.text = message.ToString();
                 break;
@@ -121,7 +121,7 @@ public class CreateCharacterPanel : UIBase
         if (!string.IsNullOrEmpty(playerNameField.text))
         {
             info.Name = playerNameField.text;
-            Dispatch(AreaCode.WWW, (int)WWWEvent.SavePlayerGender, info);
+            Dispatch(AreaCode.WWW, WWWEvent.SavePlayerGender, info);
         }
         else return;
     }

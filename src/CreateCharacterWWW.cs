@@ -68,16 +68,16 @@ public class CreateCharacterWWW : WWWBase
                 {
                     PlayerPrefs.SetString("Gender", result);
                 }
-                Dispatch((int)AreaCode.UI, UIEvent.SetGenderIsDone, null);
+                Dispatch(AreaCode.UI, UIEvent.SetGenderIsDone, null);
 
             }
             else
             {
-                Dispatch((int)AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
            // Sent for every parsed response, in addition to the prompt above when status is not
            // "1".
-           Dispatch((int)AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
+           Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
 
         }
 

@@ -62,7 +62,7 @@ public class LevelWWW : WWWBase
             }
             // This is dispatched even when the array is empty, in which case ShowDays receives
             // an empty list.
-            Dispatch((int)AreaCode.UI, UIEvent.ShowDays, ls);
+            Dispatch(AreaCode.UI, UIEvent.ShowDays, ls);
         }
     }
 }
