@@ -12,7 +12,7 @@ public class ChangeMenpaiWWW : WWWBase {
     public ChangeMenpaiWWW() { }
 
     private void Awake() {
-        Bind(new int[] { 9, UIEvent.MenpaiInfo });
+        Bind(new int[] { WWWEvent.ShopRumenMiji, WWWEvent.CreateMenpai });
     }
     
 
@@ -26,10 +26,10 @@ public class ChangeMenpaiWWW : WWWBase {
 
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case 9:
+            case WWWEvent.ShopRumenMiji:
                 StartCoroutine(SendMenpaiName(message.ToString()));
                 break;
-            case UIEvent.MenpaiInfo:
+            case WWWEvent.CreateMenpai:
                 // The message must be a numeric sect id, or int.Parse throws before the request
                 // starts.
                 StartCoroutine(CreateMenpai(int.Parse(message.ToString())));

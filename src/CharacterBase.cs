@@ -60,7 +60,7 @@ public class CharacterBase : MonoBase
         
         // Area 1, event 0 and the clip name "Button_01" match UIBase.ClickAnim, so both click
         // paths reach the same handler.
-        Dispacth(1, 0, "Button_01");
+        Dispacth(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
 
     }
     

@@ -16,7 +16,7 @@ public class CreateCharacterWWW : WWWBase
 
     private void Awake()
     {
-        Bind(new int[] { 6 });
+        Bind(new int[] { WWWEvent.SavePlayerGender });
     }
 
 
@@ -24,7 +24,7 @@ public class CreateCharacterWWW : WWWBase
     {
         switch (eventCode)
         {
-            case 6:
+            case WWWEvent.SavePlayerGender:
                 // The message must be a UserInfo. With anything else, "as" yields null and
                 // info.Name throws inside the coroutine.
                 StartCoroutine(SetPlayerNameAndGender(message as UserInfo));

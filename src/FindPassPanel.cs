@@ -76,30 +76,30 @@ public class FindPassPanel: UIBase {
         // password never triggers an SMS. The phone number itself is not checked.
         if(!passInput.text.Equals(passReInput.text))
         {
-            Dispatch(0,100,"两次密码不一致!");
+            Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,"两次密码不一致!");
             return;
         }
         if(string.IsNullOrEmpty(passInput.text)||string.IsNullOrEmpty(passReInput.text))
         {
-              Dispatch(0,100,"密码不能为空!");
+              Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,"密码不能为空!");
               return;
         }
         // isSend is set before dispatching, so the next CountDown frame disables the button until
         // times seconds pass.
         isSend=true;
-       Dispatch(4,38,phoneInput.text);
+       Dispatch(AreaCode.WWW,WWWEvent.SendPassCode,phoneInput.text);
     }  
     void click_SureBtn()
     {
         ClickAnim(sureBtn);
         if(!passInput.text.Equals(passReInput.text))
         {
-            Dispatch(0,100,"两次密码不一致!");
+            Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,"两次密码不一致!");
             return;
         }
         if(string.IsNullOrEmpty(passInput.text)||string.IsNullOrEmpty(passReInput.text))
         {
-            Dispatch(0,100,"密码不能为空!");
+            Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,"密码不能为空!");
             return;
         }
         // FindPassWWW.ChangePass reads this array by index: 0 password, 1 repeat, 2 code, 3 phone,
@@ -109,7 +109,7 @@ public class FindPassPanel: UIBase {
         parmstr[2]=authCodeInput.text;
         parmstr[3]=phoneInput.text;
         parmstr[4]=nameInput.text;
-        Dispatch(4,39,parmstr);
+        Dispatch(AreaCode.WWW,WWWEvent.ChangePass,parmstr);
     }
     public override void OnEnter()
     {

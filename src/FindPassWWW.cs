@@ -10,7 +10,7 @@ public class FindPassWWW: WWWBase
 {
     private void Awake()
     {
-        Bind(38,39); 
+        Bind(WWWEvent.SendPassCode,WWWEvent.ChangePass); 
     }
 
     public override void Execute(int eventCode, object message)
@@ -18,10 +18,10 @@ public class FindPassWWW: WWWBase
        
         switch (eventCode)
         {
-            case 38:
+            case WWWEvent.SendPassCode:
              StartCoroutine(SendCode(message.ToString()));
                 break;
-            case 39:
+            case WWWEvent.ChangePass:
                // The message must be FindPassPanel's five-element string array, or the cast
                // throws.
                StartCoroutine(ChangePass((string[])message));
@@ -66,11 +66,11 @@ public class FindPassWWW: WWWBase
             // and pops the panel. The reply must contain both "code" and "msg".
             if(jd["code"].ToString().Equals("0"))
             {
-                 Dispatch(0,100,jd["msg"].ToString());
+                 Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,jd["msg"].ToString());
             }
             else
             {
-                Dispatch(0,100,jd["msg"].ToString());
+                Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,jd["msg"].ToString());
                 UIManager.Instance.PopPanel();
             }
         }

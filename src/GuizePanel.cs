@@ -15,7 +15,7 @@ public class GuizePanel: UIBase {
     private  List<Text> list=new List<Text>();
 
     private void Awake() {
-        Bind(110);
+        Bind(UIEvent.ShowGuize);
         closeBtn = transform.Find("Bg/CloseBtn").GetComponent<Button>();
         bg = transform.Find("Bg").GetComponent<RectTransform>();
         image = GetComponent<Image>();
@@ -30,7 +30,7 @@ public class GuizePanel: UIBase {
     }
      public override void Execute(int eventCode, object message) {
         // 获取规则面板
-        if(eventCode==110){
+        if(eventCode==UIEvent.ShowGuize){
             // The message must be a boxed int, or the cast throws.
             changeText((int)message);
         }

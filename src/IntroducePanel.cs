@@ -66,7 +66,7 @@ public class IntroducePanel : UIBase
     {
         // These are the only codes Execute handles. A new message code must be added both here and
         // in the switch.
-        Bind(new int[] { 35, 32 });
+        Bind(new int[] { UIEvent.InTroduceInfo, UIEvent.MyPropertyInfo });
 
         guang = transform.Find("MyInfoBg/Boy/GuangBg");
         nickNameText = transform.Find("MyInfoBg/PlayerInfoBg/Name").GetComponent<Text>();
@@ -148,11 +148,11 @@ public class IntroducePanel : UIBase
     {
         switch (eventCode)
         {
-            case 35:
+            case UIEvent.InTroduceInfo:
                 setValue(message as UserInfo);
                 break;
 
-            case 32:
+            case UIEvent.MyPropertyInfo:
                 setValueProper(message as UserInfo);
                 break;
 
@@ -318,7 +318,7 @@ public class IntroducePanel : UIBase
     {
         ClickAnim(exitBtn);
         GC.Collect();
-        Dispatch(4, 17, null);
+        Dispatch(AreaCode.WWW, WWWEvent.ExitLogin, null);
     }
     
     //竞拍商品按钮

@@ -14,7 +14,7 @@ public class MakiNumPanel : UIBase
     private void Awake()
     {
         // Registers for event code 33, the only code Execute handles.
-        Bind(33);
+        Bind(UIEvent.MakiRecordInfo);
 
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
@@ -32,7 +32,7 @@ public class MakiNumPanel : UIBase
     {
         switch (eventCode)
         {
-            case 33:
+            case UIEvent.MakiRecordInfo:
                 // The message must be an AllRecordInfoCode; any other type arrives here as null.
                 setValue(message as AllRecordInfoCode);
                 break;
@@ -92,7 +92,7 @@ public class MakiNumPanel : UIBase
     private void click_BackBtn()
     {
         GameTool.Button_AnimScale(backBtn);
-        Dispatch(1, 0, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
 
         UIManager.Instance.PopPanel();
     }
@@ -100,7 +100,7 @@ public class MakiNumPanel : UIBase
     private void click_AuctionBtn()
     {
         GameTool.Button_AnimScale(auctionBtn);
-        Dispatch(1, 0, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
 
         UIManager.Instance.PushPanel(UIPanelType.NeiliAuctionPanel);
     }

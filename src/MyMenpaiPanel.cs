@@ -242,7 +242,7 @@ public class MyMenpaiPanel : UIBase
         ClickAnim(rankBtn);
         // The popup opens straight away. Its rows show their previous text until setGxRankValue
         // fills them.
-        Dispatch(4, 10, null);
+        Dispatch(AreaCode.WWW, WWWEvent.GetMenpaiGxRankingInfo, null);
         GameTool.Panel_AnimScale(gxRect, true);
         // The parent's Image is shown only while the popup is open, and click_GxCloseBtn hides it
         // again.

@@ -77,7 +77,7 @@ public class MyMenpaiWWW : WWWBase
                 }
             }
             // Dispatched even when code is not "1", in which case the UI receives 0.
-            Dispatch(AreaCode.UI, 145, all);
+            Dispatch(AreaCode.UI, UIEvent.GetDailyNeiliReword, all);
         }
     }
     /// <summary>

@@ -69,7 +69,7 @@ public class PlayerInfoPanel : UIBase {
     private void Awake() {
 
         //获取玩家信息结果
-        Bind(65);
+        Bind(UIEvent.ShowPlayerInfo);
 
         addFriendBtn = base.transform.Find("Bg/AddFriendBtn").GetComponent<Button>();
         outBtn = base.transform.Find("Bg/OutBtn").GetComponent<Button>();
@@ -95,7 +95,7 @@ public class PlayerInfoPanel : UIBase {
     /// </summary>
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case 65:
+            case UIEvent.ShowPlayerInfo:
                 setInfo((ReceivePlayerInfoModel)message);
                 break;
         }
@@ -175,10 +175,10 @@ public class PlayerInfoPanel : UIBase {
         ClickAnim(outBtn);
         // Builds the kick request from the stored ID and FightPanel.curRoomId. It is sent as JSON
         // through Dispatch before the panel closes.
-        KickedOutPlayerCode mail = new KickedOutPlayerCode(1032,ID,FightPanel.curRoomId);
+        KickedOutPlayerCode mail = new KickedOutPlayerCode(FightEvent.KickedPlayer,ID,FightPanel.curRoomId);
 
         string jsonStr = JsonMapper.ToJson(mail);
-        Dispatch(3,0,jsonStr);
+        Dispatch(AreaCode.NET,NetEvent.SendMessage,jsonStr);
         
         UIManager.Instance.PopPanel();
     }
@@ -191,10 +191,10 @@ public class PlayerInfoPanel : UIBase {
         ClickAnim(addFriendBtn);
         // The sender id comes from PlayerPrefs "LocalId", which login saves. GetInt returns 0 if
         // that key was never written.
-        AddFriendCode mail = new AddFriendCode(1010,PlayerPrefs.GetInt("LocalId"),ID);
+        AddFriendCode mail = new AddFriendCode(FightEvent.InviteFriends,PlayerPrefs.GetInt("LocalId"),ID);
 
         string jsonStr = JsonMapper.ToJson(mail);
-        Dispatch(3,0,jsonStr);
+        Dispatch(AreaCode.NET,NetEvent.SendMessage,jsonStr);
         
         UIManager.Instance.PopPanel();
     }

@@ -51,7 +51,7 @@ public class PlayerInfoTestPanel : UIBase {
 		PlayerInfoModel.PhoneNum = phoneText.text;
 		PlayerInfoModel.EmailAdress = emailText.text;
 
-		Dispatch(AreaCode.UI,100,"用户名："+PlayerInfoModel.Username+"，电话号码："+PlayerInfoModel.PhoneNum+",邮箱地址："+PlayerInfoModel.EmailAdress);
+		Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,"用户名："+PlayerInfoModel.Username+"，电话号码："+PlayerInfoModel.PhoneNum+",邮箱地址："+PlayerInfoModel.EmailAdress);
 	}
 
 	// 事件

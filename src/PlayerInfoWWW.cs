@@ -71,24 +71,24 @@ public class PlayerInfoWWW : WWWBase {
 					if(gender.Equals("0"))
 					{
                         //跳转至角色设置
-                        Dispatch(AreaCode.UI, 0, UIPanelType.CreateCharacterPanel);
+                        Dispatch(AreaCode.UI, UIEvent.LoginSucess, UIPanelType.CreateCharacterPanel);
                     }
                     else
                     {
                         //跳转至主页
-                        Dispatch(AreaCode.UI, 0, UIPanelType.HomePanel); 
+                        Dispatch(AreaCode.UI, UIEvent.LoginSucess, UIPanelType.HomePanel); 
 					}
 				}
 				else
 				{
 					//状态错误
-					Dispatch(AreaCode.UI,100,content["msg"].ToString());
+					Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,content["msg"].ToString());
 				}
 			}
 			else
 			{
 				//状态错误
-				Dispatch(AreaCode.UI,100,content["msg"].ToString());
+				Dispatch(AreaCode.UI,UIEvent.OpenPromptMessage,content["msg"].ToString());
 			}
 		}
 	}	

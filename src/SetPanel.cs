@@ -81,7 +81,7 @@ public class SetPanel : UIBase {
         ac.Address = addressField.text;
         ac.BeizhuInfo = beizhuField.text;
         //发送
-        Dispatch(4, 11, ac);
+        Dispatch(AreaCode.WWW, WWWEvent.SendAddressInfo, ac);
     }
 
     /// <summary>

@@ -63,13 +63,13 @@ public class SharePanel : UIBase
     {
         ClickAnim(friendBtn);
         // The two share buttons differ only in the last argument, 1 or 2.
-        Dispatch(4, 16, 1);
+        Dispatch(AreaCode.WWW, WWWEvent.ShareInfo, 1);
     }
 
     void click_QuanBtn()
     {
         ClickAnim(quanBtn);
-        Dispatch(4, 16, 2);
+        Dispatch(AreaCode.WWW, WWWEvent.ShareInfo, 2);
     }
 
     void Click_BackBtn()
