@@ -3,20 +3,18 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Monthly ranking list. Rows are built per CreateRankItem event and destroyed when the panel is
+/// Monthly ranking list. Rows are built per PersonalRankInfo event and destroyed when the panel is
 /// disabled, so each opening needs a fresh event.
 /// </summary>
 public class RankPanel : UIBase
 {
-    private const int CreateRankItem = 42;
-
     private Transform itemParent;
     private Button backBtn;
     private RectTransform upBg;
     List<GameObject> objList = new List<GameObject>();
     private void Awake()
     {
-        Bind(CreateRankItem);
+        Bind(UIEvent.PersonalRankInfo);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         itemParent = transform.Find("BG/Content");
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
@@ -29,7 +27,7 @@ public class RankPanel : UIBase
 
     public override void Execute(int eventCode, object message)
     {
-      if(eventCode != CreateRankItem)
+      if(eventCode != UIEvent.PersonalRankInfo)
       {
           return ;
       }

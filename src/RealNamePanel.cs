@@ -2,16 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Real-name verification. Realname04 decides whether the form or the "already verified" view is
-/// shown. Realname03 reports the result of a submission.
+/// Real-name verification. RealNameAlready decides whether the form or the "already verified" view
+/// is shown. RealNameSuccess reports the result of a submission.
 /// </summary>
 public class RealNamePanel : UIBase
 {
-    private const int Realname03 = 12;
-    private const int Realname04 = 13;
-    private const int UserModule = 4;
-    private const int RealnameComm = 5;
-
     private Button sureBtn;
     private Button backBtn;
     private InputField nameField;
@@ -21,7 +16,7 @@ public class RealNamePanel : UIBase
     private RectTransform alreadyBg;
     private void Awake()
     {
-        Bind(Realname03,Realname04);
+        Bind(UIEvent.RealNameSuccess,UIEvent.RealNameAlready);
         sureBtn = transform.Find("RealNameBg/SureBtn").GetComponent<Button>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         nameField = transform.Find("RealNameBg/NameField").GetComponent<InputField>();
@@ -40,11 +35,11 @@ public class RealNamePanel : UIBase
     {
         switch (eventCode)
         {
-            case Realname03:
+            case UIEvent.RealNameSuccess:
                 // message must be non-null, or ToString throws.
                 showPromUI(message.ToString());
                 break;
-            case Realname04:
+            case UIEvent.RealNameAlready:
                 isAlready(message.ToString());
                 break;
             default:
@@ -119,7 +114,7 @@ public class RealNamePanel : UIBase
         RealNameCode data = new RealNameCode();
         data.Name = nameField.text;
         data.Code = codeField.text;
-        Dispatch(UserModule, RealnameComm,data);
+        Dispatch(AreaCode.WWW, WWWEvent.RealName,data);
     }
     public override void OnEnter()
     {
@@ -147,7 +142,7 @@ public class RealNamePanel : UIBase
     {
         Invoke("active", Duration);
         GameTool.Rect_AnimMove(upBg,new Vector3(0,110,0));
-        // Both views are scaled down so the next opening shows neither until Realname04 arrives.
+        // Both views are scaled down so the next opening shows neither until RealNameAlready arrives.
         GameTool.Panel_AnimScale(realNameBg,false);
         GameTool.Panel_AnimScale(alreadyBg,false);
     }

@@ -5,8 +5,6 @@ using UnityEngine.UI;
 /// Support screen. The copy button puts the displayed contact e-mail on the clipboard.
 /// </summary>
 public class kefuUIPanel : UIBase {
-    private const int AudioArea = 1;
-
     private Button backBtn;
     private RectTransform upBg;
     private RectTransform bgRect;
@@ -20,7 +18,7 @@ void click_CopyBtn()
         //复制
         GameTool.Button_AnimScale(CopyBtn);
         // Plays the button sound through the audio area with code 0.
-        Dispatch(AudioArea, 0, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         // Copies the Text's current content, so the address is taken from whatever the label
         // shows.
         GameTool.CopyToClipboard(emailtext.text);
