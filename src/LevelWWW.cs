@@ -28,11 +28,11 @@ public class LevelWWW : WWWBase
     /// </summary>
     IEnumerator ShowDays()
     {
-        WWWForm work = new WWWForm();
+        WWWForm wwwForm = new WWWForm();
 
-        work.AddField("token", PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken));
+        wwwForm.AddField("token", PlayerPrefs.GetString(PlayerLoaclInfoConst.LocalToken));
 
-        WWW www = new WWW(GameCode.api + "index/give_grade_info.html", work);
+        WWW www = new WWW(GameCode.api + "index/give_grade_info.html", wwwForm);
 
         yield return www;
         if (www.error != null)
@@ -44,8 +44,8 @@ public class LevelWWW : WWWBase
             // Entries are added in the order the server lists them.
             List<LevelStatus> ls = new List<LevelStatus>();
 
-            JsonReader temp = new JsonReader(www.text);
-            JsonData jd = JsonMapper.ToObject(temp);
+            JsonReader reader = new JsonReader(www.text);
+            JsonData jd = JsonMapper.ToObject(reader);
 
             // "result" must be a JSON array, and each entry needs all five keys read below. A
             // missing key throws, which ends the coroutine with nothing dispatched.

@@ -37,7 +37,7 @@ public class NeiliListPanel : UIBase
     /// </summary>
     void RewordList(List<RewordPrefab> list)
     {
-        DesPres();
+        HideRows();
 
         for (int i = 0; i < list.Count; i++)
         {
@@ -62,7 +62,7 @@ public class NeiliListPanel : UIBase
     /// <summary>
     /// Hidden rows remain children, so each refresh grows the child count by the new batch.
     /// </summary>
-    void DesPres()
+    void HideRows()
     {
         for (int i = 0; i < itemParent.childCount; i++)
         {

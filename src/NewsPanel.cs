@@ -19,7 +19,7 @@ public class NewsPanel : UIBase
     /// <summary>
     /// Next page to request, advanced by each received batch and reset to 1 on enable.
     /// </summary>
-    private int temp = 1;
+    private int nextPage = 1;
     void Awake()
     {
         Bind(UIEvent.GetNewsList);
@@ -46,7 +46,7 @@ public class NewsPanel : UIBase
     IEnumerator GetNewsList(List<NewsPre> list)
     {
         // Content grows 1700 units per received page: 1700 for the first, 3400 for the second.
-        contentRec.sizeDelta = new Vector2(0, (temp++) * 1700);
+        contentRec.sizeDelta = new Vector2(0, (nextPage++) * 1700);
 
         if (list.Count < 10)
         {
@@ -128,9 +128,9 @@ public class NewsPanel : UIBase
                 loadMore.transform.Find("Text").GetComponent<Button>().enabled = false;
                 loadMore.transform.Find("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 0);
                 loadMore.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
-                // temp was already advanced when this batch arrived, so this requests the next
-                // page.
-                Dispatch(AreaCode.WWW, WWWEvent.GetNewsList, temp);
+                // nextPage was already advanced when this batch arrived, so this requests the
+                // next page.
+                Dispatch(AreaCode.WWW, WWWEvent.GetNewsList, nextPage);
             });
         }
 
@@ -187,20 +187,20 @@ public class NewsPanel : UIBase
 
     private void OnEnable()
     {
-        DesPres();
+        HideRows();
     }
 
     /// <summary>
-    /// Rows are deactivated, not destroyed. Resetting temp makes the next load-more after page 1
-    /// ask for page 2 again.
+    /// Rows are deactivated, not destroyed. Resetting nextPage makes the next load-more after page
+    /// 1 ask for page 2 again.
     /// </summary>
-    void DesPres()
+    void HideRows()
     {
         for (int i = 0; i < itemParent.childCount; i++)
         {
             itemParent.GetChild(i).gameObject.SetActive(false);
         }
-        temp = 1;
+        nextPage = 1;
     }
 
     void click_BackBtn()

@@ -66,23 +66,23 @@ public class RankPanel : UIBase
             // Rank as text.
             if(i<3)
             {
-                GameObject temp = Instantiate(Resources.Load("UI/Item/RankItem01") as GameObject);
-                temp.transform.Find("name").GetComponent<Text>().text = list[i].Name;
-                temp.transform.Find("level").GetComponent<Text>().text = list[i].Level;
-                temp.transform.Find("value").GetComponent<Text>().text = list[i].CurrentMonthValue;
-                temp.transform.Find("icon").GetComponent<Image>().overrideSprite = Resources.Load("UI/RankIcon/"+(i + 1),typeof(Sprite)) as Sprite;  
-                temp.transform.SetParent(itemParent, false);
-                objList.Add(temp);
+                GameObject item = Instantiate(Resources.Load("UI/Item/RankItem01") as GameObject);
+                item.transform.Find("name").GetComponent<Text>().text = list[i].Name;
+                item.transform.Find("level").GetComponent<Text>().text = list[i].Level;
+                item.transform.Find("value").GetComponent<Text>().text = list[i].CurrentMonthValue;
+                item.transform.Find("icon").GetComponent<Image>().overrideSprite = Resources.Load("UI/RankIcon/"+(i + 1),typeof(Sprite)) as Sprite;  
+                item.transform.SetParent(itemParent, false);
+                objList.Add(item);
             }
             else
             {
-                GameObject temp = Instantiate(Resources.Load("UI/Item/RankItem") as GameObject);
-                temp.transform.Find("name").GetComponent<Text>().text = list[i].Name;
-                temp.transform.Find("level").GetComponent<Text>().text = list[i].Level;
-                temp.transform.Find("value").GetComponent<Text>().text = list[i].CurrentMonthValue;
-                temp.transform.Find("rank").GetComponent<Text>().text = list[i].Rank;
-                temp.transform.SetParent(itemParent, false);
-                objList.Add(temp);
+                GameObject item = Instantiate(Resources.Load("UI/Item/RankItem") as GameObject);
+                item.transform.Find("name").GetComponent<Text>().text = list[i].Name;
+                item.transform.Find("level").GetComponent<Text>().text = list[i].Level;
+                item.transform.Find("value").GetComponent<Text>().text = list[i].CurrentMonthValue;
+                item.transform.Find("rank").GetComponent<Text>().text = list[i].Rank;
+                item.transform.SetParent(itemParent, false);
+                objList.Add(item);
             }
         }
     }

@@ -86,9 +86,9 @@ public class XiulianJinduPanel : UIBase {
             // Each entry is a percentage string. For example, "37.5" gives fillAmount 0.375 and
             // the label "37/100", because the int cast truncates. A non-numeric entry makes
             // float.Parse throw.
-            float date = float.Parse(strList[i].ToString());
-            obj.transform.Find("Slider/SliderImage").GetComponent<Image>().fillAmount = date/100;
-            obj.transform.Find("Slider/Text").GetComponent<Text>().text = (int)date + "/"  + 100;
+            float percent = float.Parse(strList[i].ToString());
+            obj.transform.Find("Slider/SliderImage").GetComponent<Image>().fillAmount = percent/100;
+            obj.transform.Find("Slider/Text").GetComponent<Text>().text = (int)percent + "/"  + 100;
 
             // Passing false keeps the prefab's local layout instead of preserving its world
             // position.
