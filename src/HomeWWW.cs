@@ -195,8 +195,6 @@ public class HomeWWW : WWWBase
     //获取排行榜数据
     IEnumerator GetRankingData()
     {
-        int iid = PlayerPrefs.GetInt("LocalId");
-
         WWWForm wWWForm = new WWWForm();
         wWWForm.AddField("id", PlayerPrefs.GetInt("LocalId"));
         wWWForm.AddField("token", PlayerPrefs.GetString("LocalToken"));

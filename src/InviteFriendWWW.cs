@@ -61,19 +61,14 @@ public class InviteFriendWWW : WWWBase
 
             if (jsonData["status"].ToString().Equals("1"))
             {
-                string inviteUrl = jsonData["result"]["invite_url"].ToString();
-                
-                Dispatch(AreaCode.UI, UIEvent.InviteUrl, inviteUrl);
+                Dispatch(AreaCode.UI, UIEvent.InviteUrl, jsonData["result"]["invite_url"].ToString());
 
-                string codeUrl = jsonData["result"]["qrcode"].ToString();
                 // The QR image downloads in its own coroutine, so it can arrive after the list.
-                StartCoroutine(GetTwoCode(codeUrl));
+                StartCoroutine(GetTwoCode(jsonData["result"]["qrcode"].ToString()));
 
-                string allCountValue = jsonData["result"]["count_invite"].ToString();
                 // If count_invite is not numeric this throws; the URL is already dispatched but
                 // the list is not.
-                int allCount = int.Parse(allCountValue);
-                Dispatch(AreaCode.UI, UIEvent.InvietePageCount, allCount);
+                Dispatch(AreaCode.UI, UIEvent.InvietePageCount, int.Parse(jsonData["result"]["count_invite"].ToString()));
 
                 List<List<string>> list = new List<List<string>>();
                 for (int i = 0; i < jsonData["result"]["invite_list"].Count; i++)
@@ -144,8 +139,7 @@ public class InviteFriendWWW : WWWBase
         else
         {
             // The bytes from the QR URL are decoded as an image texture.
-            Texture texture = www.texture;
-            Dispatch(AreaCode.UI, UIEvent.TwoCode, texture);
+            Dispatch(AreaCode.UI, UIEvent.TwoCode, www.texture);
         }
     }
 }

@@ -368,11 +368,10 @@ public class MyMenpaiPanel : UIBase
         }
 
         //我的门徒
-        List<MentuCode> menpaiList = info.MentuList;
         mentuText.text = info.MentuList.Count + "个";
 
         // Rows are appended, so another MentuInfo while the panel is shown adds a second set.
-        createMentuItem(menpaiList, mentuList);
+        createMentuItem(info.MentuList, mentuList);
     }
 
     private void setMenpaiValue(MyMenpaiInfo info)
@@ -383,9 +382,7 @@ public class MyMenpaiPanel : UIBase
         // Shown as the raw string, with no unit text added.
         monthMyNeili.text = info.LastMonthMyNeili;
 
-        List<MentuCode> infoList = info.MenpaiList;
-
-        createMenpaiItem(infoList, menpaiList);
+        createMenpaiItem(info.MenpaiList, menpaiList);
     }
     /// <summary>
     /// 门派成员

@@ -177,8 +177,7 @@ public class PlayerInfoPanel : UIBase {
         // through Dispatch before the panel closes.
         KickedOutPlayerCode mail = new KickedOutPlayerCode(FightEvent.KickedPlayer,ID,FightPanel.curRoomId);
 
-        string jsonStr = JsonMapper.ToJson(mail);
-        Dispatch(AreaCode.NET,NetEvent.SendMessage,jsonStr);
+        Dispatch(AreaCode.NET,NetEvent.SendMessage,JsonMapper.ToJson(mail));
         
         UIManager.Instance.PopPanel();
     }
@@ -193,8 +192,7 @@ public class PlayerInfoPanel : UIBase {
         // that key was never written.
         AddFriendCode mail = new AddFriendCode(FightEvent.InviteFriends,PlayerPrefs.GetInt("LocalId"),ID);
 
-        string jsonStr = JsonMapper.ToJson(mail);
-        Dispatch(AreaCode.NET,NetEvent.SendMessage,jsonStr);
+        Dispatch(AreaCode.NET,NetEvent.SendMessage,JsonMapper.ToJson(mail));
         
         UIManager.Instance.PopPanel();
     }

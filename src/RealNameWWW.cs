@@ -25,10 +25,9 @@ public class RealNameWWW : WWWBase
         {
             case WWWEvent.RealName:
                 {
-                    var result = message;
                     // message must be a RealNameCode; any other type becomes null through the as
                     // cast.
-                    StartCoroutine(GetRealNameData(result as RealNameCode));
+                    StartCoroutine(GetRealNameData(message as RealNameCode));
                     break;
                 }
         }

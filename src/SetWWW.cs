@@ -18,10 +18,9 @@ public class SetWWW : WWWBase
         {
             case WWWEvent.SendAddressInfo:
                 {
-                    var result = message;
                     // message must be an AddressCode; any other type becomes null through the as
                     // cast.
-                    StartCoroutine(SendAddressData(result as AddressCode));
+                    StartCoroutine(SendAddressData(message as AddressCode));
                     break;
                 }
         }
