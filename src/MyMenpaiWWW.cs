@@ -65,7 +65,6 @@ public class MyMenpaiWWW : WWWBase
             float all = 0;
             JsonReader jr = new JsonReader(www.text);
             JsonData response = JsonMapper.ToObject(jr);
-            List<RewordPrefab> rewordPrefabList = new List<RewordPrefab>();
             if (response["code"].ToString().Equals("1"))
             {
                 for (int i = 0; i < response["data"].Count; i++)

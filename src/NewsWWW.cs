@@ -7,7 +7,7 @@ using UnityEngine.Networking;
 public class NewsWWW : WWWBase
 {
 
-    private new void Awake()
+    private void Awake()
     {
         Bind(WWWEvent.GetNewsList);
     }
