@@ -40,7 +40,7 @@ public class AddAdressPanel : UIBase {
     {
         if (string.IsNullOrEmpty(nameInput.text) || string.IsNullOrEmpty(addressInput.text))
         {
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "昵称或节点地址不能为空！");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "昵称或节点地址不能为空！");
             return;
         }
         // The same two-element array is reused on every submit. The order (name, then address)

@@ -36,8 +36,8 @@ public class AuctionItemInfoPanel : UIBase
 
     private void Awake()
     {
-        Bind((int)UIEvent.AuctionItemInfo,(int)UIEvent.UpdateAucitonInfo,
-            (int)UIEvent.Test,(int)UIEvent.AuctionAllPriceCount,(int)UIEvent.AUCTION_INFO_GOODHANT);
+        Bind(UIEvent.AuctionItemInfo,UIEvent.UpdateAucitonInfo,
+            UIEvent.Test,UIEvent.AuctionAllPriceCount,UIEvent.AUCTION_INFO_GOODHANT);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         auctionBtn = transform.Find("DownBg/AuctionBtn").GetComponent<Button>();
@@ -85,11 +85,11 @@ public class AuctionItemInfoPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.AuctionItemInfo:
+            case UIEvent.AuctionItemInfo:
                 // Rows are not cleared here. OnDisable's removeList empties them between openings.
                 StartCoroutine(setValue(message as AuctionItemInfoCode));
                 break;
-            case (int)UIEvent.Test:
+            case UIEvent.Test:
                 // localScale.x of 0 means the prompt is hidden. A message that arrives while it is
                 // shown is dropped and does not restart the 3-second timer.
                 if (auctionPromp.localScale.x == 0)
@@ -99,7 +99,7 @@ public class AuctionItemInfoPanel : UIBase
                     StartCoroutine(prompClose());
                 }
                 break;
-            case (int)UIEvent.AUCTION_INFO_GOODHANT:
+            case UIEvent.AUCTION_INFO_GOODHANT:
                 if (auctionPromp.localScale.x == 0)
                 {
                     prompText.text = message.ToString();
@@ -107,13 +107,13 @@ public class AuctionItemInfoPanel : UIBase
                     StartCoroutine(prompClose());
                 }
                 break;
-            case (int)UIEvent.UpdateAucitonInfo:
+            case UIEvent.UpdateAucitonInfo:
                 // Destroy the old rows first, so the new PriceList replaces them instead of
                 // appending.
                 removeList();
                 updateValue(message as AuctionItemInfoCode);
                 break;
-            case (int)UIEvent.AuctionAllPriceCount:
+            case UIEvent.AuctionAllPriceCount:
                 // Direct cast: message must be an AuctionItemInfoCode.
                 AuctionItemInfoCode code = (AuctionItemInfoCode)message;
                 priceText.text = code.CurrentPrice;
@@ -221,7 +221,7 @@ public class AuctionItemInfoPanel : UIBase
         
         string Margin = priceField.text;
         // The raw field text is sent as typed, including an empty string.
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.UpdateAuctionItemInfo, Margin);
+        Dispatch(AreaCode.WWW, WWWEvent.UpdateAuctionItemInfo, Margin);
         priceField.text = null;
     }
     public override void OnEnter()

@@ -82,7 +82,7 @@ public class AuctionItemInfoWWW : WWWBase {
             AuctionItemInfoCode message = new AuctionItemInfoCode();
             message.CurrentPrice = data["result"]["goods_info"]["bid_price"].ToString();
             message.AllAuctionCount = data["result"]["totalRecordTimes"].ToString();
-            Dispatch((int)AreaCode.UI, UIEvent.AuctionAllPriceCount, message);
+            Dispatch(AreaCode.UI, UIEvent.AuctionAllPriceCount, message);
 
         }
     }
@@ -122,7 +122,7 @@ public class AuctionItemInfoWWW : WWWBase {
                 lastPriceList.Add(list);
             }
             message.PriceList = lastPriceList;
-            Dispatch((int)AreaCode.UI, UIEvent.AuctionItemInfo, message);
+            Dispatch(AreaCode.UI, UIEvent.AuctionItemInfo, message);
         }
     }
     IEnumerator UpdateAuctionItemData(string price) {
@@ -154,10 +154,10 @@ public class AuctionItemInfoWWW : WWWBase {
                     lastPriceList.Add(list);
                 }
                 message.PriceList = lastPriceList;
-                Dispatch((int)AreaCode.UI, UIEvent.UpdateAucitonInfo, message);
+                Dispatch(AreaCode.UI, UIEvent.UpdateAucitonInfo, message);
             }
             else {
-                Dispatch((int)AreaCode.UI, UIEvent.Test, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.Test, data["msg"].ToString());
             }
         }
     }

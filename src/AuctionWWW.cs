@@ -12,7 +12,7 @@ public class AuctionWWW : WWWBase
     public AuctionWWW() { }
     void Awake()
     {
-        Bind((int)EventDefine.Get_MakiValue);
+        Bind(EventDefine.Get_MakiValue);
     }
     void OnEnable()
     {
@@ -23,7 +23,7 @@ public class AuctionWWW : WWWBase
     {
         switch (eventCode)
         {
-            case (int)EventDefine.Get_MakiValue:
+            case EventDefine.Get_MakiValue:
                 StartCoroutine(InitNetInfo());
                 break;
             default:
@@ -53,11 +53,11 @@ public class AuctionWWW : WWWBase
             // success.
             if (data["status"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)EventDefine.INI_Status, true);
+                Dispatch(AreaCode.UI, EventDefine.INI_Status, true);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "初始化数据失败！");
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "初始化数据失败！");
             }
         }
     }
@@ -83,12 +83,12 @@ public class AuctionWWW : WWWBase
             {
                 // Only MakiValue is set, and it keeps the server's text form.
                 info.MakiValue = data["result"]["game_neili"].ToString();
-                Dispatch((int)AreaCode.UI, (int)EventDefine.Get_MakiValue, info);
+                Dispatch(AreaCode.UI, EventDefine.Get_MakiValue, info);
             }
             else
             {
                 // On failure the server's own "msg" text is shown as a toast.
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }

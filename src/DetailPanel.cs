@@ -109,7 +109,7 @@ public class DetailPanel : UIBase
         if (www.error != null)
         {
             Debug.LogError("抢购单品详情图片：" + www.error);
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "抢购单品详情图片加载失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "抢购单品详情图片加载失败！" + www.error);
         }
         else
         {

@@ -44,7 +44,7 @@ public class DetailWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("获取商品详情：" + www.error);
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "获取商品详情失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "获取商品详情失败！" + www.error);
         }
         else
         {
@@ -73,7 +73,7 @@ public class DetailWWW : WWWBase
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
             }
         }
     }

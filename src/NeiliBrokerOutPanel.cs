@@ -40,9 +40,9 @@ public class NeiliBrokerOutPanel : UIBase
     private void Awake()
     {
         Bind(
-            (int)UIEvent.NeiliBrokerOutData,
-            (int)UIEvent.GetQiangGouItemList,
-            (int)UIEvent.GetQianggouRankItemList
+            UIEvent.NeiliBrokerOutData,
+            UIEvent.GetQiangGouItemList,
+            UIEvent.GetQianggouRankItemList
         );
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         contentRec = transform.Find("Bg/Content").GetComponent<RectTransform>();
@@ -71,15 +71,15 @@ public class NeiliBrokerOutPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.NeiliBrokerOutData:
+            case UIEvent.NeiliBrokerOutData:
                 neiliText.text = message.ToString();
                 break;
-            case (int)UIEvent.GetQiangGouItemList:
+            case UIEvent.GetQiangGouItemList:
                 // Both events share AddItem; the parent passed in decides which prefab each row
                 // uses.
                 StartCoroutine(AddItem((QiangGouInfoModel)message, itemParent));
                 break;
-            case (int)UIEvent.GetQianggouRankItemList:
+            case UIEvent.GetQianggouRankItemList:
                 StartCoroutine(AddItem((QiangGouInfoModel)message, rankParent));
                 break;
             default:
@@ -166,7 +166,7 @@ public class NeiliBrokerOutPanel : UIBase
                     () =>
                     {
                         UIManager.Instance.PushPanel(UIPanelType.DetailPanel);
-                        Dispatch(AreaCode.WWW, (int)WWWEvent.GetQianggouItemInfo, goodsId);
+                        Dispatch(AreaCode.WWW, WWWEvent.GetQianggouItemInfo, goodsId);
                     }
                 );
                 objList.Add(go);

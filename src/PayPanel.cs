@@ -90,7 +90,7 @@ public class PayPanel : UIBase
         // Package one opens shop item 262. The stored token and user id are appended as path
         // segments, and the web panel is pushed before the URL is dispatched.
         string webUrl = "https://m.service.example/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/262/token/" + PlayerPrefs.GetString("LocalToken")+"/user_id/"+PlayerPrefs.GetInt("LocalId");
-        Dispatch((int)AreaCode.UI, (int)UIEvent.OpenMenpaiMijiShop, webUrl);
+        Dispatch(AreaCode.UI, UIEvent.OpenMenpaiMijiShop, webUrl);
     }
     void click_ItemSureBtn02()
     {
@@ -99,7 +99,7 @@ public class PayPanel : UIBase
         UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
         // Same as package one but for item 263.
         string webUrl = "https://m.service.example/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/263/token/" + PlayerPrefs.GetString("LocalToken") + "/user_id/" + PlayerPrefs.GetInt("LocalId"); ;
-        Dispatch((int)AreaCode.UI, (int)UIEvent.OpenMenpaiMijiShop, webUrl);
+        Dispatch(AreaCode.UI, UIEvent.OpenMenpaiMijiShop, webUrl);
     }
     void click_CloseBtn()
     {
