@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Network side of the auction detail page. Code 7 loads an item by id. Code 8 submits a bid for
-/// the item loaded last.
+/// Network side of the auction detail page. AuctionItemInfo loads an item by id.
+/// UpdateAuctionItemInfo submits a bid for the item loaded last.
 /// </summary>
 public class AuctionItemInfoWWW : WWWBase {
 
@@ -25,18 +25,18 @@ public class AuctionItemInfoWWW : WWWBase {
     }
 
     private void Awake() {
-        Bind(new int[] { 7, 8 });
+        Bind(new int[] { WWWEvent.AuctionItemInfo, WWWEvent.UpdateAuctionItemInfo });
     }
   
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case 7:
-                // This is the only id later bids use, so code 8 requires a prior code 7. The
-                // message must be a numeric string, or int.Parse throws.
+            case WWWEvent.AuctionItemInfo:
+                // This is the only id later bids use, so UpdateAuctionItemInfo requires a prior
+                // AuctionItemInfo. The message must be a numeric string, or int.Parse throws.
                 currentGoodId = message.ToString();
                 StartCoroutine(GetData(int.Parse(message.ToString())));
                 break;
-            case 8:
+            case WWWEvent.UpdateAuctionItemInfo:
                 StartCoroutine(SendPrice(message.ToString()));
                 break;
             default:

@@ -23,9 +23,9 @@ public class DeliverGoodsPanel : UIBase
 
     private void Awake()
     {
-        // 207 carries the order's id and IsDelive flag. SetDeliverInfo carries the fetched
+        // IsDeliveGoods carries the order's id and IsDelive flag. SetDeliverInfo carries the fetched
         // address.
-        Bind(207, UIEvent.SetDeliverInfo);
+        Bind(UIEvent.IsDeliveGoods, UIEvent.SetDeliverInfo);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         setBg = transform.Find("SetBg").gameObject;
         getBg = transform.Find("GetBg").gameObject;
@@ -43,7 +43,7 @@ public class DeliverGoodsPanel : UIBase
     {
         switch (eventCode)
         {
-            case 207:
+            case UIEvent.IsDeliveGoods:
                 DeliverGoodsModel model = (DeliverGoodsModel)message;
                 // Kept so the confirm button can send the order id along with the form.
                 ordersId = model.OrdersId;
@@ -107,7 +107,7 @@ public class DeliverGoodsPanel : UIBase
         if (userName != string.Empty && phoneNum != string.Empty && address != string.Empty)
         {
             // The panel stays open here. It is popped only when the server answers with status 1.
-            Dispatch(4, WWWEvent.SetDeliverGoodsInfo, model);
+            Dispatch(AreaCode.WWW, WWWEvent.SetDeliverGoodsInfo, model);
         }
         else
         {

@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Detail view for one flash-sale item. It fills itself from event 202 and sends purchase requests
-/// to the WWW area with that same code.
+/// Detail view for one flash-sale item. It fills itself from UIEvent.GetQiangGouItemInfo and sends
+/// purchase requests to the WWW area as WWWEvent.GetRandNums.
 /// </summary>
 public class DetailPanel : UIBase
 {
@@ -32,8 +32,8 @@ public class DetailPanel : UIBase
 
     private void Awake()
     {
-        // Event 202 reaches this panel from DetailWWW once the item data has been parsed.
-        Bind(202);
+        // GetQiangGouItemInfo reaches this panel from DetailWWW once the item data has been parsed.
+        Bind(UIEvent.GetQiangGouItemInfo);
 
         upBg = (RectTransform)transform.Find("UpBg");
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
@@ -64,7 +64,7 @@ public class DetailPanel : UIBase
     {
         switch (eventCode)
         {
-            case 202:
+            case UIEvent.GetQiangGouItemInfo:
                 // The message must be a QiangGouItemModel; any other type throws on this cast.
                 StartCoroutine(LoadInfo((QiangGouItemModel)message));
                 break;
@@ -152,7 +152,7 @@ public class DetailPanel : UIBase
         qgModel.Id = goodsId;
         // The quantity sent is read back from the displayed text, not from count.
         qgModel.Count = int.Parse(numText.text);
-        Dispatch(AreaCode.WWW, 202, qgModel);
+        Dispatch(AreaCode.WWW, WWWEvent.GetRandNums, qgModel);
     }
 
     public override void OnEnter()

@@ -4,7 +4,7 @@ using LitJson;
 using System.Collections.Generic;
 
 /// <summary>
-/// Fetches one item's details and hands them to DetailPanel as UI event 202.
+/// Fetches one item's details and hands them to DetailPanel as UIEvent.GetQiangGouItemInfo.
 /// </summary>
 public class DetailWWW : WWWBase
 {
@@ -13,13 +13,13 @@ public class DetailWWW : WWWBase
     private void Awake()
     {
         _instance = this;
-        Bind(201);
+        Bind(WWWEvent.GetQianggouItemInfo);
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case 201:
+            case WWWEvent.GetQianggouItemInfo:
                 StartCoroutine(LoadInfo((int)message));
                 break;
         }
@@ -69,7 +69,7 @@ public class DetailWWW : WWWBase
                 // 0.33333, which is stored as 0.3333.
                 model.Progress = float.Parse((((float)(model.AllCount - model.ResidueCount)) / ((float)model.AllCount)).ToString("F4"));
 
-                Dispatch(AreaCode.UI, 202, model);
+                Dispatch(AreaCode.UI, UIEvent.GetQiangGouItemInfo, model);
             }
             else
             {

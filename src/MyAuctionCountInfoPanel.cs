@@ -153,7 +153,7 @@ public class MyAuctionCountInfoPanel : UIBase
             // to a list.
             string is_shipping = list[i].Is_shiping;               //物品状态   0 未发货 1 已发货 2 已兑换 3 等待发货
             string goodsUrl = list[i].GoodsUrl;                    //物品商品链接
-            // This is the payload for UI event 138, sent when a state-"0" item is tapped: the
+            // This is the payload for UI event GetGoodsId, sent when a state-"0" item is tapped: the
             // auction id and a fixed "0".
             string[] str = new string[2];
             str[0] = list[i].Id.ToString();                        //拍卖编号
@@ -170,7 +170,7 @@ public class MyAuctionCountInfoPanel : UIBase
                     () =>
                     {
                         click_Btn(obj, goodsUrl);
-                        Dispatch(AreaCode.UI, 138, str);
+                        Dispatch(AreaCode.UI, UIEvent.GetGoodsId, str);
                     }
                 );
                 goList.Add(obj);

@@ -5,17 +5,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Auction hall panel with three tabs (now, after, before), each its own container. Rows are built
-/// from the AuctionPanelInfo list and destroyed again by updateInfo.
+/// from the AuctionInfo list and destroyed again by updateInfo.
 /// </summary>
 public class NeiliAuctionPanel : UIBase
 {
-    private const int AuctionPanelInfo = 19;
-    private const int UpdateNeiLi = 180;
-    private const int UpdateNoticeText = 51;
-    private const int AuctionModule = 4;
-    private const int RequestNData = 15;
-    private const int RequestAuctionInfo = 7;
-
     private Text neiliText;
     private Text noticeText;
     private Button backBtn;
@@ -45,7 +38,7 @@ public class NeiliAuctionPanel : UIBase
     private void Awake()
     {
         // Bound in Awake so events raised before Start are still received.
-        Bind(AuctionPanelInfo,UpdateNeiLi,UpdateNoticeText);
+        Bind(UIEvent.AuctionInfo,UIEvent.NeiliInfoShow,UIEvent.ShowStr);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         neiliText = transform.Find("AuctionBg/Content/NeiliValueBg/neiliText").GetComponent<Text>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
@@ -78,18 +71,18 @@ public class NeiliAuctionPanel : UIBase
     {
         switch (eventCode)
         {
-            case AuctionPanelInfo:
+            case UIEvent.AuctionInfo:
                 // New rows are appended here. Old ones are removed only by updateInfo, which runs
                 // on disable or when a countdown ends.
                 StartCoroutine(CreateAuction((List<AuctionCode>)message));
                 break;
-            case UpdateNeiLi:
+            case UIEvent.NeiliInfoShow:
                 UserInfo data = message as UserInfo;
                 // The value is read from PlayerInfoStatus, not from the message, so that store
                 // must be updated before this event is raised.
                 this.neiliText.text = PlayerInfoStatus.userinfo.Wes;
                 break;
-            case UpdateNoticeText:
+            case UIEvent.ShowStr:
                 // message must be non-null, or ToString throws.
                 this.noticeText.text = message.ToString();
                 break;
@@ -348,10 +341,10 @@ public class NeiliAuctionPanel : UIBase
             string seconds = (fixedTime % 60).ToString();
             t.text = days + " 天 " + hours + " 小时 " + minus + " 分 " + seconds + " 秒";
         }
-        // Any single countdown reaching zero destroys every row and dispatches RequestNData to
-        // AuctionModule.
+        // Any single countdown reaching zero destroys every row and dispatches CountDownListener to
+        // the WWW area.
         updateInfo();
-        Dispatch(AuctionModule,RequestNData,null);
+        Dispatch(AreaCode.WWW,WWWEvent.CountDownListener,null);
     }
 
     /// <summary>
@@ -410,7 +403,7 @@ public class NeiliAuctionPanel : UIBase
                 {
                     ClickAnim(auctionBtn);
                     UIManager.Instance.PushPanel(UIPanelType.AuctionInfoPanel);
-                    Dispatch(AuctionModule,RequestAuctionInfo,id);
+                    Dispatch(AreaCode.WWW,WWWEvent.AuctionItemInfo,id);
                 });
                 listAuctionItem.Add(auctionItem);
             }

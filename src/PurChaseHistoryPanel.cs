@@ -63,12 +63,12 @@ public class PurChaseHistoryPanel : UIBase
 
 
     /// <summary>
-    /// Events 204, 205 and 206 carry the won, lost and ongoing lists.
+    /// Events GetSucItem, GetFailItem and GetIngItem carry the won, lost and ongoing lists.
     /// </summary>
     private void Awake()
     {
         //成功、失败、进行中消息
-        Bind(204, 205, 206);
+        Bind(UIEvent.GetSucItem, UIEvent.GetFailItem, UIEvent.GetIngItem);
 
         upBg = base.transform.Find("UpBg").GetComponent<RectTransform>();
 
@@ -102,13 +102,13 @@ public class PurChaseHistoryPanel : UIBase
     {
         switch (eventCode)
         {
-            case 204:
+            case UIEvent.GetSucItem:
                 StartCoroutine(addSucItem((QiangGouInfoModel)message));
                 break;
-            case 205:
+            case UIEvent.GetFailItem:
                 StartCoroutine(addFailItem((QiangGouInfoModel)message));
                 break;
-            case 206:
+            case UIEvent.GetIngItem:
                 StartCoroutine(addIngItem((QiangGouInfoModel)message));
                 break;
         }
@@ -189,7 +189,7 @@ public class PurChaseHistoryPanel : UIBase
                 model1.AllNums = nums;
                 model1.ItemName = name;
                 UIManager.Instance.PushPanel(UIPanelType.ShowNumsPanel);
-                this.Dispatch(AreaCode.UI, 208, model1);
+                this.Dispatch(AreaCode.UI, UIEvent.ShowNumsInfo, model1);
             });
 
             int id = list[i].OrdersId;
@@ -206,7 +206,7 @@ public class PurChaseHistoryPanel : UIBase
                         model2.OrdersId = id;
                         model2.IsDelive = 0;
                         UIManager.Instance.PushPanel(UIPanelType.DeliverGoodsPanel);
-                        this.Dispatch(AreaCode.UI, 207, model2);
+                        this.Dispatch(AreaCode.UI, UIEvent.IsDeliveGoods, model2);
                     });
                     break;
                 case 1:
@@ -269,7 +269,7 @@ public class PurChaseHistoryPanel : UIBase
                 model1.AllNums = nums;
                 model1.ItemName = name;
                 UIManager.Instance.PushPanel(UIPanelType.ShowNumsPanel);
-                this.Dispatch(AreaCode.UI, 208, model1);
+                this.Dispatch(AreaCode.UI, UIEvent.ShowNumsInfo, model1);
             });
             failList.Add(go);
         }
@@ -304,7 +304,7 @@ public class PurChaseHistoryPanel : UIBase
                 model1.AllNums = nums;
                 model1.ItemName = name;
                 UIManager.Instance.PushPanel(UIPanelType.ShowNumsPanel);
-                this.Dispatch(AreaCode.UI, 208, model1);
+                this.Dispatch(AreaCode.UI, UIEvent.ShowNumsInfo, model1);
             });
             ingList.Add(go);
         }

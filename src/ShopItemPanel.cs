@@ -87,12 +87,12 @@ using UnityEngine.UI;
             switch (eventCode)
             {
                 case UIEvent.ShopInfomation:
-                    Dispatch(4, WWWEvent.ShopItem, message.ToString());
+                    Dispatch(AreaCode.WWW, WWWEvent.ShopItem, message.ToString());
                     break;
 
 
 				case UIEvent.DaojuInfo:
-					Dispatch (4, WWWEvent.DaojuItem, message.ToString ());
+					Dispatch (AreaCode.WWW, WWWEvent.DaojuItem, message.ToString ());
 					break;
 
                 case UIEvent.ShopItemInfo:
@@ -187,7 +187,7 @@ using UnityEngine.UI;
 			// ShopItemWWW sends num 1 instead.
 			itemarr [2] = StartNum.text;
 			itemarr [3] = PassInput.text;
-			Dispatch (4, WWWEvent.Exchangeneili, itemarr);
+			Dispatch (AreaCode.WWW, WWWEvent.Exchangeneili, itemarr);
             // Closing afterwards also empties PassInput, so the next purchase starts with a blank
             // password field.
             click_CloseBtn();

@@ -64,7 +64,7 @@ public override void Execute(int eventCode, object message)
             // Only manuals fill Startnum. Props fill Description instead, and SetInfo picks the
             // mode from that difference.
             gd.Startnum = data["data"]["start_num"].ToString();
-            Dispatch(0, UIEvent.ShopItemInfo, gd);
+            Dispatch(AreaCode.UI, UIEvent.ShopItemInfo, gd);
         }
 
 
@@ -94,7 +94,7 @@ public override void Execute(int eventCode, object message)
 			// A non-empty description makes SetInfo treat the item as a prop. An empty string here
 			// would show it as a manual.
 			gd.Description = data["data"]["description"].ToString();
-			Dispatch(0, UIEvent.ShopItemInfo, gd);
+			Dispatch(AreaCode.UI, UIEvent.ShopItemInfo, gd);
 		}
 
 
@@ -144,7 +144,7 @@ public override void Execute(int eventCode, object message)
             JsonData data = JsonMapper.ToObject(jsonReader);
             // Every server msg is dispatched for display. Only the exact text "成功" then opens
             // JieshaoPanel.
-            Dispatch(0, 100, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             if(data["msg"].ToString().Equals("成功"))
             {
                 UIManager.Instance.PushPanel(UIPanelType.JieshaoPanel);

@@ -50,9 +50,9 @@ public class ShopTXDPanel : UIBase
                 break;
             case UIEvent.E_SHOP_TYPE:
                 // The title becomes the enum name. Only a menpai named 道具 selects daojuBG here and
-                // event 153 in click_ShowBtn.
+                // event DaojuInfo in click_ShowBtn.
                 upText.text = ((menpai)message).ToString();
-                Dispatch(4, 13, ((int)(menpai)message).ToString());
+                Dispatch(AreaCode.WWW, WWWEvent.GetShopMenpaiMijiInfo, ((int)(menpai)message).ToString());
                 if (upText.text.Equals("道具"))
                 {
                     // The "as" cast yields null when the resource is missing, which leaves the
@@ -194,13 +194,13 @@ public class ShopTXDPanel : UIBase
         UIManager.Instance.PushPanel(UIPanelType.ShopItemPanel);
         if (upText.text.Equals("道具"))
         {
-            // 153 is sent for 道具 and 124 for every other title; the item panel was pushed just
-            // before.
-            Dispatch(AreaCode.UI, 153, id);
+            // DaojuInfo is sent for 道具 and ShopInfomation for every other title; the item panel was
+            // pushed just before.
+            Dispatch(AreaCode.UI, UIEvent.DaojuInfo, id);
         }
         else 
         {
-            Dispatch(AreaCode.UI, 124, id);
+            Dispatch(AreaCode.UI, UIEvent.ShopInfomation, id);
         }
     }
 
