@@ -68,9 +68,8 @@ public class AddressListPanel : UIBase
     {
         string[] a = new string[3];
         a[0] = IdText.text;
-        var toggles = tgroup.ActiveToggles();
       
-        foreach (var item in toggles)
+        foreach (var item in tgroup.ActiveToggles())
         {
             if (item.isOn)
             {

@@ -219,9 +219,8 @@ public class AuctionItemInfoPanel : UIBase
     {
         ClickAnim(auctionBtn);
         
-        string Margin = priceField.text;
         // The raw field text is sent as typed, including an empty string.
-        Dispatch(AreaCode.WWW, WWWEvent.UpdateAuctionItemInfo, Margin);
+        Dispatch(AreaCode.WWW, WWWEvent.UpdateAuctionItemInfo, priceField.text);
         priceField.text = null;
     }
     public override void OnEnter()

@@ -61,9 +61,8 @@ public class AuctionPanel : UIBase
         switch (eventCode)
         {
             case EventTypes.UserCode.Info:
-                UserInfo _info = message as UserInfo;
                 // message must be a UserInfo. Otherwise the cast yields null and this line throws.
-                neiliText.text = _info.MakiValue;
+                neiliText.text = (message as UserInfo).MakiValue;
                 break;
             case EventTypes.UserCode.EnterRoom:
                 // The connection starts before the fight room panel is pushed. isInitInfo is reset
@@ -176,8 +175,7 @@ public class AuctionPanel : UIBase
         ClickAnim(worldBtn);
         UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
         // The stored login token is appended as the last path segment of the page URL.
-        string url = "https://api.shop.example/wap.php/Worldcup/worldIndex/token/" + PlayerPrefs.GetString("LocalToken");
-        Dispatch(AreaCode.UI, UIEvent.WorldUrl, url);
+        Dispatch(AreaCode.UI, UIEvent.WorldUrl, "https://api.shop.example/wap.php/Worldcup/worldIndex/token/" + PlayerPrefs.GetString("LocalToken"));
         playBack();
     }
     private void click_xfwBtn()

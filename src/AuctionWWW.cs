@@ -37,8 +37,7 @@ public class AuctionWWW : WWWBase
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
 
-        string url = "https://game.example/api.php/index/init_game_status.html";
-        WWW www = new WWW(url, wwwFrom);
+        WWW www = new WWW("https://game.example/api.php/index/init_game_status.html", wwwFrom);
 
         yield return www;
         if (www.error != null)
@@ -67,8 +66,7 @@ public class AuctionWWW : WWWBase
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
 
-        string url = "https://game.example/api.php/index/get_user_info.html";
-        WWW www = new WWW(url, wwwFrom);
+        WWW www = new WWW("https://game.example/api.php/index/get_user_info.html", wwwFrom);
         yield return www;
         if (www.error != null)
         {

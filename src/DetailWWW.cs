@@ -37,8 +37,7 @@ public class DetailWWW : WWWBase
     {
         WWWForm wwwData = new WWWForm();
         wwwData.AddField("goods_id", goodsId);
-        string localToken = PlayerPrefs.GetString("LocalToken");
-        wwwData.AddField("token", localToken);
+        wwwData.AddField("token", PlayerPrefs.GetString("LocalToken"));
         WWW www = new WWW("https://game-api.example/api.php/Yiyuan/get_yyg_goods.html", wwwData);
         yield return www;
         if (www.error != null)

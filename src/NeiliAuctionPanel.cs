@@ -77,7 +77,6 @@ public class NeiliAuctionPanel : UIBase
                 StartCoroutine(CreateAuction((List<AuctionCode>)message));
                 break;
             case UIEvent.NeiliInfoShow:
-                UserInfo data = message as UserInfo;
                 // The value is read from PlayerInfoStatus, not from the message, so that store
                 // must be updated before this event is raised.
                 this.neiliText.text = PlayerInfoStatus.userinfo.Wes;

@@ -91,8 +91,7 @@ public class NeiliAuctionWWW : WWWBase
                 Dispatch(AreaCode.UI, UIEvent.AuctionInfo, list);
 
                 // The ad string is sent after the list, and only when status is "1".
-                string ad = response["result"]["ad"].ToString();
-                Dispatch(AreaCode.UI, UIEvent.ShowStr, ad);
+                Dispatch(AreaCode.UI, UIEvent.ShowStr, response["result"]["ad"].ToString());
             }
         }
         www.Dispose();

@@ -126,11 +126,9 @@ public class NeiliBrokerOutPanel : UIBase
                 // Each image loads on its own coroutine while the row's text is set at once.
                 StartCoroutine(showItemInfo(model.ItemList[i].ItemSpriteUrl, go));
                 go.transform.Find("ItemInfoText").GetComponent<Text>().text = model.ItemList[i].ItemName;
-                string str = "恭喜玩家 " + model.ItemList[i].UserName + " 参与WES夺宝，夺得 " + model.ItemList[i].ItemName + " !";
-                userList.Add(str);
-                string num = model.ItemList[i].WinningNum;
+                userList.Add("恭喜玩家 " + model.ItemList[i].UserName + " 参与WES夺宝，夺得 " + model.ItemList[i].ItemName + " !");
 
-                char[] nums = num.ToCharArray();
+                char[] nums = model.ItemList[i].WinningNum.ToCharArray();
 
                 // WinningNum is left-padded with "0" into slots Image01 to Image06. "4321" gives x
                 // = 3, so the slots read 0 0 4 3 2 1. More than six digits shows only the last

@@ -89,8 +89,7 @@ public class PayPanel : UIBase
         UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
         // Package one opens shop item 262. The stored token and user id are appended as path
         // segments, and the web panel is pushed before the URL is dispatched.
-        string webUrl = "https://m.service.example/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/262/token/" + PlayerPrefs.GetString("LocalToken")+"/user_id/"+PlayerPrefs.GetInt("LocalId");
-        Dispatch(AreaCode.UI, UIEvent.OpenMenpaiMijiShop, webUrl);
+        Dispatch(AreaCode.UI, UIEvent.OpenMenpaiMijiShop, "https://m.service.example/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/262/token/" + PlayerPrefs.GetString("LocalToken")+"/user_id/"+PlayerPrefs.GetInt("LocalId"));
     }
     void click_ItemSureBtn02()
     {
@@ -98,8 +97,7 @@ public class PayPanel : UIBase
 
         UIManager.Instance.PushPanel(UIPanelType.ShopWebPanel);
         // Same as package one but for item 263.
-        string webUrl = "https://m.service.example/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/263/token/" + PlayerPrefs.GetString("LocalToken") + "/user_id/" + PlayerPrefs.GetInt("LocalId"); ;
-        Dispatch(AreaCode.UI, UIEvent.OpenMenpaiMijiShop, webUrl);
+        Dispatch(AreaCode.UI, UIEvent.OpenMenpaiMijiShop, "https://m.service.example/index.php/Mobile/Goods/goodsInfo/app/u3d/platform/6/id/263/token/" + PlayerPrefs.GetString("LocalToken") + "/user_id/" + PlayerPrefs.GetInt("LocalId"));
     }
     void click_CloseBtn()
     {
@@ -117,8 +115,7 @@ public class PayPanel : UIBase
     {
         // Returns null when no sprite exists at that path. A null overrideSprite lets the Image
         // show its own sprite.
-        Sprite sprite = Resources.Load("UI/BgSprite/" + imageName, typeof(Sprite)) as Sprite;
-        return sprite;
+        return Resources.Load("UI/BgSprite/" + imageName, typeof(Sprite)) as Sprite;
     }
 
     void changeBg()

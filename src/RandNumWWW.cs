@@ -77,8 +77,7 @@ public class RandNumWWW : WWWBase
         {
             JsonReader reader = new JsonReader(www.text);
             JsonData data = JsonMapper.ToObject(reader);
-            string msg = data["msg"].ToString();
-            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, msg + "!");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString() + "!");
             if ((int)data["status"] == 1)
             {
                 UIManager.Instance.PopPanel();

@@ -66,8 +66,7 @@ using UnityEngine.UI;
                 // Replace colours every occurrence of the winning text, even inside longer
                 // numbers. With AllNums "12,123," and WinningNum "12", the "12" within "123" is
                 // coloured too.
-                string p = model.AllNums.Trim(',').Replace(model.WinningNum, "<color=#ff0000b4>" + model.WinningNum + "</color>");
-                numsText.text = p;
+                numsText.text = model.AllNums.Trim(',').Replace(model.WinningNum, "<color=#ff0000b4>" + model.WinningNum + "</color>");
             }
         }
 
