@@ -55,7 +55,7 @@ public class AuctionItemInfoWWW : WWWBase {
         yield return StartCoroutine(UpdateAuctionItemData(price));
         // Runs whether the bid was accepted or refused. It reloads only the price and the total
         // count.
-        yield return StartCoroutine(GetAuctionItemData01(int.Parse(currentGoodId)));
+        yield return StartCoroutine(GetAuctionPriceCount(int.Parse(currentGoodId)));
         WaitPanel.Instance.Close();
     }
 
@@ -64,7 +64,7 @@ public class AuctionItemInfoWWW : WWWBase {
     /// Short reload after a bid. It reads only bid_price and totalRecordTimes and dispatches
     /// AuctionAllPriceCount, leaving the name, image and history on the page as they were.
     /// </summary>
-    IEnumerator GetAuctionItemData01(int id) {
+    IEnumerator GetAuctionPriceCount(int id) {
         yield return 0;
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));

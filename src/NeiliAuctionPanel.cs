@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Auction hall panel with three tabs (now, after, before), each its own container. Rows are built
-/// from the AuctionInfo list and destroyed again by updateInfo.
+/// from the AuctionInfo list and destroyed again by clearAuctionItems.
 /// </summary>
 public class NeiliAuctionPanel : UIBase
 {
@@ -72,8 +72,8 @@ public class NeiliAuctionPanel : UIBase
         switch (eventCode)
         {
             case UIEvent.AuctionInfo:
-                // New rows are appended here. Old ones are removed only by updateInfo, which runs
-                // on disable or when a countdown ends.
+                // New rows are appended here. Old ones are removed only by clearAuctionItems, which
+                // runs on disable or when a countdown ends.
                 StartCoroutine(CreateAuction((List<AuctionCode>)message));
                 break;
             case UIEvent.NeiliInfoShow:
@@ -257,7 +257,7 @@ public class NeiliAuctionPanel : UIBase
     {
         // Deactivating the GameObject also stops this behaviour's coroutines, so pending
         // countdowns never reach their refresh step.
-        updateInfo();
+        clearAuctionItems();
     }
 
     private void OnEnable()
@@ -275,7 +275,7 @@ public class NeiliAuctionPanel : UIBase
     /// <summary>
     /// 释放memery泄漏
     /// </summary>
-    private void updateInfo()
+    private void clearAuctionItems()
     {
         // Destroy takes effect at the end of the frame, but the list is emptied at once, so later
         // code sees no rows.
@@ -336,13 +336,13 @@ public class NeiliAuctionPanel : UIBase
             // 60 = 1, seconds 1, so "1 天 1 小时 1 分 1 秒".
             string days = (fixedTime / 86400).ToString();
             string hours = (fixedTime / 3600 - ( fixedTime / 86400 ) * 24 ).ToString();
-            string minus = (fixedTime / 60 % 60 ).ToString();
+            string minutes = (fixedTime / 60 % 60 ).ToString();
             string seconds = (fixedTime % 60).ToString();
-            t.text = days + " 天 " + hours + " 小时 " + minus + " 分 " + seconds + " 秒";
+            t.text = days + " 天 " + hours + " 小时 " + minutes + " 分 " + seconds + " 秒";
         }
         // Any single countdown reaching zero destroys every row and dispatches CountDownListener to
         // the WWW area.
-        updateInfo();
+        clearAuctionItems();
         Dispatch(AreaCode.WWW,WWWEvent.CountDownListener,null);
     }
 

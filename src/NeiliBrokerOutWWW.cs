@@ -55,17 +55,17 @@ public class NeiliBrokerOutWWW : WWWBase
         else
         {
             JsonReader reader = new JsonReader(www.text);
-            JsonData wes = JsonMapper.ToObject(reader);
+            JsonData data = JsonMapper.ToObject(reader);
 
             // This endpoint nests its status under "result", while the other two read a top-level
             // "status". The balance arrives as text in result.wes.
-            if (wes["result"]["status"].ToString().Equals("1"))
+            if (data["result"]["status"].ToString().Equals("1"))
             {
-                Dispatch(AreaCode.UI, UIEvent.NeiliBrokerOutData, wes["result"]["wes"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.NeiliBrokerOutData, data["result"]["wes"].ToString());
             }
             else
             {
-                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, wes["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
 
         }

@@ -101,7 +101,7 @@ using UnityEngine.UI;
             }
         }
 
-        IEnumerator textureTest(RawImage obj, string path)
+        IEnumerator loadTexture(RawImage obj, string path)
         {
             WWW w = new WWW(path);
             yield return w;
@@ -127,7 +127,7 @@ using UnityEngine.UI;
 				upBgText.text = "武功秘籍";
 				NumBg.gameObject.SetActive (true);
 				DesBg.gameObject.SetActive (false);
-				StartCoroutine (textureTest (ItemImg, gd.ImagePath));
+				StartCoroutine (loadTexture (ItemImg, gd.ImagePath));
 				NameText.text = gd.Name;
 				PriceText.text = gd.Price;
 				StartNum.text = gd.Startnum;
@@ -140,7 +140,7 @@ using UnityEngine.UI;
 				NumBg.gameObject.SetActive (false);
 				DesBg.gameObject.SetActive (true);
 				desText.text = gd.Description;
-				StartCoroutine (textureTest (ItemImg, gd.ImagePath));
+				StartCoroutine (loadTexture (ItemImg, gd.ImagePath));
 				NameText.text = gd.Name;
 				PriceText.text = gd.Price;
 				itemarr [0] = gd.Id;

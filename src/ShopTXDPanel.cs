@@ -166,7 +166,7 @@ public class ShopTXDPanel : UIBase
                 GameObject obj = Instantiate(Resources.Load("UI/ItemBtn") as GameObject);
                 obj.transform.Find("Name").GetComponent<Text>().text = list[i].Name;
                 obj.transform.Find("Price").GetComponent<Text>().text = list[i].Price;
-                StartCoroutine(textureTest(obj,list[i].ImagePath));
+                StartCoroutine(loadTexture(obj,list[i].ImagePath));
                 obj.transform.SetParent(itemParent, false);
                 // Copied into a local so each lambda captures its own id. Capturing the shared
                 // loop variable i would give every button the final value.
@@ -204,7 +204,7 @@ public class ShopTXDPanel : UIBase
         }
     }
 
-    IEnumerator textureTest(GameObject obj,string path)
+    IEnumerator loadTexture(GameObject obj,string path)
     {
         WWW w = new WWW(path);
         yield return w;
