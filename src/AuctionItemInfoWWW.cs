@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Network side of the auction detail page. Code 7 loads an item by id. Code 8 submits a bid for
-/// the item loaded last.
+/// Network side of the auction detail page. AuctionItemInfo loads an item by id.
+/// UpdateAuctionItemInfo submits a bid for the item loaded last.
 /// </summary>
 public class AuctionItemInfoWWW : WWWBase {
 
@@ -25,18 +25,18 @@ public class AuctionItemInfoWWW : WWWBase {
     }
 
     private void Awake() {
-        Bind(new int[] { 7, 8 });
+        Bind(new int[] { WWWEvent.AuctionItemInfo, WWWEvent.UpdateAuctionItemInfo });
     }
   
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case 7:
-                // This is the only id later bids use, so code 8 requires a prior code 7. The
-                // message must be a numeric string, or int.Parse throws.
+            case WWWEvent.AuctionItemInfo:
+                // This is the only id later bids use, so UpdateAuctionItemInfo requires a prior
+                // AuctionItemInfo. The message must be a numeric string, or int.Parse throws.
                 currentGoodId = message.ToString();
                 StartCoroutine(GetData(int.Parse(message.ToString())));
                 break;
-            case 8:
+            case WWWEvent.UpdateAuctionItemInfo:
                 StartCoroutine(SendPrice(message.ToString()));
                 break;
             default:
@@ -55,7 +55,7 @@ public class AuctionItemInfoWWW : WWWBase {
         yield return StartCoroutine(UpdateAuctionItemData(price));
         // Runs whether the bid was accepted or refused. It reloads only the price and the total
         // count.
-        yield return StartCoroutine(GetAuctionItemData01(int.Parse(currentGoodId)));
+        yield return StartCoroutine(GetAuctionPriceCount(int.Parse(currentGoodId)));
         WaitPanel.Instance.Close();
     }
 
@@ -64,7 +64,7 @@ public class AuctionItemInfoWWW : WWWBase {
     /// Short reload after a bid. It reads only bid_price and totalRecordTimes and dispatches
     /// AuctionAllPriceCount, leaving the name, image and history on the page as they were.
     /// </summary>
-    IEnumerator GetAuctionItemData01(int id) {
+    IEnumerator GetAuctionPriceCount(int id) {
         yield return 0;
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
@@ -82,7 +82,7 @@ public class AuctionItemInfoWWW : WWWBase {
             AuctionItemInfoCode message = new AuctionItemInfoCode();
             message.CurrentPrice = data["result"]["goods_info"]["bid_price"].ToString();
             message.AllAuctionCount = data["result"]["totalRecordTimes"].ToString();
-            Dispatch((int)AreaCode.UI, UIEvent.AuctionAllPriceCount, message);
+            Dispatch(AreaCode.UI, UIEvent.AuctionAllPriceCount, message);
 
         }
     }
@@ -122,7 +122,7 @@ public class AuctionItemInfoWWW : WWWBase {
                 lastPriceList.Add(list);
             }
             message.PriceList = lastPriceList;
-            Dispatch((int)AreaCode.UI, UIEvent.AuctionItemInfo, message);
+            Dispatch(AreaCode.UI, UIEvent.AuctionItemInfo, message);
         }
     }
     IEnumerator UpdateAuctionItemData(string price) {
@@ -154,10 +154,10 @@ public class AuctionItemInfoWWW : WWWBase {
                     lastPriceList.Add(list);
                 }
                 message.PriceList = lastPriceList;
-                Dispatch((int)AreaCode.UI, UIEvent.UpdateAucitonInfo, message);
+                Dispatch(AreaCode.UI, UIEvent.UpdateAucitonInfo, message);
             }
             else {
-                Dispatch((int)AreaCode.UI, UIEvent.Test, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.Test, data["msg"].ToString());
             }
         }
     }

@@ -12,7 +12,7 @@ public class AuctionWWW : WWWBase
     public AuctionWWW() { }
     void Awake()
     {
-        Bind((int)EventDefine.Get_MakiValue);
+        Bind(EventDefine.Get_MakiValue);
     }
     void OnEnable()
     {
@@ -23,7 +23,7 @@ public class AuctionWWW : WWWBase
     {
         switch (eventCode)
         {
-            case (int)EventDefine.Get_MakiValue:
+            case EventDefine.Get_MakiValue:
                 StartCoroutine(InitNetInfo());
                 break;
             default:
@@ -37,8 +37,7 @@ public class AuctionWWW : WWWBase
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
 
-        string url = "https://game.example/api.php/index/init_game_status.html";
-        WWW www = new WWW(url, wwwFrom);
+        WWW www = new WWW("https://game.example/api.php/index/init_game_status.html", wwwFrom);
 
         yield return www;
         if (www.error != null)
@@ -53,11 +52,11 @@ public class AuctionWWW : WWWBase
             // success.
             if (data["status"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)EventDefine.INI_Status, true);
+                Dispatch(AreaCode.UI, EventDefine.INI_Status, true);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "初始化数据失败！");
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "初始化数据失败！");
             }
         }
     }
@@ -67,8 +66,7 @@ public class AuctionWWW : WWWBase
         WWWForm wwwFrom = new WWWForm();
         wwwFrom.AddField("token", PlayerPrefs.GetString("LocalToken"));
 
-        string url = "https://game.example/api.php/index/get_user_info.html";
-        WWW www = new WWW(url, wwwFrom);
+        WWW www = new WWW("https://game.example/api.php/index/get_user_info.html", wwwFrom);
         yield return www;
         if (www.error != null)
         {
@@ -83,12 +81,12 @@ public class AuctionWWW : WWWBase
             {
                 // Only MakiValue is set, and it keeps the server's text form.
                 info.MakiValue = data["result"]["game_neili"].ToString();
-                Dispatch((int)AreaCode.UI, (int)EventDefine.Get_MakiValue, info);
+                Dispatch(AreaCode.UI, EventDefine.Get_MakiValue, info);
             }
             else
             {
                 // On failure the server's own "msg" text is shown as a toast.
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
             }
         }
     }

@@ -5,17 +5,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Auction hall panel with three tabs (now, after, before), each its own container. Rows are built
-/// from the AuctionPanelInfo list and destroyed again by updateInfo.
+/// from the AuctionInfo list and destroyed again by clearAuctionItems.
 /// </summary>
 public class NeiliAuctionPanel : UIBase
 {
-    private const int AuctionPanelInfo = 19;
-    private const int UpdateNeiLi = 180;
-    private const int UpdateNoticeText = 51;
-    private const int AuctionModule = 4;
-    private const int RequestNData = 15;
-    private const int RequestAuctionInfo = 7;
-
     private Text neiliText;
     private Text noticeText;
     private Button backBtn;
@@ -45,7 +38,7 @@ public class NeiliAuctionPanel : UIBase
     private void Awake()
     {
         // Bound in Awake so events raised before Start are still received.
-        Bind(AuctionPanelInfo,UpdateNeiLi,UpdateNoticeText);
+        Bind(UIEvent.AuctionInfo,UIEvent.NeiliInfoShow,UIEvent.ShowStr);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         neiliText = transform.Find("AuctionBg/Content/NeiliValueBg/neiliText").GetComponent<Text>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
@@ -78,18 +71,17 @@ public class NeiliAuctionPanel : UIBase
     {
         switch (eventCode)
         {
-            case AuctionPanelInfo:
-                // New rows are appended here. Old ones are removed only by updateInfo, which runs
-                // on disable or when a countdown ends.
+            case UIEvent.AuctionInfo:
+                // New rows are appended here. Old ones are removed only by clearAuctionItems, which
+                // runs on disable or when a countdown ends.
                 StartCoroutine(CreateAuction((List<AuctionCode>)message));
                 break;
-            case UpdateNeiLi:
-                UserInfo data = message as UserInfo;
+            case UIEvent.NeiliInfoShow:
                 // The value is read from PlayerInfoStatus, not from the message, so that store
                 // must be updated before this event is raised.
                 this.neiliText.text = PlayerInfoStatus.userinfo.Wes;
                 break;
-            case UpdateNoticeText:
+            case UIEvent.ShowStr:
                 // message must be non-null, or ToString throws.
                 this.noticeText.text = message.ToString();
                 break;
@@ -265,7 +257,7 @@ public class NeiliAuctionPanel : UIBase
     {
         // Deactivating the GameObject also stops this behaviour's coroutines, so pending
         // countdowns never reach their refresh step.
-        updateInfo();
+        clearAuctionItems();
     }
 
     private void OnEnable()
@@ -283,7 +275,7 @@ public class NeiliAuctionPanel : UIBase
     /// <summary>
     /// 释放memery泄漏
     /// </summary>
-    private void updateInfo()
+    private void clearAuctionItems()
     {
         // Destroy takes effect at the end of the frame, but the list is emptied at once, so later
         // code sees no rows.
@@ -344,14 +336,14 @@ public class NeiliAuctionPanel : UIBase
             // 60 = 1, seconds 1, so "1 天 1 小时 1 分 1 秒".
             string days = (fixedTime / 86400).ToString();
             string hours = (fixedTime / 3600 - ( fixedTime / 86400 ) * 24 ).ToString();
-            string minus = (fixedTime / 60 % 60 ).ToString();
+            string minutes = (fixedTime / 60 % 60 ).ToString();
             string seconds = (fixedTime % 60).ToString();
-            t.text = days + " 天 " + hours + " 小时 " + minus + " 分 " + seconds + " 秒";
+            t.text = days + " 天 " + hours + " 小时 " + minutes + " 分 " + seconds + " 秒";
         }
-        // Any single countdown reaching zero destroys every row and dispatches RequestNData to
-        // AuctionModule.
-        updateInfo();
-        Dispatch(AuctionModule,RequestNData,null);
+        // Any single countdown reaching zero destroys every row and dispatches CountDownListener to
+        // the WWW area.
+        clearAuctionItems();
+        Dispatch(AreaCode.WWW,WWWEvent.CountDownListener,null);
     }
 
     /// <summary>
@@ -410,7 +402,7 @@ public class NeiliAuctionPanel : UIBase
                 {
                     ClickAnim(auctionBtn);
                     UIManager.Instance.PushPanel(UIPanelType.AuctionInfoPanel);
-                    Dispatch(AuctionModule,RequestAuctionInfo,id);
+                    Dispatch(AreaCode.WWW,WWWEvent.AuctionItemInfo,id);
                 });
                 listAuctionItem.Add(auctionItem);
             }

@@ -40,9 +40,9 @@ public class NeiliBrokerOutPanel : UIBase
     private void Awake()
     {
         Bind(
-            (int)UIEvent.NeiliBrokerOutData,
-            (int)UIEvent.GetQiangGouItemList,
-            (int)UIEvent.GetQianggouRankItemList
+            UIEvent.NeiliBrokerOutData,
+            UIEvent.GetQiangGouItemList,
+            UIEvent.GetQianggouRankItemList
         );
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         contentRec = transform.Find("Bg/Content").GetComponent<RectTransform>();
@@ -71,15 +71,15 @@ public class NeiliBrokerOutPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.NeiliBrokerOutData:
+            case UIEvent.NeiliBrokerOutData:
                 neiliText.text = message.ToString();
                 break;
-            case (int)UIEvent.GetQiangGouItemList:
+            case UIEvent.GetQiangGouItemList:
                 // Both events share AddItem; the parent passed in decides which prefab each row
                 // uses.
                 StartCoroutine(AddItem((QiangGouInfoModel)message, itemParent));
                 break;
-            case (int)UIEvent.GetQianggouRankItemList:
+            case UIEvent.GetQianggouRankItemList:
                 StartCoroutine(AddItem((QiangGouInfoModel)message, rankParent));
                 break;
             default:
@@ -126,11 +126,9 @@ public class NeiliBrokerOutPanel : UIBase
                 // Each image loads on its own coroutine while the row's text is set at once.
                 StartCoroutine(showItemInfo(model.ItemList[i].ItemSpriteUrl, go));
                 go.transform.Find("ItemInfoText").GetComponent<Text>().text = model.ItemList[i].ItemName;
-                string str = "恭喜玩家 " + model.ItemList[i].UserName + " 参与WES夺宝，夺得 " + model.ItemList[i].ItemName + " !";
-                userList.Add(str);
-                string num = model.ItemList[i].WinningNum;
+                userList.Add("恭喜玩家 " + model.ItemList[i].UserName + " 参与WES夺宝，夺得 " + model.ItemList[i].ItemName + " !");
 
-                char[] nums = num.ToCharArray();
+                char[] nums = model.ItemList[i].WinningNum.ToCharArray();
 
                 // WinningNum is left-padded with "0" into slots Image01 to Image06. "4321" gives x
                 // = 3, so the slots read 0 0 4 3 2 1. More than six digits shows only the last
@@ -166,7 +164,7 @@ public class NeiliBrokerOutPanel : UIBase
                     () =>
                     {
                         UIManager.Instance.PushPanel(UIPanelType.DetailPanel);
-                        Dispatch(AreaCode.WWW, (int)WWWEvent.GetQianggouItemInfo, goodsId);
+                        Dispatch(AreaCode.WWW, WWWEvent.GetQianggouItemInfo, goodsId);
                     }
                 );
                 objList.Add(go);

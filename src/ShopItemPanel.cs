@@ -87,12 +87,12 @@ using UnityEngine.UI;
             switch (eventCode)
             {
                 case UIEvent.ShopInfomation:
-                    Dispatch(4, WWWEvent.ShopItem, message.ToString());
+                    Dispatch(AreaCode.WWW, WWWEvent.ShopItem, message.ToString());
                     break;
 
 
 				case UIEvent.DaojuInfo:
-					Dispatch (4, WWWEvent.DaojuItem, message.ToString ());
+					Dispatch (AreaCode.WWW, WWWEvent.DaojuItem, message.ToString ());
 					break;
 
                 case UIEvent.ShopItemInfo:
@@ -101,7 +101,7 @@ using UnityEngine.UI;
             }
         }
 
-        IEnumerator textureTest(RawImage obj, string path)
+        IEnumerator loadTexture(RawImage obj, string path)
         {
             WWW w = new WWW(path);
             yield return w;
@@ -127,7 +127,7 @@ using UnityEngine.UI;
 				upBgText.text = "武功秘籍";
 				NumBg.gameObject.SetActive (true);
 				DesBg.gameObject.SetActive (false);
-				StartCoroutine (textureTest (ItemImg, gd.ImagePath));
+				StartCoroutine (loadTexture (ItemImg, gd.ImagePath));
 				NameText.text = gd.Name;
 				PriceText.text = gd.Price;
 				StartNum.text = gd.Startnum;
@@ -140,7 +140,7 @@ using UnityEngine.UI;
 				NumBg.gameObject.SetActive (false);
 				DesBg.gameObject.SetActive (true);
 				desText.text = gd.Description;
-				StartCoroutine (textureTest (ItemImg, gd.ImagePath));
+				StartCoroutine (loadTexture (ItemImg, gd.ImagePath));
 				NameText.text = gd.Name;
 				PriceText.text = gd.Price;
 				itemarr [0] = gd.Id;
@@ -187,7 +187,7 @@ using UnityEngine.UI;
 			// ShopItemWWW sends num 1 instead.
 			itemarr [2] = StartNum.text;
 			itemarr [3] = PassInput.text;
-			Dispatch (4, WWWEvent.Exchangeneili, itemarr);
+			Dispatch (AreaCode.WWW, WWWEvent.Exchangeneili, itemarr);
             // Closing afterwards also empties PassInput, so the next purchase starts with a blank
             // password field.
             click_CloseBtn();
