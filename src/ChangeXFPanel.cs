@@ -38,7 +38,7 @@ public class ChangeXFPanel : UIBase
     public Text textview;
     void Awake()
     {
-        Bind((int)UIEvent.UserIsExist2, (int)UIEvent.SetPassword2, (int)UIEvent.ChangeXFW);
+        Bind(UIEvent.UserIsExist2, UIEvent.SetPassword2, UIEvent.ChangeXFW);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
 
         confirmBg = transform.Find("Confirmkuang").GetComponent<RectTransform>();
@@ -72,7 +72,7 @@ public class ChangeXFPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.UserIsExist2:
+            case UIEvent.UserIsExist2:
                 // 1 means the wallet account exists, so the exchange box opens; otherwise the
                 // password box opens.
                 if ((int)message == 1)
@@ -88,7 +88,7 @@ public class ChangeXFPanel : UIBase
                     GameTool.Panel_AnimScale(inputPassBg, true);
                 }
                 break;
-            case (int)UIEvent.SetPassword2:
+            case UIEvent.SetPassword2:
                 // Only success moves on to the exchange box; on 0 the password box stays and the
                 // server toast explains why.
                 if ((int)message == 1)
@@ -98,7 +98,7 @@ public class ChangeXFPanel : UIBase
                     GameTool.Panel_AnimScale(duihuanBg, true);
                 }
                 break;
-            case (int)UIEvent.ChangeXFW:
+            case UIEvent.ChangeXFW:
                 // The panel closes only on success; on 0 it stays open and the sure button works again.
                 if ((int)message == 1)
                 {
@@ -150,44 +150,44 @@ public class ChangeXFPanel : UIBase
     void click_ConfirmSureBtn()
     {
         // The reply comes back as UserIsExist2, which picks the next box.
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.UserIsExist2, PlayerInfoStatus.userinfo.Mobile);
+        Dispatch(AreaCode.WWW, WWWEvent.UserIsExist2, PlayerInfoStatus.userinfo.Mobile);
     }
     void click_SetPassSureBtn()
     {
         // Mismatch is checked before length, so unequal inputs always get the mismatch toast.
         if (!reinputPassText.text.Equals(inputPassText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "两次密码输入不一致");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "两次密码输入不一致");
             return;
         }
         // Six-character minimum: "12345" is rejected, "123456" passes.
         if (inputPassText.text.Length < 6)
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "密码至少六位");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.SetPassWord2, reinputPassText.text);
+        Dispatch(AreaCode.WWW, WWWEvent.SetPassWord2, reinputPassText.text);
     }
     void click_duihuanSureBtn()
     {
         // Empty, the default "0" and a negative amount are rejected.
         if (string.IsNullOrEmpty(inputNeiliText.text) || int.Parse(inputNeiliText.text) <= 0)
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能为空");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
         }
         // The request must parse as an int, or int.Parse throws FormatException. The balance is a
         // float: with owned "10.5", 10 passes and 11 is refused.
         if (int.Parse(inputNeiliText.text) > float.Parse(ownedNeiliText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的内力值");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的内力值");
             return;
         }
         // Disabled before sending so another tap cannot send a duplicate exchange; a failed
         // exchange or OnEnable turns it back on.
         duihuanSureBtn.enabled = false;
         // Sent as "<amount>-<wallet>"; ChangeXFWWW splits at the first '-' and reads parts 0 and 1.
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeObnoZo, inputNeiliText.text + "-" + inputWallet.text);
+        Dispatch(AreaCode.WWW, WWWEvent.ChangeObnoZo, inputNeiliText.text + "-" + inputWallet.text);
 
     }
     //进入动画

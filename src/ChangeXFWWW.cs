@@ -11,22 +11,22 @@ public class ChangeXFWWW : WWWBase
     public ChangeXFWWW() { }
     void Awake()
     {
-        Bind((int)WWWEvent.UserIsExist2, (int)WWWEvent.SetPassWord2, (int)WWWEvent.ChangeObnoZo, (int)WWWEvent.SyncStatus);
+        Bind(WWWEvent.UserIsExist2, WWWEvent.SetPassWord2, WWWEvent.ChangeObnoZo, WWWEvent.SyncStatus);
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case (int)WWWEvent.UserIsExist2:
+            case WWWEvent.UserIsExist2:
                 StartCoroutine(UserIsExist());
                 break;
-            case (int)WWWEvent.SetPassWord2:
+            case WWWEvent.SetPassWord2:
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
-            case (int)WWWEvent.ChangeObnoZo:
+            case WWWEvent.ChangeObnoZo:
                 StartCoroutine(ChangeObnoZo(message.ToString()));
                 break;
-            case (int)WWWEvent.SyncStatus:
+            case WWWEvent.SyncStatus:
                 StartCoroutine(SyncStatus());
                 break;
             default:
@@ -93,15 +93,15 @@ public class ChangeXFWWW : WWWBase
             {
                 // On success the exchange box opens first, then the toast shows, then the game
                 // server is asked to record the sync.
-                Dispatch((int)AreaCode.UI, (int)UIEvent.UserIsExist2, 1);
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
-                Dispatch((int)AreaCode.WWW, (int)WWWEvent.SyncStatus, 1);
+                Dispatch(AreaCode.UI, UIEvent.UserIsExist2, 1);
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
+                Dispatch(AreaCode.WWW, WWWEvent.SyncStatus, 1);
             }
             else
             {
                 // No toast when the account is missing; the password box that opens is the only
                 // feedback.
-                Dispatch((int)AreaCode.UI, (int)UIEvent.UserIsExist2, 0);
+                Dispatch(AreaCode.UI, UIEvent.UserIsExist2, 0);
             }
         }
     }
@@ -127,13 +127,13 @@ public class ChangeXFWWW : WWWBase
             {
                 // Set locally so the next entry to the panel skips the confirm step.
                 PlayerInfoStatus.userinfo.IsSync = 1;
-                Dispatch((int)AreaCode.UI, (int)UIEvent.SetPassword2, 1);
+                Dispatch(AreaCode.UI, UIEvent.SetPassword2, 1);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.SetPassword2, 0);
+                Dispatch(AreaCode.UI, UIEvent.SetPassword2, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
     IEnumerator ChangeObnoZo(string str)
@@ -153,7 +153,7 @@ public class ChangeXFWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError(www.error);
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeXFW, 0);
+            Dispatch(AreaCode.UI, UIEvent.ChangeXFW, 0);
         }
         else
         {
@@ -162,14 +162,14 @@ public class ChangeXFWWW : WWWBase
 
             if (data["status"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeXFW, 1);
+                Dispatch(AreaCode.UI, UIEvent.ChangeXFW, 1);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeXFW, 0);
+                Dispatch(AreaCode.UI, UIEvent.ChangeXFW, 0);
             }
             // The server's msg is toasted on both outcomes.
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
 }

@@ -31,7 +31,7 @@ public class ChangeZhenqiPanel : UIBase
 
     private void Awake()
     {
-        Bind((int)UIEvent.CHANGE_ZHENQI_SHOW, (int)UIEvent.SET_INPUT_PASSWORD, (int)UIEvent.CHANGE_ZHENQI);
+        Bind(UIEvent.CHANGE_ZHENQI_SHOW, UIEvent.SET_INPUT_PASSWORD, UIEvent.CHANGE_ZHENQI);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         confirmBg = transform.Find("Confirmkuang").GetComponent<RectTransform>();
         duihuanBg = transform.Find("Bg/ChangeXFBg").GetComponent<RectTransform>();
@@ -64,7 +64,7 @@ public class ChangeZhenqiPanel : UIBase
         {
             // A message of 1 means the account check passed, so the exchange form opens. Any other
             // value opens the password setup instead.
-            case (int)UIEvent.CHANGE_ZHENQI_SHOW:
+            case UIEvent.CHANGE_ZHENQI_SHOW:
                 if ((int)message == 1)
                 {
                     GameTool.Panel_AnimScale(confirmBg, false);
@@ -78,7 +78,7 @@ public class ChangeZhenqiPanel : UIBase
                     GameTool.Panel_AnimScale(inputPassBg, true);
                 }
                 break;
-            case (int)UIEvent.SET_INPUT_PASSWORD:
+            case UIEvent.SET_INPUT_PASSWORD:
                 // Only a result of 1 moves on to the exchange form. On any other result the
                 // password view stays open so the user can try again.
                 if ((int)message == 1)
@@ -88,7 +88,7 @@ public class ChangeZhenqiPanel : UIBase
                     GameTool.Panel_AnimScale(duihuanBg, true);
                 }
                 break;
-            case (int)UIEvent.CHANGE_ZHENQI:
+            case UIEvent.CHANGE_ZHENQI:
                 // Only success closes the panel. After a failure the sure button works again.
                 if ((int)message == 1)
                 {
@@ -138,7 +138,7 @@ public class ChangeZhenqiPanel : UIBase
 
     private void click_ConfirmSureBtn()
     {
-        Dispatch((int)AreaCode.WWW, (int)DataEvent.USER_IS_EXIST, PlayerInfoStatus.userinfo.Mobile);
+        Dispatch(AreaCode.WWW, DataEvent.USER_IS_EXIST, PlayerInfoStatus.userinfo.Mobile);
     }
     private void click_SetPassSureBtn()
     {
@@ -147,29 +147,29 @@ public class ChangeZhenqiPanel : UIBase
         // same.
         if (!reinputPassText.text.Equals(inputPassText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "两次密码输入不一致");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "两次密码输入不一致");
             return;
         }
         if (inputPassText.text.Length < 6)
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "密码至少六位");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
-        Dispatch((int)AreaCode.WWW, (int)DataEvent.SET_INPUT_PASSWORD, reinputPassText.text);
+        Dispatch(AreaCode.WWW, DataEvent.SET_INPUT_PASSWORD, reinputPassText.text);
     }
     private void click_duihuanSureBtn()
     {
         // An empty amount, "0" or a negative one is rejected.
         if (string.IsNullOrEmpty(inputZhenqiText.text) || int.Parse(inputZhenqiText.text) <= 0)
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能为空");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能为空");
             return;
         }
         // The comparison is against a float, so an amount equal to the owned value is accepted.
         // With 12.5 owned, 12 passes and 13 is rejected.
         if (int.Parse(inputZhenqiText.text) > float.Parse(ownedZhenqiText.text))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的真气值");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换数量不能大于已拥有的真气值");
             return;
         }
         else
@@ -178,7 +178,7 @@ public class ChangeZhenqiPanel : UIBase
             duihuanSureBtn.enabled = false;
             // Sent as "amount-wallet", for example "50-abc". ChangeZhenqiWWW splits at the first
             // '-', so the format must stay in step with that split.
-            Dispatch((int)AreaCode.WWW, (int)WWWEvent.ChangeZhenqi, inputZhenqiText.text + "-" + inputWallet.text);
+            Dispatch(AreaCode.WWW, WWWEvent.ChangeZhenqi, inputZhenqiText.text + "-" + inputWallet.text);
         }
     }
 

@@ -10,23 +10,23 @@ public class ChangeZhenqiWWW : WWWBase
 {
     private void Awake()
     {
-        Bind((int)DataEvent.USER_IS_EXIST, (int)DataEvent.SET_INPUT_PASSWORD, (int)WWWEvent.ChangeZhenqi, (int)DataEvent.SYNC_STATUS);
+        Bind(DataEvent.USER_IS_EXIST, DataEvent.SET_INPUT_PASSWORD, WWWEvent.ChangeZhenqi, DataEvent.SYNC_STATUS);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case (int)DataEvent.USER_IS_EXIST:
+            case DataEvent.USER_IS_EXIST:
                 StartCoroutine(UserIsExist());
                 break;
-            case (int)DataEvent.SET_INPUT_PASSWORD:
+            case DataEvent.SET_INPUT_PASSWORD:
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
-            case (int)WWWEvent.ChangeZhenqi:
+            case WWWEvent.ChangeZhenqi:
                 StartCoroutine(ChangeZhenqi(message.ToString()));
                 break;
-            case (int)DataEvent.SYNC_STATUS:
+            case DataEvent.SYNC_STATUS:
                 StartCoroutine(SyncStatus());
                 break;
             default:
@@ -89,13 +89,13 @@ public class ChangeZhenqiWWW : WWWBase
             JsonData jsonData = JsonMapper.ToObject(jsonReader);
             if (jsonData["code"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI_SHOW, 1);
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
-                Dispatch((int)AreaCode.WWW, (int)DataEvent.SYNC_STATUS, 1);
+                Dispatch(AreaCode.UI, UIEvent.CHANGE_ZHENQI_SHOW, 1);
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
+                Dispatch(AreaCode.WWW, DataEvent.SYNC_STATUS, 1);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI_SHOW, 0);
+                Dispatch(AreaCode.UI, UIEvent.CHANGE_ZHENQI_SHOW, 0);
             }
         }
     }
@@ -120,13 +120,13 @@ public class ChangeZhenqiWWW : WWWBase
             if (jsonData["code"].ToString().Equals("1"))
             {
                 PlayerInfoStatus.userinfo.IsSync = 1;
-                Dispatch((int)AreaCode.UI, (int)UIEvent.SET_INPUT_PASSWORD, 1);
+                Dispatch(AreaCode.UI, UIEvent.SET_INPUT_PASSWORD, 1);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.SET_INPUT_PASSWORD, 0);
+                Dispatch(AreaCode.UI, UIEvent.SET_INPUT_PASSWORD, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
         }
     }
     /// <summary>
@@ -148,7 +148,7 @@ public class ChangeZhenqiWWW : WWWBase
         {
             // A network error is reported as a failure, so the panel's sure button works again.
             Debug.LogError(www.error);
-            Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI, 0);
+            Dispatch(AreaCode.UI, UIEvent.CHANGE_ZHENQI, 0);
         }
         else
         {
@@ -156,13 +156,13 @@ public class ChangeZhenqiWWW : WWWBase
             JsonData jsonData = JsonMapper.ToObject(jsonReader);
             if (jsonData["status"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI, 1);
+                Dispatch(AreaCode.UI, UIEvent.CHANGE_ZHENQI, 1);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.CHANGE_ZHENQI, 0);
+                Dispatch(AreaCode.UI, UIEvent.CHANGE_ZHENQI, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jsonData["msg"].ToString());
         }
     }
 }

@@ -88,7 +88,7 @@ public class CodePanel : UIBase
             isScan = false;
             webCameraTexture.Stop();
             UIManager.Instance.PopPanel();
-            Dispatch((int)AreaCode.UI, (int)UIEvent.GetCodeAddress, txtQRcode.text);
+            Dispatch(AreaCode.UI, UIEvent.GetCodeAddress, txtQRcode.text);
         }
     }
     private void click_BackBtn()

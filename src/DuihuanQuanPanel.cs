@@ -41,7 +41,7 @@ public class DuihuanQuanPanel : UIBase
 
     private void Awake()
     {
-        Bind((int)UIEvent.ShowBindInfo, (int)UIEvent.ShowDuihuanInfo);
+        Bind(UIEvent.ShowBindInfo, UIEvent.ShowDuihuanInfo);
         upBg = (RectTransform)transform.Find("UpBg");
         bindBg = (RectTransform)transform.Find("Bg/BindIdentityBg");
         duihuanBg = (RectTransform)transform.Find("Bg/DuihuanBg");
@@ -67,10 +67,10 @@ public class DuihuanQuanPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.ShowBindInfo:
+            case UIEvent.ShowBindInfo:
                 setBindInfo((DuihuamqianModel)message);
                 break;
-            case (int)UIEvent.ShowDuihuanInfo:
+            case UIEvent.ShowDuihuanInfo:
                 setDuihuanInfo((DuihuamqianModel)message);
                 break;
         }
@@ -123,10 +123,10 @@ public class DuihuanQuanPanel : UIBase
         // Both fields must be filled before any bind request is sent.
         if (model.ID == string.Empty || model.ID == null || model.Password == string.Empty || model.Password == null)
         {
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "绑定信息输入不完整，请仔细填写！");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "绑定信息输入不完整，请仔细填写！");
             return;
         }
-        Dispatch(AreaCode.WWW, (int)WWWEvent.SetBindInfo, model);
+        Dispatch(AreaCode.WWW, WWWEvent.SetBindInfo, model);
     }
 
     void click_CloseBtn()
@@ -147,7 +147,7 @@ public class DuihuanQuanPanel : UIBase
 
         if (duihuanField.text == string.Empty)
         {
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "请输入你需要兑换的内力券数量！");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "请输入你需要兑换的内力券数量！");
             return;
         }
         if (!duihuanCount.Contains("."))
@@ -162,26 +162,26 @@ public class DuihuanQuanPanel : UIBase
             int.TryParse(duihuanquanCount, out duihuanquanCount_I);
             if (duihuanCount_I == 0)
             {
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "请输入正确的兑换数量！");
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "请输入正确的兑换数量！");
                 return;
             }
             if (duihuanCount_I <= duihuanquanCount_I)
             {
                 // This is reached only after TryParse succeeded with a nonzero result, so the same
                 // text parses here too.
-                Dispatch(AreaCode.WWW, (int)WWWEvent.ConfirmDuihuan, int.Parse(duihuanCount));
+                Dispatch(AreaCode.WWW, WWWEvent.ConfirmDuihuan, int.Parse(duihuanCount));
                 // The dialog closes and clears right away, before the server answers.
                 GameTool.Panel_AnimScale(duihuangKuang, false);
                 duihuanField.text = string.Empty;
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "您的内力券不足，请重新输入！");
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "您的内力券不足，请重新输入！");
             }
         }
         else
         {
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "只能输入整数兑换，请重新输入！");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "只能输入整数兑换，请重新输入！");
         }
     }
 

@@ -17,20 +17,20 @@ public class DuihuanWWW : WWWBase
 
     private void Awake()
     {
-        Bind((int)WWWEvent.SetBindInfo, (int)WWWEvent.GetDuihuanInfo, (int)WWWEvent.ConfirmDuihuan);
+        Bind(WWWEvent.SetBindInfo, WWWEvent.GetDuihuanInfo, WWWEvent.ConfirmDuihuan);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case (int)WWWEvent.SetBindInfo:
+            case WWWEvent.SetBindInfo:
                 StartCoroutine(SetBindInfo((DuihuamqianModel)message));
                 break;
-            case (int)WWWEvent.ConfirmDuihuan:
+            case WWWEvent.ConfirmDuihuan:
                 StartCoroutine(ConfirmDuihuan((int)message));
                 break;
-            case (int)WWWEvent.GetDuihuanInfo:
+            case WWWEvent.GetDuihuanInfo:
                 // Checks the binding first, as on enable; a bound account then gets its balance.
                 StartCoroutine(OpenDuihuan());
                 break;
@@ -48,7 +48,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("获取绑定信息：" + www.error);
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "获取绑定信息失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "获取绑定信息失败！" + www.error);
         }
         else
         {
@@ -72,7 +72,7 @@ public class DuihuanWWW : WWWBase
                 {
                     DuihuamqianModel model1 = new DuihuamqianModel();
                     model1.State = 0;
-                    Dispatch(AreaCode.UI, (int)UIEvent.ShowBindInfo, model1);
+                    Dispatch(AreaCode.UI, UIEvent.ShowBindInfo, model1);
                 }
                 else
                 {
@@ -83,7 +83,7 @@ public class DuihuanWWW : WWWBase
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
             }
         }
     }
@@ -102,7 +102,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("绑定信息：" + www.error);
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "绑定信息失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "绑定信息失败！" + www.error);
         }
         else
         {
@@ -116,7 +116,7 @@ public class DuihuanWWW : WWWBase
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
             }
         }
     }
@@ -133,7 +133,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("获取兑换信息：" + www.error);
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "获取兑换信息失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "获取兑换信息失败！" + www.error);
         }
         else
         {
@@ -144,19 +144,19 @@ public class DuihuanWWW : WWWBase
                 DuihuamqianModel model = new DuihuamqianModel();
                 model.ID = (jd["result"]["prom_user_code"]).ToString();
                 model.Duihuanquan = (jd["result"]["balance"]).ToString();
-                Dispatch(AreaCode.UI, (int)UIEvent.ShowDuihuanInfo, model);
+                Dispatch(AreaCode.UI, UIEvent.ShowDuihuanInfo, model);
             }
             else
             {
                 // Any failing status here is reported as a wrong password. The bind form then
                 // reopens with the ID locked and rebind set to 1. This path still reads
                 // result.prom_user_code, so the error reply must contain it.
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "密码错误，请更新绑定的密码！");
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "密码错误，请更新绑定的密码！");
                 DuihuamqianModel model = new DuihuamqianModel();
                 model.State = 1;
                 model.ID = (jd["result"]["prom_user_code"]).ToString();
                 model.Rebind = 1;
-                Dispatch(AreaCode.UI, (int)UIEvent.ShowBindInfo, model);
+                Dispatch(AreaCode.UI, UIEvent.ShowBindInfo, model);
             }
         }
     }
@@ -174,7 +174,7 @@ public class DuihuanWWW : WWWBase
         if (www.error != null)
         {
             Debug.LogError("兑换：" + www.error);
-            Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "兑换失败！" + www.error);
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "兑换失败！" + www.error);
         }
         else
         {
@@ -188,7 +188,7 @@ public class DuihuanWWW : WWWBase
             }
             else
             {
-                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, (jd["msg"]).ToString());
             }
         }
     }

@@ -58,14 +58,14 @@ public class InMWESPanel: UIBase {
     {   
         ClickAnim(CopyBtn);
         GameTool.Button_AnimScale(CopyBtn);
-         Dispatch((int)AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
+         Dispatch(AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
         GameTool.CopyToClipboard(AddressText.text);
     }
     void click_SaveBtn()
     {
         ClickAnim(SaveBtn);
         GameTool.Button_AnimScale(SaveBtn);
-        Dispatch((int)AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
         // The saved notice is shown before the image is converted and saved, whatever the outcome.
         Dispatch(AreaCode.UI, AlertEvent.Alert, "二维码已保存");
        Texture2D tex=GameTool.TextureToTexture2D(twoCode.texture);

@@ -67,7 +67,7 @@ public class InWESPanel : UIBase
 		
         ClickAnim(CopyBtn);
         GameTool.Button_AnimScale(CopyBtn);
-        Dispatch((int)AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
 
         GameTool.CopyToClipboard(AddressText.text);
     }
@@ -76,7 +76,7 @@ public class InWESPanel : UIBase
 		
         ClickAnim(SaveBtn);
         GameTool.Button_AnimScale(SaveBtn);
-        Dispatch((int)AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.Play_Fx, "Button_01");
         Dispatch(AreaCode.UI, AlertEvent.Alert, "二维码已保存");
         // This saves whatever texture is currently displayed. The alert is dispatched before the
         // conversion and save run.

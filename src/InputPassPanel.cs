@@ -66,7 +66,7 @@ public class InputPassPanel : UIBase
     {
         // The panel stays open here. InputPassWWW pops it once the server replies.
         str[3] = passinput.text;
-        Dispatch((int)AreaCode.WWW, WWWEvent.BuyMiji, str);
+        Dispatch(AreaCode.WWW, WWWEvent.BuyMiji, str);
     }
 
     #region 面板切换动画

@@ -106,7 +106,7 @@ public class IntoXFWPanel : UIBase
 
     void click_ConfirmSureBtn()
     {
-        Dispatch((int)AreaCode.WWW, WWWEvent.UserIsExist, PlayerInfoStatus.userinfo.Mobile);
+        Dispatch(AreaCode.WWW, WWWEvent.UserIsExist, PlayerInfoStatus.userinfo.Mobile);
     }
 
     void click_SetPassSureBtn()
@@ -125,7 +125,7 @@ public class IntoXFWPanel : UIBase
             Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "密码至少六位");
             return;
         }
-        Dispatch((int)AreaCode.WWW, WWWEvent.SetPassWord, reinputPassText.text);
+        Dispatch(AreaCode.WWW, WWWEvent.SetPassWord, reinputPassText.text);
     }
 
     #region 界面出场动画

@@ -38,7 +38,7 @@ public class OutWESPanel : UIBase
     {
         // Listens for a scanned address (GetCodeAddress), a new address list (AddAddressList) and a
         // reset of the address field (RandomMsg).
-        Bind(((int) UIEvent.GetCodeAddress), ((int) UIEvent.AddAddressList), ((int) UIEvent.RandomMsg));
+        Bind(UIEvent.GetCodeAddress, UIEvent.AddAddressList, UIEvent.RandomMsg);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         // The parent of this Text holds the address InputField. Clearing or filling the address
@@ -80,15 +80,15 @@ public class OutWESPanel : UIBase
     {
         switch (eventCode)
         {
-            case ((int)UIEvent.GetCodeAddress):
+            case UIEvent.GetCodeAddress:
                 print(message.ToString());
                 AddressText.transform.parent.GetComponent<InputField>().text = message.ToString();
                 break;
-            case ((int) UIEvent.RandomMsg):
+            case UIEvent.RandomMsg:
                 AddressText.transform.parent.GetComponent<InputField>().text = string.Empty;
                 AddressText.text = string.Empty;
                 break;
-            case ((int) UIEvent.AddAddressList):
+            case UIEvent.AddAddressList:
                 // The message must be a List<NaAAddress>, or the cast throws.
                 AddAdressList((List<NaAAddress>)message);
                 break;
@@ -198,7 +198,7 @@ public class OutWESPanel : UIBase
         outStr[1] = AddressText.transform.parent.GetComponent<InputField>().text;
         outStr[2] = PassInput.text;
 
-        Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.OutChangeWEs), outStr);
+        Dispatch(AreaCode.WWW, WWWEvent.OutChangeWEs, outStr);
         PassInput.text = string.Empty;
         NumInput.text = string.Empty;
     }
@@ -226,7 +226,7 @@ public class OutWESPanel : UIBase
         {
             if (t.isOn)
             {
-                Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.DeleteAddre), t.transform.parent.transform.Find("Textid").GetComponent<Text>().text);
+                Dispatch(AreaCode.WWW, WWWEvent.DeleteAddre, t.transform.parent.transform.Find("Textid").GetComponent<Text>().text);
                 return;
             }
         }
@@ -235,7 +235,7 @@ public class OutWESPanel : UIBase
             AddressText.transform.parent.GetComponent<InputField>().text = string.Empty;
             return;
         }
-        Dispatch(((int)AreaCode.UI), ((int)UIEvent.OpenPromptMessage), "请选择地址！");
+        Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "请选择地址！");
     }
     //选择币种
     private void click_CodeBtn()

@@ -14,25 +14,25 @@ public class OutWESWWW : WWWBase
 
     void Awake()
     {
-        Bind(((int)WWWEvent.LoadAddressList), (int)WWWEvent.OutChangeWEs, (int)WWWEvent.DeleteAddre);
+        Bind(WWWEvent.LoadAddressList, WWWEvent.OutChangeWEs, WWWEvent.DeleteAddre);
     }
 
     void OnEnable()
     {
         // The address list is requested every time this object is enabled.
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.LoadAddressList, 1);
+        Dispatch(AreaCode.WWW, WWWEvent.LoadAddressList, 1);
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case ((int)WWWEvent.LoadAddressList):
+            case WWWEvent.LoadAddressList:
                 StartCoroutine(LoadAddressList());
                 break;
-            case ((int)WWWEvent.OutChangeWEs):
+            case WWWEvent.OutChangeWEs:
                 StartCoroutine(OutChangeWEs((string[])message));
                 break;
-            case ((int)WWWEvent.DeleteAddre):
+            case WWWEvent.DeleteAddre:
                 StartCoroutine(DeleteAddress(message.ToString()));
                 break;
             default:
@@ -53,10 +53,10 @@ public class OutWESWWW : WWWBase
         }
         JsonReader jsreader = new JsonReader(www.text);
         JsonData Jdata = JsonMapper.ToObject(jsreader);
-        Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, Jdata["msg"].ToString());
+        Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, Jdata["msg"].ToString());
         // After a delete, clear the address field and then reload the list.
-        Dispatch((int)AreaCode.UI, (int)UIEvent.RandomMsg, 0);
-        Dispatch((int)AreaCode.WWW, (int)WWWEvent.LoadAddressList, 0);
+        Dispatch(AreaCode.UI, UIEvent.RandomMsg, 0);
+        Dispatch(AreaCode.WWW, WWWEvent.LoadAddressList, 0);
     }
 
     IEnumerator LoadAddressList()
@@ -87,7 +87,7 @@ public class OutWESWWW : WWWBase
             }
         }
 
-        Dispatch((int)AreaCode.UI, (int)UIEvent.AddAddressList, ads);
+        Dispatch(AreaCode.UI, UIEvent.AddAddressList, ads);
     }
 
     IEnumerator OutChangeWEs(string[] str)
@@ -108,7 +108,7 @@ public class OutWESWWW : WWWBase
         }
         JsonReader jsreader = new JsonReader(www.text);
         JsonData Jdata = JsonMapper.ToObject(jsreader);
-        Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, Jdata["msg"].ToString());
+        Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, Jdata["msg"].ToString());
 
         // Found by path under this object, so this component must sit on the transfer panel's
         // root. Re-enables the button click_OutBtn disabled.

@@ -36,7 +36,7 @@ public class WESPanel : UIBase
     private int temp=1;
     private void Awake()
     {
-        Bind((int)UIEvent.GetWesRecord,(int)UIEvent.SetWESVa, (int)UIEvent.SetFeeBtn);
+        Bind(UIEvent.GetWesRecord,UIEvent.SetWESVa, UIEvent.SetFeeBtn);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
 

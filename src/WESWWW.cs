@@ -13,7 +13,7 @@ public class WESWWW : WWWBase
 {
     private void Awake()
     {
-        Bind((int)WWWEvent.WESRecord);
+        Bind(WWWEvent.WESRecord);
     }
 
     private void OnEnable()
