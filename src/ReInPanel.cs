@@ -3,8 +3,6 @@ using System;
 using UnityEngine.UI;
 
 public class ReInPanel : UIBase {
-    const int SETSYNCSTATE_RESULT = 115;
-    const int DUIHUANZHENQI_RESULT = 121;
 
     RectTransform upBg;
     RectTransform confirmBg;
@@ -25,7 +23,7 @@ public class ReInPanel : UIBase {
     Text inputZhenqiText;
 
     void Awake() {
-        Bind(UIEvent.UserIsExist, SETSYNCSTATE_RESULT, DUIHUANZHENQI_RESULT);
+        Bind(UIEvent.UserIsExist, UIEvent.SetPassword, UIEvent.ReInZhenqi);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         confirmBg = transform.Find("Confirmkuang").GetComponent<RectTransform>();
         duihuanBg = transform.Find("Bg/ChangeXFBg").GetComponent<RectTransform>();
@@ -59,7 +57,7 @@ public class ReInPanel : UIBase {
                 }
                 break;
 
-            case SETSYNCSTATE_RESULT:
+            case UIEvent.SetPassword:
                 if ((int)message == 1) {
                     GameTool.Panel_AnimScale(inputPassBg, false);
                     GameTool.Panel_AnimScale(confirmBg, false);
@@ -67,7 +65,7 @@ public class ReInPanel : UIBase {
                 }
                 break;
 
-            case DUIHUANZHENQI_RESULT:
+            case UIEvent.ReInZhenqi:
                 if ((int)message == 1) {
                     UIManager.Instance.PopPanel();
                 }

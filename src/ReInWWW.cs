@@ -3,8 +3,6 @@ using System.Collections;
 using LitJson;
 
 public class ReInWWW : WWWBase {
-    const int SETSYNCSTATE_RESULT = 115;
-    const int DUIHUANZHENQI_RESULT = 121;
 
     void Awake() {
         Bind(UIEvent.JUMPINPUTPASSWORD, UIEvent.SETSYNCSTATE, WWWEvent.ReInZhenqi,UIEvent.REINISSYNC);
@@ -91,10 +89,10 @@ public class ReInWWW : WWWBase {
             JsonData jd = JsonMapper.ToObject(jsonReader);
             if (jd["code"].ToString().Equals("1")) {
                 PlayerInfoStatus.userinfo.IsSync = 1;
-                Dispatch(AreaCode.UI, SETSYNCSTATE_RESULT, 1);
+                Dispatch(AreaCode.UI, UIEvent.SetPassword, 1);
             }
             else {
-                Dispatch(AreaCode.UI, SETSYNCSTATE_RESULT, 0);
+                Dispatch(AreaCode.UI, UIEvent.SetPassword, 0);
             }
             Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
         }
@@ -114,10 +112,10 @@ public class ReInWWW : WWWBase {
             JsonReader jr = new JsonReader(www.text);
             JsonData jd = JsonMapper.ToObject(jr);
             if (jd["stauts"].ToString().Equals("1")) {
-                Dispatch(AreaCode.UI, DUIHUANZHENQI_RESULT, 1);
+                Dispatch(AreaCode.UI, UIEvent.ReInZhenqi, 1);
             }
             else {
-                Dispatch(AreaCode.UI, DUIHUANZHENQI_RESULT, 0);
+                Dispatch(AreaCode.UI, UIEvent.ReInZhenqi, 0);
             }
             Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
         }

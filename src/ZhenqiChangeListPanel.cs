@@ -9,9 +9,6 @@ using System;
 /// </summary>
 public class ZhenqiChangeListPanel : UIBase
 {
-    private const int TestArea = 4;
-    private const int GetRewordListEvent = 52;
-    private const int RewordListEvent = 141;
 
     private RectTransform upBg;
     private Button backBtn;
@@ -26,7 +23,7 @@ public class ZhenqiChangeListPanel : UIBase
 
     private void Awake()
     {
-        Bind(RewordListEvent);
+        Bind(UIEvent.ZhenqiChangeList);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         itemParent = transform.Find("ScrollView/Viewport/Content");
@@ -38,7 +35,7 @@ public class ZhenqiChangeListPanel : UIBase
     {
         switch (eventCode)
         {
-            case RewordListEvent:
+            case UIEvent.ZhenqiChangeList:
                 RewordList(message as List<RewordPrefab>);
 
                 break;
@@ -99,7 +96,7 @@ public class ZhenqiChangeListPanel : UIBase
 
                 // temp is read when the button is clicked, not when it is created, so it asks for
                 // the page after the last batch received.
-                Dispatch(TestArea, GetRewordListEvent, temp);
+                Dispatch(AreaCode.WWW, WWWEvent.GetZhenqiList, temp);
             });
         }
         

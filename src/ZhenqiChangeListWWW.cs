@@ -7,9 +7,6 @@ using LitJson;
 
 public class ZhenqiChangeListWWW : WWWBase
 {
-    private const int UiArea = 0;
-    private const int GetRewordListEvent = 52;
-    private const int RewordListEvent = 141;
 
     public ZhenqiChangeListWWW()
     {
@@ -23,7 +20,7 @@ public class ZhenqiChangeListWWW : WWWBase
 
     void Awake()
     {
-        Bind(GetRewordListEvent);
+        Bind(WWWEvent.GetZhenqiList);
     }
 
     void Start()
@@ -35,7 +32,7 @@ public class ZhenqiChangeListWWW : WWWBase
     {
         switch (eventCode)
         {
-            case GetRewordListEvent:
+            case WWWEvent.GetZhenqiList:
                 // The message is the page number from the list panel. Its string form is posted as
                 // the "page" field.
                 StartCoroutine(GetList(message.ToString()));
@@ -81,7 +78,7 @@ public class ZhenqiChangeListWWW : WWWBase
                 }
             }
 
-            Dispatch(UiArea, RewordListEvent, list);
+            Dispatch(AreaCode.UI, UIEvent.ZhenqiChangeList, list);
 
         }
     }

@@ -7,10 +7,6 @@ using UnityEngine;
 /// </summary>
 public class ZhenqiChangeWESPanel : UIBase
 {
-    private const int UiArea = 0;
-    private const int TestArea = 4;
-    private const int ZhenqiChangeEvent = 33;
-    private const int DebugLogEvent = 100;
 
     private RectTransform upBg;
     private Button backBtn;
@@ -66,11 +62,11 @@ public class ZhenqiChangeWESPanel : UIBase
         {
             // The amount is read in the phone's number format and sent in the invariant one
             // ("1.5"), which the request script posts as it is.
-            Dispatch(TestArea, ZhenqiChangeEvent, num.ToString(CultureInfo.InvariantCulture));
+            Dispatch(AreaCode.WWW, WWWEvent.ZhenqiChangeWES, num.ToString(CultureInfo.InvariantCulture));
         }
         else
         {
-            Dispatch(UiArea, DebugLogEvent, "您输入的数量有误！");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "您输入的数量有误！");
         }
     }
 

@@ -6,9 +6,6 @@ using LitJson;
 
 public class ZhenqiChangeWESWWW : WWWBase
 {
-    private const int UiArea = 0;
-    private const int ZhenqiChangeEvent = 33;
-    private const int DebugLogEvent = 100;
 
     public ZhenqiChangeWESWWW()
     {
@@ -17,14 +14,14 @@ public class ZhenqiChangeWESWWW : WWWBase
 
     void Awake()
     {
-        Bind(ZhenqiChangeEvent);
+        Bind(WWWEvent.ZhenqiChangeWES);
     }
 
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case ZhenqiChangeEvent:
+            case WWWEvent.ZhenqiChangeWES:
                 // The message is the amount's invariant text from the exchange panel, posted as
                 // the "zhenqi" field.
                 StartCoroutine(ZhenqiChangeWES(message.ToString()));
@@ -55,7 +52,7 @@ public class ZhenqiChangeWESWWW : WWWBase
 
             // The server's msg is shown whatever its content, then the top panel is popped. On a
             // transport error the panel stays open and nothing is shown.
-            Dispatch(UiArea, DebugLogEvent, jd["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, jd["msg"].ToString());
             UIManager.Instance.PopPanel();
         }
     }
