@@ -17,7 +17,7 @@ public class MWESPanel : UIBase {
     /// <summary>
     /// Number of pages shown since the panel was last enabled. It sets the content height.
     /// </summary>
-    private int temp=1;
+    private int page=1;
 
     private void Awake() {
         Bind(UIEvent.GetMWesRecord);
@@ -43,7 +43,7 @@ public class MWESPanel : UIBase {
     private void GetMWesRecord(List<RecordList> list) {
         // Height grows by 1200 per page. The post-increment uses the count before this page, so
         // the first page sets 1200 and the second 2400.
-        contentRec.sizeDelta = new Vector2(0, temp++ * 1200);
+        contentRec.sizeDelta = new Vector2(0, page++ * 1200);
         // Fewer than ten records is the last page: all of them are shown and no load-more row is
         // added.
         if (list.Count<10)
@@ -186,7 +186,7 @@ public class MWESPanel : UIBase {
     {
         MWESText.text = PlayerInfoStatus.userinfo.Mwes;
         // Resetting the page count here keeps the height from carrying over between visits.
-        temp = 1;
+        page = 1;
         DesCont();
     }
     private void DesCont()

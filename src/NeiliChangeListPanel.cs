@@ -16,10 +16,10 @@ public class NeiliChangeListPanel : UIBase {
     private RectTransform contentRec;
 
     /// <summary>
-    /// temp is the next page to request. It starts at 1 and each received batch advances it, so
+    /// page is the next page to request. It starts at 1 and each received batch advances it, so
     /// after page 1 the load-more button asks for page 2.
     /// </summary>
-    private int temp = 1;
+    private int page = 1;
     void Awake()
     {
         Bind(UIEvent.NeiliChangeList);
@@ -45,7 +45,7 @@ public class NeiliChangeListPanel : UIBase {
 
         // The post-increment sizes the content from the current page and then advances it. The
         // first batch gives 1200, the second 2400.
-        contentRec.sizeDelta = new Vector2(0, (temp++) * 1200);
+        contentRec.sizeDelta = new Vector2(0, (page++) * 1200);
 
         // A batch of fewer than 10 is treated as the last page and gets no load-more button. Ten
         // or more show only the first 10, followed by the button.
@@ -95,9 +95,9 @@ public class NeiliChangeListPanel : UIBase {
                 loadMore.transform.Find("Text").GetComponent<Button>().enabled = false;
                 loadMore.transform.Find("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 0);
                 loadMore.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
-                // temp was already advanced when this batch arrived, so this sends the next page
+                // page was already advanced when this batch arrived, so this sends the next page
                 // number.
-                Dispatch(AreaCode.WWW, WWWEvent.GetNeiliList, temp);
+                Dispatch(AreaCode.WWW, WWWEvent.GetNeiliList, page);
             });
         }
 
@@ -109,7 +109,7 @@ public class NeiliChangeListPanel : UIBase {
     }
 
     /// <summary>
-    /// Rows are deactivated, not destroyed, and new rows append after them. Resetting temp makes
+    /// Rows are deactivated, not destroyed, and new rows append after them. Resetting page makes
     /// the next open start from page 1.
     /// </summary>
     void DesPres()
@@ -119,7 +119,7 @@ public class NeiliChangeListPanel : UIBase {
             itemParent.GetChild(i).gameObject.SetActive(false);
         }
 
-        temp = 1;
+        page = 1;
     }
 
     void click_BackBtn()

@@ -33,7 +33,7 @@ public class WESPanel : UIBase
     /// Page counter used for the content height. OnEnable resets it to 1 and each GetWesRecord call
     /// adds one.
     /// </summary>
-    private int temp=1;
+    private int page=1;
     private void Awake()
     {
         Bind(UIEvent.GetWesRecord,UIEvent.SetWESVa, UIEvent.SetFeeBtn);
@@ -73,13 +73,13 @@ public class WESPanel : UIBase
                 GetWesRecord((List<RecordList>)message);
                 break;
             case UIEvent.SetWESVa:
-                float temp = 0;
+                float wes = 0;
                 // The label shows the value rounded to two places, e.g. "12.3456" shows 12.35. If
                 // parsing fails the label is left unchanged, but the raw string is still cached
                 // below.
-                if (float.TryParse(message.ToString(), out temp))
+                if (float.TryParse(message.ToString(), out wes))
                 {
-                    WESText.text = Math.Round(temp, 2) + string.Empty;
+                    WESText.text = Math.Round(wes, 2) + string.Empty;
                 }
                 // Cached unrounded; OnEnable puts this raw string back into the label.
                 PlayerInfoStatus.userinfo.Wes = message.ToString();
@@ -113,19 +113,19 @@ public class WESPanel : UIBase
     /// </summary>
     private void GetWesRecord(List<RecordList> list)
     {
-        // temp is read before it is incremented, so height is 1200 on the first page, 2400 on the
+        // page is read before it is incremented, so height is 1200 on the first page, 2400 on the
         // second, and so on. Width stays 0.
-        contentRec.sizeDelta = new Vector2(0, temp++ * 1200);
+        contentRec.sizeDelta = new Vector2(0, page++ * 1200);
         // Under ten records, all are shown and no load-more entry is added.
         if (list.Count< 10)
         {
             for (int i = 0; i < list.Count; i++)
             {
-                GameObject temp = UnityEngine.Object.Instantiate(Resources.Load("UI/Item/RecordPanel") as GameObject);
-                temp.transform.SetParent(itemParent, false);
+                GameObject item = UnityEngine.Object.Instantiate(Resources.Load("UI/Item/RecordPanel") as GameObject);
+                item.transform.SetParent(itemParent, false);
 
-                string temp1 = string.Empty;
-                string temp2 = string.Empty;
+                string shortAddress = string.Empty;
+                string maskedAddress = string.Empty;
                 // Masks the address to its first five and last five characters with "*****"
                 // between them. For example, a 42-character address keeps indices 0–4 and 37–41.
                 // An address of ten characters or fewer is kept whole, with the stars after its
@@ -135,9 +135,9 @@ public class WESPanel : UIBase
                     for (int j = 0; j < list[i].toAddress.Length; j++)
                     {
                         if (j >= 5 && j <= (list[i].toAddress.Length - 6)) continue;
-                        temp1 += list[i].toAddress[j];
+                        shortAddress += list[i].toAddress[j];
                     }
-                    temp2 = temp1.Insert(5, "*****");
+                    maskedAddress = shortAddress.Insert(5, "*****");
                 }
 
                 // Parsed as float, then rounded to four places, e.g. "0.123456" shows 0.1235.
@@ -151,41 +151,41 @@ public class WESPanel : UIBase
                 {
                     //内力兑换wes
                     case "0":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "内力兑换";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "内力兑换";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                     //转出wes兑换
                     case "1":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "转出" + temp2;
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "转出" + maskedAddress;
+                        item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         // Review state applies only to type 1, and Text4 is set only here. "0"
                         // means pending and shows the amount as frozen. "1" means success. Any
                         // other value means failed, and the amount is shown without a sign.
                         if (list[i].shehe.Equals("0"))
                         {
-                            temp.transform.Find("Text4").GetComponent<Text>().text = "审核中";
-                            temp.transform.Find("Text3").GetComponent<Text>().text = "冻结：" + amout;
+                            item.transform.Find("Text4").GetComponent<Text>().text = "审核中";
+                            item.transform.Find("Text3").GetComponent<Text>().text = "冻结：" + amout;
                         }
                         else if (list[i].shehe.Equals("1"))
                         {
-                            temp.transform.Find("Text4").GetComponent<Text>().text = "成功";
+                            item.transform.Find("Text4").GetComponent<Text>().text = "成功";
                         }
                         else
                         {
-                            temp.transform.Find("Text4").GetComponent<Text>().text = "失败";
-                            temp.transform.Find("Text3").GetComponent<Text>().text = string.Empty + amout;
+                            item.transform.Find("Text4").GetComponent<Text>().text = "失败";
+                            item.transform.Find("Text3").GetComponent<Text>().text = string.Empty + amout;
                         }
                         break;
                     //真气兑换
                     case "2":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "真气兑换";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "真气兑换";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                     //转入
                     case "3":
@@ -193,51 +193,51 @@ public class WESPanel : UIBase
                         // sender's nickname is shown; any other status shows the receiver's.
                         if (list[i].status.Equals("1"))
                         {
-                            temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                            temp.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].fromusername;
-                            temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                            temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                            item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                            item.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].fromusername;
+                            item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                            item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         }
                         else
                         {
-                            temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
-                            temp.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].tousername;
-                            temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                            temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                            item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                            item.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].tousername;
+                            item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                            item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         }
                         break;
                     //购买秘籍
                     case "4":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "购买秘籍";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "购买秘籍";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         break;
                     //购买道具
                     case "5":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "购买道具";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "购买道具";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         break;
                     //wes区块链退币
                     case "8":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "区块退币";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "区块退币";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                     //转入
                     case "9":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "转入";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "转入";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                 }
 
                 // Creation time is shown exactly as the service sent it.
-                temp.transform.Find("Text2").GetComponent<Text>().text = list[i].createtime;
+                item.transform.Find("Text2").GetComponent<Text>().text = list[i].createtime;
 
             }
         }
@@ -247,120 +247,120 @@ public class WESPanel : UIBase
             for (int i = 0; i < 10; i++)
             {
                 double amout = Math.Round(float.Parse(list[i].amout), 4);
-                GameObject temp = UnityEngine.Object.Instantiate(Resources.Load("UI/Item/RecordPanel") as GameObject);
-                temp.transform.SetParent(itemParent, false);
+                GameObject item = UnityEngine.Object.Instantiate(Resources.Load("UI/Item/RecordPanel") as GameObject);
+                item.transform.SetParent(itemParent, false);
 
-                string temp1 = string.Empty;
-                string temp2 = string.Empty;
+                string shortAddress = string.Empty;
+                string maskedAddress = string.Empty;
                 if (list[i].toAddress.Length>0)
                 {
                     for (int j = 0; j < list[i].toAddress.Length; j++)
                     {
                         if (j >= 5 && j <= (list[i].toAddress.Length - 6)) continue;
-                        temp1 += list[i].toAddress[j];
+                        shortAddress += list[i].toAddress[j];
                     }
-                    temp2 = temp1.Insert(5, "*****");
+                    maskedAddress = shortAddress.Insert(5, "*****");
                 }
 
                 switch (list[i].type)
                 {
                     //内力兑换wes
                     case "0":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "内力兑换";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "内力兑换";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                     //转出wes兑换
                     case "1":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
 
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "转出" + temp2;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "转出" + maskedAddress;
 
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                        item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         if (list[i].shehe.Equals("0"))
                         {
-                            temp.transform.Find("Text4").GetComponent<Text>().text = "审核中";
-                            temp.transform.Find("Text3").GetComponent<Text>().text = "冻结：" + amout;
+                            item.transform.Find("Text4").GetComponent<Text>().text = "审核中";
+                            item.transform.Find("Text3").GetComponent<Text>().text = "冻结：" + amout;
                         }
                         else if (list[i].shehe.Equals("1"))
                         {
-                            temp.transform.Find("Text4").GetComponent<Text>().text = "成功";
+                            item.transform.Find("Text4").GetComponent<Text>().text = "成功";
                         }
                         else
                         {
-                            temp.transform.Find("Text4").GetComponent<Text>().text = "失败";
-                            temp.transform.Find("Text3").GetComponent<Text>().text = string.Empty +amout;
+                            item.transform.Find("Text4").GetComponent<Text>().text = "失败";
+                            item.transform.Find("Text3").GetComponent<Text>().text = string.Empty +amout;
                         }
                         break;
                     //真气兑换
                     case "2":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "真气兑换";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "真气兑换";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                     //转入
                     case "3":
                         if (list[i].status.Equals("1"))
                         {
-                            temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                            temp.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].fromusername;
-                            temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                            temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                            item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                            item.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].fromusername;
+                            item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                            item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         }
                         else
                         {
-                            temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
-                            temp.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].tousername;
-                            temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                            temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                            item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                            item.transform.Find("Text1").GetComponent<Text>().text = "通证互转 " + list[i].tousername;
+                            item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                            item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         }
                         break;
                     //购买秘籍
                     case "4":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "购买秘籍";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "购买秘籍";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         break;
                     //购买道具
                     case "5":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "购买道具";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/outwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "购买道具";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "-" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = new Color32(36, 220, 254, 255);
                         break;
                     //wes区块链退币
                     case "8":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "区块退币";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "区块退币";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                     //转入
                     case "9":
-                        temp.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
-                        temp.transform.Find("Text1").GetComponent<Text>().text = "转入";
-                        temp.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
-                        temp.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
+                        item.transform.Find("RawImage").GetComponent<RawImage>().texture = Resources.Load("UI/Icon/inwes") as Texture;
+                        item.transform.Find("Text1").GetComponent<Text>().text = "转入";
+                        item.transform.Find("Text3").GetComponent<Text>().text = "+" + amout;
+                        item.transform.Find("Text3").GetComponent<Text>().color = Color.blue;
                         break;
                 }
 
-                temp.transform.Find("Text2").GetComponent<Text>().text = list[i].createtime;
+                item.transform.Find("Text2").GetComponent<Text>().text = list[i].createtime;
             }
             // Added after the ten rows so it sits at the bottom of this page.
-            GameObject temp666 = UnityEngine.Object.Instantiate(Resources.Load("UI/Item/LoadMorePanel") as GameObject);
-            temp666.transform.SetParent(itemParent, false);
+            GameObject loadMore = UnityEngine.Object.Instantiate(Resources.Load("UI/Item/LoadMorePanel") as GameObject);
+            loadMore.transform.SetParent(itemParent, false);
 
             // The remainder is taken once, when the listener is built. With exactly ten records it
             // is empty, and a click only grows the content height.
             List<RecordList> newlist = list.GetRange(10, list.Count - 10);
-            temp666.transform.Find("Text").GetComponent<Button>().onClick.AddListener(() =>
+            loadMore.transform.Find("Text").GetComponent<Button>().onClick.AddListener(() =>
             {
-                temp666.transform.Find("Text").GetComponent<Text>().color=Color.white;
-                temp666.transform.Find("Text").GetComponent<Button>().enabled = false;
+                loadMore.transform.Find("Text").GetComponent<Text>().color=Color.white;
+                loadMore.transform.Find("Text").GetComponent<Button>().enabled = false;
                 GetWesRecord(newlist);
             });
             
@@ -394,7 +394,7 @@ public class WESPanel : UIBase
     {
         WESText.text = PlayerInfoStatus.userinfo.Wes;
         // Each time the panel is shown, the content height starts again at one page.
-        temp = 1;
+        page = 1;
         // Earlier rows are only hidden, not destroyed; the next record list adds new rows after
         // them.
         DesCont();

@@ -19,7 +19,7 @@ public class ZhenqiChangeListPanel : UIBase
     /// Next page number to request. It is 1 after enable and goes up by one each time a batch
     /// arrives, so after the first batch the load-more button asks for page 2.
     /// </summary>
-    int temp = 1;
+    int page = 1;
 
     private void Awake()
     {
@@ -47,7 +47,7 @@ public class ZhenqiChangeListPanel : UIBase
         // Content height grows by 1200 per batch received: the first batch gives 1200, the second
         // 2400. The post-increment uses the old value, so the counter is sized first and then
         // advanced.
-        contentRec.sizeDelta = new Vector2(0, temp++ * 1200);
+        contentRec.sizeDelta = new Vector2(0, page++ * 1200);
 
         // A batch of fewer than 10 rows adds no load-more button. A batch of 10 or more appends
         // one after its rows.
@@ -94,9 +94,9 @@ public class ZhenqiChangeListPanel : UIBase
                 go.transform.Find("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 0);
                 go.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
 
-                // temp is read when the button is clicked, not when it is created, so it asks for
+                // page is read when the button is clicked, not when it is created, so it asks for
                 // the page after the last batch received.
-                Dispatch(AreaCode.WWW, WWWEvent.GetZhenqiList, temp);
+                Dispatch(AreaCode.WWW, WWWEvent.GetZhenqiList, page);
             });
         }
         
@@ -116,7 +116,7 @@ public class ZhenqiChangeListPanel : UIBase
         }
 
         // The height restarts at 1200 on the next batch.
-        temp = 1;
+        page = 1;
     }
 
     private void click_BackBtn()
