@@ -24,7 +24,7 @@ public class ChangeXFWWW : WWWBase
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
             case WWWEvent.ChangeObnoZo:
-                StartCoroutine(ChangeObnoZo(message.ToString()));
+                StartCoroutine(ChangeNeili(message.ToString()));
                 break;
             case WWWEvent.SyncStatus:
                 StartCoroutine(SyncStatus());
@@ -136,7 +136,7 @@ public class ChangeXFWWW : WWWBase
             Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
-    IEnumerator ChangeObnoZo(string str)
+    IEnumerator ChangeNeili(string str)
     {
         // The panel sends a positive amount and one '-', then the wallet, so s has two parts:
         // "100-abc" gives num "100" and wallet "abc", "100-a-b" wallet "a-b", and "100-" an empty one.

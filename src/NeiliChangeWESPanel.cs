@@ -10,7 +10,7 @@ public class NeiliChangeWESPanel : UIBase
     private RectTransform upBg;
     private Button backBtn;
 
-    private Text AllZhenqiText;
+    private Text AllNeiliText;
 
     /// <summary>
     /// This is the InputField's child Text, so the amount is read from what is displayed.
@@ -23,7 +23,7 @@ public class NeiliChangeWESPanel : UIBase
     {
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
-        AllZhenqiText = transform.Find("Bg/Content/HeadBg/nameBg/Text").GetComponent<Text>();
+        AllNeiliText = transform.Find("Bg/Content/HeadBg/nameBg/Text").GetComponent<Text>();
         NumInput = transform.Find("Bg/Content/NumInput/Text").GetComponent<Text>();
         ChangeBtn = transform.Find("Bg/Content/ChangeBtn").GetComponent<Button>();
 
@@ -38,7 +38,7 @@ public class NeiliChangeWESPanel : UIBase
     void OnEnable()
     {
         // The balance comes from the cached user info and is not refetched here.
-        AllZhenqiText.text = PlayerInfoStatus.userinfo.Gameneili + "";
+        AllNeiliText.text = PlayerInfoStatus.userinfo.Gameneili + "";
         // Clearing the InputField keeps an earlier amount from being resubmitted on the next open.
         NumInput.transform.parent.GetComponent<InputField>().text = "";
     }

@@ -147,23 +147,23 @@ public class OutWESPanel : UIBase
     }
 
     //加载地址列表
-    void AddAdressList(List<NaAAddress> dict)
+    void AddAdressList(List<NaAAddress> addresses)
     {
         // Old rows are hidden, not destroyed. Each reload adds new instances beside the inactive
         // ones.
         DesPres();
-        if (dict.Count>0)
+        if (addresses.Count>0)
         {
-            for (int i = 0; i < dict.Count; i++)
+            for (int i = 0; i < addresses.Count; i++)
             {
                 GameObject go = Instantiate(Resources.Load("UI/Item/AddNewPrefab") as GameObject);
                 go.transform.SetParent(itemParent, false);
                 go.transform.Find("Text").gameObject.SetActive(true);
-                go.transform.Find("Text").GetComponent<Text>().text = dict[i].Name;
+                go.transform.Find("Text").GetComponent<Text>().text = addresses[i].Name;
                 // Textid keeps the server id. click_DeleteBtn reads it back to delete this row.
-                go.transform.Find("Textid").GetComponent<Text>().text = dict[i].id;
+                go.transform.Find("Textid").GetComponent<Text>().text = addresses[i].id;
                 go.transform.Find("Btn").gameObject.SetActive(false);
-                go.transform.Find("AddressText").GetComponent<Text>().text = dict[i].Address;
+                go.transform.Find("AddressText").GetComponent<Text>().text = addresses[i].Address;
                 go.transform.Find("Toggle").gameObject.SetActive(true);
                 // Sharing tgroup keeps at most one address selected.
                 go.transform.Find("Toggle").GetComponent<Toggle>().group = tgroup;

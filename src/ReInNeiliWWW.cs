@@ -24,7 +24,7 @@ public class ReInNeiliWWW : WWWBase
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
             case WWWEvent.ReInNeili:
-                StartCoroutine(ChangeZhenqi(message.ToString()));
+                StartCoroutine(ChangeNeili(message.ToString()));
                 break;
             case EventDefine.UserIsExist:
                 StartCoroutine(SyncStatus());
@@ -121,7 +121,7 @@ public class ReInNeiliWWW : WWWBase
         }
     }
 
-    IEnumerator ChangeZhenqi(string num)
+    IEnumerator ChangeNeili(string num)
     {
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("type","neili");
