@@ -42,8 +42,7 @@ public class ChangeXFWWW : WWWBase
     {
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
-        string url = "https://game.example/api.php/index/setIs_sync.html";
-        WWW www = new WWW(url, wwwform);
+        WWW www = new WWW("https://game.example/api.php/index/setIs_sync.html", wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -52,8 +51,7 @@ public class ChangeXFWWW : WWWBase
     }
     IEnumerator GetHandlingFee()
     {
-        string content = "https://wallet.example/api.php/base/getServiceCharge.html";
-        WWW www = new WWW(content);
+        WWW www = new WWW("https://wallet.example/api.php/base/getServiceCharge.html");
         yield return www;
         if (www.error != null)
         {
@@ -77,8 +75,7 @@ public class ChangeXFWWW : WWWBase
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("mobile", PlayerInfoStatus.userinfo.Mobile);
 
-        string content = "https://wallet.example/api.php/base/checkUsersIsset.html";
-        WWW www = new WWW(content, wwwform);
+        WWW www = new WWW("https://wallet.example/api.php/base/checkUsersIsset.html", wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -111,8 +108,7 @@ public class ChangeXFWWW : WWWBase
         wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwform.AddField("password", password);
 
-        string content = "https://game.example/api.php/index/setPassword.html";
-        WWW www = new WWW(content, wwwform);
+        WWW www = new WWW("https://game.example/api.php/index/setPassword.html", wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -147,8 +143,7 @@ public class ChangeXFWWW : WWWBase
         wwwform.AddField("num", s[0]);
         wwwform.AddField("wallet", s[1]);
 
-        string content = "https://game.example/api.php/index/get_neili_zhenqi_k.html";
-        WWW www = new WWW(content, wwwform);
+        WWW www = new WWW("https://game.example/api.php/index/get_neili_zhenqi_k.html", wwwform);
         yield return www;
         if (www.error != null)
         {
