@@ -11,22 +11,22 @@ public class ChangeXFWWW : WWWBase
     public ChangeXFWWW() { }
     void Awake()
     {
-        Bind((int)WWWEvent.UserIsExist2, (int)WWWEvent.SetPassWord2, (int)WWWEvent.ChangeObnoZo, (int)WWWEvent.SyncStatus);
+        Bind(WWWEvent.UserIsExist2, WWWEvent.SetPassWord2, WWWEvent.ChangeObnoZo, WWWEvent.SyncStatus);
     }
     public override void Execute(int eventCode, object message)
     {
         switch (eventCode)
         {
-            case (int)WWWEvent.UserIsExist2:
+            case WWWEvent.UserIsExist2:
                 StartCoroutine(UserIsExist());
                 break;
-            case (int)WWWEvent.SetPassWord2:
+            case WWWEvent.SetPassWord2:
                 StartCoroutine(SetPassWord(message.ToString()));
                 break;
-            case (int)WWWEvent.ChangeObnoZo:
-                StartCoroutine(ChangeObnoZo(message.ToString()));
+            case WWWEvent.ChangeObnoZo:
+                StartCoroutine(ChangeNeili(message.ToString()));
                 break;
-            case (int)WWWEvent.SyncStatus:
+            case WWWEvent.SyncStatus:
                 StartCoroutine(SyncStatus());
                 break;
             default:
@@ -42,8 +42,7 @@ public class ChangeXFWWW : WWWBase
     {
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
-        string url = "https://game.example/api.php/index/setIs_sync.html";
-        WWW www = new WWW(url, wwwform);
+        WWW www = new WWW("https://game.example/api.php/index/setIs_sync.html", wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -52,8 +51,7 @@ public class ChangeXFWWW : WWWBase
     }
     IEnumerator GetHandlingFee()
     {
-        string content = "https://wallet.example/api.php/base/getServiceCharge.html";
-        WWW www = new WWW(content);
+        WWW www = new WWW("https://wallet.example/api.php/base/getServiceCharge.html");
         yield return www;
         if (www.error != null)
         {
@@ -77,8 +75,7 @@ public class ChangeXFWWW : WWWBase
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("mobile", PlayerInfoStatus.userinfo.Mobile);
 
-        string content = "https://wallet.example/api.php/base/checkUsersIsset.html";
-        WWW www = new WWW(content, wwwform);
+        WWW www = new WWW("https://wallet.example/api.php/base/checkUsersIsset.html", wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -93,15 +90,15 @@ public class ChangeXFWWW : WWWBase
             {
                 // On success the exchange box opens first, then the toast shows, then the game
                 // server is asked to record the sync.
-                Dispatch((int)AreaCode.UI, (int)UIEvent.UserIsExist2, 1);
-                Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
-                Dispatch((int)AreaCode.WWW, (int)WWWEvent.SyncStatus, 1);
+                Dispatch(AreaCode.UI, UIEvent.UserIsExist2, 1);
+                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
+                Dispatch(AreaCode.WWW, WWWEvent.SyncStatus, 1);
             }
             else
             {
                 // No toast when the account is missing; the password box that opens is the only
                 // feedback.
-                Dispatch((int)AreaCode.UI, (int)UIEvent.UserIsExist2, 0);
+                Dispatch(AreaCode.UI, UIEvent.UserIsExist2, 0);
             }
         }
     }
@@ -111,8 +108,7 @@ public class ChangeXFWWW : WWWBase
         wwwform.AddField("token", PlayerPrefs.GetString("LocalToken"));
         wwwform.AddField("password", password);
 
-        string content = "https://game.example/api.php/index/setPassword.html";
-        WWW www = new WWW(content, wwwform);
+        WWW www = new WWW("https://game.example/api.php/index/setPassword.html", wwwform);
         yield return www;
         if (www.error != null)
         {
@@ -127,16 +123,16 @@ public class ChangeXFWWW : WWWBase
             {
                 // Set locally so the next entry to the panel skips the confirm step.
                 PlayerInfoStatus.userinfo.IsSync = 1;
-                Dispatch((int)AreaCode.UI, (int)UIEvent.SetPassword2, 1);
+                Dispatch(AreaCode.UI, UIEvent.SetPassword2, 1);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.SetPassword2, 0);
+                Dispatch(AreaCode.UI, UIEvent.SetPassword2, 0);
             }
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
-    IEnumerator ChangeObnoZo(string str)
+    IEnumerator ChangeNeili(string str)
     {
         // The panel sends a positive amount and one '-', then the wallet, so s has two parts:
         // "100-abc" gives num "100" and wallet "abc", "100-a-b" wallet "a-b", and "100-" an empty one.
@@ -147,13 +143,12 @@ public class ChangeXFWWW : WWWBase
         wwwform.AddField("num", s[0]);
         wwwform.AddField("wallet", s[1]);
 
-        string content = "https://game.example/api.php/index/get_neili_zhenqi_k.html";
-        WWW www = new WWW(content, wwwform);
+        WWW www = new WWW("https://game.example/api.php/index/get_neili_zhenqi_k.html", wwwform);
         yield return www;
         if (www.error != null)
         {
             Debug.LogError(www.error);
-            Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeXFW, 0);
+            Dispatch(AreaCode.UI, UIEvent.ChangeXFW, 0);
         }
         else
         {
@@ -162,14 +157,14 @@ public class ChangeXFWWW : WWWBase
 
             if (data["status"].ToString().Equals("1"))
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeXFW, 1);
+                Dispatch(AreaCode.UI, UIEvent.ChangeXFW, 1);
             }
             else
             {
-                Dispatch((int)AreaCode.UI, (int)UIEvent.ChangeXFW, 0);
+                Dispatch(AreaCode.UI, UIEvent.ChangeXFW, 0);
             }
             // The server's msg is toasted on both outcomes.
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, data["msg"].ToString());
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, data["msg"].ToString());
         }
     }
 }

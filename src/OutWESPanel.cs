@@ -38,7 +38,7 @@ public class OutWESPanel : UIBase
     {
         // Listens for a scanned address (GetCodeAddress), a new address list (AddAddressList) and a
         // reset of the address field (RandomMsg).
-        Bind(((int) UIEvent.GetCodeAddress), ((int) UIEvent.AddAddressList), ((int) UIEvent.RandomMsg));
+        Bind(UIEvent.GetCodeAddress, UIEvent.AddAddressList, UIEvent.RandomMsg);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         // The parent of this Text holds the address InputField. Clearing or filling the address
@@ -80,15 +80,15 @@ public class OutWESPanel : UIBase
     {
         switch (eventCode)
         {
-            case ((int)UIEvent.GetCodeAddress):
+            case UIEvent.GetCodeAddress:
                 print(message.ToString());
                 AddressText.transform.parent.GetComponent<InputField>().text = message.ToString();
                 break;
-            case ((int) UIEvent.RandomMsg):
+            case UIEvent.RandomMsg:
                 AddressText.transform.parent.GetComponent<InputField>().text = string.Empty;
                 AddressText.text = string.Empty;
                 break;
-            case ((int) UIEvent.AddAddressList):
+            case UIEvent.AddAddressList:
                 // The message must be a List<NaAAddress>, or the cast throws.
                 AddAdressList((List<NaAAddress>)message);
                 break;
@@ -147,23 +147,23 @@ public class OutWESPanel : UIBase
     }
 
     //加载地址列表
-    void AddAdressList(List<NaAAddress> dict)
+    void AddAdressList(List<NaAAddress> addresses)
     {
         // Old rows are hidden, not destroyed. Each reload adds new instances beside the inactive
         // ones.
         DesPres();
-        if (dict.Count>0)
+        if (addresses.Count>0)
         {
-            for (int i = 0; i < dict.Count; i++)
+            for (int i = 0; i < addresses.Count; i++)
             {
                 GameObject go = Instantiate(Resources.Load("UI/Item/AddNewPrefab") as GameObject);
                 go.transform.SetParent(itemParent, false);
                 go.transform.Find("Text").gameObject.SetActive(true);
-                go.transform.Find("Text").GetComponent<Text>().text = dict[i].Name;
+                go.transform.Find("Text").GetComponent<Text>().text = addresses[i].Name;
                 // Textid keeps the server id. click_DeleteBtn reads it back to delete this row.
-                go.transform.Find("Textid").GetComponent<Text>().text = dict[i].id;
+                go.transform.Find("Textid").GetComponent<Text>().text = addresses[i].id;
                 go.transform.Find("Btn").gameObject.SetActive(false);
-                go.transform.Find("AddressText").GetComponent<Text>().text = dict[i].Address;
+                go.transform.Find("AddressText").GetComponent<Text>().text = addresses[i].Address;
                 go.transform.Find("Toggle").gameObject.SetActive(true);
                 // Sharing tgroup keeps at most one address selected.
                 go.transform.Find("Toggle").GetComponent<Toggle>().group = tgroup;
@@ -198,7 +198,7 @@ public class OutWESPanel : UIBase
         outStr[1] = AddressText.transform.parent.GetComponent<InputField>().text;
         outStr[2] = PassInput.text;
 
-        Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.OutChangeWEs), outStr);
+        Dispatch(AreaCode.WWW, WWWEvent.OutChangeWEs, outStr);
         PassInput.text = string.Empty;
         NumInput.text = string.Empty;
     }
@@ -226,7 +226,7 @@ public class OutWESPanel : UIBase
         {
             if (t.isOn)
             {
-                Dispatch(((int)AreaCode.WWW), ((int)WWWEvent.DeleteAddre), t.transform.parent.transform.Find("Textid").GetComponent<Text>().text);
+                Dispatch(AreaCode.WWW, WWWEvent.DeleteAddre, t.transform.parent.transform.Find("Textid").GetComponent<Text>().text);
                 return;
             }
         }
@@ -235,7 +235,7 @@ public class OutWESPanel : UIBase
             AddressText.transform.parent.GetComponent<InputField>().text = string.Empty;
             return;
         }
-        Dispatch(((int)AreaCode.UI), ((int)UIEvent.OpenPromptMessage), "请选择地址！");
+        Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "请选择地址！");
     }
     //选择币种
     private void click_CodeBtn()

@@ -9,9 +9,6 @@ using System;
 /// </summary>
 public class ZhenqiChangeListPanel : UIBase
 {
-    private const int TestArea = 4;
-    private const int GetRewordListEvent = 52;
-    private const int RewordListEvent = 141;
 
     private RectTransform upBg;
     private Button backBtn;
@@ -22,11 +19,11 @@ public class ZhenqiChangeListPanel : UIBase
     /// Next page number to request. It is 1 after enable and goes up by one each time a batch
     /// arrives, so after the first batch the load-more button asks for page 2.
     /// </summary>
-    int temp = 1;
+    int page = 1;
 
     private void Awake()
     {
-        Bind(RewordListEvent);
+        Bind(UIEvent.ZhenqiChangeList);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         backBtn = transform.Find("UpBg/BackBtn").GetComponent<Button>();
         itemParent = transform.Find("ScrollView/Viewport/Content");
@@ -38,7 +35,7 @@ public class ZhenqiChangeListPanel : UIBase
     {
         switch (eventCode)
         {
-            case RewordListEvent:
+            case UIEvent.ZhenqiChangeList:
                 RewordList(message as List<RewordPrefab>);
 
                 break;
@@ -50,7 +47,7 @@ public class ZhenqiChangeListPanel : UIBase
         // Content height grows by 1200 per batch received: the first batch gives 1200, the second
         // 2400. The post-increment uses the old value, so the counter is sized first and then
         // advanced.
-        contentRec.sizeDelta = new Vector2(0, temp++ * 1200);
+        contentRec.sizeDelta = new Vector2(0, page++ * 1200);
 
         // A batch of fewer than 10 rows adds no load-more button. A batch of 10 or more appends
         // one after its rows.
@@ -97,9 +94,9 @@ public class ZhenqiChangeListPanel : UIBase
                 go.transform.Find("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 0);
                 go.transform.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
 
-                // temp is read when the button is clicked, not when it is created, so it asks for
+                // page is read when the button is clicked, not when it is created, so it asks for
                 // the page after the last batch received.
-                Dispatch(TestArea, GetRewordListEvent, temp);
+                Dispatch(AreaCode.WWW, WWWEvent.GetZhenqiList, page);
             });
         }
         
@@ -119,7 +116,7 @@ public class ZhenqiChangeListPanel : UIBase
         }
 
         // The height restarts at 1200 on the next batch.
-        temp = 1;
+        page = 1;
     }
 
     private void click_BackBtn()
