@@ -100,7 +100,7 @@ public class AddressListPanel : UIBase
     {
         // Old rows are only deactivated, never destroyed, before new rows are instantiated. An
         // empty list leaves nothing visible.
-        DesPres();
+        HideRows();
         if (dict.Count > 0)
         {
            
@@ -138,7 +138,7 @@ public class AddressListPanel : UIBase
     /// <summary>
     /// Hides every existing row. Hidden rows remain children of itemParent.
     /// </summary>
-    private void DesPres()
+    private void HideRows()
     {
         for (int i = 0; i < itemParent.childCount; i++)
         {

@@ -187,9 +187,9 @@ public class MWESPanel : UIBase {
         MWESText.text = PlayerInfoStatus.userinfo.Mwes;
         // Resetting the page count here keeps the height from carrying over between visits.
         page = 1;
-        DesCont();
+        HideRows();
     }
-    private void DesCont()
+    private void HideRows()
     {
         // Starts at 1, so child 0 stays visible. Hidden rows are not destroyed and still count in
         // childCount, and new rows are appended after them.

@@ -105,14 +105,14 @@ public class NeiliChangeListPanel : UIBase {
 
     void OnEnable()
     {
-        DesPres();
+        HideRows();
     }
 
     /// <summary>
     /// Rows are deactivated, not destroyed, and new rows append after them. Resetting page makes
     /// the next open start from page 1.
     /// </summary>
-    void DesPres()
+    void HideRows()
     {
         for (int i = 0; i < itemParent.childCount; i++)
         {

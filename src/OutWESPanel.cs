@@ -151,7 +151,7 @@ public class OutWESPanel : UIBase
     {
         // Old rows are hidden, not destroyed. Each reload adds new instances beside the inactive
         // ones.
-        DesPres();
+        HideRows();
         if (addresses.Count>0)
         {
             for (int i = 0; i < addresses.Count; i++)
@@ -178,7 +178,7 @@ public class OutWESPanel : UIBase
         go1.transform.Find("Toggle").gameObject.SetActive(false);
     }
     //子节点都隐藏
-    void DesPres()
+    void HideRows()
     {
         for (int i = 0; i < itemParent.childCount; i++)
         {

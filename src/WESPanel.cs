@@ -397,7 +397,7 @@ public class WESPanel : UIBase
         page = 1;
         // Earlier rows are only hidden, not destroyed; the next record list adds new rows after
         // them.
-        DesCont();
+        HideRows();
     }
 
     private void OnDisable()
@@ -407,7 +407,7 @@ public class WESPanel : UIBase
         FeeBg.transform.Find("Text").GetComponent<Text>().text = "0";
     }
 
-    private void DesCont()
+    private void HideRows()
     {
         // The loop starts at 1, so the first child of Content stays visible.
         for (int i=1;i< itemParent.childCount;i++)

@@ -104,10 +104,10 @@ public class ZhenqiChangeListPanel : UIBase
 
     private void OnEnable()
     {
-        DesPres();
+        HideRows();
     }
 
-    private void DesPres()
+    private void HideRows()
     {
         // Old rows are only deactivated, never destroyed, so they remain children of itemParent.
         for (int i = 0; i < itemParent.childCount; i++)
