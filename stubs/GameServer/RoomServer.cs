@@ -712,7 +712,7 @@ public sealed class RoomServer
     static JsonObject times(int n) => new() { ["times"] = n };
 
     // ------------------------------------------------------------------------------------------
-    // replies: exactly the fields and JSON types of the client's models (GameModel.2.cs)
+    // replies: exactly the fields and JSON types of the client's models (FightModels.cs)
 
     /// <summary>PlayerInfoData: rId string, isbanker int, nickname string, game_neili number, id int, sex string, pourtype string, readystate int.</summary>
     static JsonObject playerData(Player p, Room room) => new()
