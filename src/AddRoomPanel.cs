@@ -174,7 +174,7 @@ public class AddRoomPanel : UIBase
                             }
                             else
                             {
-                                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "输入的房间ID不正确");
+                                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "输入的房间ID不正确");
                             }
                         }
                         break;

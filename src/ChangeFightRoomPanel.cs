@@ -23,7 +23,7 @@ public class ChangeFightRoomPanel : UIBase
 
     void Awake()
     {
-        Bind((int)UIEvent.ShowHallInfo, (int)UIEvent.CloseHall, (int)UIEvent.JoinHall);
+        Bind(UIEvent.ShowHallInfo, UIEvent.CloseHall, UIEvent.JoinHall);
         upBg = transform.Find("UpBg").GetComponent<RectTransform>();
         messageBtn = transform.Find("UpBg/MessageBtn").GetComponent<Button>();
         friendBtn = transform.Find("UpBg/FriendBtn").GetComponent<Button>();
@@ -52,11 +52,11 @@ public class ChangeFightRoomPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.ShowHallInfo:
+            case UIEvent.ShowHallInfo:
                 // message must be a ReceiveHallModel; any other type throws InvalidCastException.
                 setHallInfo((ReceiveHallModel)message);
                 break;
-            case (int)UIEvent.JoinHall:
+            case UIEvent.JoinHall:
                 enterHall();
                 break;
             default:
@@ -75,20 +75,20 @@ public class ChangeFightRoomPanel : UIBase
     void exitHall()
     {
         //发送离开房间请求
-        HallMessageCode hallCode = new HallMessageCode((int)FightEvent.ExitHall, PlayerPrefs.GetInt("LocalId").ToString());
+        HallMessageCode hallCode = new HallMessageCode(FightEvent.ExitHall, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
         // The NET area gets event code 0; the request is identified only by the FightEvent inside the
         // JSON.
-        Dispatch((int)AreaCode.NET, 0, json);
+        Dispatch(AreaCode.NET, 0, json);
     }
     void enterHall()
     {
         //发送获取房间信息请求
-        HallMessageCode hallCode = new HallMessageCode((int)FightEvent.EnterHall, PlayerPrefs.GetInt("LocalId").ToString());
+        HallMessageCode hallCode = new HallMessageCode(FightEvent.EnterHall, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
-        Dispatch((int)AreaCode.NET, 0, json);
+        Dispatch(AreaCode.NET, 0, json);
     }
 
     //添加监听
@@ -211,16 +211,16 @@ public class ChangeFightRoomPanel : UIBase
         ClickAnim(combatGainsBtn);
 
         //发送查看战绩
-        MyCombatResultCode hallCode = new MyCombatResultCode((int)FightEvent.MyResult, PlayerPrefs.GetInt("LocalId").ToString());
+        MyCombatResultCode hallCode = new MyCombatResultCode(FightEvent.MyResult, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
-        Dispatch((int)AreaCode.NET, 0, json);
+        Dispatch(AreaCode.NET, 0, json);
     }
     void click_PlayMethodBtn()
     {
         ClickAnim(playMethodBtn);
 
         UIManager.Instance.PushPanel(UIPanelType.GuizePanel);
-        Dispatch((int)AreaCode.UI, (int)UIEvent.ShowGuize, 1);
+        Dispatch(AreaCode.UI, UIEvent.ShowGuize, 1);
     }
 }

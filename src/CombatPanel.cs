@@ -22,7 +22,7 @@ public class CombatPanel : UIBase
     private Image imageBg;
     private void Awake()
     {
-        Bind((int)UIEvent.SetFightCombatValue);
+        Bind(UIEvent.SetFightCombatValue);
         closeBtn = transform.Find("Bg/CloseBtn").GetComponent<Button>();
         //战斗记录 胜率
         combatCount = transform.Find("Bg/CountBg/Text").GetComponent<Text>();
@@ -44,7 +44,7 @@ public class CombatPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.SetFightCombatValue:
+            case UIEvent.SetFightCombatValue:
                 setCombatValue(message as CombatModel);
                 break;
         }

@@ -106,13 +106,13 @@ public class CreateRoomPanel : UIBase
         // A stake must be chosen before the balance check runs.
         if (curBtn == null || curValue.Equals(string.Empty))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "请选择房间类型");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "请选择房间类型");
             return;
         }
         // A balance equal to the stake is enough: 5 against a stake of 5 passes.
         if (float.Parse(Models.GameModel.UserDto.game_neili) < float.Parse(curValue))
         {
-            Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "内力值不足，无法创建该类型房间！");
+            Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "内力值不足，无法创建该类型房间！");
             return;
         }
         curBtn.image.color = Color.white;
@@ -121,10 +121,10 @@ public class CreateRoomPanel : UIBase
         string createRoomModel = JsonMapper.ToJson(
             new CreateRoomModel()
             {
-                code = (int)FightEvent.CreateRoom,
+                code = FightEvent.CreateRoom,
                 data = new datas(PlayerPrefs.GetInt("LocalId").ToString(), "1", value, "1234", curValue)
             });
-        Dispatch((int)AreaCode.NET, (int)SocketEvent.CREATE_ROOM, createRoomModel);
+        Dispatch(AreaCode.NET, SocketEvent.CREATE_ROOM, createRoomModel);
         // After sending, the selection is cleared and the sure button disabled to block a repeat
         // request. init re-enables it when the panel is disabled.
         curBtn = null;

@@ -32,7 +32,7 @@ public class DisConnectedPanel : UIBase
 
     private void sendExit()
     {
-        MessageCode msg = new MessageCode((int)FightEvent.MyExitRoom, MsgCenter.Rid, PlayerPrefs.GetInt("LocalId").ToString());
+        MessageCode msg = new MessageCode(FightEvent.MyExitRoom, MsgCenter.Rid, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(msg);
         MsgCenter.Instance.Dispatch(AreaCode.NET, 0, json);
     }
@@ -45,7 +45,7 @@ public class DisConnectedPanel : UIBase
         if (NetManager.Instance.isJoinHall)
         {
             UIManager.Instance.PushPanel(UIPanelType.ChangeFightRoomPanel);
-            Dispatch(AreaCode.UI, (int)UIEvent.JoinHall, null);
+            Dispatch(AreaCode.UI, UIEvent.JoinHall, null);
         }
         else
         {

@@ -45,8 +45,8 @@ public class FastMatchingRoomPanel : UIBase
     private void click_PourBtn(Button btn)
     {
         ClickAnim(btn);
-        FastMatchingCode code = new FastMatchingCode((int)FightEvent.FastMatchingRoom, PlayerPrefs.GetInt("LocalId").ToString(), btn.image.overrideSprite.name);
-        Dispatch((int)AreaCode.NET, 0, JsonMapper.ToJson(code));
+        FastMatchingCode code = new FastMatchingCode(FightEvent.FastMatchingRoom, PlayerPrefs.GetInt("LocalId").ToString(), btn.image.overrideSprite.name);
+        Dispatch(AreaCode.NET, 0, JsonMapper.ToJson(code));
     }
 
     public override void OnEnter()

@@ -24,8 +24,8 @@ public class FightPanel : UIBase
 
     void Awake()
     {
-        Bind((int)UIEvent.TriggerRoom, (int)UIEvent.FightTimeOut, (int)UIEvent.CloseFightTimeOut, (int)UIEvent.FightGameOver,
-            (int)UIEvent.ResetPanel, (int)UIEvent.DissolveMask, (int)UIEvent.CloseFightPanel, (int)UIEvent.ExitRoom);
+        Bind(UIEvent.TriggerRoom, UIEvent.FightTimeOut, UIEvent.CloseFightTimeOut, UIEvent.FightGameOver,
+            UIEvent.ResetPanel, UIEvent.DissolveMask, UIEvent.CloseFightPanel, UIEvent.ExitRoom);
         roomIdText = transform.Find("RoomId").GetComponent<Text>();
         timeBg = transform.Find("TimeBg").gameObject;
         timeText = transform.Find("TimeBg/Text").GetComponent<Text>();
@@ -42,25 +42,25 @@ public class FightPanel : UIBase
     {
         switch (eventCode)
         {
-            case (int)UIEvent.TriggerRoom:
+            case UIEvent.TriggerRoom:
                 setRoom((ReceiveRoomModel)message);
                 break;
-            case (int)UIEvent.FightTimeOut:
+            case UIEvent.FightTimeOut:
                 timeBg.SetActive(true);
                 timeText.text = message.ToString();
                 break;
-            case (int)UIEvent.CloseFightTimeOut:
-            case (int)UIEvent.FightGameOver:
+            case UIEvent.CloseFightTimeOut:
+            case UIEvent.FightGameOver:
                 timeBg.SetActive(false);
                 break;
-            case (int)UIEvent.DissolveMask:
+            case UIEvent.DissolveMask:
                 mask.SetActive((bool)message);
                 break;
-            case (int)UIEvent.ResetPanel:
-            case (int)UIEvent.CloseFightPanel:
+            case UIEvent.ResetPanel:
+            case UIEvent.CloseFightPanel:
                 gameObject.SetActive(false);
                 break;
-            case (int)UIEvent.ExitRoom:
+            case UIEvent.ExitRoom:
                 exitRoom();
                 break;
         }
@@ -73,7 +73,7 @@ public class FightPanel : UIBase
         roomIdText.text = "房间号：" + curRoomId;
         timeBg.SetActive(false);
         mask.SetActive(false);
-        Dispatch((int)AreaCode.CHARACTER, (int)CharacterEvent.Identity, new IdentityModel(isLeizhu, curRoomId));
+        Dispatch(AreaCode.CHARACTER, CharacterEvent.Identity, new IdentityModel(isLeizhu, curRoomId));
     }
 
     /// <summary>
@@ -81,8 +81,8 @@ public class FightPanel : UIBase
     /// </summary>
     void exitRoom()
     {
-        MessageCode msg = new MessageCode((int)FightEvent.MyExitRoom, MsgCenter.Rid, PlayerPrefs.GetInt("LocalId").ToString());
-        Dispatch((int)AreaCode.NET, 0, JsonMapper.ToJson(msg));
+        MessageCode msg = new MessageCode(FightEvent.MyExitRoom, MsgCenter.Rid, PlayerPrefs.GetInt("LocalId").ToString());
+        Dispatch(AreaCode.NET, 0, JsonMapper.ToJson(msg));
     }
 
     void click_ExitBtn()
@@ -90,7 +90,7 @@ public class FightPanel : UIBase
         ClickAnim(exitBtn);
         exitRoom();
         UIManager.Instance.PushPanel(UIPanelType.ChangeFightRoomPanel);
-        Dispatch((int)AreaCode.UI, (int)UIEvent.JoinHall, null);
+        Dispatch(AreaCode.UI, UIEvent.JoinHall, null);
         gameObject.SetActive(false);
     }
 

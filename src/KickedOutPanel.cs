@@ -38,7 +38,7 @@ public class KickedOutPanel : UIBase
         // The dialog is popped before CloseFightPanel is dispatched, so it is already off the
         // panel stack when the fight panel closes.
         UIManager.Instance.PopPanel();
-        Dispatch((int)AreaCode.UI, UIEvent.CloseFightPanel, "0");
+        Dispatch(AreaCode.UI, UIEvent.CloseFightPanel, "0");
     }
 
 

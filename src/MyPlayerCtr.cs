@@ -61,18 +61,18 @@ public class MyPlayerCtr : CharacterBase
     private void Awake()
     {
         Bind(
-            (int)CharacterEvent.Identity,
-            (int)EventCode.PlayerIdentity,
-            (int)CharacterEvent.CloseSeatBtn,
-            (int)CharacterEvent.OpenSeatBtn,
-            (int)CharacterEvent.Ready,
-            (int)CharacterEvent.StartBottomPour,
-            (int)CharacterEvent.BottomPourSuccess,
-            (int)CharacterEvent.Deal,
-            (int)CharacterEvent.PlayAHand,
-            (int)CharacterEvent.ConstraintHandCard,
-            (int)CharacterEvent.ConstraintPour,
-            (int)CharacterEvent.GetCombatResult
+            CharacterEvent.Identity,
+            EventCode.PlayerIdentity,
+            CharacterEvent.CloseSeatBtn,
+            CharacterEvent.OpenSeatBtn,
+            CharacterEvent.Ready,
+            CharacterEvent.StartBottomPour,
+            CharacterEvent.BottomPourSuccess,
+            CharacterEvent.Deal,
+            CharacterEvent.PlayAHand,
+            CharacterEvent.ConstraintHandCard,
+            CharacterEvent.ConstraintPour,
+            CharacterEvent.GetCombatResult
         );
         readyBtn = transform.Find("CardParent/ReadyBtn").GetComponent<Button>();
         readyBg = transform.Find("CardParent/ReadyBg").GetComponent<Image>();
@@ -95,45 +95,45 @@ public class MyPlayerCtr : CharacterBase
     {
         switch (eventCode)
         {
-            case (int)CharacterEvent.Identity:
+            case CharacterEvent.Identity:
                 setIdentity((IdentityModel)message);
                 break;
-            case (int)CharacterEvent.CloseSeatBtn:
+            case CharacterEvent.CloseSeatBtn:
                 closeSeatBtn((int)message);
                 break;
-            case (int)CharacterEvent.OpenSeatBtn:
+            case CharacterEvent.OpenSeatBtn:
                 openSeatBtn((int)message);
                 break;
-            case (int)CharacterEvent.Ready:
+            case CharacterEvent.Ready:
                 // true hides the ready button and shows the stake area; false only hides the stake
                 // area and leaves the ready button as it is.
                 bool isR = (bool)message;
                 if (isR) { readyBtn.gameObject.SetActive(false); }
                 readyBg.gameObject.SetActive((bool)message);
                 break;
-            case (int)EventCode.PlayerIdentity:
+            case EventCode.PlayerIdentity:
                 break;
-            case (int)CharacterEvent.StartBottomPour:
+            case CharacterEvent.StartBottomPour:
                 // The text is later passed to int.Parse, so it must be a plain integer or
                 // FormatException is thrown.
-                startBottomPour((string)(message.ToString()));
+                startBottomPour(message.ToString());
                 break;
-            case (int)CharacterEvent.BottomPourSuccess:
+            case CharacterEvent.BottomPourSuccess:
                 pourBottom();
                 break;
-            case (int)CharacterEvent.ConstraintPour:
+            case CharacterEvent.ConstraintPour:
                 constraintPour();
                 break;
-            case (int)CharacterEvent.Deal:
+            case CharacterEvent.Deal:
                 StartCoroutine(sendCard());
                 break;
-            case (int)CharacterEvent.PlayAHand:
+            case CharacterEvent.PlayAHand:
                 handCard();
                 break;
-            case (int)CharacterEvent.ConstraintHandCard:
+            case CharacterEvent.ConstraintHandCard:
                 constraintHandCard();
                 break;
-            case (int)CharacterEvent.GetCombatResult:
+            case CharacterEvent.GetCombatResult:
                 requestCombatResult();
                 break;
             default:

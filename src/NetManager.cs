@@ -27,7 +27,7 @@ public class NetManager : ManagerBase
     private void Awake()
     {
         Instance = this;
-        Add((int)MsgEventCode.NET_MSG_Event, this);
+        Add(MsgEventCode.NET_MSG_Event, this);
     }
     void Start()
     {
@@ -92,7 +92,7 @@ public class NetManager : ManagerBase
             // Each failed check recreates the peer after 1 s, so retries happen about every 4 s.
             if (!client.Connected()) {
                 if (!isOpenPanel) {
-                    MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "与服务器的连接已经断开！");
+                    MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "与服务器的连接已经断开！");
                     isOpenPanel = true;
                 }
                 WaitPanel.Instance.OpensSocket("正在尝试与服务器重新连接...");
@@ -147,9 +147,9 @@ public class NetManager : ManagerBase
             LitJson.JsonData data = LitJson.JsonMapper.ToObject(reader);
             // A status of "1" counts as success; any other value shows the failure alert.
             if (data["status"].ToString().Equals("1")) {
-                MsgCenter.Instance.Dispatch((int)AreaCode.UI, 111, true);
+                MsgCenter.Instance.Dispatch(AreaCode.UI, 111, true);
             } else {
-                MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "初始化数据失败！");
+                MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "初始化数据失败！");
             }
         }
     }
@@ -203,7 +203,7 @@ public class NetManager : ManagerBase
     {
         switch (eventCode)
         {
-            case (int)MsgEventCode.NET_MSG_Event:
+            case MsgEventCode.NET_MSG_Event:
                 // "#" is appended to each outgoing message, and the message is sent as text
                 // through ToString.
                 client.Send(message.ToString() + "#");

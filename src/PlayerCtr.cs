@@ -106,9 +106,9 @@ public class PlayerCtr : CharacterBase
         ClickAnim(headBtn);
 
         // Asks the server for this seat's player by Id, sent as JSON through the NET area.
-        PlayerInfoCode playerInfoCode = new PlayerInfoCode((int)FightEvent.InquirePlayerInfo, Id.ToString());
+        PlayerInfoCode playerInfoCode = new PlayerInfoCode(FightEvent.InquirePlayerInfo, Id.ToString());
         string sendStr = JsonMapper.ToJson(playerInfoCode);
-        Dispacth((int)AreaCode.NET, ((int)NetEvent.SendMessage), sendStr);
+        Dispacth(AreaCode.NET, NetEvent.SendMessage, sendStr);
     }
 
     public void init()
