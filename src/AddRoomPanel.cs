@@ -163,9 +163,9 @@ public class AddRoomPanel : UIBase
                                 {
                                     // Sends the stored LocalId and the joined room number as JSON
                                     // to the NET area (code 0), i.e. on the socket.
-                                    AddRoomModel mm = new AddRoomModel(1003, PlayerPrefs.GetInt("LocalId").ToString(), n);
+                                    AddRoomModel mm = new AddRoomModel(FightEvent.JoinRoom, PlayerPrefs.GetInt("LocalId").ToString(), n);
                                     string jsondata = LitJson.JsonMapper.ToJson(mm);
-                                    Dispatch(AreaCode.NET, 0, jsondata);
+                                    Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, jsondata);
                                     // Remembered so init can re-enable this button when the panel
                                     // is disabled.
                                     sureBtn = btn;

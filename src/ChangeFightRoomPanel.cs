@@ -80,7 +80,7 @@ public class ChangeFightRoomPanel : UIBase
 
         // The NET area gets event code 0; the request is identified only by the FightEvent inside the
         // JSON.
-        Dispatch(AreaCode.NET, 0, json);
+        Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
     }
     void enterHall()
     {
@@ -88,7 +88,7 @@ public class ChangeFightRoomPanel : UIBase
         HallMessageCode hallCode = new HallMessageCode(FightEvent.EnterHall, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
-        Dispatch(AreaCode.NET, 0, json);
+        Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
     }
 
     //添加监听
@@ -214,7 +214,7 @@ public class ChangeFightRoomPanel : UIBase
         MyCombatResultCode hallCode = new MyCombatResultCode(FightEvent.MyResult, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(hallCode);
 
-        Dispatch(AreaCode.NET, 0, json);
+        Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
     }
     void click_PlayMethodBtn()
     {

@@ -230,7 +230,7 @@ public class ClientPeer
                 // Every parsed message gets OpCode 4. SubCode comes from the JSON "code" field,
                 // which must parse as an int, or the exception is logged by receiveCallBack's
                 // catch.
-                socketMsg1.OpCode = 4;
+                socketMsg1.OpCode = OpCode.FIGHT;
                 socketMsg1.SubCode = (int.Parse((jsonData11["code"]).ToString()));
                 socketMsg1.Value = rq[i];
                 
@@ -242,7 +242,7 @@ public class ClientPeer
             JsonData jsonData = JsonMapper.ToObject(rq[0]);
       
             SocketMsg socketMsg = new SocketMsg();
-            socketMsg.OpCode = 4;
+            socketMsg.OpCode = OpCode.FIGHT;
             socketMsg.SubCode = (int.Parse((jsonData["code"]).ToString()));
             socketMsg.Value = rq[0];
     

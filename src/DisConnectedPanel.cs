@@ -34,7 +34,7 @@ public class DisConnectedPanel : UIBase
     {
         MessageCode msg = new MessageCode(FightEvent.MyExitRoom, MsgCenter.Rid, PlayerPrefs.GetInt("LocalId").ToString());
         string json = JsonMapper.ToJson(msg);
-        MsgCenter.Instance.Dispatch(AreaCode.NET, 0, json);
+        MsgCenter.Instance.Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
     }
 
     void click_BackBtn()

@@ -46,7 +46,7 @@ public class FastMatchingRoomPanel : UIBase
     {
         ClickAnim(btn);
         FastMatchingCode code = new FastMatchingCode(FightEvent.FastMatchingRoom, PlayerPrefs.GetInt("LocalId").ToString(), btn.image.overrideSprite.name);
-        Dispatch(AreaCode.NET, 0, JsonMapper.ToJson(code));
+        Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, JsonMapper.ToJson(code));
     }
 
     public override void OnEnter()

@@ -82,7 +82,7 @@ public class FightPanel : UIBase
     void exitRoom()
     {
         MessageCode msg = new MessageCode(FightEvent.MyExitRoom, MsgCenter.Rid, PlayerPrefs.GetInt("LocalId").ToString());
-        Dispatch(AreaCode.NET, 0, JsonMapper.ToJson(msg));
+        Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, JsonMapper.ToJson(msg));
     }
 
     void click_ExitBtn()

@@ -21,7 +21,7 @@ public class GameOverPanel: UIBase {
     void Awake() {
         // Event 64 carries a ReceiveCombatModel with each player's result. Event 109 carries a
         // bool that decides whether exiting also dispatches event 70.
-        Bind(64, 109);
+        Bind(UIEvent.GetGameResult, UIEvent.IsExitRoom);
         bg = transform.Find("Bg").GetComponent<RectTransform>();
         text = transform.Find("Text").GetComponent<Text>();
         resultBg = transform.Find("Bg/ResultBg").GetComponent<Image>();
@@ -34,10 +34,10 @@ public class GameOverPanel: UIBase {
     }
     public override void Execute(int eventCode, object message) {
         switch (eventCode) {
-            case 64:
+            case UIEvent.GetGameResult:
               setListInfo((ReceiveCombatModel)message);
               break;
-            case 109:
+            case UIEvent.IsExitRoom:
             isExitRoom=(bool)message;
             break;
             default:
@@ -56,13 +56,13 @@ public class GameOverPanel: UIBase {
              switch(state)
              {
                 case "胜":
-                    Dispatch(1,10,"win"); 
+                    Dispatch(AreaCode.AUDIO,AudioEvent.EffectAudio,"win"); 
                  break;   
                 case "平":
-                    Dispatch(1,10,"draw"); 
+                    Dispatch(AreaCode.AUDIO,AudioEvent.EffectAudio,"draw"); 
                  break;   
                 case "败":
-                     Dispatch(1,10,"lose"); 
+                     Dispatch(AreaCode.AUDIO,AudioEvent.EffectAudio,"lose"); 
                  break;   
              }
              GameTool.Panel_AnimScale(bg,true);
@@ -110,18 +110,18 @@ public class GameOverPanel: UIBase {
     void click_AgaiBtn() {
         ClickAnim(playAgainBtn);
         UIManager.Instance.PushPanel(UIPanelType.ChangeFightRoomPanel);
-        Dispatch(0, 108,null);
-        Dispatch(0,69,"1");
+        Dispatch(AreaCode.UI, UIEvent.JoinHall,null);
+        Dispatch(AreaCode.UI,UIEvent.CloseFightPanel,"1");
     }
     void click_ExitBtn() {
         ClickAnim(exitGameBtn);
         if(isExitRoom)
         {
-          Dispatch(0,70,null);
+          Dispatch(AreaCode.UI,UIEvent.ExitRoom,null);
         }
         UIManager.Instance.PushPanel(UIPanelType.ChangeFightRoomPanel);
-         Dispatch(0, 108,null);
-          Dispatch(0,69,"1");
+         Dispatch(AreaCode.UI, UIEvent.JoinHall,null);
+          Dispatch(AreaCode.UI,UIEvent.CloseFightPanel,"1");
     }
     void setListInfo(ReceiveCombatModel model)
     {

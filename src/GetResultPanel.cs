@@ -10,7 +10,7 @@ public class GetResultPanel: UIBase {
     private Button exitRoomBtn;
     private RectTransform bg;
     private void Awake() {
-        Bind(102);
+        Bind(UIEvent.SetRoomId);
         getResultBtn = transform.Find("Bg/ResultBtn").GetComponent<Button>();
         exitRoomBtn = transform.Find("Bg/ExitRoomBtn").GetComponent<Button>();
         bg = transform.Find("Bg").GetComponent<RectTransform>();
@@ -21,7 +21,7 @@ public class GetResultPanel: UIBase {
     }
      public override void Execute(int eventCode, object message) {
         // 获取房间号广播
-        if(eventCode==102){
+        if(eventCode==UIEvent.SetRoomId){
             // The room id arrives by event 102. Until then curRoomId is null.
             curRoomId=message.ToString();
         }
@@ -38,16 +38,16 @@ public class GetResultPanel: UIBase {
         ClickAnim(getResultBtn);
         // The request carries the local id from PlayerPrefs (0 if never stored) and the current
         // room id. It is sent as JSON on channel 3.
-        MessageCode code=new MessageCode(1026,curRoomId,PlayerPrefs.GetInt("LocalId").ToString());
+        MessageCode code=new MessageCode(FightEvent.GetMyResult,curRoomId,PlayerPrefs.GetInt("LocalId").ToString());
         // 获取赛事成绩
         string sendData=LitJson.JsonMapper.ToJson(code);
-        Dispatch(3, 0, sendData);
+        Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, sendData);
     }
     private void click_ExitRoomBtn() {
         ClickAnim(exitRoomBtn);
         // The panel is popped before event 69 is dispatched.
         UIManager.Instance.PopPanel();
-        Dispatch(0,69,null);
+        Dispatch(AreaCode.UI,UIEvent.CloseFightPanel,null);
     }
     public override void OnEnter() {
         playForward();

@@ -91,19 +91,19 @@ public class MsgCenter : MonoBase
         // Area codes 0–4 select a manager; any other code is ignored without a message.
         switch (areaCode)
         {
-            case 0:
+            case AreaCode.UI:
                 UIManager.Instance.Execute(eventCode, message);
                 break;
-            case 1:
+            case AreaCode.AUDIO:
                 AudioManager.Instance.Execute(eventCode, message);
                 break;
-            case 2:
+            case AreaCode.CHARACTER:
                 CharacterManager.Instance.Execute(eventCode, message);
                 break;
-            case 3:
+            case AreaCode.NET:
                 NetManager.Instance.Execute(eventCode, message);
                 break;
-            case 4:
+            case AreaCode.WWW:
                 WWWManager.Instance.Execute(eventCode, message);
                 break;
             default:

@@ -199,9 +199,9 @@ public class MyPlayerCtr : CharacterBase
                     if (!seatDic[btn])  //打开座位
                     {
                         seatDic[btn] = true;
-                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(1035, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
+                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(FightEvent.OpenSeat, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
                         string json = LitJson.JsonMapper.ToJson(codeModel);
-                        Dispacth(AreaCode.NET, 0, json);
+                        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
                         btn.transform.parent.GetComponent<PlayerCtr>().isCloseSeat = false;
 
                         btn.transform.Find("Text").GetComponent<Text>().text = "关闭座位";
@@ -210,9 +210,9 @@ public class MyPlayerCtr : CharacterBase
                     else //关闭
                     {
                         seatDic[btn] = false;
-                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(1034, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
+                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(FightEvent.CloseSeat, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
                         string json = LitJson.JsonMapper.ToJson(codeModel);
-                        Dispacth(AreaCode.NET, 0, json);
+                        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
                         btn.transform.parent.GetComponent<PlayerCtr>().isCloseSeat = true;
                         
                         btn.transform.Find("Text").GetComponent<Text>().text = "打开座位";
@@ -267,9 +267,9 @@ public class MyPlayerCtr : CharacterBase
         if (isPour) { return; }
         if (!isLeizhu)
         {
-            BottomPourModel codeModel = new BottomPourModel(1016, PlayerPrefs.GetInt("LocalId").ToString(), "0");
+            BottomPourModel codeModel = new BottomPourModel(FightEvent.MyBottomPour, PlayerPrefs.GetInt("LocalId").ToString(), "0");
             string json = LitJson.JsonMapper.ToJson(codeModel);
-            Dispacth(AreaCode.NET, 0, json);
+            Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
             Debug.Log("发送强制下注消息");
         }
     }
@@ -291,9 +291,9 @@ public class MyPlayerCtr : CharacterBase
             curCard = strs[r];
             changeCard(r);
         }
-        HandCardCode codeModel = new HandCardCode(1023, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
+        HandCardCode codeModel = new HandCardCode(FightEvent.MyPlayerAHand, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
         string json = LitJson.JsonMapper.ToJson(codeModel);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
 
         Debug.Log("发送强制出牌消息");
     }
@@ -304,9 +304,9 @@ public class MyPlayerCtr : CharacterBase
     void requestCombatResult()
     {
         Debug.Log("请求结算");
-        CombatResultCode codeModel = new CombatResultCode(1026, PlayerPrefs.GetInt("LocalId").ToString());
+        CombatResultCode codeModel = new CombatResultCode(FightEvent.GetMyResult, PlayerPrefs.GetInt("LocalId").ToString());
         string json = LitJson.JsonMapper.ToJson(codeModel);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
     }
 
     //准备按钮点击
@@ -314,9 +314,9 @@ public class MyPlayerCtr : CharacterBase
     {
         ClickAnim(readyBtn);
 
-        SocketMessage codeModel = new SocketMessage(1012, PlayerPrefs.GetInt("LocalId").ToString());
+        SocketMessage codeModel = new SocketMessage(FightEvent.MyReady, PlayerPrefs.GetInt("LocalId").ToString());
         string json = LitJson.JsonMapper.ToJson(codeModel);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
         readyBtn.gameObject.SetActive(false);
     }
     //激活准备按钮(前端)
@@ -337,9 +337,9 @@ public class MyPlayerCtr : CharacterBase
         // The sprite was loaded by setBottomPours from UI/NeiliValue/ with the stake number as its
         // name, so its name is the stake sent.
         string name = currentBtn.transform.Find("Image").GetComponent<Image>().overrideSprite.name;
-        BottomPourModel model = new BottomPourModel(1016, PlayerPrefs.GetInt("LocalId").ToString(), name);
+        BottomPourModel model = new BottomPourModel(FightEvent.MyBottomPour, PlayerPrefs.GetInt("LocalId").ToString(), name);
         string json = LitJson.JsonMapper.ToJson(model);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
         // Stays disabled until the server's BottomPourSuccess re-enables it in pourBottom.
         sureBtn.enabled = false;
     }
@@ -371,9 +371,9 @@ public class MyPlayerCtr : CharacterBase
         {
             isHand = true;
             sureHandBtn.enabled = false;
-            HandCardCode codeModel = new HandCardCode(1023, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
+            HandCardCode codeModel = new HandCardCode(FightEvent.MyPlayerAHand, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
             string json = LitJson.JsonMapper.ToJson(codeModel);
-            Dispacth(AreaCode.NET, 0, json);
+            Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
         }
     }
 
@@ -431,7 +431,7 @@ public class MyPlayerCtr : CharacterBase
         // Hides the stake controls even if no stake was confirmed.
         bottomPourSuccess();
         gameType = GameType.PlayHand;
-        Dispacth(AreaCode.UI, 68, null);
+        Dispacth(AreaCode.UI, UIEvent.CloseFightTimeOut, null);
         cardBg.gameObject.SetActive(false);
         for (int i = 0; i < myCards.Length; i++)
         {
@@ -457,7 +457,7 @@ public class MyPlayerCtr : CharacterBase
 
     void playAudio()
     {
-        Dispacth(AreaCode.AUDIO, 0, "Gaizhang");
+        Dispacth(AreaCode.AUDIO, AudioEvent.Play_Fx, "Gaizhang");
     }
 
     /// <summary>

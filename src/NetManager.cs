@@ -147,7 +147,7 @@ public class NetManager : ManagerBase
             LitJson.JsonData data = LitJson.JsonMapper.ToObject(reader);
             // A status of "1" counts as success; any other value shows the failure alert.
             if (data["status"].ToString().Equals("1")) {
-                MsgCenter.Instance.Dispatch(AreaCode.UI, 111, true);
+                MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.PkBtnEnable, true);
             } else {
                 MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "初始化数据失败！");
             }

@@ -102,7 +102,7 @@ public class UIBase : MonoBase {
 
         // Area 1, event 0 carries the clip name to play; the overload below lets callers pick
         // another clip.
-        Dispatch(1, 0, "Button_01");
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, "Button_01");
         
     }
 
@@ -110,7 +110,7 @@ public class UIBase : MonoBase {
     {
         GameTool.Button_AnimScale(btn);
 
-        Dispatch(1, 0, clipPath);
+        Dispatch(AreaCode.AUDIO, AudioEvent.AUDIO_BUTTON, clipPath);
     }
 
     /// <summary>
