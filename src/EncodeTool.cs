@@ -106,8 +106,7 @@ public static class EncodeTool
             // The binder decides which types the stream may create. A rejected type makes
             // Deserialize throw SerializationException.
             bf.Binder = new SafeBinder();
-            object value = bf.Deserialize(ms);
-            return value;
+            return bf.Deserialize(ms);
         }
     }
 
@@ -282,15 +281,12 @@ public static class EncodeTool
     /// <param name="json">json字符串</param>
     public static T JsonToObject<T>(string json)
     {
-        object value = null;
         // LitJson gets float support here: floats are written as doubles, and JSON doubles can
         // fill float fields. Both are re-registered on every call.
         JsonMapper.RegisterExporter<float>((obj, writer) => writer.Write(Convert.ToDouble(obj)));
         JsonMapper.RegisterImporter<double, float>(Convert.ToSingle);
 
-        T t = JsonMapper.ToObject<T>(json);
-        value = JsonMapper.ToObject<T>(json);
-        return (T)value;
+        return JsonMapper.ToObject<T>(json);
     }
 
 

@@ -371,8 +371,7 @@ public class FightHandler : HandlerBase {
             players.Add(id, player);
             players[id].SetActive(true);
 
-            PlayerInfoData info = model.data;
-            players[id].SetInfo(info);
+            players[id].SetInfo(model.data);
         }
     }
 

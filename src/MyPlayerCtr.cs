@@ -107,8 +107,7 @@ public class MyPlayerCtr : CharacterBase
             case CharacterEvent.Ready:
                 // true hides the ready button and shows the stake area; false only hides the stake
                 // area and leaves the ready button as it is.
-                bool isR = (bool)message;
-                if (isR) { readyBtn.gameObject.SetActive(false); }
+                if ((bool)message) { readyBtn.gameObject.SetActive(false); }
                 readyBg.gameObject.SetActive((bool)message);
                 break;
             case EventCode.PlayerIdentity:
