@@ -150,7 +150,7 @@ public class AddRoomPanel : UIBase
                     }
                     else if (value.Equals("sure"))
                     {
-                        string n= null;
+                        string roomId= null;
                         // The request is sent only when the last slot is filled. Each empty slot
                         // dispatches its own error message.
                         for (int k = 0; k < numsText.Length; k++)
@@ -158,13 +158,13 @@ public class AddRoomPanel : UIBase
                             if (!numsText[k].text.Equals(string.Empty))
                             {
 
-                                n += numsText[k].text;
+                                roomId += numsText[k].text;
                                 if (k == numsText.Length - 1)
                                 {
                                     // Sends the stored LocalId and the joined room number as JSON
                                     // to the NET area (code 0), i.e. on the socket.
-                                    AddRoomModel mm = new AddRoomModel(FightEvent.JoinRoom, PlayerPrefs.GetInt("LocalId").ToString(), n);
-                                    string jsondata = LitJson.JsonMapper.ToJson(mm);
+                                    AddRoomModel addRoomModel = new AddRoomModel(FightEvent.JoinRoom, PlayerPrefs.GetInt("LocalId").ToString(), roomId);
+                                    string jsondata = LitJson.JsonMapper.ToJson(addRoomModel);
                                     Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, jsondata);
                                     // Remembered so init can re-enable this button when the panel
                                     // is disabled.

@@ -223,18 +223,18 @@ public class ClientPeer
         {
             for (int i = 0; i < rq.Length-1; i++)
             {
-               JsonData jsonData11 = JsonMapper.ToObject(rq[i]);
+               JsonData jsonData = JsonMapper.ToObject(rq[i]);
                 
-               SocketMsg socketMsg1 = new SocketMsg();
+               SocketMsg socketMsg = new SocketMsg();
       
                 // Every parsed message gets OpCode 4. SubCode comes from the JSON "code" field,
                 // which must parse as an int, or the exception is logged by receiveCallBack's
                 // catch.
-                socketMsg1.OpCode = OpCode.FIGHT;
-                socketMsg1.SubCode = (int.Parse((jsonData11["code"]).ToString()));
-                socketMsg1.Value = rq[i];
+                socketMsg.OpCode = OpCode.FIGHT;
+                socketMsg.SubCode = (int.Parse((jsonData["code"]).ToString()));
+                socketMsg.Value = rq[i];
                 
-               SocketMsgQueue.Enqueue(socketMsg1);
+               SocketMsgQueue.Enqueue(socketMsg);
             }
         }
         else
@@ -253,9 +253,9 @@ public class ClientPeer
         processReceive();
     }
     
-    public void Send(string test)
+    public void Send(string str)
     {
-        SendStr(test);
+        SendStr(str);
     }
 
     public void SendStr(string str)

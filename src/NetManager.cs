@@ -10,9 +10,9 @@ public class NetManager : ManagerBase
     public bool isJoinHall;
 
     /// <summary>
-    /// isConnected is true while a reconnect is pending, not while the link is up.
+    /// isReconnecting is true while a reconnect is pending, not while the link is up.
     /// </summary>
-    bool isConnected = false;
+    bool isReconnecting = false;
     bool isOpenPanel = false;
 
     private HandlerBase fightHandler = new FightHandler();
@@ -96,7 +96,7 @@ public class NetManager : ManagerBase
                     isOpenPanel = true;
                 }
                 WaitPanel.Instance.OpensSocket("正在尝试与服务器重新连接...");
-                isConnected = true;
+                isReconnecting = true;
                 client.DisConect();
 
                 
@@ -108,7 +108,7 @@ public class NetManager : ManagerBase
                 client.Conect();
                 
             } else {
-                if (client.Connected() && isConnected) {
+                if (client.Connected() && isReconnecting) {
                     // The resync finishes before the wait panel closes and before fightHandler
                     // hears of the disconnect.
                     yield return StartCoroutine(InitNetInfo());
@@ -120,7 +120,7 @@ public class NetManager : ManagerBase
                     
                     // Clearing isOpenPanel lets countDownTime reset its 30 s on its next pass.
                     isOpenPanel = false;
-                    isConnected = false;
+                    isReconnecting = false;
                 }
             }
             
