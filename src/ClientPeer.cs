@@ -184,7 +184,7 @@ public class ClientPeer
         catch (Exception e)
         {
             // The socket is no longer connected (DisConect shut or closed it under this receive, or the
-            // link is gone, which the reconnect job reports): nothing to log.
+            // link is gone, which the reconnect loop reports): nothing to log.
             if (socket?.Connected != true) return;
             UnityEngine.Debug.LogError(e.Message);
         }
