@@ -167,13 +167,13 @@ public class LoadPanel : UIBase
         }
         else
         {
-             string testPath = "/storage/emulated/0/com.air.landtianxiadao.apk";
-             yield return StartCoroutine(createFile(testPath, www.bytes));
+             string apkPath = "/storage/emulated/0/com.air.landtianxiadao.apk";
+             yield return StartCoroutine(createFile(apkPath, www.bytes));
              // A package that could not be written is not installed; createFile's error stays shown.
              if (!fileWritten) yield break;
              valueText.text = "读取完毕";                  
 
-                APKInstall.GetInstance().installAPP(testPath);
+                APKInstall.GetInstance().installAPP(apkPath);
         }
         
         
