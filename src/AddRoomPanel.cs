@@ -150,7 +150,7 @@ public class AddRoomPanel : UIBase
                     }
                     else if (value.Equals("sure"))
                     {
-                        string n= null;
+                        string roomId= null;
                         // The request is sent only when the last slot is filled. Each empty slot
                         // dispatches its own error message.
                         for (int k = 0; k < numsText.Length; k++)
@@ -158,14 +158,14 @@ public class AddRoomPanel : UIBase
                             if (!numsText[k].text.Equals(string.Empty))
                             {
 
-                                n += numsText[k].text;
+                                roomId += numsText[k].text;
                                 if (k == numsText.Length - 1)
                                 {
                                     // Sends the stored LocalId and the joined room number as JSON
                                     // to the NET area (code 0), i.e. on the socket.
-                                    AddRoomModel mm = new AddRoomModel(1003, PlayerPrefs.GetInt("LocalId").ToString(), n);
-                                    string jsondata = LitJson.JsonMapper.ToJson(mm);
-                                    Dispatch(AreaCode.NET, 0, jsondata);
+                                    AddRoomModel addRoomModel = new AddRoomModel(FightEvent.JoinRoom, PlayerPrefs.GetInt("LocalId").ToString(), roomId);
+                                    string jsondata = LitJson.JsonMapper.ToJson(addRoomModel);
+                                    Dispatch(AreaCode.NET, MsgEventCode.NET_MSG_Event, jsondata);
                                     // Remembered so init can re-enable this button when the panel
                                     // is disabled.
                                     sureBtn = btn;
@@ -174,7 +174,7 @@ public class AddRoomPanel : UIBase
                             }
                             else
                             {
-                                Dispatch(AreaCode.UI, (int)UIEvent.OpenPromptMessage, "输入的房间ID不正确");
+                                Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "输入的房间ID不正确");
                             }
                         }
                         break;

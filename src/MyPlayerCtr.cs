@@ -61,18 +61,18 @@ public class MyPlayerCtr : CharacterBase
     private void Awake()
     {
         Bind(
-            (int)CharacterEvent.Identity,
-            (int)EventCode.PlayerIdentity,
-            (int)CharacterEvent.CloseSeatBtn,
-            (int)CharacterEvent.OpenSeatBtn,
-            (int)CharacterEvent.Ready,
-            (int)CharacterEvent.StartBottomPour,
-            (int)CharacterEvent.BottomPourSuccess,
-            (int)CharacterEvent.Deal,
-            (int)CharacterEvent.PlayAHand,
-            (int)CharacterEvent.ConstraintHandCard,
-            (int)CharacterEvent.ConstraintPour,
-            (int)CharacterEvent.GetCombatResult
+            CharacterEvent.Identity,
+            EventCode.PlayerIdentity,
+            CharacterEvent.CloseSeatBtn,
+            CharacterEvent.OpenSeatBtn,
+            CharacterEvent.Ready,
+            CharacterEvent.StartBottomPour,
+            CharacterEvent.BottomPourSuccess,
+            CharacterEvent.Deal,
+            CharacterEvent.PlayAHand,
+            CharacterEvent.ConstraintHandCard,
+            CharacterEvent.ConstraintPour,
+            CharacterEvent.GetCombatResult
         );
         readyBtn = transform.Find("CardParent/ReadyBtn").GetComponent<Button>();
         readyBg = transform.Find("CardParent/ReadyBg").GetComponent<Image>();
@@ -95,45 +95,44 @@ public class MyPlayerCtr : CharacterBase
     {
         switch (eventCode)
         {
-            case (int)CharacterEvent.Identity:
+            case CharacterEvent.Identity:
                 setIdentity((IdentityModel)message);
                 break;
-            case (int)CharacterEvent.CloseSeatBtn:
+            case CharacterEvent.CloseSeatBtn:
                 closeSeatBtn((int)message);
                 break;
-            case (int)CharacterEvent.OpenSeatBtn:
+            case CharacterEvent.OpenSeatBtn:
                 openSeatBtn((int)message);
                 break;
-            case (int)CharacterEvent.Ready:
+            case CharacterEvent.Ready:
                 // true hides the ready button and shows the stake area; false only hides the stake
                 // area and leaves the ready button as it is.
-                bool isR = (bool)message;
-                if (isR) { readyBtn.gameObject.SetActive(false); }
+                if ((bool)message) { readyBtn.gameObject.SetActive(false); }
                 readyBg.gameObject.SetActive((bool)message);
                 break;
-            case (int)EventCode.PlayerIdentity:
+            case EventCode.PlayerIdentity:
                 break;
-            case (int)CharacterEvent.StartBottomPour:
+            case CharacterEvent.StartBottomPour:
                 // The text is later passed to int.Parse, so it must be a plain integer or
                 // FormatException is thrown.
-                startBottomPour((string)(message.ToString()));
+                startBottomPour(message.ToString());
                 break;
-            case (int)CharacterEvent.BottomPourSuccess:
+            case CharacterEvent.BottomPourSuccess:
                 pourBottom();
                 break;
-            case (int)CharacterEvent.ConstraintPour:
+            case CharacterEvent.ConstraintPour:
                 constraintPour();
                 break;
-            case (int)CharacterEvent.Deal:
+            case CharacterEvent.Deal:
                 StartCoroutine(sendCard());
                 break;
-            case (int)CharacterEvent.PlayAHand:
+            case CharacterEvent.PlayAHand:
                 handCard();
                 break;
-            case (int)CharacterEvent.ConstraintHandCard:
+            case CharacterEvent.ConstraintHandCard:
                 constraintHandCard();
                 break;
-            case (int)CharacterEvent.GetCombatResult:
+            case CharacterEvent.GetCombatResult:
                 requestCombatResult();
                 break;
             default:
@@ -199,9 +198,9 @@ public class MyPlayerCtr : CharacterBase
                     if (!seatDic[btn])  //打开座位
                     {
                         seatDic[btn] = true;
-                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(1035, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
+                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(FightEvent.OpenSeat, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
                         string json = LitJson.JsonMapper.ToJson(codeModel);
-                        Dispacth(AreaCode.NET, 0, json);
+                        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
                         btn.transform.parent.GetComponent<PlayerCtr>().isCloseSeat = false;
 
                         btn.transform.Find("Text").GetComponent<Text>().text = "关闭座位";
@@ -210,9 +209,9 @@ public class MyPlayerCtr : CharacterBase
                     else //关闭
                     {
                         seatDic[btn] = false;
-                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(1034, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
+                        SeatCloseOrOpenCode codeModel = new SeatCloseOrOpenCode(FightEvent.CloseSeat, PlayerPrefs.GetInt("LocalId").ToString(), FightPanel.curRoomId, index);
                         string json = LitJson.JsonMapper.ToJson(codeModel);
-                        Dispacth(AreaCode.NET, 0, json);
+                        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
                         btn.transform.parent.GetComponent<PlayerCtr>().isCloseSeat = true;
                         
                         btn.transform.Find("Text").GetComponent<Text>().text = "打开座位";
@@ -267,9 +266,9 @@ public class MyPlayerCtr : CharacterBase
         if (isPour) { return; }
         if (!isLeizhu)
         {
-            BottomPourModel codeModel = new BottomPourModel(1016, PlayerPrefs.GetInt("LocalId").ToString(), "0");
+            BottomPourModel codeModel = new BottomPourModel(FightEvent.MyBottomPour, PlayerPrefs.GetInt("LocalId").ToString(), "0");
             string json = LitJson.JsonMapper.ToJson(codeModel);
-            Dispacth(AreaCode.NET, 0, json);
+            Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
             Debug.Log("发送强制下注消息");
         }
     }
@@ -291,9 +290,9 @@ public class MyPlayerCtr : CharacterBase
             curCard = strs[r];
             changeCard(r);
         }
-        HandCardCode codeModel = new HandCardCode(1023, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
+        HandCardCode codeModel = new HandCardCode(FightEvent.MyPlayerAHand, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
         string json = LitJson.JsonMapper.ToJson(codeModel);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
 
         Debug.Log("发送强制出牌消息");
     }
@@ -304,9 +303,9 @@ public class MyPlayerCtr : CharacterBase
     void requestCombatResult()
     {
         Debug.Log("请求结算");
-        CombatResultCode codeModel = new CombatResultCode(1026, PlayerPrefs.GetInt("LocalId").ToString());
+        CombatResultCode codeModel = new CombatResultCode(FightEvent.GetMyResult, PlayerPrefs.GetInt("LocalId").ToString());
         string json = LitJson.JsonMapper.ToJson(codeModel);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
     }
 
     //准备按钮点击
@@ -314,9 +313,9 @@ public class MyPlayerCtr : CharacterBase
     {
         ClickAnim(readyBtn);
 
-        SocketMessage codeModel = new SocketMessage(1012, PlayerPrefs.GetInt("LocalId").ToString());
+        SocketMessage codeModel = new SocketMessage(FightEvent.MyReady, PlayerPrefs.GetInt("LocalId").ToString());
         string json = LitJson.JsonMapper.ToJson(codeModel);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
         readyBtn.gameObject.SetActive(false);
     }
     //激活准备按钮(前端)
@@ -337,9 +336,9 @@ public class MyPlayerCtr : CharacterBase
         // The sprite was loaded by setBottomPours from UI/NeiliValue/ with the stake number as its
         // name, so its name is the stake sent.
         string name = currentBtn.transform.Find("Image").GetComponent<Image>().overrideSprite.name;
-        BottomPourModel model = new BottomPourModel(1016, PlayerPrefs.GetInt("LocalId").ToString(), name);
+        BottomPourModel model = new BottomPourModel(FightEvent.MyBottomPour, PlayerPrefs.GetInt("LocalId").ToString(), name);
         string json = LitJson.JsonMapper.ToJson(model);
-        Dispacth(AreaCode.NET, 0, json);
+        Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
         // Stays disabled until the server's BottomPourSuccess re-enables it in pourBottom.
         sureBtn.enabled = false;
     }
@@ -371,9 +370,9 @@ public class MyPlayerCtr : CharacterBase
         {
             isHand = true;
             sureHandBtn.enabled = false;
-            HandCardCode codeModel = new HandCardCode(1023, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
+            HandCardCode codeModel = new HandCardCode(FightEvent.MyPlayerAHand, PlayerPrefs.GetInt("LocalId").ToString(), curCard, curRoomId);
             string json = LitJson.JsonMapper.ToJson(codeModel);
-            Dispacth(AreaCode.NET, 0, json);
+            Dispacth(AreaCode.NET, MsgEventCode.NET_MSG_Event, json);
         }
     }
 
@@ -431,7 +430,7 @@ public class MyPlayerCtr : CharacterBase
         // Hides the stake controls even if no stake was confirmed.
         bottomPourSuccess();
         gameType = GameType.PlayHand;
-        Dispacth(AreaCode.UI, 68, null);
+        Dispacth(AreaCode.UI, UIEvent.CloseFightTimeOut, null);
         cardBg.gameObject.SetActive(false);
         for (int i = 0; i < myCards.Length; i++)
         {
@@ -457,7 +456,7 @@ public class MyPlayerCtr : CharacterBase
 
     void playAudio()
     {
-        Dispacth(AreaCode.AUDIO, 0, "Gaizhang");
+        Dispacth(AreaCode.AUDIO, AudioEvent.Play_Fx, "Gaizhang");
     }
 
     /// <summary>

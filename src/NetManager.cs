@@ -10,9 +10,9 @@ public class NetManager : ManagerBase
     public bool isJoinHall;
 
     /// <summary>
-    /// isConnected is true while a reconnect is pending, not while the link is up.
+    /// isReconnecting is true while a reconnect is pending, not while the link is up.
     /// </summary>
-    bool isConnected = false;
+    bool isReconnecting = false;
     bool isOpenPanel = false;
 
     private HandlerBase fightHandler = new FightHandler();
@@ -27,7 +27,7 @@ public class NetManager : ManagerBase
     private void Awake()
     {
         Instance = this;
-        Add((int)MsgEventCode.NET_MSG_Event, this);
+        Add(MsgEventCode.NET_MSG_Event, this);
     }
     void Start()
     {
@@ -92,11 +92,11 @@ public class NetManager : ManagerBase
             // Each failed check recreates the peer after 1 s, so retries happen about every 4 s.
             if (!client.Connected()) {
                 if (!isOpenPanel) {
-                    MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "与服务器的连接已经断开！");
+                    MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "与服务器的连接已经断开！");
                     isOpenPanel = true;
                 }
                 WaitPanel.Instance.OpensSocket("正在尝试与服务器重新连接...");
-                isConnected = true;
+                isReconnecting = true;
                 client.DisConect();
 
                 
@@ -108,7 +108,7 @@ public class NetManager : ManagerBase
                 client.Conect();
                 
             } else {
-                if (client.Connected() && isConnected) {
+                if (client.Connected() && isReconnecting) {
                     // The resync finishes before the wait panel closes and before fightHandler
                     // hears of the disconnect.
                     yield return StartCoroutine(InitNetInfo());
@@ -120,7 +120,7 @@ public class NetManager : ManagerBase
                     
                     // Clearing isOpenPanel lets countDownTime reset its 30 s on its next pass.
                     isOpenPanel = false;
-                    isConnected = false;
+                    isReconnecting = false;
                 }
             }
             
@@ -147,9 +147,9 @@ public class NetManager : ManagerBase
             LitJson.JsonData data = LitJson.JsonMapper.ToObject(reader);
             // A status of "1" counts as success; any other value shows the failure alert.
             if (data["status"].ToString().Equals("1")) {
-                MsgCenter.Instance.Dispatch((int)AreaCode.UI, 111, true);
+                MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.PkBtnEnable, true);
             } else {
-                MsgCenter.Instance.Dispatch((int)AreaCode.UI, (int)UIEvent.OpenPromptMessage, "初始化数据失败！");
+                MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.OpenPromptMessage, "初始化数据失败！");
             }
         }
     }
@@ -203,7 +203,7 @@ public class NetManager : ManagerBase
     {
         switch (eventCode)
         {
-            case (int)MsgEventCode.NET_MSG_Event:
+            case MsgEventCode.NET_MSG_Event:
                 // "#" is appended to each outgoing message, and the message is sent as text
                 // through ToString.
                 client.Send(message.ToString() + "#");
