@@ -177,7 +177,7 @@ public class PlayerInfoPanel : UIBase {
         // through Dispatch before the panel closes.
         KickedOutPlayerCode mail = new KickedOutPlayerCode(FightEvent.KickedPlayer,ID,FightPanel.curRoomId);
 
-        Dispatch(AreaCode.NET,NetEvent.SendMessage,JsonMapper.ToJson(mail));
+        Dispatch(AreaCode.NET,MsgEventCode.NET_MSG_Event,JsonMapper.ToJson(mail));
         
         UIManager.Instance.PopPanel();
     }
@@ -192,7 +192,7 @@ public class PlayerInfoPanel : UIBase {
         // that key was never written.
         AddFriendCode mail = new AddFriendCode(FightEvent.InviteFriends,PlayerPrefs.GetInt("LocalId"),ID);
 
-        Dispatch(AreaCode.NET,NetEvent.SendMessage,JsonMapper.ToJson(mail));
+        Dispatch(AreaCode.NET,MsgEventCode.NET_MSG_Event,JsonMapper.ToJson(mail));
         
         UIManager.Instance.PopPanel();
     }
